@@ -1,0 +1,16 @@
+using JetBrains.Annotations;
+
+using Kontur.LandaNex.Api.Client.V1.CheckTasks.POCOs;
+
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models.Converters
+{
+    /// <summary>
+    /// Maps an API check protocol DTO to the internal model.
+    /// </summary>
+    public interface ICheckProtocolDTOToLandaNexCheckProtocolConverter
+    {
+        [NotNull]
+        LandaNexCheckProtocol Convert([NotNull] CheckProtocolDTO checkProtocolDTO);
+    }
+}

@@ -1,0 +1,16 @@
+using JetBrains.Annotations;
+
+using Kontur.LandaNex.Api.Client.V1.CheckTasks.POCOs;
+
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models.Converters
+{
+    /// <summary>
+    /// Maps an API check task DTO to the internal model.
+    /// </summary>
+    public interface ICheckTaskDTOToLandaNexCheckTaskConverter
+    {
+        [NotNull]
+        LandaNexCheckTask Convert([NotNull] CheckTaskDTO checkTaskDTO);
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.DBSizeState
+{
+  /// <summary>
+  /// Reports the current database state.
+  /// </summary>
+  public interface IDBStateDetector
+  {
+    DBState GetCurrentState();
+  }
+}

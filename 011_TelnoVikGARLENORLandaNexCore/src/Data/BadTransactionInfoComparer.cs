@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data
+{
+    /// <summary>
+    /// Orders failed transactions by comparing their package infos.
+    /// </summary>
+    public class BadTransactionInfoComparer : IComparer<IBadTransactionInfo>
+    {
+        public int Compare(IBadTransactionInfo x, IBadTransactionInfo y)
+        {
+            var badTransactionInfo1 = x;
+            var badTransactionInfo2 = y;
+            // Reading PackageInfo may build and cache it on either argument.
+            return packageInfoComparer.Compare(badTransactionInfo1.PackageInfo, badTransactionInfo2.PackageInfo);
+        }
+
+        private readonly PackageInfoComparer packageInfoComparer = new PackageInfoComparer();
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using TelnoVik.GARLENOR.LandaNex.Core.Tool.ContentAccessors;
+using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534
+{
+    /// <summary>
+    /// Refusal to accept the filing.
+    /// </summary>
+    public class AcceptanceResultNegativeDocument : Document
+    {
+        /// <summary>
+        /// Built from ready content.
+        /// </summary>
+        public AcceptanceResultNegativeDocument(IDC dc, IDocumentContent documentContent, DateTime creationTime)
+            : base(dc, documentContent, creationTime)
+        {
+        }
+
+        /// <summary>
+        /// Built from content that is loaded through an accessor.
+        /// </summary>
+        public AcceptanceResultNegativeDocument(IDC dc, IContentAccessor<Guid, IDocumentContent> contentAccessor, DateTime creationTime)
+            : base(dc, contentAccessor, creationTime)
+        {
+        }
+
+        /// <summary>
+        /// Used only by NHibernate.
+        /// </summary>
+        [OnlyForNHibernate]
+        private AcceptanceResultNegativeDocument()
+        {
+        }
+
+        public override string UserType
+        {
+            get { return "Уведомление об отказе"; }
+        }
+
+        protected override ContentType GetContentType()
+        {
+            return Data.DocumentCirculations.ContentType.Xml;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534
+{
+    // ReSharper disable UnusedMemberInSuper.Global
+    public interface ICheckReportResponse
+    {
+        /// <summary>
+        /// ReportProviderProtocol is never null; WarrantProviderProtocol is nullable and is written
+        /// with its XML nil flag.
+        /// </summary>
+        [NotNull]
+        [XmlElement("ReportProviderProtocol")]
+        ProviderProtocol ReportProviderProtocol { get; set; }
+
+        [CanBeNull]
+        [XmlElement("WarrantProviderProtocol", IsNullable = true)]
+        ProviderProtocol WarrantProviderProtocol { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using KE.API.ExternDocflowServiceV2.TransportObjects;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
+{
+    /// <summary>
+    /// Writes the check results into one error-log string, using the converter to map document
+    /// types.
+    /// </summary>
+    public interface IProviderProtocolConverter
+    {
+        string SerializeToErrorLog(IEnumerable<CheckDocument> checkDocuments, ExternParamsConverter<string, string> documentTypeConverter);
+    }
+}

@@ -1,0 +1,16 @@
+using log4net;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrDocument;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration
+{
+    /// <summary>
+    /// Binds the organization list to its root name and XSD schema.
+    /// </summary>
+    public class OrganizationListSerializer : PfrReportDocumentSerializer<PFROrganizationList>
+    {
+        public OrganizationListSerializer(ILog log = null)
+            : base("registrationOrganizationList", "PFRRegistrationOrganizationList.xsd", log)
+        {
+        }
+    }
+}

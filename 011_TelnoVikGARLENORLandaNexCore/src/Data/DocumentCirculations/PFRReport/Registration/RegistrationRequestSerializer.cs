@@ -1,0 +1,16 @@
+using log4net;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrDocument;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration
+{
+    /// <summary>
+    /// Binds RegistrationRequest to its root name and XSD schema.
+    /// </summary>
+    public class RegistrationRequestSerializer : PfrReportDocumentSerializer<RegistrationRequest>
+    {
+        public RegistrationRequestSerializer(ILog log = null)
+            : base("registrationRequest", "PFRRegisterOrganzation.xsd", log)
+        {
+        }
+    }
+}

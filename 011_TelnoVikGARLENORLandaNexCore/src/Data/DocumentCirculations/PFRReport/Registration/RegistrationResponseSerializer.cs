@@ -1,0 +1,16 @@
+using log4net;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrDocument;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration
+{
+    /// <summary>
+    /// Reads the fund's response against its protocol XSD schema.
+    /// </summary>
+    public class RegistrationResponseSerializer : PfrReportDocumentSerializer<RegistrationResponse>
+    {
+        public RegistrationResponseSerializer(ILog log = null)
+            : base("registrationResponse", "PFRRegistrationOrganizationProtocol.xsd", log)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data
+{
+    /// <summary>
+    /// Exposes the Inn and Kpp tax ids as strings.
+    /// </summary>
+    public interface IInnKppProvider
+    {
+        string Inn { get; }
+
+        string Kpp { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data
+{
+    /// <summary>
+    /// Exposes the Knd form code as a string.
+    /// </summary>
+    public interface IKndProvider
+    {
+        string Knd { get; }
+    }
+}

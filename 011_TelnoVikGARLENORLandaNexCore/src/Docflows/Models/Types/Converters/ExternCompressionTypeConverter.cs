@@ -1,0 +1,27 @@
+using System;
+
+using KE.API.TransportObjects;
+
+using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types.Converters
+{
+    /// <summary>
+    /// Maps a compression identifier to the external enum. The match is exact and case-sensitive.
+    /// </summary>
+    public class ExternCompressionTypeConverter : IExternCompressionTypeConverter
+    {
+        public ExternCompressionEnum ToExternCompression(string typeString)
+        {
+            if (typeString == CompressionType.None)
+                return ExternCompressionEnum.ecNone;
+            if (typeString == CompressionType.PkZip)
+                return ExternCompressionEnum.ecZip;
+            if (typeString == CompressionType.Gzip)
+                return ExternCompressionEnum.ecGZip;
+            // Null, an empty string, or any string not listed above ends up here. The message
+            // shows the raw value in quotes; a null value shows as empty quotes.
+            throw new ArgumentException("Неизвестный тип сжатия '" + typeString + "'", nameof(typeString));
+        }
+    }
+}

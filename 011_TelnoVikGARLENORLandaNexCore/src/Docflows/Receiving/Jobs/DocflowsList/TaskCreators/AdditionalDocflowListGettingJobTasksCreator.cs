@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.TaskCreators
+{
+    /// <summary>
+    /// Lists the follow-up load tasks for each document type.
+    /// </summary>
+    public class AdditionalDocflowListGettingJobTasksCreator : IAdditionalDocflowListGettingJobTasksCreator
+    {
+        public IEnumerable<Type> CreateFor(DCType dcType)
+        {
+            switch(dcType)
+            {
+            // Torg12 is the only type that also schedules the check-results load.
+            case DCType.Torg12:
+                yield return typeof(AddLoadPrintedFormJobsTask);
+                yield return typeof(AddLoadCheckResultsJobsTask);
+                break;
+            case DCType.OrdinaryDocument:
+            case DCType.UniversalTransferDocument:
+            case DCType.Sfr:
+                yield return typeof(AddLoadPrintedFormJobsTask);
+                break;
+            // Types not listed here add no tasks.
+            default:
+                yield break;
+            }
+        }
+    }
+}

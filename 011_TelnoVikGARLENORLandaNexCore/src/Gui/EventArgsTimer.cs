@@ -1,0 +1,8 @@
+using System;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Gui
+{
+    public class EventArgsTimer : EventArgs
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Jobs
+{
+    public enum JobFormActionType
+    {
+        /// <summary>
+        /// Button states of the jobs form.
+        /// </summary>
+        atStop,
+        atGo,
+        atClose,
+        atStopping
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Metrics.Statistics
+{
+    public interface IUserStatisticsMetricsSender
+    {
+        void Submit(Guid eventId);
+    }
+}

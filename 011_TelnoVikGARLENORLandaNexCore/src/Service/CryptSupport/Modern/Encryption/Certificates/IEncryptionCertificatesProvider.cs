@@ -1,0 +1,37 @@
+using System;
+
+using JetBrains.Annotations;
+
+using TelnoVik.GARLENOR.Cryptography;
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption.Certificates
+{
+    using TelnoVik.GARLENOR.LandaNex.Core.Data;
+
+    /// <summary>
+    /// Provides certificates for encrypting and decrypting a document circulation.
+    /// </summary>
+    public interface IEncryptionCertificatesProvider
+    {
+        /// <summary>
+        /// The obsolete members return the older certificate type.
+        /// </summary>
+        [NotNull]
+        [Obsolete("Use GetEncryptionCertificates")]
+        Certificate[] GetEncryptionCryptographyCertificates([NotNull] IDC dc);
+
+        [NotNull]
+        [Obsolete("Use GetDecryptionCertificate")]
+        Certificate GetDecryptionCryptographyCertificate([NotNull] IAccount account, [NotNull] IDC dc);
+
+        [NotNull]
+        ICertificate[] GetEncryptionCertificates([NotNull] IDC dc);
+
+        /// <summary>
+        /// Returns the certificate used to decrypt for the given account.
+        /// </summary>
+        [NotNull]
+        ICertificate GetDecryptionCertificate([NotNull] IAccount account, [NotNull] IDC dc);
+    }
+}

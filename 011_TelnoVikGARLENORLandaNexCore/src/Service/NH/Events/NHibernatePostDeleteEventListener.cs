@@ -1,0 +1,24 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
+using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using JetBrains.Annotations;
+using NHibernate.Event;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events
+{
+    /// <summary>
+    /// Delete listener; both notifiers see every delete event and each picks its own entity type.
+    /// </summary>
+    [InstanceIsThreadSafe]
+    internal class NHibernatePostDeleteEventListener : NHibernateEventListener<PostDeleteEvent>, IPostDeleteEventListener
+    {
+        public NHibernatePostDeleteEventListener([NotNull] INotificationBus notificationBus)
+            : base(new INHibernateEventsNotifier<PostDeleteEvent>[]{new DCRemovedEventNotifier(notificationBus), new DocumentRemovedEventNotifier(notificationBus)})
+        {
+        }
+
+        public void OnPostDelete([CanBeNull] PostDeleteEvent postDeleteEvent)
+        {
+            OnEvent(postDeleteEvent);
+        }
+    }
+}

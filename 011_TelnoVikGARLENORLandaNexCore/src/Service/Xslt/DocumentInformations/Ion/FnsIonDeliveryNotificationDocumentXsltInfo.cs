@@ -1,0 +1,20 @@
+using JetBrains.Annotations;
+
+using TelnoVik.GARLENOR.LandaNex.Core.Properties;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Xslt.DocumentInformations.Base;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Xslt.DocumentInformations.Ion
+{
+    [UsedImplicitly]
+    public class FnsIonDeliveryNotificationDocumentXsltInfo : BuiltInDocumentXsltInfoBase
+    {
+        public FnsIonDeliveryNotificationDocumentXsltInfo()
+            : base(
+                typeof(Data.DocumentCirculations.ION.FnsIonDC),
+                typeof(Data.DocumentCirculations.Fns534.DeliveryNotificationDocument),
+                Resources.DeliveryNotificationToText,
+                XsltTransformationType.Html)
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using JetBrains.Annotations;
+
+using TelnoVik.GARLENOR.Cryptography;
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi.SignCertificateProviders
+{
+    /// <summary>
+    /// Certificate by container or by organization.
+    /// </summary>
+    public interface IPermissionSignCertificateProvider
+    {
+        [NotNull]
+        Certificate GetCertificate([NotNull] IAccount account, [NotNull] IDC dc);
+
+        [NotNull]
+        Certificate GetCertificate([NotNull] IAccount account, [NotNull] IOrganization organization);
+    }
+}

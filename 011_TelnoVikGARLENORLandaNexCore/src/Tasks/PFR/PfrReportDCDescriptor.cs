@@ -1,0 +1,38 @@
+using System;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.RequestLog;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR
+{
+    public class PfrReportDCDescriptor : DCDescriptor
+    {
+        public PfrReportDCDescriptor(
+            Guid id,
+            bool sendTimeIsNull,
+            PFRReportDCStatus status,
+            bool hasProtocolReceipt
+        )
+            : base(id, sendTimeIsNull)
+        {
+            Status = status;
+            HasProtocolReceipt = hasProtocolReceipt;
+        }
+
+        public PFRReportDCStatus Status { get; }
+        public bool HasProtocolReceipt { get; }
+
+        /// <summary>
+        /// True only for statuses from Parsed through ParseFailedNothingPrepared inclusive, so it
+        /// depends on the numeric order of the enum values; reordering the enum changes this
+        /// result.
+        /// </summary>
+        public bool HasCheckStatus
+// ReSharper disable ArrangeMissingParentheses
+// ReSharper disable IdentifierTypo
+        {
+            get { return Status >= PFRReportDCStatus.Parsed && Status <= PFRReportDCStatus.ParseFailedNothingPrepared; }
+// ReSharper restore IdentifierTypo
+        }
+// ReSharper restore ArrangeMissingParentheses
+    }
+}

@@ -1,0 +1,17 @@
+using System.Security.Cryptography.X509Certificates;
+
+using JetBrains.Annotations;
+
+using TelnoVik.GARLENOR.LandaNex.Tools.OID;
+
+namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Providers
+{
+	/// <summary>
+	/// Returns null when the certificate holds no INN.
+	/// </summary>
+	public interface ICertificateInnProvider
+	{
+		[CanBeNull]
+		string GetOrDefault([NotNull] ICertificate certificate);
+	}
+}

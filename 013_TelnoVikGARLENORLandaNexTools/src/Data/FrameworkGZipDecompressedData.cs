@@ -1,0 +1,26 @@
+using System.IO;
+using System.IO.Compression;
+
+namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
+{
+    /// <summary>
+    /// Each GetStream call opens a new decompressing wrapper; disposing it leaves the inner stream
+    /// open.
+    /// </summary>
+    public class FrameworkGZipDecompressedData : IData
+    {
+        public FrameworkGZipDecompressedData(IData data)
+        {
+            this.data = data;
+        }
+
+        public Stream GetStream()
+        {
+            return new GZipStream(data.GetStream(), CompressionMode.Decompress, true);
+        }
+
+        public bool IsAvailable { get { return data.IsAvailable; } }
+
+        private readonly IData data;
+    }
+}

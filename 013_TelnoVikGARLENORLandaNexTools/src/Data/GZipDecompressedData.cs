@@ -1,0 +1,39 @@
+using System.IO;
+using TelnoVik.GARLENOR.Channel.Compression;
+namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
+{
+    public class GZipDecompressedData : IDataWithSize
+    {
+        public GZipDecompressedData(IData data)
+        {
+            this.data = data;
+            Size = GetUncompressedSize(data);
+        }
+
+        public Stream GetStream()
+        {
+            return new GzipDecompressingStream(data.GetStream());
+        }
+
+        public bool IsAvailable { get { return data.IsAvailable; } }
+        public long Size { get; private set; }
+
+        private int GetUncompressedSize(IData data)
+        {
+            using(var stream = data.GetStream())
+            {
+                // The last four bytes of a gzip stream hold the uncompressed length,
+                // little-endian, modulo 2^32. For example, bytes 10 27 00 00 give 0x2710 = 10000.
+                // The source stream must be seekable.
+                stream.Seek(-4, SeekOrigin.End);
+                var uSize = (int)stream.ReadByte();
+                uSize |= ((int)stream.ReadByte()) << 8;
+                uSize |= ((int)stream.ReadByte()) << 16;
+                uSize |= ((int)stream.ReadByte()) << 24;
+                return uSize;
+            }
+        }
+
+        private readonly IData data;
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelnoVik.GARLENOR.Channel
+{
+    /// <summary>
+    /// Encrypts content without naming a recipient.
+    /// </summary>
+    public interface IEncrypter
+    {
+        byte[] Encrypt(byte[] content);
+    }
+}

@@ -1,0 +1,20 @@
+using TelnoVik.GARLENOR.DOM.FastChecker;
+using TelnoVik.GARLENOR.DOM.Storage.Schema;
+
+namespace TelnoVik.GARLENOR.DOM.Types.System
+{
+	public class IdFileType : AtomType
+	{
+		public IdFileType(TypeDescription typeDescription) : base(typeDescription)
+		{
+		}
+
+		protected override CheckResult CheckValue(string value)
+		{
+            // Alternation binds loosest, so the first branch is anchored only at the start and the
+            // second only at the end.
+            if (MatchRegExp(value, "^(\\d{10}\\*{2}\\d{9})|(\\d{12}\\*{9})\\d{14}$")) return new CheckResult();
+            else return new CheckResult("ИдФайл " + value + " не соответствует формату", ErrorLevel.Error);
+		}
+	}
+}
