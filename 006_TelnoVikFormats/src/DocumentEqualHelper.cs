@@ -4,15 +4,6 @@ using System.Linq;
 using System.Reflection;
 
 using TelnoVik.Formats.Fns;
-using TelnoVik.Formats.Fns.Documents;
-using TelnoVik.Formats.Fns.Documents.IP;
-using TelnoVik.Formats.Fns.Documents.IP.FL;
-using TelnoVik.Formats.Fns.Documents.LLC;
-using TelnoVik.Formats.Fns.Documents.OP;
-using TelnoVik.Formats.Fns.Documents.SZV;
-using TelnoVik.Formats.Fns.Nds;
-using TelnoVik.Formats.Fns.Nds504;
-using TelnoVik.Formats.Fns.Nds504.Attachments;
 using TelnoVik.Formats.Fss;
 using TelnoVik.Formats.Ion;
 using TelnoVik.Formats.Stat;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Kontur.FormsClassification;
 using Kontur.FormsClassification.Core;
-using Kontur.FormsClassification.FormatProperties;
 using Kontur.FormsClassification.Tools;
 using Kontur.FormsClassification.Trash;
 

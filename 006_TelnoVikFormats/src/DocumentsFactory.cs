@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 
 using Kontur.FormsClassification.Core;
-using Kontur.FormsClassification.FormatProperties;
 using Kontur.FormsClassification.Tools;
 using Kontur.FormsClassification.Trash;
 
@@ -26,21 +25,21 @@ namespace TelnoVik.Formats
         }
 
         /// <summary>
-        /// Both tries the flash collector and quietly falls back to legacy on null or exception.
-        /// Compare always returns the legacy result and only logs differences. Any other mode
+        /// Flash tries the flash collector and quietly falls back to legacy on null or exception.
+        /// Transition always returns the legacy result and only logs differences. Any other mode
         /// throws.
         /// </summary>
         public IDocument Create(
             Stream content,
             IEnumerable<PropEntry> inputProperties = null,
             string scenarioName = null,
-            DocumentsFactoryMode mode = DocumentsFactoryMode.Legacy,
+            DocumentsFactoryMode mode = DocumentsFactoryMode.LegacyFormats,
             ILog log = null,
             string propertiesScenario = null)
         {
             // Materialised once because the same properties may be read by both collectors.
             var propEntries = inputProperties?.ToList();
-            if (mode == DocumentsFactoryMode.Both)
+            if (mode == DocumentsFactoryMode.Flash)
             {
                 IDocument flashDoc = null;
                 try
@@ -60,7 +59,7 @@ namespace TelnoVik.Formats
                 log?.Info("Legacy Formats collect");
                 return LegacyCollect(content, propEntries, scenarioName);
             }
-            if (mode == DocumentsFactoryMode.Compare)
+            if (mode == DocumentsFactoryMode.Transition)
             {
                 //NOTE: Использовать только на тестовом стенде!
                 var legacyDocument = LegacyCollect(content, propEntries, scenarioName);
@@ -83,7 +82,7 @@ namespace TelnoVik.Formats
                 log?.Info("Legacy Formats collect");
                 return legacyDocument;
             }
-            if (mode == DocumentsFactoryMode.Legacy)
+            if (mode == DocumentsFactoryMode.LegacyFormats)
             {
                 var legacyDocument = LegacyCollect(content, propEntries, scenarioName);
                 log?.Info("Legacy Formats collect");

@@ -18,6 +18,7 @@ using TelnoVik.Formats.Stat;
 using TelnoVik.GARLENOR.DOM.Documents.Fns;
 using TelnoVik.GARLENOR.DOM.Documents.PFR;
 using TelnoVik.GARLENOR.Forms.Ndfl2;
+using Form = Kontur.FormsClassification.Form;
 
 namespace TelnoVik.Formats
 {
@@ -39,7 +40,7 @@ namespace TelnoVik.Formats
 			return Create(content, null, null);
 		}
 
-		public IDocument Create(Stream content, IEnumerable<PropEntry> inputProperties, DocumentsFactoryMode mode = DocumentsFactoryMode.Commit, Vostok.Logging.Abstractions.ILog log = null, string propertiesScenario = null)
+		public IDocument Create(Stream content, IEnumerable<PropEntry> inputProperties, DocumentsFactoryMode mode = DocumentsFactoryMode.LegacyFormats, Vostok.Logging.Abstractions.ILog log = null, string propertiesScenario = null)
 		{
 			return Create(content, inputProperties, null);
 		}
@@ -222,7 +223,7 @@ namespace TelnoVik.Formats
 		/// </summary>
 		private static DatePeriod GetPfrReportingPeriod(ReportingPeriod reportingPeriod, int calculatingPeriod)
 		{
-			return reportingPeriod != null ? new DatePeriod(reportingPeriod) :
+			return reportingPeriod != null ? new DatePeriod(reportingPeriod.Begin, reportingPeriod.End) :
 			       calculatingPeriod >= 1 && calculatingPeriod <= 9999 ? new DatePeriod(new DateTime(calculatingPeriod, 1, 1), new DateTime(calculatingPeriod, 12, 31)) : null;
 		}
 
@@ -308,7 +309,7 @@ namespace TelnoVik.Formats
 					new PropEntry("Is2ndfl", "true"),
 					new PropEntry("Filename", filename),
 				};
-			var isActualForm = classificationTrash.GetContentType(form.Id) == ContentType.Form;
+			var isActualForm = classificationTrash.GetContentType(form.Id) == ContentType.Parametrised;
 			return new FnsDocument(classificationTrash, form.Name, form.ShortName, form.FormatProperties["КНД"],
 				document.Form.PrizVidDoc,
 				new DatePeriod(document.Form.ReportingPeriodBegin, document.Form.ReportingPeriodEnd),

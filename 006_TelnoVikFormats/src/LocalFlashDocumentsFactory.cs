@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml.Linq;
 using Kontur.FormsClassification.Core;
 using Kontur.FormsClassification.Tools;
-using TelnoVik.Formats.Entities;
 
 namespace TelnoVik.Formats
 {

@@ -32,7 +32,7 @@ namespace TelnoVik.Formats
 			string scenario = null
 		)
 		{
-			var collector = propertiesCollectorFactory.GetCollector(gfv, classificationProvider.Snapshot, PresentationType.ArchiveStat, scenario);
+			var collector = propertiesCollectorFactory.GetCollector(gfv, classificationProvider.Snapshot, PresentationType.Fuf, scenario);
 			// The projection is lazy: the content is read when the result is enumerated, not when
 			// Get returns.
 			var properties = collector.GetProperties(content, additionalContents).Select(x => new PropEntry(x.Key, x.Value));

@@ -35,7 +35,7 @@ namespace TelnoVik.Formats.Stat
 		public string Okud { get { return null; } }
 		public string Idf { get { return null; } }
 		public string Idp { get { return null; } }
-		public StatDocumentType ReportType { get { return StatDocumentType.Standard; } }
+		public StatDocumentType ReportType { get { return StatDocumentType.Report; } }
 		public string FileName { get { return idFile + ".xml"; } }
 
 		protected override HashSet<PropEntry> GetAdditionalProperties()

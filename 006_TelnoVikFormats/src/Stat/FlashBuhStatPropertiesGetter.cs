@@ -39,7 +39,7 @@ namespace TelnoVik.Formats.Stat
                                     null,
                                     null,
                                     null,
-                                    StatDocumentType.Standard,
+                                    StatDocumentType.Report,
                                     properties["CorrectFileName"],
                                     additionalProperties,
                                     gfv);

@@ -23,7 +23,7 @@ namespace TelnoVik.Formats.Fns
         public FnsDocument(IClassificationTrash classificationTrash, Form form, IPropertiesGetter getter)
             : this(classificationTrash, form.Name, form.ShortName,
                 form.FormatProperties["КНД"], getter.PrizVidDoc, getter.ReportingPeriod, getter.SenderInn, getter.SenderKpp,
-                getter.TaxPayer, getter.IfnsCode, classificationTrash.GetContentType(form.Id) == ContentType.Text,
+                getter.TaxPayer, getter.IfnsCode, classificationTrash.GetContentType(form.Id) == ContentType.Parametrised,
                 getter.MriCode, classificationTrash.GetTypeInf(form.Id), getter.KodNo, getter.AdditionalProperties,
                 form.Id)
         {
@@ -66,7 +66,7 @@ namespace TelnoVik.Formats.Fns
                 int.TryParse(AdditionalProperties.GetValue("Gfv"), out tempValue);
                 Gfv = tempValue;
             }
-            docType = DocumentType.Fns;
+            docType = DocumentType.FnsDocument;
         }
 
         /// <summary>

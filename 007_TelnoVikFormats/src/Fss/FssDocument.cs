@@ -44,7 +44,7 @@ namespace TelnoVik.Formats.Fss
             // unparsable value leaves gfv at 0 because TryParse writes 0 on failure.
             if (this.gfv == 0 && this.additionalProperties.Contains("Gfv"))
                 int.TryParse(this.additionalProperties.GetValue("Gfv"), out this.gfv);
-            docType = DocumentType.Fss;
+            docType = DocumentType.FssDocument;
         }
 
         /// <summary>

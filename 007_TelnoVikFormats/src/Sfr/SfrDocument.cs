@@ -27,7 +27,7 @@ namespace TelnoVik.Formats.Sfr
         /// <summary>
         ///     Тип документа - отчётность
         /// </summary>
-        public DocumentType DocType { get { return DocumentType.Accounting; } }
+        public DocumentType DocType { get { return DocumentType.SfrDocument; } }
 
         /// <summary>
         ///     Прочие типизированные данные документа

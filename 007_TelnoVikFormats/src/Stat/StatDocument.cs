@@ -60,7 +60,7 @@ namespace TelnoVik.Formats.Stat
                 Gfv = parsedGfvValue;
             }
             // DocType is always Att after this constructor, whatever the input.
-            DocType = DocumentType.Att;
+            DocType = DocumentType.StatDocument;
         }
 
         // для сериализации

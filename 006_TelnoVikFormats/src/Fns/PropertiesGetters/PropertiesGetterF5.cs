@@ -65,31 +65,31 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
                                         reader.Read(Paths.OrgKpp));
                 // For individuals the FIO fills both the name and fn.
                 if ((innNode = reader.Read(Paths.PersonInn) ?? reader.Read(Paths.PersonInnLegacy)) != null)
-                    return new TaxPayer(GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy), innNode, fn: GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy));
+                    return new TaxPayer(GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy), innNode, null, GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy));
                 if ((innNode = reader.Read(Paths.PersonIpInn)) != null)
-                    return new TaxPayer(GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy), innNode, fn: GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy));
+                    return new TaxPayer(GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy), innNode, null, GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy));
                 if ((innNode = reader.Read("НПИП@ИННФЛ")) != null)
-                    return new TaxPayer(GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy), innNode, fn: GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy));
+                    return new TaxPayer(GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy), innNode, null, GetFio(Paths.PersonIpFio) ?? GetFio(Paths.PersonIpFioLegacy));
                 if ((innNode = reader.Read(Paths.SvFlInn)) != null)
-                    return new TaxPayer(GetFio("ФИОФЛ"), innNode, fn: GetFio("ФИОФЛ"));
+                    return new TaxPayer(GetFio("ФИОФЛ"), innNode, null, GetFio("ФИОФЛ"));
                 if ((innNode = reader.Read(Paths.SvPrUchCB1670400)) != null)
                     return new TaxPayer(reader.Read(PathF3.NameOrgPrCB), innNode, reader.Read(PathF3.KppPrCB));
                 if ((innNode = reader.Read("СвНП/СведЮЛ@ИННЮЛ")) != null)
                     return new TaxPayer(reader.Read("СвНП/СведЮЛ@НаимОрг"), innNode, reader.Read("СвНП/СведЮЛ@КПП"));
                 if ((innNode = reader.Read("СвНП/СведИП@ИННИП")) != null)
-                    return new TaxPayer(GetFio("СведИП/ФИОИП"), innNode, fn: GetFio("СведИП/ФИОИП"));
+                    return new TaxPayer(GetFio("СведИП/ФИОИП"), innNode, null, GetFio("СведИП/ФИОИП"));
                 if ((innNode = reader.Read("СвНП/СведИП@ИННФЛ")) != null)
-                    return new TaxPayer(GetFio("СведИП/ФИОИП"), innNode, fn: GetFio("СведИП/ФИОИП"));
+                    return new TaxPayer(GetFio("СведИП/ФИОИП"), innNode, null, GetFio("СведИП/ФИОИП"));
                 if ((innNode = reader.Read("СведЮЛ@ИННЮЛ")) != null)
                     return new TaxPayer(reader.Read("СведЮЛ@НаимОрг"), innNode, reader.Read("СведЮЛ@КПП"));
                 if ((innNode = reader.Read("СведИП@ИННИП")) != null)
-                    return new TaxPayer(GetFio("ФИОИП"), innNode, fn: GetFio("ФИОИП"));
+                    return new TaxPayer(GetFio("ФИОИП"), innNode, null, GetFio("ФИОИП"));
                 if ((innNode = reader.Read("СвНП@ИННЮЛ")) != null)
                     return new TaxPayer(reader.Read("СвНП@НаимОрг"), innNode, reader.Read("СвНП@КПП"));
                 if ((innNode = reader.Read("ИННФЛ")) != null)
-                    return new TaxPayer(GetFio("СвНП/ФИО"), innNode, fn: GetFio("СвНП/ФИО"));
+                    return new TaxPayer(GetFio("СвНП/ФИО"), innNode, null, GetFio("СвНП/ФИО"));
                 if ((innNode = reader.Read("ИННИП")) != null)
-                    return new TaxPayer(GetFio("ФИОИП"), innNode, fn: GetFio("ФИОИП"));
+                    return new TaxPayer(GetFio("ФИОИП"), innNode, null, GetFio("ФИОИП"));
                 // When no INN is found anywhere, an empty TaxPayer is returned, not null.
                 return new TaxPayer();
             }
@@ -237,13 +237,13 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
                 entries.Add(new PropEntry(PropertiesMain.PrPodp, priznakPodpisanta));
 
             // The check also runs with a null or empty signer sign.
-            if (DocumentsFactory.FormWithRepresentative(trash, gfv, prizabtPodp: priznakPodpisanta))
+            if (DocumentsFactory.FormWithRepresentative(trash, gfv, prPodp: priznakPodpisanta))
                 entries.Add(new PropEntry(PropertiesMain.FormWithRepresentative, "true"));
 
             // Skipped for NDS declarations and 2015 attachments. The FIO falls back from the
             // signer through the taxpayer layouts, and the entry is added even when every lookup
             // is null.
-            if (!trash.IsNdsDeclaration(gfv) && !trash.IsNds2015Attachment(gfv) && trash.NeedBossName(gfv: gfv, prizabtPodp: priznakPodpisanta))
+            if (!trash.IsNdsDeclaration(gfv) && !trash.IsNds2015Attachment(gfv) && trash.NeedBossName(gfv: gfv, prPodp: priznakPodpisanta))
                 entries.Add(new PropEntry(PropertiesMain.BossName, GetFio(Paths.Podpisant.Fio)
                                                                    ?? GetFio("НПЮЛ/ФИО")
                                                                    ?? GetFio("НПФЛ/ФИО")

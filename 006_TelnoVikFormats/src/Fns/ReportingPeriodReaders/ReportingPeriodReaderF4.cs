@@ -80,7 +80,7 @@ namespace TelnoVik.Formats.Fns.ReportingPeriodReaders
 
         protected string GetDatePath(IClassificationSnapshot classificationSnapshot, int gfv)
         {
-            return GetAttributePropertyPath(classificationSnapshot.FormatProperties.GetPropertyPath(gfv, PropertyEnum.DateTime));
+            return GetAttributePropertyPath(classificationSnapshot.FormatProperties.GetPropertyPath(gfv, PropertyEnum.Date));
         }
 
         protected string GetBeginPeriodPath(IClassificationSnapshot classificationSnapshot, int gfv)

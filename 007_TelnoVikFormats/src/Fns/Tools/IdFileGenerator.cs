@@ -1,7 +1,6 @@
 using System;
 
 using Kontur.FormsClassification.Core;
-using Kontur.FormsClassification.Core.Extensions;
 using Kontur.FormsClassification.Tools;
 
 namespace TelnoVik.Formats.Fns.Tools
@@ -36,7 +35,7 @@ namespace TelnoVik.Formats.Fns.Tools
                                     idFileData.SenderKpp,
                                     currentDate,
                                     guid,
-                                    null);
+                                    guid2: null);
             return idFile;
         }
 
