@@ -11,7 +11,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION
     /// </summary>
     public class FnsIonRequestParser : IFnsIonRequestParser
     {
-        [Infection.ContainerConstructor]
+        [RoboContainer.Infection.ContainerConstructor]
         public FnsIonRequestParser([NotNull] IFormatsDocumentGetter formatsDocumentGetter, [NotNull] IIonDocumentSmartFactory ionDocumentsFactory, IFormsClassification formsClassification)
         {
             if (formatsDocumentGetter == null)

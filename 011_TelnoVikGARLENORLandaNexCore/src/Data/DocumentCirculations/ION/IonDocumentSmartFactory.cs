@@ -16,7 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION
         private readonly IFormsClassification formsClassification;
         private readonly IKELiteDocumentsCreator landaNexDocumentsCreator;
 
-        [Infection.ContainerConstructor]
+        [RoboContainer.Infection.ContainerConstructor]
         public IonDocumentSmartFactory(IFormsClassification formsClassification, [NotNull] IKELiteDocumentsCreator landaNexDocumentsCreator)
         {
             if (formsClassification == null)
