@@ -106,7 +106,7 @@ namespace TelnoVik.GARLENOR.Cryptography
                 if (supressGui)
                     flags |= 0x40; // CRYPT_ACQUIRE_SILENT_FLAG
                 if (!CommonApi.CryptAcquireCertificatePrivateKey(
-                    handle,
+                    (IntPtr)handle,
                     flags,
                     IntPtr.Zero,
                     ref provider,

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.Cryptography.AsnParser;
 
-using SysBinary;
-
 namespace TelnoVik.GARLENOR.Cryptography.PKCS
 {
     public class Signature
