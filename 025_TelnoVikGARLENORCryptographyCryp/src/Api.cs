@@ -1048,7 +1048,7 @@ namespace TelnoVik.GARLENOR.Cryptography.CryptoApi
                 // The provider type, the encoding-type value and the message handle are passed
                 // straight to CertOpenStore. Keep the encoding value the same as the one used in
                 // GetSubjectCertificate.
-                IntPtr storePtr = CertOpenStore(1, 65537, IntPtr.Zero, 0, cryptMessagePtr);
+                IntPtr storePtr = CertOpenStore(new IntPtr(1), 65537, IntPtr.Zero, 0, cryptMessagePtr);
                 if (storePtr.Equals(IntPtr.Zero))
                     throw new CryptographicException("CertOpenStore error #" + Marshal.GetLastWin32Error(),
                                                      new Win32Exception(Marshal.GetLastWin32Error()));

@@ -576,9 +576,9 @@ namespace TelnoVik.GARLENOR.Cryptography.CryptoApi
             {
                 switch(dialog.SelectMethod)
                 {
-                case PublicKeySelectMethod.SelectFromFile:
+                case PublicKeySelectMethod.FromFile:
                     return CryptUI.SelectCertificateFromFile(parentWindow, description);
-                case PublicKeySelectMethod.SelectFromList:
+                case PublicKeySelectMethod.FromStore:
                     return CryptUI.SelectCertificateFromList(parentWindow, description, Store.GetCurentUserPersonalCertificates());
                 default:
                     // Reached only if SelectPublicKeyDialog returns a select method not handled

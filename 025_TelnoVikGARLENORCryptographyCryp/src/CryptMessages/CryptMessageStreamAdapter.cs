@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using Copypasted.JetBrains.Annotations;
-using TelnoVik.GARLENOR.Cryptography.CryptoApi.CommonApi;
+using static TelnoVik.GARLENOR.Cryptography.CommonApi;
 
 namespace TelnoVik.GARLENOR.Cryptography.CryptoApi.CryptMessages
 {
