@@ -267,7 +267,7 @@ namespace TelnoVik.GARLENOR.Cryptography
                                                   /*Parameter is not used*/ 0,
                                                   /*Parameter is not used*/ IntPtr.Zero,
                                                   flags,
-                                                  Encoding.Unicode.GetBytes(name));
+                                                  Encoding.Unicode.GetBytes(name + "\0"));
             // A zero handle means the open failed. The Win32Exception picks up the last error.
             if(storeHandle == IntPtr.Zero)
                 throw new Win32Exception();
