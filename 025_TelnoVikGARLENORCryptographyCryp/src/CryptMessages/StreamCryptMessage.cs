@@ -234,7 +234,7 @@ namespace TelnoVik.GARLENOR.Cryptography.CryptoApi.CryptMessages
 		private const int CMSG_RECIPIENT_COUNT_PARAM = 17;
 		private const int CMSG_CTRL_DECRYPT = 2;
 		private const int BlockSize = 0x10000;
-		private const int HeaderSliceSize = 0x100;
+		private const int HeaderSliceSize = 16;
 
 		private readonly CryptMessageStreamAdapter adapter;
 		private readonly IDisposable encodeInfo;
