@@ -13,6 +13,15 @@ namespace TelnoVik.GARLENOR.Core
             fullPath = Path.GetFullPath(path);
         }
 
+        /// <summary>
+        /// The process's current working directory.
+        /// </summary>
+        [NotNull]
+        public static Directory CurrentDirectory
+        {
+            get { return new Directory(Environment.CurrentDirectory); }
+        }
+
         [NotNull]
         public string FullPath
         {
