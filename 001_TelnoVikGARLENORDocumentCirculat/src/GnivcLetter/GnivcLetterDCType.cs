@@ -1,5 +1,4 @@
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.Cryptography;
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.GnivcLetter.Transports;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.GnivcLetter
 {

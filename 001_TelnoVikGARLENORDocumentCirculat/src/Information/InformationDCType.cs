@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.Information.Transports;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.Information
 {

@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.Ion.Transports;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.Ion
 {

@@ -1,5 +1,4 @@
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.Cryptography;
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.Report.Transports;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.ObjectSerialization;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.Report

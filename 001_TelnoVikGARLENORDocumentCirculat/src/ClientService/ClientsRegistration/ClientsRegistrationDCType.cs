@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.ClientService.ClientsRegistration.Transports;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.ClientService.ClientsRegistration
 {
