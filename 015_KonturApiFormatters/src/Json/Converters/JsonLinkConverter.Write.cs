@@ -1,3 +1,4 @@
+using Kontur.Api.Models;
 using Newtonsoft.Json;
 
 // ReSharper disable once CheckNamespace

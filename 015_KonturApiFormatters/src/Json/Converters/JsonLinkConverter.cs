@@ -1,4 +1,5 @@
 using System;
+using Kontur.Api.Models;
 using Newtonsoft.Json;
 
 // ReSharper disable once CheckNamespace

@@ -52,7 +52,8 @@ namespace Kontur.Api.Errors
 
 			// Walks up the base types, so the nearest registered ancestor wins. Registering
 			// Exception catches everything; otherwise the result is null.
-			while (!this.resolverMap.TryGetValue(exceptionType, out var resolver))
+			Func<Exception, Error> resolver;
+			while (!this.resolverMap.TryGetValue(exceptionType, out resolver))
 			{
 				var baseType = exceptionType.BaseType;
 				if (baseType == null)
