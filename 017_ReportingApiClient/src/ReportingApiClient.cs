@@ -66,13 +66,13 @@ namespace Reporting.Api.Client
             // aggregator choice both see the same flag.
             this.batchErrorsBeforeSending = batchErrorsBeforeSending;
 
-            return ConfigureChannel(ReportTypes.Errors,
+            return ConfigureChannel(ReportTypes.Error,
                 channelConfiguration ?? ChannelConfigurationProvider.GetErrorsChannelDefaultConfiguration(batchErrorsBeforeSending));
         }
 
         public ReportingApiClient ConfigureEventsChannel(ChannelConfiguration channelConfiguration)
         {
-            return ConfigureChannel(ReportTypes.Events,
+            return ConfigureChannel(ReportTypes.Event,
                 channelConfiguration ?? ChannelConfigurationProvider.GetEventsChannelDefaultConfiguration());
         }
 
@@ -94,9 +94,9 @@ namespace Reporting.Api.Client
         {
             switch (reportType)
             {
-                case ReportTypes.Errors:
+                case ReportTypes.Error:
                     return errorsChannel != null;
-                case ReportTypes.Events:
+                case ReportTypes.Event:
                     return eventsChannel != null;
                 default:
                     throw new ArgumentException("Unknown report type");
@@ -116,7 +116,7 @@ namespace Reporting.Api.Client
                     {
                         if (errorsChannel == null)
                         {
-                            var channelConfiguration = GetConfiguration(ReportTypes.Errors);
+                            var channelConfiguration = GetConfiguration(ReportTypes.Error);
                             var apiErrorReportSender = new ApiErrorReportSender(apiSender, log);
                             IReportsAggregator<IErrorReport> aggregator;
                             // The aggregator is chosen from batchErrorsBeforeSending as it stands
@@ -146,7 +146,7 @@ namespace Reporting.Api.Client
                     {
                         if (eventsChannel == null)
                         {
-                            var channelConfiguration = GetConfiguration(ReportTypes.Events);
+                            var channelConfiguration = GetConfiguration(ReportTypes.Event);
                             var apiEventReportSender = new ApiEventReportSender(apiSender, eventFormatter, log);
                             var aggregator = new BatchSizeReportsAggregator<IEventReport>(channelConfiguration.MaxBatchSize);
                             var channelQueue = new ChannelQueue<IEventReport>(channelConfiguration.Throttler, log);

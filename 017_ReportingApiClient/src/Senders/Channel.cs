@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using JetBrains.Annotations;
 using log4net;
 using Reporting.Api.Client.Http;
 using Reporting.Api.Client.Senders.ChannelAggregators;

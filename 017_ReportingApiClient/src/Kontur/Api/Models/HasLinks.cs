@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Kontur.Api.Models;
 using Newtonsoft.Json;
 
 namespace Reporting.Api.Client.Kontur.Api.Models

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
+using Kontur.Api.Models;
 using Newtonsoft.Json;
 
 namespace Reporting.Api.Client.Kontur.Api.Models

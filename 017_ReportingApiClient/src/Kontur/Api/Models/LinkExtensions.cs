@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
+using Kontur.Api.Models;
 
 namespace Reporting.Api.Client.Kontur.Api.Models
 {
