@@ -434,8 +434,8 @@ namespace TelnoVik.GARLENOR.DOM
 		{
 			Formula presenceFormula = childSchemaTreeNode.GetPresenceFormula(PresenceState.Possible, false);
 			// With no presence formula, tree nodes are required and others optional.
-			if (presenceFormula == null) return childSchemaTreeNode.Category == NodeCategory.TreeNode
-						? PresenceState.Compel
+			if (presenceFormula == null) return childSchemaTreeNode.Category == Category.Syntax
+						? PresenceState.Imperative
 						: PresenceState.Possible;
 			// A formula that fails or returns a non-PresenceState counts as Possible.
 			return (presenceFormula.Calculate(this) as PresenceState?) ?? PresenceState.Possible;

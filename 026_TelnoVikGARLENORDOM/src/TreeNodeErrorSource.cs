@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using TelnoVik.GARLENOR.DOM.DataTree;
 using TelnoVik.GARLENOR.DOM.Helpers;
 using TelnoVik.GARLENOR.DOM.Storage.Schema;
 

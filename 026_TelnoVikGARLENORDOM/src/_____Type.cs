@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using TelnoVik.GARLENOR.DOM.Configuration;
-using TelnoVik.GARLENOR.DOM.Storage.Cache;
 using TelnoVik.GARLENOR.DOM.Storage.Schema;
 
 namespace TelnoVik.GARLENOR.DOM

@@ -53,7 +53,7 @@ namespace TelnoVik.GARLENOR.DOM.Types.НДФЛ2
             // one error per repeat.
             if(Статус == "1")
             {
-                var keys = new System.Collections.Specialized.StringCollection();
+                var keys = new global::System.Collections.Specialized.StringCollection();
                 foreach(var доходВычет in ДохВыч)
                 {
                     string key;

@@ -69,7 +69,7 @@ namespace TelnoVik.GARLENOR.DOM.Types.НДФЛ2
             {
                 return dataTreeNode.GetSingleNode("child::" + shortXPath).IntValue;
             }
-            catch(System.NullReferenceException)
+            catch(global::System.NullReferenceException)
             {
                 return 0;
             }
