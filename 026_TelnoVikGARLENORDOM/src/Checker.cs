@@ -55,7 +55,7 @@ namespace TelnoVik.GARLENOR.DOM
 		{
             // Trees of these two schema namespaces use the built-in type collection; all others
             // use the tree's own types base with the per-node type attribute.
-            if(dataTreeNode.DataTree.CorrespondingSchema.Namespace == "http://schemas.example/schema/dom/data" || dataTreeNode.DataTree.CorrespondingSchema.Namespace == "http://schemas.example/schema/dom/format")
+            if(dataTreeNode.DataTree.CorrespondingSchema.Namespace == XmlNamespaces.DataSchema || dataTreeNode.DataTree.CorrespondingSchema.Namespace == XmlNamespaces.FormatSchema)
             {
                 var typesCollection = new TypesCollection();
                 var type = typesCollection.GetItem(dataTreeNode.CorrespondingSchemaTreeNode);

@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Schema;
 using TelnoVik.GARLENOR.DOM;
+using TelnoVik.GARLENOR.DOM.FastChecker;
 using TelnoVik.GARLENOR.DOM.Helpers;
 
 namespace TelnoVik.GARLENOR.Forms.Ndfl2
@@ -16,7 +17,7 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
     {
         private const string ФиоНеЗаполненоИннНеУказан = "ФИО не заполнено, ИНН не указан.";
 
-        public static CheckResult Check(Stream source)
+        public static FastCheckResult Check(Stream source)
         {
             PropertiesCollection properties = new PropertiesCollection();
             ErrorLog errorLog = new ErrorLog();
@@ -37,8 +38,8 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
             // properties.
             var fileNode       = doc.SelectSingleNode("Файл");
             if(fileNode == null)
-                return new CheckResult(properties,
-                                       new ErrorLog(new List<Error>
+                return new FastCheckResult(properties: properties,
+                                       errorLog: new ErrorLog(new List<Error>
                                            {
                                                ErrorLog.NewError("Отчет", "Файл установленного формат не корректен.")
                                            }));
@@ -83,7 +84,7 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
             if(source.Length > SourceSizeSchemaValidationLimit)
             {
                 doc.Validate((x, args) => errorLog.Add(ErrorLog.NewError(string.Format("Отчет. Строка {0}, позиция {1}", args.Exception.LineNumber, args.Exception.LinePosition), args.Message)));
-                return new CheckResult(properties, errorLog);
+                return new FastCheckResult(errorLog, properties);
             }
 
             var recordCheck = new СвРекв_5_01(schema, fileNode.SelectSingleNode("СвРекв"));
@@ -156,7 +157,7 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
                 errorLog.AddRange(node.ErrorLog);
             }
 
-            return new CheckResult(properties, errorLog);
+            return new FastCheckResult(errorLog, properties);
         }
 
         /// <summary>

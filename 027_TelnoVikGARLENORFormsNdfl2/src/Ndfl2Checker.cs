@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using TelnoVik.GARLENOR.DOM;
+using TelnoVik.GARLENOR.DOM.FastChecker;
 
 namespace TelnoVik.GARLENOR.Forms.Ndfl2
 {
@@ -10,24 +11,24 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
 		/// <summary>
 		/// Loads the stream, then checks the result.
 		/// </summary>
-		public static CheckResult Check(Stream source)
+		public static FastCheckResult Check(Stream source)
 		{
             return Check(new Loader().Load(source));
 		}
 		
-        public static CheckResult Check(Ndfl2LoadResult loadResult)
+        public static FastCheckResult Check(Ndfl2LoadResult loadResult)
 		{
 			// Load errors of level Error stop the check, and only the loader's log is returned.
 			if (loadResult.ErrorLog.CreateGroupByLevelSet()[ErrorLevel.Error].Count > 0)
-                return new CheckResult(loadResult.PropertiesCollection, loadResult.ErrorLog);
+                return new FastCheckResult(loadResult.ErrorLog, loadResult.PropertiesCollection);
 			var dataTree = loadResult.DataTree;
 			// Errors raised between StartErrorLog and StopErrorLog are collected into errorLog.
 			var errorLog = dataTree.StartErrorLog();
 		    // Warns when certificates in one report name different tax agents.
 		    CheckTrinity(dataTree.RootNode);
-		    new Checker().Check(dataTree.RootNode);
+		    new Checker().Check(dataTree.RootNode, Category.Common, true);
 		    dataTree.StopErrorLog(errorLog);
-            return new CheckResult(loadResult.PropertiesCollection, errorLog);
+            return new FastCheckResult(errorLog, loadResult.PropertiesCollection);
 		}
 
 

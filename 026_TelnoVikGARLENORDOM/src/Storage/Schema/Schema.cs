@@ -62,11 +62,11 @@ namespace TelnoVik.GARLENOR.DOM.Storage.Schema
                 // Any namespace not listed here, including null, is treated as the Old layout.
                 switch (Namespace)
                 {
-                    case "http://www.schemas.example/schema/dom/statistics":
+                    case XmlNamespaces.StatisticsSchema:
                         return Version.Statistics;
-                    case "http://www.schemas.example/schema/dom/data":
+                    case XmlNamespaces.DataSchema:
                         return Version.New_Data;
-                    case "http://www.schemas.example/schema/dom/format":
+                    case XmlNamespaces.FormatSchema:
                         return Version.New_Format;
                     default:
                         return Version.Old;
