@@ -1,13 +1,15 @@
 using System;
 using System.IO;
+using System.Xml;
 using TelnoVik.GARLENOR.DOM.Documents.Fns;
 
 namespace TelnoVik.GARLENOR.Forms.Ndfl2
 {
     /// <summary>
     /// What a 2-НДФЛ certificate file says about itself: the id-file parts, the tax agent, the
-    /// reporting year and the number of certificates. The file is read in the 2006 layout (see
-    /// Ndfl2Document2006); a file that breaks its schema gives Ndfl2DocumentException.
+    /// reporting year and the number of certificates. A root with the ИдФайл attribute marks the
+    /// 2006 layout (see Ndfl2Document2006), any other root the 2005 layout (Ndfl2Document2005);
+    /// a file that breaks its layout gives Ndfl2DocumentException. The stream has to be seekable.
     /// </summary>
     public class Ndfl2Document
     {
@@ -23,7 +25,9 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
 
         public Ndfl2Document(Stream source)
         {
-            Ndfl2Document document = new Ndfl2Document2006(source);
+            var is2006Layout = Is2006Layout(source);
+            source.Seek(0, SeekOrigin.Begin);
+            Ndfl2Document document = is2006Layout ? (Ndfl2Document)new Ndfl2Document2006(source) : new Ndfl2Document2005(source);
             corporatePerson = document.corporatePerson;
             naturalPerson = document.naturalPerson;
             idFile = document.idFile;
@@ -74,6 +78,20 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
                                       ? corporatePerson.Inn + corporatePerson.Kpp
                                       : naturalPerson != null ? naturalPerson.Inn : null;
                 return !string.Equals(parts[3], agentInnKpp, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        private static bool Is2006Layout(Stream source)
+        {
+            try
+            {
+                var reader = XmlReader.Create(source, new XmlReaderSettings {XmlResolver = null, ProhibitDtd = false});
+                reader.MoveToContent();
+                return reader.GetAttribute("ИдФайл") != null;
+            }
+            catch (XmlException exception)
+            {
+                throw new Ndfl2DocumentException(exception.Message, exception);
             }
         }
 
