@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using TelnoVik.GARLENOR.DOM.Configuration;
+using Xunit;
+
+namespace TelnoVik.GARLENOR.DOM.Tests
+{
+    public class DomJobsTests
+    {
+        public DomJobsTests()
+        {
+            // No reference database: the types check formats only.
+            DomCustomConfiguration.Initialize(new Dictionary<string, Func<string>>
+                {
+                    {"Database.System.ConnectionString", () => ""},
+                    {"Database.Regusers.ConnectionString", () => ""},
+                });
+        }
+
+        [Fact]
+        public void IonRequestIsLoadedCheckedAndSaved()
+        {
+            var formData = new XmlDocument();
+            formData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ion-form.xml"));
+
+            var dataTree = new IONLoader(formData.DocumentElement, new Dictionary<string, string>()).GetDataTree(new Settings());
+            var root = dataTree.RootNode;
+            Assert.Equal("2", root.GetSingleNode("ИнфЧаст/ТребУслуг/УслВыбПолУсл").Value);
+            Assert.Single(root.GetNodeList("ИнфЧаст/ТребУслуг/*"));
+            Assert.Null(root.GetSingleNode("СлЧаст/ОтпрФайл/ИдОтпр/ФЛ"));
+            Assert.Equal(2, root.GetNodeList("ИнфЧаст/СвНал").Count);
+
+            var errorLog = dataTree.StartErrorLog();
+            new Checker().Check(root, Category.Common, true);
+            dataTree.StopErrorLog(errorLog);
+            // Only the ten-digit ОКАТО of the second tax is wrong.
+            Assert.Equal(new[] {"Значение кода ОКАТО 4528655500 не соответствует формату (11 цифр)"}, errorLog.Select(e => e.Description).ToArray());
+
+            var properties = new IONPropertiesCollector().GetProperties(root);
+            Assert.Equal("7701234567", properties.INN);
+            Assert.Equal("ИОН запрос за 2006 год", properties.AccountDescription);
+
+            var saved = new MemoryStream();
+            new IONSaver().Save(root, saved);
+            var request = new IONRequestProperties(saved.ToArray(), "request.xml");
+            Assert.Equal("NP_NO_7701_7701234567770101001_31012007_12345.xml", request.OriginalFileName);
+            Assert.Equal(RequestType.СправкаОСостоянииРасчетов, request.RequestType);
+        }
+    }
+}
