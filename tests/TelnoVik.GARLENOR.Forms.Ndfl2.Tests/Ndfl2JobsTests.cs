@@ -86,5 +86,23 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2.Tests
             Assert.Equal("2600", certificate.GetSingleNode("СГДНалПер/НИОблСумм").Value);
             Assert.Empty(Ndfl2Checker.Check(loadResult).ErrorLog);
         }
+
+        [Fact]
+        public void Ndfl2File501IsCheckedAndAMistakeReported()
+        {
+            var good = Checker_5_01.Check(Open("5.01.xml"));
+            Assert.Empty(good.ErrorLog);
+            Assert.Equal("7701234567", good.Properties.INN);
+            Assert.Equal("7701", good.Properties.IDPol);
+
+            var bad = Checker_5_01.Check(Open("5.01-bad-total.xml"));
+            var error = Assert.Single(bad.ErrorLog);
+            Assert.Equal(ErrorLevel.Error, error.Level);
+            Assert.Contains("Общая сумма дохода", error.Description);
+
+            // A value the 5.01 schema forbids.
+            var badDate = Checker_5_01.Check(Open("5.01-bad-date.xml"));
+            Assert.Contains(badDate.ErrorLog, e => e.Level == ErrorLevel.Error && e.Description.Contains("ДатаРожд"));
+        }
     }
 }
