@@ -49,5 +49,16 @@ namespace TelnoVik.GARLENOR.DOM.Tests
             Assert.Equal("NP_NO_7701_7701234567770101001_31012007_12345.xml", request.OriginalFileName);
             Assert.Equal(RequestType.СправкаОСостоянииРасчетов, request.RequestType);
         }
+
+        [Fact]
+        public void SchemaTypesStartWithTheBuiltInOnes()
+        {
+            var schema = new XmlDocument();
+            schema.LoadXml("<schema><types_base/></schema>");
+            var typesBase = new TypesBase(new Storage.Schema.Schema(schema.DocumentElement, "form").RootNode.GetSingleNode("types_base"));
+
+            Assert.True(typesBase.GetType("date").Check("28.02.2006").Succeeded);
+            Assert.False(typesBase.GetType("date").Check("31.02.2006").Succeeded);
+        }
     }
 }
