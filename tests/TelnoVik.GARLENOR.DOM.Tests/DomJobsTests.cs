@@ -60,5 +60,21 @@ namespace TelnoVik.GARLENOR.DOM.Tests
             Assert.True(typesBase.GetType("date").Check("28.02.2006").Succeeded);
             Assert.False(typesBase.GetType("date").Check("31.02.2006").Succeeded);
         }
+
+        [Fact]
+        public void PfrDocumentIsRead()
+        {
+            Documents.PFR.PFRDocument document;
+            using (var content = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "szv-m.xml")))
+                document = new Documents.PFR.PfrDocumentFactory(content).GetPfrDocument();
+
+            Assert.Equal("СЗВ-М", document.FormName);
+            Assert.Equal("087-001-012345", document.PFRRegistrationNumber);
+            Assert.Equal("ООО Ромашка", document.EmployerName);
+            Assert.Equal("Исходная", document.FormType);
+            Assert.Equal(new DateTime(2017, 2, 1), document.ReportingPeriod.Begin);
+            Assert.Equal(new DateTime(2017, 2, 28), document.ReportingPeriod.End);
+            Assert.Equal("ПФР_087-001-012345_087001_СЗВ-М_20170305_3f2504e0-4f89-11d3-9a0c-0305e82c3301.XML", document.FileName);
+        }
     }
 }
