@@ -16,6 +16,8 @@ namespace TelnoVik.GARLENOR.DOM.Types.System
 			types.Add("string", typeof (StringType));
 			types.Add("decimal", typeof (DecimalType));
 			types.Add("guid", typeof (GuidType));
+			types.Add("date", typeof (DateType));
+			types.Add("dictionary", typeof (DictionaryType));
 			types.Add("ИННФЛ", typeof (InnflType));
 			types.Add("ИННЮЛ", typeof (InnulType));
 			types.Add("КПП", typeof (KppType));
