@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Kontur.FormsClassification.Core;
 using Kontur.FormsClassification.Resolver.FileReaders;
 using Kontur.FormsClassification.Setup;
 using Vostok.Logging.Abstractions;

@@ -37,7 +37,7 @@ namespace Kontur.FormsClassification.Core
 				lock (lockObject)
 				{
 					if (initialized)
-						return snapshot;
+						return this.snapshot;
 
 					resourceProvider.Init();
 					var resourcesIdentified = resourceProvider.GetResources();

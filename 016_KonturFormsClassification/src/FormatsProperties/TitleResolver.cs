@@ -7,7 +7,6 @@ using System.Xml;
 using Kontur.FormsClassification.Core;
 using Kontur.FormsClassification.Core.Exceptions;
 using Kontur.FormsClassification.Core.Periods;
-using Kontur.FormsClassification.FormatsProperties.Core;
 using Kontur.FormsClassification.Resolver;
 using Kontur.FormsClassification.Tools;
 using Kontur.FormsClassification.Trash;
@@ -70,7 +69,7 @@ namespace Kontur.FormsClassification.FormatsProperties
 
 				// A form whose description has period NONE accepts any period; otherwise its
 				// period flags must overlap the instance's.
-				if (formTitleDescription.Period != PeriodsEnum.NONE
+				if (formTitleDescription.Period != PeriodsEnum.NullPeriod
 					&& (formTitleDescription.Period & titleInstance.Period) == 0)
 					continue;
 
@@ -428,9 +427,9 @@ namespace Kontur.FormsClassification.FormatsProperties
 				return false;
 
 			var prevPeriod = period;
-			// Only the Uniterimness and Special modifiers are carried into the previous period;
-			// the rest are dropped.
-			var prevPeriodModifiers = periodModifiers & (PeriodModifiersEnum.Uniterimness | PeriodModifiersEnum.Special);
+			// Only the lasting modifiers (Cumulative and ConsolidatedGroup) are carried into the
+			// previous period; the one-off ones (reorganization, liquidation ...) are dropped.
+			var prevPeriodModifiers = periodModifiers & (PeriodModifiersEnum.Cumulative | PeriodModifiersEnum.ConsolidatedGroup);
 			// Steps back one period with wrap-around, e.g. quarter 1 with div 4 gives (1+4-2)%4+1
 			// = 4, and quarter 3 gives 2.
 			var prevPeriodNumber = (periodNumber + div - 2) % div + 1;

@@ -451,7 +451,7 @@ namespace Kontur.FormsClassification.Tools
         internal static PeriodModifiersEnum GetPeriodModifiers(this Form form)
         {
             var periods = form.Properties["period-modifiers"] ?? "0";
-            return EnumParser.TryParseEnum<PeriodModifiersEnum>(periods, out var periodModifiers)
+            return EnumParser.TryParseEnum<PeriodModifiersEnum>(periods, out var periodModifiers, 2)
                 ? periodModifiers
                 : default(PeriodModifiersEnum);
         }
@@ -459,7 +459,7 @@ namespace Kontur.FormsClassification.Tools
         internal static PeriodsEnum GetPeriods(this Form form)
         {
             var periods = form.Properties["periods"];
-            if (EnumParser.TryParseEnum<PeriodsEnum>(periods, out var periodsEnum))
+            if (EnumParser.TryParseEnum<PeriodsEnum>(periods, out var periodsEnum, 2))
                 return periodsEnum;
             
             return PeriodsEnum.NullPeriod;

@@ -52,7 +52,7 @@ namespace Kontur.FormsClassification.Tools
         /// <summary>
         /// Выделяет инвормацию о группе из кода формы.
         /// </summary>
-        public static int GetGroupId(int id)
+        public static int GetGroupId(this int id)
         {
             CheckFormatId(id);
             return (id / FormatDim) / VariantDim;
@@ -61,7 +61,7 @@ namespace Kontur.FormsClassification.Tools
         /// <summary>
         /// Выделяет инвормацию о формате из кода формы.
         /// </summary>
-        public static int GetFormatId(int id)
+        public static int GetFormatId(this int id)
         {
             CheckFormatId(id);
             return (id / VariantDim) % FormatDim;
@@ -70,7 +70,7 @@ namespace Kontur.FormsClassification.Tools
         /// <summary>
         /// Выделяет инвормацию о варианте из кода формы.
         /// </summary>
-        public static int GetVariantId(int id)
+        public static int GetVariantId(this int id)
         {
             CheckId(id);
             return id % VariantDim;
@@ -156,7 +156,7 @@ namespace Kontur.FormsClassification.Tools
         /// Вычислить код группы и формата формы по ее коду.
         /// </summary>
         /// <param name="gfv">Код формы.</param>
-        public static int GetGF(int gfv) { return (gfv / VariantDim) * VariantDim; }
+        public static int GetGF(this int gfv) { return (gfv / VariantDim) * VariantDim; }
         
         /// <summary>
         /// Вычислить код группы формы по ее коду.
