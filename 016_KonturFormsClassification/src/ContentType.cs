@@ -8,6 +8,10 @@ namespace Kontur.FormsClassification
     {
         Xml = 0,
         Plain866 = 1,
-        Unknown = 2
+        Unknown = 2,
+        /// <summary>
+        /// The form itself gives the tax office (MRI) code.
+        /// </summary>
+        Parametrised = 3
     }
 }

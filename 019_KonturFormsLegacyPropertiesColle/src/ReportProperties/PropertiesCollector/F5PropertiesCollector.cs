@@ -263,10 +263,10 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
                     reader.Read(GetBeginPeriodPath()), reader.Read(GetEndPeriodPath()));
             }
 
-            var knd = classificationSnapshot.ClassificationTrash.GetContentType(gfv) == ContentType.XmlPrimary;
+            var knd = classificationSnapshot.ClassificationTrash.GetContentType(gfv) == ContentType.Parametrised;
 
             // Stored as "true" or "false" in lower case, depending on whether the content type is
-            // XmlPrimary.
+            // Parametrised.
             AddProperty("mriCodeProvidedByForm", knd.ToString().ToLower());
 
             AddProperty("naimDocUpPred", reader.Read("Подписант/СвПред@НаимДок"));

@@ -3,6 +3,7 @@ using Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.DataLoad;
 using Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProperties.PropertiesCollector.Helpers;
 using Kontur.FormsClassification;
 using Kontur.FormsClassification.Core;
+using FormatsProperties = Kontur.FormsClassification.FormatsProperties;
 
 namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProperties.PropertiesCollector
 {
@@ -99,8 +100,8 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			int year;
 			classificationSnapshot.PeriodCodesHelper.ParsePeriodsString(periodCode, out pe,out pm, out year);
 			// Period modifiers are bit flags. Either liquidation flag being set is enough.
-			isLikvidation = FormatsProperties.PeriodModifiersEnum.LIKV == (pm & FormatsProperties.PeriodModifiersEnum.LIKV) ||
-			                FormatsProperties.PeriodModifiersEnum.LIQD == (pm & FormatsProperties.PeriodModifiersEnum.LIQD);
+			isLikvidation = FormatsProperties.PeriodModifiersEnum.LastPeriodForLikvidation == (pm & FormatsProperties.PeriodModifiersEnum.LastPeriodForLikvidation) ||
+			                FormatsProperties.PeriodModifiersEnum.LastPeriodForLikvidation == (pm & FormatsProperties.PeriodModifiersEnum.LastPeriodForLikvidation);
 			AddProperty("IsLikvidation", isLikvidation ? "true" : "false");
 
 			// Depends on prPodp having been added above. Keep this after that line.

@@ -11,7 +11,6 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
     using Kontur.FormsClassification.Core;
     using Kontur.FormsClassification.Trash;
     using Kontur.FormsClassification.Tools;
-    using TelnoVik.Forms.PropertiesCollector.SummingRequisiteProcessing;
 
     /// <summary>
     /// Collects value added tax report properties on top of the shared XML pass, then adds payment

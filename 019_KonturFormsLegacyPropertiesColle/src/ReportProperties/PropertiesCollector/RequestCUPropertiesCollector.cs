@@ -27,8 +27,8 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			AddProperty("fioPodp", reader.ReadFio("Подписант/ФИО", " "));
 			AddProperty("prPodp", reader.Read("ПрПодп"));
 			// Written as lower-case "true" or "false". It is true only when this version's content
-			// type is KontragentState.
-			var value = classificationSnapshot.ClassificationTrash.GetContentType(gfv) == ContentType.KontragentState;
+			// type is Parametrised.
+			var value = classificationSnapshot.ClassificationTrash.GetContentType(gfv) == ContentType.Parametrised;
 			AddProperty("mriCodeProvidedByForm", value.ToString().ToLower());
 		}
 

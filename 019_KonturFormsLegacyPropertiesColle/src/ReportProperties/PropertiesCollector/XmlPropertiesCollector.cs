@@ -163,9 +163,9 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
             }
             else
             {
-                // Period is a flag set, so IsCustom is tested by mask and may be combined with
+                // Period is a flag set, so OtherPeriods is tested by mask and may be combined with
                 // other flags.
-                if ((titleDescription.Period & Kontur.FormsClassification.FormatsProperties.PeriodType.IsCustom) == Kontur.FormsClassification.FormatsProperties.PeriodType.IsCustom)
+                if ((titleDescription.Period & Kontur.FormsClassification.FormatsProperties.PeriodsEnum.OtherPeriods) == Kontur.FormsClassification.FormatsProperties.PeriodsEnum.OtherPeriods)
                 {
                     periodDescription = descriptionPeriodHelper.GetPeriodDescription(gfv, customPeriodBegin, customPeriodEnd);
                 }
@@ -205,7 +205,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
         {
             // "Doc/Period/@Code" gives "Period@Code", "Doc/Period/Code" gives "Code", and a
             // one-segment path is returned as is.
-            var nodes = (classificationSnapshot.FormatProperties.GetPropertyPath(gfv, Kontur.FormsClassification.FormatsProperties.PropertyEnum.PeriodCode) ?? String.Empty).Split('/');
+            var nodes = (classificationSnapshot.FormatProperties.GetPropertyPath(gfv, Kontur.FormsClassification.FormatsProperties.PropertyEnum.Period) ?? String.Empty).Split('/');
             if (nodes.IsEmpty())
                 return null;
             var lastNode = nodes.LastOrDefault() ?? String.Empty;

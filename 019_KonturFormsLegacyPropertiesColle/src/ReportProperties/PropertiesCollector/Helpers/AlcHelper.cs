@@ -7,11 +7,11 @@ using Kontur.FormsClassification.Core;
 
 namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProperties.PropertiesCollector.Helpers
 {
-	internal class AlcHelper : Helper
+	internal class AlcHelper : FnsHelper
 	{
 	    private readonly IClassificationSnapshot classificationSnapshot;
 
-	    public AlcHelper(IClassificationSnapshot classificationSnapshot)
+	    public AlcHelper(IClassificationSnapshot classificationSnapshot) : base(classificationSnapshot)
         {
 	        this.classificationSnapshot = classificationSnapshot;
 	    }

@@ -8,11 +8,11 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
     /// <summary>
     /// Period and file-name rules for alcohol-market declarations, with quarters coded 3/6/9/0.
     /// </summary>
-    internal class RarHelper : Helper
+    internal class RarHelper : FnsHelper
     {
         private readonly IClassificationSnapshot classificationSnapshot;
 
-        public RarHelper(IClassificationSnapshot classificationSnapshot)
+        public RarHelper(IClassificationSnapshot classificationSnapshot) : base(classificationSnapshot)
         {
             this.classificationSnapshot = classificationSnapshot;
         }
