@@ -56,8 +56,7 @@ namespace Kontur.Forms.PropertiesCollector.BL.Trash
             {
                 case LegacyPresentationType.Fuf:
                     return PresentationType.Fuf;
-                // Legacy Inner corresponds to InnerFuf.
-                case LegacyPresentationType.Inner:
+                case LegacyPresentationType.InnerFuf:
                     return PresentationType.InnerFuf;
                 default:
                     throw new System.InvalidOperationException($"Unknown value: {nameof(type)} = {type}");
