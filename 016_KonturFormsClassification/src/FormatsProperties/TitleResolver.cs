@@ -67,7 +67,7 @@ namespace Kontur.FormsClassification.FormatsProperties
 			{
 				var formTitleDescription = GetFormTitleDescription(gfv);
 
-				// A form whose description has period NONE accepts any period; otherwise its
+				// A form whose description has no period (NullPeriod) accepts any period; otherwise its
 				// period flags must overlap the instance's.
 				if (formTitleDescription.Period != PeriodsEnum.NullPeriod
 					&& (formTitleDescription.Period & titleInstance.Period) == 0)

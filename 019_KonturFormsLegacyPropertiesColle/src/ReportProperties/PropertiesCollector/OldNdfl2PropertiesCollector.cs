@@ -6,7 +6,6 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
     using Kontur.FormsClassification;
     using Kontur.FormsClassification.Core;
     using TelnoVik.GARLENOR.Forms.Ndfl2;
-    using TelnoVik.GARLENOR.Forms.Ndfl2.Helpers;
 
     /// <summary>
     /// Reads older personal income tax statements through the document model rather than the
