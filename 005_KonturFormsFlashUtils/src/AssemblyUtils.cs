@@ -1,4 +1,4 @@
-using Lokad.ILPack;
+using System.Reflection.Emit;
 using System.Reflection;
 
 namespace Kontur.Forms.Flash.Utils
@@ -6,12 +6,12 @@ namespace Kontur.Forms.Flash.Utils
     public static class AssemblyUtils
     {
         /// <summary>
-        /// Writes the in-memory assembly to path through Lokad.ILPack's AssemblyGenerator.
+        /// Writes the in-memory assembly through AssemblyBuilder.Save; path is a file name in the
+        /// directory the builder was defined with (RunAndSave access).
         /// </summary>
         public static void Save(Assembly assembly, string path)
         {
-            var generator = new AssemblyGenerator();
-            generator.GenerateAssembly(assembly, path);
+            ((AssemblyBuilder)assembly).Save(path);
         }
     }
 }
