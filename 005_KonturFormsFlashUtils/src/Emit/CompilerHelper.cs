@@ -19,7 +19,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// Rebuilds the constant through decimal(int lo, int mid, int hi, bool isNegative, byte
 		/// scale). bits[3] holds the sign in bit 31 and the scale in bits 16–23.
 		/// </summary>
-		public static void LoadDecimal(GroboIL il, decimal value)
+		public static void LoadDecimal(this GroboIL il, decimal value)
 		{
 			var bits = decimal.GetBits(value);
 			// The arithmetic shift gives -1 for negative values; a nonzero int loads as true for
@@ -43,7 +43,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			il.Ldc_I4(value ? 1 : 0);
 		}
 
-		public static void LoadNullableDecimal(GroboIL il, decimal value)
+		public static void LoadNullableDecimal(this GroboIL il, decimal value)
 		{
 			LoadDecimal(il, value);
 			ConvertCompilerHelper.ConvertType(il, typeof(decimal), typeof(decimal?));
@@ -55,7 +55,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			ConvertCompilerHelper.ConvertType(il, typeof(bool), typeof(bool?));
 		}
 
-		public static void LoadNull(GroboIL il, Type nullableType)
+		public static void LoadNull(this GroboIL il, Type nullableType)
 		{
 			// Value types, nullable included, have no ldnull form, so a zeroed local is used:
 			// default(T) or a Nullable with no value.
@@ -113,7 +113,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// Leaves an address on the stack. For a nullable type it is the address of a local holding
 		/// the value or its default.
 		/// </summary>
-		public static void LoadRefValueOrDefault(GroboIL il, Type type)
+		public static void LoadRefValueOrDefault(this GroboIL il, Type type)
 		{
 			if (Nullable.GetUnderlyingType(type) == null)
 				LoadRefIfValueType(il, type);
@@ -130,7 +130,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// Returns the type left on the stack. Strings pass through StringValueOrEmpty, nullables
 		/// are unwrapped, and other types are left as they are.
 		/// </summary>
-		public static Type LoadValueOrDefault(GroboIL il, Type type)
+		public static Type LoadValueOrDefault(this GroboIL il, Type type)
 		{
 			var underlyingType = Nullable.GetUnderlyingType(type);
 			if (underlyingType == null)
@@ -152,12 +152,12 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			il.Call(typeof(LazyCoderMethods).GetMethod("GetValueOrDefault").MakeGenericMethod(Nullable.GetUnderlyingType(type)));
 		}
 
-		public static void IsNotNull(GroboIL il, GroboIL.Local localValue)
+		public static void IsNotNull(this GroboIL il, GroboIL.Local localValue)
 		{
 			IsNotNull(il, localValue.Type, localValue);
 		}
 
-		public static void IsNotNull(GroboIL il, Type type, GroboIL.Local localValue)
+		public static void IsNotNull(this GroboIL il, Type type, GroboIL.Local localValue)
 		{
 			il.Ldloc(localValue);
 			IsNotNull(il, type);
@@ -184,7 +184,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// Consumes the value on top of the stack and pushes 1 or 0. A non-nullable struct is
 		/// popped and counts as present.
 		/// </summary>
-		public static void IsNotNull(GroboIL il, Type type)
+		public static void IsNotNull(this GroboIL il, Type type)
 		{
 			if (Nullable.GetUnderlyingType(type) != null)
 				il.Call(typeof(LazyCoderMethods).GetMethod("HasValue").MakeGenericMethod(Nullable.GetUnderlyingType(type)));
@@ -200,7 +200,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 					() => il.Ldc_I4(0));
 		}
 
-		public static void IsNull(GroboIL il, Type type)
+		public static void IsNull(this GroboIL il, Type type)
 		{
 			IsNotNull(il, type);
 			EmitNot(il);
@@ -209,19 +209,19 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// <summary>
 		/// Compares with 0, so it inverts only 0/1 booleans.
 		/// </summary>
-		public static void EmitNot(GroboIL il)
+		public static void EmitNot(this GroboIL il)
 		{
 			il.Ldc_I4(0);
 			il.Ceq();
 		}
 
-		public static void EmitIncrement(GroboIL il)
+		public static void EmitIncrement(this GroboIL il)
 		{
 			il.Ldc_I4(1);
 			il.Add();
 		}
 
-		public static void EmitIncrement(GroboIL il, GroboIL.Local local)
+		public static void EmitIncrement(this GroboIL il, GroboIL.Local local)
 		{
 			il.Ldloc(local);
 			il.Ldc_I4(1);
@@ -233,7 +233,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// The else label is defined before the condition is emitted. The two branches must leave
 		/// the same stack shape for the IL to verify.
 		/// </summary>
-		public static void EmitIfThenElse(GroboIL il, Action @if, Action then, Action @else)
+		public static void EmitIfThenElse(this GroboIL il, Action @if, Action then, Action @else)
 		{
 			var elseLabel = il.DefineLabel("elseLabel");
 			var endLabel = il.DefineLabel("endLabel");
@@ -251,7 +251,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			il.MarkLabel(endLabel);
 		}
 
-		public static void EmitIfThenElse(GroboIL il, Action<GroboIL> @if, Action<GroboIL> then, Action<GroboIL> @else)
+		public static void EmitIfThenElse(this GroboIL il, Action<GroboIL> @if, Action<GroboIL> then, Action<GroboIL> @else)
 		{
 			var elseLabel = il.DefineLabel("elseLabel");
 			var endLabel = il.DefineLabel("endLabel");
@@ -277,7 +277,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			il.Call(typeof(Console).GetMethod("WriteLine", new[] { typeof(string) }));
 		}
 
-		public static void EmitIfThen(GroboIL il, Action @if, Action then)
+		public static void EmitIfThen(this GroboIL il, Action @if, Action then)
 		{
 			@if();
 			var endLabel = il.DefineLabel("endLabel");
@@ -286,7 +286,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 			il.MarkLabel(endLabel);
 		}
 
-		public static void EmitIfThen(GroboIL il, Action<GroboIL> @if, Action<GroboIL> then)
+		public static void EmitIfThen(this GroboIL il, Action<GroboIL> @if, Action<GroboIL> then)
 		{
 			@if(il);
 			var endLabel = il.DefineLabel("endLabel");
@@ -299,7 +299,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
 		/// Pushes true and ANDs in each method's result, with argument 0 as the instance. An empty
 		/// list gives true.
 		/// </summary>
-		public static void EmitMethodAnds(GroboIL il, List<System.Reflection.MethodInfo> methods)
+		public static void EmitMethodAnds(this GroboIL il, List<System.Reflection.MethodInfo> methods)
 		{
 			il.Ldc_I4(1);
 			foreach (var method in methods)
@@ -526,7 +526,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
                    throw new InvalidOperationException($"Не удалось найти поле или свойство '{memberName}' у типа {sourceType}");
         }
 
-        public static Type EmitGetFieldOrProperty(GroboIL il, Type sourceType, string memberName)
+        public static Type EmitGetFieldOrProperty(this GroboIL il, Type sourceType, string memberName)
         {
             var fieldInfo = sourceType.GetField(memberName);
 

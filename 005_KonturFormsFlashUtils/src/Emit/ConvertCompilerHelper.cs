@@ -31,7 +31,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
         /// Expects a value of inputType on the stack and leaves a value of outputType. Identical
         /// types emit nothing.
         /// </summary>
-        public static void ConvertType(GroboIL il, Type inputType, Type outputType)
+        public static void ConvertType(this GroboIL il, Type inputType, Type outputType)
         {
             if (inputType == outputType)
             {
@@ -284,7 +284,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
         /// Only decimal and DateTime are wrapped. Other types stay unchanged and are returned as
         /// they are.
         /// </summary>
-        public static Type ConvertToNullable(GroboIL il, Type srcType)
+        public static Type ConvertToNullable(this GroboIL il, Type srcType)
         {
             if (Nullable.GetUnderlyingType(srcType) != null)
             {
@@ -306,7 +306,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
         /// <summary>
         /// int is widened straight to decimal?. Every other type goes through ConvertToNullable.
         /// </summary>
-        public static Type ConvertToSystemType(GroboIL il, Type srcType)
+        public static Type ConvertToSystemType(this GroboIL il, Type srcType)
         {
             if (srcType == typeof (int))
             {

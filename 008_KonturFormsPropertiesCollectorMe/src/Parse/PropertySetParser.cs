@@ -95,8 +95,8 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse
                 .Select(variable => mixVariableInfoParser.Parse(variable, aggrFuncParser.GetAggrFuncs(xml, variable)))
                 .ForEach(valueTuple =>
                 {
-                    rawVariableInfos.AddRange(valueTuple.RawVariableInfos);
-                    variableInfos.Add(valueTuple.MixVariableInfo);
+                    rawVariableInfos.AddRange(valueTuple.auxVariables);
+                    variableInfos.Add(valueTuple.variableInfo);
                 });
             
             // Function calls come both from the document and from those attached to raw variables.

@@ -11,6 +11,7 @@ using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters.Dto;
 using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Suppliers;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
+using OperationResult = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.OperationResult;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
 using Kontur.Forms.PropertiesCollector.Mechanics.Parse.AuxiliaryParsers;
 using Kontur.Forms.PropertiesCollector.Common;

@@ -74,7 +74,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Auxiliary
             il.MarkLabel(defaultLabel);
         }
 
-        public static void EmitIfs(GroboIL il, string[] acceptedValues, Action<GroboIL, int, string> caseEmitter)
+        public static void EmitIfs(this GroboIL il, string[] acceptedValues, Action<GroboIL, int, string> caseEmitter)
         {
             var defaultLabel = il.DefineLabel("default");
             // One value compares the string on the stack directly, with no local needed.

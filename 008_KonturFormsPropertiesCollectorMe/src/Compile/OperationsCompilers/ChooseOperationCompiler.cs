@@ -6,7 +6,6 @@ using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Auxiliary;
 using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Suppliers;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
-using Kontur.Forms.PropertiesCollector.Mechanics.Utils;
 
 using OperationResult = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.OperationResult;
 

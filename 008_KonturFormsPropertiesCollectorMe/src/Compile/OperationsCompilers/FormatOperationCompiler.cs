@@ -8,6 +8,7 @@ using Kontur.Forms.Flash.Utils.Emit;
 using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Auxiliary;
 using Kontur.Forms.PropertiesCollector.Mechanics.Compile.Suppliers;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
+using OperationResult = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.OperationResult;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.OperationsCompilers

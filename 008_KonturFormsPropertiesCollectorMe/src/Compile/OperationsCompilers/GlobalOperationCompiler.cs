@@ -6,6 +6,7 @@ using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
 
 using Kontur.Forms.Flash.Utils.Emit;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
+using OperationResult = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.OperationResult;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.OperationsCompilers
 {

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.FileParsers;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.PropertyExpressionParsers;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary
 {

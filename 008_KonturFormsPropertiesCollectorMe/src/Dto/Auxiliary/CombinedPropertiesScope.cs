@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GrEmit;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.FileParsers;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.PropertyExpressionParsers;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary
 {

@@ -16,5 +16,6 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary
         PropertyCollectingMode Mode { get; }
         string Match { get; }
         bool AllowNull { get; }
+        IEnumerable<string> GetDirectlyUsedVariables(IPropertySet propertySet);
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Kontur.Forms.PropertiesCollector.Mechanics.Parse;
 using Kontur.Forms.PropertiesCollector.Mechanics.Parse.AuxiliaryParsers;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary
@@ -39,9 +38,9 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary
         public Dictionary<string, FilterInfo> PathPrefixToFilterInfo { get; }
         public bool FromFilter { get; }
         /// <summary>
-        /// Each entry pairs a path prefix with a path.
+        /// Each entry pairs an aggregate function with the match prefix it is computed under.
         /// </summary>
-        public List<(string pathPrefix, string path)> AggrFuncs { get; }
+        public List<(string aggrFunc, string match)> AggrFuncs { get; }
         public List<IFunctionInfo> FunctionCallInfos { get; }
         public IOperation RootOperation { get; }
         public ValueType Type { get; }

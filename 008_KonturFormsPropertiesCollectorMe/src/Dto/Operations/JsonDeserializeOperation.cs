@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
-using Interoperability.Json;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations

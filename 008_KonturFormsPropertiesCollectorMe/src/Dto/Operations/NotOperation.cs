@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GrEmit;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Kontur.Forms.PropertiesCollector.Executor.Functions;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations

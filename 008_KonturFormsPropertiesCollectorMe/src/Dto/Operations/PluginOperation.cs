@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GrEmit;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations
 {

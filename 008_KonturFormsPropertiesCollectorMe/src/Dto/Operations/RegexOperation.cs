@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 using GrEmit;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;
 

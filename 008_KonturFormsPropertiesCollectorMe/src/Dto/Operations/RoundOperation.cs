@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GrEmit;
-using Interoperability.Json;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
-using Kontur.Forms.PropertiesCollector.Mechanics.Parse.InstructionParsers;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations

@@ -19,7 +19,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse.AuxiliaryParsers
 		/// Lists each aggregate function and its match that uses of the variable need; a variable
 		/// without a match attribute gets an empty list.
 		/// </summary>
-		public List<(string func, string match)> GetAggrFuncs(XDocument xml, XElement variable)
+		public List<(string aggrFunc, string match)> GetAggrFuncs(XDocument xml, XElement variable)
 		{
 			var name = variable.Attribute("name").Value;
 			var definitionMatch = variable.Attribute("match")?.Value;

@@ -81,7 +81,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse.AuxiliaryParsers
                     var info = propertyInfoParser.Parse(branchElement);
                     // A property whose match ends in '*' is forced to Cooldown, so only root-match
                     // properties can appear inside a 'choose'.
-                    if (info.Mode != PropertyCollectingMode.Once)
+                    if (info.Mode != PropertyCollectingMode.Gg)
                         throw new InvalidOperationException($"Внутри 'choose' нельзя использовать свойства в режиме: {info.Mode}");
 
                     properties.Add(info);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary;
 using Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations;
+using OperationResult = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Operations.OperationResult;
 using Kontur.Forms.PropertiesCollector.Mechanics.Parse.AuxiliaryParsers;
 using Kontur.Forms.Interoperability;
 using ValueType = Kontur.Forms.PropertiesCollector.Mechanics.Dto.Auxiliary.ValueType;

@@ -15,8 +15,8 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters.Dto
         }
 
         public List<FieldsContainer> FieldsContainers { get; } = new List<FieldsContainer>();
-        public List<(FieldInfo, string)> FieldsForClear { get; } = new List<(FieldInfo, string)>();
-        public List<(FieldInfo, decimal?)> FieldDefaults { get; } = new List<(FieldInfo, decimal?)>();
+        public List<(FieldInfo FieldInfo, string Path)> FieldsForClear { get; } = new List<(FieldInfo, string)>();
+        public List<(FieldInfo FieldInfo, decimal? DefaultValue)> FieldDefaults { get; } = new List<(FieldInfo, decimal?)>();
         public List<FieldInfo> IndexFieldInfos = new List<FieldInfo>();
         public string PathPrefix { get; }
         public string ClearMethodName => "Clear_" + PathPrefix;

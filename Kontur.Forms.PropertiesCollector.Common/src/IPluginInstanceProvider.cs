@@ -1,0 +1,7 @@
+namespace Kontur.Forms.PropertiesCollector.Common
+{
+    public interface IPluginInstanceProvider
+    {
+        T Get<T>();
+    }
+}
