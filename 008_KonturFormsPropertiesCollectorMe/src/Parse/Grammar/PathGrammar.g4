@@ -3,11 +3,11 @@
 // collation; a path ends on an element, "@attribute", InnerText or Index.
 grammar PathGrammar;
 
-path : '/' token (path | '/'? endToken)? ;
+path : '/' token ('/'? endToken | path)? ;
 token : multipleElement | element ;
 star : '*' ;
 multipleElement : element filter? collation? '/' star ;
-root : '@' ;
+root : '@' | ;
 element : root | elName ;
 attrName : SimpleChars ;
 elName : SimpleChars ;
