@@ -21,7 +21,11 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
                     <variable name='inn' match='/@/Документ/СвНП' select='@ИНН'/>
                     <variable name='knd' match='/@/Документ' select='@КНД'/>
                     <property name='INN' match='/'><var name='inn'/></property>
+                    <variable name='sum' match='/@/Документ/Сумма/*' select='@Знач'/>
                     <property name='KND' match='/'><var name='knd'/></property>
+                    <variable name='big' match='/@/Документ/Сумма[@Знач &gt; 12]/*' select='@Знач'/>
+                    <property name='Total' match='/'><var name='sum' aggrFunc='sum'/></property>
+                    <property name='Big' match='/'><var name='big' aggrFunc='sum'/></property>
                   </rules>");
 
             var collector = XmlPropertiesCollector.Create(rules);
@@ -30,6 +34,8 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
 
             Assert.Equal("7700000000", properties["INN"]);
             Assert.Equal("1151001", properties["KND"]);
+            Assert.Equal("25.5", properties["Total"]);
+            Assert.Equal("15.5", properties["Big"]);
         }
     }
 }
