@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Kontur.Forms.PropertiesCollector.Mechanics;
+using Kontur.Forms.PropertiesCollector.Mechanics.Union;
 using Xunit;
 
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
@@ -36,6 +37,24 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
             Assert.Equal("1151001", properties["KND"]);
             Assert.Equal("25.5", properties["Total"]);
             Assert.Equal("15.5", properties["Big"]);
+        }
+
+        [Fact]
+        public void Create_UnitsTwoRuleDocuments()
+        {
+            var first = XDocument.Parse(
+                @"<math><variables><variable name='inn' match='/@/Документ/СвНП' select='@ИНН'/></variables>
+                        <properties><property name='INN' match='/'><var name='inn'/></property></properties></math>");
+            var second = XDocument.Parse(
+                @"<math><properties><property name='KND' match='/'><var name='knd'/></property></properties>
+                        <variables><variable name='knd' match='/@/Документ' select='@КНД'/></variables></math>");
+
+            var collector = XmlPropertiesCollector.Create(new[] { new NamedDocument(first, "first"), new NamedDocument(second, "second") });
+            var properties = collector.GetProperties(XmlReader.Create(new StringReader(report)))
+                                      .ToDictionary(p => p.Key, p => p.Value);
+
+            Assert.Equal(new[] { "INN", "KND" }, properties.Keys.OrderBy(k => k));
+            Assert.Equal("1151001", properties["KND"]);
         }
     }
 }
