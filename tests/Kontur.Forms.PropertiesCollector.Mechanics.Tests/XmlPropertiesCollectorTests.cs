@@ -12,7 +12,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
     {
         private const string report =
             "<Файл ИдФайл='NO_1'><Документ КНД='1151001'><СвНП ИНН='7700000000'/>" +
-            "<Сумма Знач='10'/><Сумма Знач='15.5'/></Документ></Файл>";
+            "<Сумма Знач='10'/><Сумма Знач='15.5'/><Примечание>нет</Примечание></Документ></Файл>";
 
         [Fact]
         public void GetProperties_ReadsRulesOverReport()
@@ -23,7 +23,9 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
                     <variable name='knd' match='/@/Документ' select='@КНД'/>
                     <property name='INN' match='/'><var name='inn'/></property>
                     <variable name='sum' match='/@/Документ/Сумма/*' select='@Знач'/>
+                    <variable name='note' match='/@/Документ/Примечание' select='InnerText'/>
                     <property name='KND' match='/'><var name='knd'/></property>
+                    <property name='Note' match='/'><var name='note'/></property>
                     <variable name='big' match='/@/Документ/Сумма[@Знач &gt; 12]/*' select='@Знач'/>
                     <property name='Total' match='/'><var name='sum' aggrFunc='sum'/></property>
                     <property name='Big' match='/'><var name='big' aggrFunc='sum'/></property>
@@ -37,6 +39,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
             Assert.Equal("1151001", properties["KND"]);
             Assert.Equal("25.5", properties["Total"]);
             Assert.Equal("15.5", properties["Big"]);
+            Assert.Equal("нет", properties["Note"]);
         }
 
         [Fact]
