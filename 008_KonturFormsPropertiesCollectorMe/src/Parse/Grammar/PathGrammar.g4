@@ -1,6 +1,7 @@
 // Paths of the property-collector rules, e.g. "/@/Doc/Item[@code = '1' and %limit < Sum]/*/@value":
-// "@" is the document root, "name/*" marks a repeated element, "[...]" its filter, "{...}" its
-// collation; a path ends on an element, "@attribute", InnerText or Index.
+// "@" is the document root ("/" alone names the root too), "name/*" marks a repeated element,
+// "[...]" its filter, "{...}" its collation; a path ends on an element, "@attribute", InnerText
+// or Index.
 grammar PathGrammar;
 
 path : '/' token ('/'? endToken | path)? ;
