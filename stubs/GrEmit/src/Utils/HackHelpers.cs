@@ -1,6 +1,6 @@
 // Stand-in for GrEmit.Utils.HackHelpers (the GrEmit library is not served by NuGet): finds the
-// method that a lambda's body calls, directly or through an operator, with only the members that
-// Kontur.Forms.Flash.Utils and Kontur.Forms.PropertiesCollector.Mechanics call.
+// method that a lambda's body calls, directly or through an operator, under any boxing convert;
+// only the members that Kontur.Forms.Flash.Utils and Kontur.Forms.PropertiesCollector.Mechanics call.
 using System;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -29,13 +29,9 @@ namespace GrEmit.Utils
                         return call.Method;
                     case BinaryExpression binary when binary.Method != null:
                         return binary.Method;
-                    case UnaryExpression unary when unary.Method != null:
-                        return unary.Method;
                     case UnaryExpression unary:
                         body = unary.Operand;
                         break;
-                    case MemberExpression member when member.Member is PropertyInfo property:
-                        return property.GetGetMethod(true);
                     default:
                         throw new ArgumentException("Не найден вызываемый метод в выражении " + body);
                 }
