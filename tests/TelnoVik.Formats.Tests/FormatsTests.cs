@@ -8,6 +8,7 @@ using Kontur.FormsClassification.Core.ResourceProviders;
 using TelnoVik.Formats.Fns;
 using TelnoVik.Formats.Fns.Tools;
 using TelnoVik.Formats.Pfr;
+using TelnoVik.Formats.Sfr;
 
 using Vostok.Logging.Abstractions;
 
@@ -71,6 +72,22 @@ namespace TelnoVik.Formats.Tests
             Assert.Equal("087-001-123456", document.RegNumber);
             Assert.Equal(new DatePeriod(new DateTime(2020, 2, 1), new DateTime(2020, 2, 29)), document.ReportingPeriod);
             Assert.StartsWith("ПФР_", document.FileName);
+        }
+
+        [Fact]
+        public void SfrFileBecomesSfrDocumentThroughCollectingRules()
+        {
+            IDocument created;
+            using (var stream = new MemoryStream(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "EFS-1.xml"))))
+                created = new DocumentsFactory(provider.Value).Create(stream, mode: DocumentsFactoryMode.Flash);
+            var document = Assert.IsType<SfrDocument>(created);
+
+            Assert.Equal(3000101, document.Gfv);
+            Assert.Equal("7701234567", document.AdditionalProperties.GetValue("Inn"));
+            Assert.Equal("770101001", document.AdditionalProperties.GetValue("Kpp"));
+            Assert.Equal("087-001-123456", document.AdditionalProperties.GetValue("RegNum"));
+            Assert.Equal("01.01.2023", document.AdditionalProperties.GetValue("AccountingPeriodBegin"));
+            Assert.Equal("31.12.2023", document.AdditionalProperties.GetValue("AccountingPeriodEnd"));
         }
 
         [Fact]
