@@ -63,7 +63,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
                     return new TaxPayer(reader.Read(Paths.OrgName) ?? reader.Read(Paths.OrgNameLegacy),
                                         innNode,
                                         reader.Read(Paths.OrgKpp));
-                // For individuals the FIO fills both the name and fn.
+                // For individuals the FIO fills both the name and fio.
                 if ((innNode = reader.Read(Paths.PersonInn) ?? reader.Read(Paths.PersonInnLegacy)) != null)
                     return new TaxPayer(GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy), innNode, null, GetFio(Paths.PersonFio) ?? GetFio(Paths.PersonFioLegacy));
                 if ((innNode = reader.Read(Paths.PersonIpInn)) != null)
