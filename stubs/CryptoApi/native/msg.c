@@ -436,10 +436,19 @@ WINAPI BOOL CryptVerifyDetachedMessageSignature(const CRYPT_VERIFY_MESSAGE_PARA 
 static CMS_ContentInfo *encrypt_content(STACK_OF(X509) *recips, const EVP_CIPHER *cipher, const BYTE *data, size_t len)
 {
 	BIO *in = BIO_new_mem_buf(data, (int)len);
-	CMS_ContentInfo *cms = CMS_encrypt(recips, in, cipher, CMS_BINARY);
+	CMS_ContentInfo *cms = CMS_encrypt(NULL, in, cipher, CMS_BINARY | CMS_PARTIAL);
+	/* each recipient gets its own key context at once (CMS_KEY_PARAM), which the gost engine's
+	 * key transport needs */
+	for (int i = 0; cms && i < sk_X509_num(recips); i++)
+		if (!CMS_add1_recipient_cert(cms, sk_X509_value(recips, i), CMS_BINARY | CMS_KEY_PARAM)) {
+			CMS_ContentInfo_free(cms);
+			cms = NULL;
+		}
+	if (cms && !CMS_final(cms, in, NULL, CMS_BINARY)) {
+		CMS_ContentInfo_free(cms);
+		cms = NULL;
+	}
 	BIO_free(in);
-	if (!cms)
-		ERR_print_errors_fp(stderr);
 	ERR_clear_error();
 	return cms;
 }
