@@ -246,6 +246,7 @@ void cert_unref(cert_ctx *c)
 	X509_free(c->x509);
 	free(c->key_path);
 	free(c->file_path);
+	EVP_PKEY_free(c->mem_key);
 	free(c);
 }
 
@@ -284,6 +285,10 @@ cert_ctx *cert_find_live(const CERT_INFO *info)
 
 EVP_PKEY *cert_load_key(cert_ctx *c)
 {
+	if (c->mem_key) {
+		EVP_PKEY_up_ref(c->mem_key);
+		return c->mem_key;
+	}
 	if (!c->key_path)
 		return NULL;
 	standin_init();
@@ -467,7 +472,12 @@ WINAPI HCERTSTORE CertOpenStore(const char *provider, DWORD enc, HCRYPTPROV hpro
 	snprintf(dir, sizeof dir, "%s/%s/%s", standin_dir(), loc, name);
 	struct stat st;
 	if (stat(dir, &st) != 0) {
-		if (flags & CERT_STORE_OPEN_EXISTING_FLAG) {
+		/* the predefined system stores always exist */
+		static const char *const predefined[] = { "my", "root", "ca", "addressbook", "trust", "disallowed", NULL };
+		int known = 0;
+		for (int k = 0; predefined[k]; k++)
+			known |= strcmp(name, predefined[k]) == 0;
+		if ((flags & CERT_STORE_OPEN_EXISTING_FLAG) && !known) {
 			errno = 2; /* ERROR_FILE_NOT_FOUND */
 			return NULL;
 		}
@@ -601,6 +611,17 @@ static int store_write(store *s, cert_ctx *c)
 	fwrite(c->pub.pbCertEncoded, 1, c->pub.cbCertEncoded, f);
 	fclose(f);
 	c->file_path = strdup(path);
+	if (c->mem_key && !c->key_path) {
+		/* a key made here goes beside its certificate */
+		strcpy(strrchr(path, '.'), ".key");
+		FILE *k = fopen(path, "w");
+		if (k) {
+			chmod(path, 0600);
+			PEM_write_PrivateKey(k, c->mem_key, NULL, NULL, 0, NULL, NULL);
+			fclose(k);
+			c->key_path = strdup(path);
+		}
+	}
 	return 1;
 }
 
@@ -626,6 +647,10 @@ WINAPI BOOL CertAddCertificateContextToStore(HCERTSTORE h, const CERT_CONTEXT *p
 	cert_ctx *c = cert_from_der(p->pbCertEncoded, p->cbCertEncoded);
 	if (src->key_path)
 		c->key_path = strdup(src->key_path);
+	if (src->mem_key) {
+		EVP_PKEY_up_ref(src->mem_key);
+		c->mem_key = src->mem_key;
+	}
 	if (!store_write(s, c)) {
 		cert_unref(c);
 		FAIL(5); /* ERROR_ACCESS_DENIED */
@@ -1097,10 +1122,11 @@ WINAPI BOOL CertGetCertificateContextProperty(const CERT_CONTEXT *p, DWORD prop,
 		return blob_out(ski->data, ski->length, pv, pcb);
 	}
 	case CERT_KEY_PROV_INFO_PROP_ID: {
-		if (!c->key_path)
+		if (!c->key_path && !c->mem_key)
 			FAIL(CRYPT_E_NOT_FOUND);
 		const char *prov = "OpenSSL key file";
-		DWORD lc = utf8_to_utf16(c->key_path, NULL, 0) + 1, lp = utf8_to_utf16(prov, NULL, 0) + 1;
+		const char *container = c->key_path ? c->key_path : "";
+		DWORD lc = utf8_to_utf16(container, NULL, 0) + 1, lp = utf8_to_utf16(prov, NULL, 0) + 1;
 		DWORD need = sizeof(CRYPT_KEY_PROV_INFO) + (lc + lp) * sizeof(WCHAR);
 		if (!pv) {
 			*pcb = need;
@@ -1114,7 +1140,7 @@ WINAPI BOOL CertGetCertificateContextProperty(const CERT_CONTEXT *p, DWORD prop,
 		memset(ki, 0, sizeof *ki);
 		ki->pwszContainerName = (WCHAR *)(ki + 1);
 		ki->pwszProvName = ki->pwszContainerName + lc;
-		wstr_out(c->key_path, ki->pwszContainerName, lc);
+		wstr_out(container, ki->pwszContainerName, lc);
 		wstr_out(prov, ki->pwszProvName, lp);
 		ki->dwProvType = 80;
 		ki->dwKeySpec = 1; /* AT_KEYEXCHANGE */
@@ -1261,4 +1287,75 @@ EVP_PKEY *cert_key_by_spki(const CERT_PUBLIC_KEY_INFO *info)
 	pthread_mutex_unlock(&live_lock);
 	ERR_clear_error();
 	return k;
+}
+
+/* ---- self-signed certificates ---- */
+
+typedef struct { uint16_t wYear, wMonth, wDayOfWeek, wDay, wHour, wMinute, wSecond, wMilliseconds; } SYSTEMTIME;
+
+static ASN1_TIME *systemtime(const SYSTEMTIME *st)
+{
+	struct tm tm;
+	memset(&tm, 0, sizeof tm);
+	tm.tm_year = st->wYear - 1900;
+	tm.tm_mon = st->wMonth - 1;
+	tm.tm_mday = st->wDay;
+	tm.tm_hour = st->wHour;
+	tm.tm_min = st->wMinute;
+	tm.tm_sec = st->wSecond;
+	return ASN1_TIME_set(NULL, timegm(&tm));
+}
+
+/* A certificate for the subject signed with a new key: GOST R 34.10-2012 (256) when the gost
+ * engine is there, else RSA; the key stays with the context (the CryptoAPI default container). */
+WINAPI const CERT_CONTEXT *CertCreateSelfSignCertificate(HCRYPTPROV hprov, const CRYPT_BLOB *subject, DWORD flags,
+                                                         void *keyProvInfo, void *sigAlg, const SYSTEMTIME *start,
+                                                         const SYSTEMTIME *end, void *exts)
+{
+	standin_init();
+	const unsigned char *p = subject->pbData;
+	X509_NAME *name = d2i_X509_NAME(NULL, &p, subject->cbData);
+	if (!name) {
+		errno = CRYPT_E_ASN1_BADTAG;
+		return NULL;
+	}
+	EVP_PKEY *key = NULL;
+	const EVP_MD *md = NULL;
+	EVP_PKEY_CTX *kc = EVP_PKEY_CTX_new_id(NID_id_GostR3410_2012_256, NULL);
+	if (kc && EVP_PKEY_keygen_init(kc) > 0 && EVP_PKEY_CTX_ctrl_str(kc, "paramset", "A") > 0 &&
+	    EVP_PKEY_keygen(kc, &key) > 0)
+		md = EVP_get_digestbynid(NID_id_GostR3411_2012_256);
+	EVP_PKEY_CTX_free(kc);
+	if (!md) {
+		EVP_PKEY_free(key);
+		key = EVP_RSA_gen(2048);
+		md = EVP_sha256();
+	}
+	ERR_clear_error();
+	X509 *x = X509_new();
+	X509_set_version(x, 2);
+	BIGNUM *bn = BN_new();
+	BN_rand(bn, 64, BN_RAND_TOP_ANY, BN_RAND_BOTTOM_ANY);
+	BN_to_ASN1_INTEGER(bn, X509_get_serialNumber(x));
+	BN_free(bn);
+	X509_set_subject_name(x, name);
+	X509_set_issuer_name(x, name);
+	X509_NAME_free(name);
+	ASN1_TIME *t0 = start ? systemtime(start) : X509_gmtime_adj(NULL, 0);
+	ASN1_TIME *t1 = end ? systemtime(end) : X509_gmtime_adj(NULL, 365L * 24 * 3600);
+	X509_set1_notBefore(x, t0);
+	X509_set1_notAfter(x, t1);
+	ASN1_TIME_free(t0);
+	ASN1_TIME_free(t1);
+	X509_set_pubkey(x, key);
+	if (!key || !X509_sign(x, key, md)) {
+		ERR_clear_error();
+		X509_free(x);
+		EVP_PKEY_free(key);
+		errno = NTE_BAD_ALGID;
+		return NULL;
+	}
+	cert_ctx *c = cert_from_x509(x);
+	c->mem_key = key;
+	return &c->pub;
 }

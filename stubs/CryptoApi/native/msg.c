@@ -513,7 +513,7 @@ WINAPI BOOL CryptDecryptMessage(const CRYPT_DECRYPT_MESSAGE_PARA *para, const BY
 				continue;
 			for (int i = 0; i < st->count; i++) {
 				cert_ctx *c = st->certs[i];
-				if (!c->key_path || CMS_RecipientInfo_ktri_cert_cmp(ri, c->x509) != 0)
+				if ((!c->key_path && !c->mem_key) || CMS_RecipientInfo_ktri_cert_cmp(ri, c->x509) != 0)
 					continue;
 				EVP_PKEY *key = cert_load_key(c);
 				if (!key) {
@@ -1002,8 +1002,12 @@ WINAPI BOOL CryptMsgControl(HCRYPTMSG h, DWORD flags, DWORD type, const void *pa
 			FAIL(err);
 		return 1;
 	}
-	extern BOOL signer_control(CMS_ContentInfo *cms, DWORD type, const void *para);
-	return signer_control(m->cms, type, para);
+	extern BOOL signer_control(CMS_ContentInfo **pcms, BYTE **enc, size_t *enclen, DWORD type, const void *para);
+	if (m->sig)
+		return signer_control(&m->cms, &m->sig, &m->siglen, type, para);
+	BOOL r = signer_control(&m->cms, &m->data, &m->len, type, para);
+	m->cap = m->len;
+	return r;
 }
 
 STACK_OF(X509) *msg_certs(HCRYPTMSG h)

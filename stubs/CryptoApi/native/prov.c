@@ -85,7 +85,7 @@ WINAPI BOOL CryptAcquireCertificatePrivateKey(const CERT_CONTEXT *pc, DWORD flag
                                               DWORD *keySpec, BOOL *callerFree)
 {
 	cert_ctx *c = (cert_ctx *)pc;
-	if (!c->key_path)
+	if (!c->key_path && !c->mem_key)
 		FAIL(CRYPT_E_NO_KEY_PROPERTY);
 	EVP_PKEY *key = cert_load_key(c);
 	if (!key)

@@ -183,6 +183,7 @@ typedef struct cert_ctx {
 	X509 *x509;
 	char *key_path;          /* PEM private key beside the certificate in its store folder */
 	char *file_path;         /* the certificate's file in a store folder */
+	EVP_PKEY *mem_key;       /* the key of a certificate made here, kept in memory */
 	struct cert_ctx *next_live;
 	struct cert_ctx *prev_live;
 } cert_ctx;
