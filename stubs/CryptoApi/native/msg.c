@@ -228,7 +228,6 @@ static CMS_ContentInfo *sign_content(signer_copy *signers, int nsigners, STACK_O
 	/* signers with attributes sign them once the message digest is in */
 	return cms;
 fail:
-	ERR_print_errors_fp(stderr);
 	CMS_ContentInfo_free(cms);
 	ERR_clear_error();
 	return NULL;
