@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
         private const string tilda = "~";
         private const int maxPathLength = 253;
 
-        internal static string GetCuttedFilenameInternal(string filename, Directory directory, Func<string, bool> fileExistsMethod)
+        internal static string GetCuttedFilenameInternal(string filename, Directory directory, System.Func<string, bool> fileExistsMethod)
         {
             var dirFullPath = directory.FullPath;
             var relativeDirFromFilename = GetRelativeDirectoryFromFilename(filename);

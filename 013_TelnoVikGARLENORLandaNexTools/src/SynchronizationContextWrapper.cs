@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools;
 

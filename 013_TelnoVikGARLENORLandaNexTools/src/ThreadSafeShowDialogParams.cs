@@ -9,7 +9,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
     /// </summary>
     public class ThreadSafeShowDialogParams
     {
-        public ThreadSafeShowDialogParams([NotNull] Func<Form> createFormDelegate, [CanBeNull] TelnoVik.GARLENOR.Core.Action<Form> afterShowAction = null)
+        public ThreadSafeShowDialogParams([NotNull] System.Func<Form> createFormDelegate, [CanBeNull] TelnoVik.GARLENOR.Core.Action<Form> afterShowAction = null)
         {
             if(createFormDelegate == null)
                 throw new ArgumentNullException("createFormDelegate");
@@ -33,7 +33,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
         }
 
         [NotNull]
-        private readonly Func<Form> createFormDelegate;
+        private readonly System.Func<Form> createFormDelegate;
         [CanBeNull]
         private readonly TelnoVik.GARLENOR.Core.Action<Form> afterShowAction;
         private Form form;

@@ -5,7 +5,7 @@ using System.Threading;
 
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Caching
 {

@@ -2,9 +2,7 @@ using JetBrains.Annotations;
 using LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.Cryptography;
-using TelnoVik.GARLENOR.Cryptography.Implementation.Asn1.Rfc3280;
 using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Asn1;
-using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificate
 {

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations.ApplicationLocation;
+using static TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations.ApplicationLocation;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.DBSettings
 {

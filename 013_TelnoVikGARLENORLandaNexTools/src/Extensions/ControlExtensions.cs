@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI;
-using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
+using static TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
 {
@@ -65,7 +65,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
 
             // PM_REMOVE discards every message in [msgMin, msgMax] for this window until none is
             // left. These messages are never dispatched.
-            while(Funcs.PeekMessage(ref msg, new HandleRef(control, handle), msgMin, msgMax, WinApiConstants.PM_REMOVE))
+            while(Funcs.PeekMessage(ref msg, new HandleRef(control, handle), msgMin, msgMax, Messages.PM_REMOVE))
             {
             }
         }
@@ -85,14 +85,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
         /// </summary>
         public static void BeginControlUpdate(this Control control)
         {
-            Message msg = Message.Create(control.Handle, WinApiConstants.MSG_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
+            Message msg = Message.Create(control.Handle, Messages.WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
             NativeWindow window = NativeWindow.FromHandle(control.Handle);
             window.DefWndProc(ref msg);
         }
 
         public static void EndControlUpdate(this Control control)
         {
-            Message msg = Message.Create(control.Handle, WinApiConstants.MSG_SETREDRAW, new IntPtr(1), IntPtr.Zero);
+            Message msg = Message.Create(control.Handle, Messages.WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
             NativeWindow window = NativeWindow.FromHandle(control.Handle);
             window.DefWndProc(ref msg);
             // Changes made while redraw was off were not painted, so a full repaint is forced

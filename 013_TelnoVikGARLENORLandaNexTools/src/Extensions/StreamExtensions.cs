@@ -145,7 +145,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
         /// The position is saved before rewinding and restored in finally, so the caller's position
         /// survives even when action throws.
         /// </summary>
-        private static void PreserveStreamPosition([NotNull] Stream stream, [NotNull] Action action)
+        private static void PreserveStreamPosition([NotNull] Stream stream, [NotNull] System.Action action)
         {
             var oldPosition = stream.Position;
             try

@@ -19,7 +19,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.ProcessWrapper
         /// <summary>
         /// The file is saved first and then opened with its associated program through the shell.
         /// </summary>
-        public static void OpenTemporaryFile([NotNull] string filename, Action<string> saveFile)
+        public static void OpenTemporaryFile([NotNull] string filename, System.Action<string> saveFile)
         {
             var temporaryFile = SaveTemporaryFile(filename, saveFile);
             log.Info("Открытие временного файла: " + filename);
@@ -37,7 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.ProcessWrapper
             }
         }
 
-        public static File SaveTemporaryFile(string filename, Action<string> saveFile)
+        public static File SaveTemporaryFile(string filename, System.Action<string> saveFile)
         {
             log.Info("Сохранение временного файла: " + filename);
             // Every call writes into a newly created temporary directory. The file name is

@@ -3,8 +3,8 @@ using System.Xml;
 using log4net;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI;
-using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Enums;
-using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
+using static TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Enums;
+using static TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Security
 {

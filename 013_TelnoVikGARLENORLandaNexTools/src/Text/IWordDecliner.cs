@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.LandaNex.Tools.ReadOnlyClasses;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Text
 {

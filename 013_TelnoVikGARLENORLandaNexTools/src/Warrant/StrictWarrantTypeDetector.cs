@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using LandaNex.Common.Tools.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Xml;
 
-using LandaNex.Common.Tools.Annotations;
 using LandaNex.Common.Tools.IO;
 
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;

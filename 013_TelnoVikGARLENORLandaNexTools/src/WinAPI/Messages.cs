@@ -20,6 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.WinAPI
         public const int HDM_SETITEM = HDM_FIRST + 12;
 
         public const int WM_SETREDRAW = 0x000B;
+        public const int PM_REMOVE = 0x0001;
         public const int WM_PAINT = 0x000F;
 
         public const int WM_ERASEBKGND = 0x0014;

@@ -2,7 +2,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.OID;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Providers
 {

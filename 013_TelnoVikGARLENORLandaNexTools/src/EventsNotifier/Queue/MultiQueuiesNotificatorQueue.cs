@@ -4,7 +4,7 @@ using System.Threading;
 
 using log4net;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier.Queue
 {

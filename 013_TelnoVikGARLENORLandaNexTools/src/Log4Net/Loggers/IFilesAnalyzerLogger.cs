@@ -1,0 +1,9 @@
+namespace TelnoVik.GARLENOR.LandaNex.Tools.Log4Net.Loggers
+{
+    /// <summary>
+    /// The logger that FilesAnalyzerLogger binds to its log4net logger.
+    /// </summary>
+    public interface IFilesAnalyzerLogger : ILogger
+    {
+    }
+}
