@@ -7,6 +7,7 @@ namespace KE.API.TransportObjects
     {
         None,
         GZip,
-        PKZip
+        PKZip,
+        Deflate
     }
 }

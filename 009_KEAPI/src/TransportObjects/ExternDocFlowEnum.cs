@@ -6,9 +6,11 @@ namespace KE.API.TransportObjects
     public enum ExternDocFlowEnum
     {
         Fns534Report,
+        EdokFNS534SVPr,
         Ion,
         Stat,
         PFRReport,
+        EdoServPfr,
         FSSReport,
         Sfr
     }

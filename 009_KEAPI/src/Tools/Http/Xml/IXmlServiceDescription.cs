@@ -7,7 +7,7 @@ namespace KE.API.Tools.Http.Xml
     {
         Link[] Links { get; }
 
-        Link FindLink(string relation);
+        Link FindLink(string relation, bool strict = true);
 
         string GetLinkHref(string relation);
     }

@@ -10,9 +10,9 @@ namespace KE.API.Tools.Http.Xml
         [XmlElement("link")]
         public Link[] Links { get; set; }
 
-        public Link FindLink(string relation)
+        public Link FindLink(string relation, bool strict = true)
         {
-            return Links.FindLink(relation);
+            return Links.FindLink(relation, strict);
         }
 
         public string GetLinkHref(string relation)

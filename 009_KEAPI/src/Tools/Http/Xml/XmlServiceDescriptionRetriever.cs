@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Xml.Serialization;
 
 namespace KE.API.Tools.Http.Xml
 {
@@ -18,7 +19,9 @@ namespace KE.API.Tools.Http.Xml
             try
             {
                 var result = new HttpConnectorInvoker(httpConnector, uri).Invoke(requestParams ?? HttpRequestParams.GetXmlHttpParams());
-                var description = new DocumentSerializer<T>().DeSerialize(result.Data);
+                T description;
+                using(var stream = result.Data.GetStream())
+                    description = (T)new XmlSerializer(typeof(T)).Deserialize(stream);
                 cache[key] = description;
                 return description;
             }
