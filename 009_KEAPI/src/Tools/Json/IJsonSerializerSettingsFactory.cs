@@ -1,0 +1,9 @@
+using Newtonsoft.Json;
+
+namespace KE.API.Tools.Json
+{
+    public interface IJsonSerializerSettingsFactory
+    {
+        JsonSerializerSettings CreateFor(ServiceName serviceName);
+    }
+}
