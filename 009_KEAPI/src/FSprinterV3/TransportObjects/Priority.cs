@@ -1,0 +1,8 @@
+namespace KE.API.FSprinterV3.TransportObjects
+{
+    public enum Priority
+    {
+        NormalPriority,
+        LowPriority
+    }
+}
