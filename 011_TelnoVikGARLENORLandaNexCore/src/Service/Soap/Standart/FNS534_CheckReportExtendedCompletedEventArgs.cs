@@ -1,0 +1,16 @@
+using System;
+using System.ComponentModel;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Soap.Standart
+{
+    /// <summary>
+    /// Outcome of an asynchronous FNS534_CheckReportExtended call of the KEWebService SOAP proxy.
+    /// </summary>
+    public class FNS534_CheckReportExtendedCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        public FNS534_CheckReportExtendedCompletedEventArgs(Exception error, bool cancelled, object userState)
+            : base(error, cancelled, userState)
+        {
+        }
+    }
+}
