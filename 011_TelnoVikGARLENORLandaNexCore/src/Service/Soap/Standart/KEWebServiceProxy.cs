@@ -7,8 +7,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Soap.Standart
 {
     /// <summary>
     /// SOAP 1.1 proxy of the legacy KEWebService (document/literal, wrapped; XML namespace http://tempuri.org/,
-    /// SOAPAction "http://tempuri.org/{operation}", all POSTed to Url). Byte arrays go as base64, the XML documents
-    /// (news and events requests and responses, send responses, warrant info) as strings. Operations:
+    /// SOAPAction "http://tempuri.org/{operation}", all POSTed to Url): the body holds the element {operation} with the
+    /// parameters as child elements of the names below, the answer {operation}Response with {operation}Result. Byte
+    /// arrays go as base64, the XML documents (news and events requests and responses, send responses, warrant info)
+    /// as strings. Operations:
     ///   ExchangePackage(serializedPackage: base64) -> base64
     ///   LandaNexNeedsUpdate(landaNexVersion) -> boolean
     ///   RequestInformation2(infoType, request: RequestNewsLog XML) -> ResponseNewsLog XML
