@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Kontur.LandaNex.Api.Client.V1.CheckTasks.POCOs
+{
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum CheckStatus
+    {
+        Executing,
+        Completed,
+        Failed
+    }
+}

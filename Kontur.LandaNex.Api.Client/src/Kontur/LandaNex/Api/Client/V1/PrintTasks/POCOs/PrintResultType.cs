@@ -1,0 +1,11 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Kontur.LandaNex.Api.Client.V1.PrintTasks.POCOs
+{
+    [JsonConverter(typeof(StringEnumConverter))]
+    public enum PrintResultType
+    {
+        Pdf
+    }
+}
