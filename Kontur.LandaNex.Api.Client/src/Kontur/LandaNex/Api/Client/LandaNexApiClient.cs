@@ -32,7 +32,7 @@
 // POST  {v1}/accounts/{accountKey}/print-tasks/technological-document   body TechnologicalDocumentInfoDTO, answer PrintTaskDTO
 // GET   {v1}/accounts/{accountKey}/print-tasks/{printTaskId}         PrintTaskDTO
 // GET   {v1}/controlling-units/{code}                                ControllingUnitDTO
-// GET   {v1}/controlling-units?type=&search=&withCertificates=true|false   ControllingUnitDTO[]
+// GET   {v1}/controlling-units?type=&search=&withCertificates=true|false   ControllingUnitDTO[] (type e.g. "Pfr")
 // GET   {v1}/external-services/{externalServiceName}                 the address, a JSON string
 // GET   {v1}/landanex-web-editor-timeouts                            LandaNexWebEditorTimeoutsDTO
 // GET   {v1}/need-update?version=                                    NeedUpdateDTO
