@@ -33,7 +33,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts
             // The false argument is passed through to Find unchanged; the returned list replaces
             // the stored PFR inspections wholesale via UpdatePfrInspections.
             var pfrOrgDtoServer = landaNexApiClientFactory.CreateFor(account)
-                                                        .V1.ControllingUnitsClient.Find(ControllingUnitType.PFR, false);
+                                                        .V1.ControllingUnitsClient.Find(ControllingUnitType.Pfr, false);
             pfrSubjectManager.UpdatePfrInspections(pfrOrgDtoServer);
         }
 

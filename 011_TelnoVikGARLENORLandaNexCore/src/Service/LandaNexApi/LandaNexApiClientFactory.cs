@@ -2,6 +2,8 @@ using System;
 
 using JetBrains.Annotations;
 
+using KE.API.Tools.Json;
+
 using Kontur.LandaNex.Api.Client;
 using Kontur.LandaNex.Api.Client.ServiceDescriptions;
 
