@@ -1,0 +1,6 @@
+namespace KE.API.ExternApiService
+{
+    public class ExternApiService
+    {
+    }
+}

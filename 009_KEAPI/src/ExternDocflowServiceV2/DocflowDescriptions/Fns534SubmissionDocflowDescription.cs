@@ -1,0 +1,6 @@
+namespace KE.API.ExternDocflowServiceV2.DocflowDescriptions
+{
+    public class Fns534SubmissionDocflowDescription
+    {
+    }
+}
