@@ -1,6 +1,9 @@
+using KE.API.ExternDocflowServiceV2.TransportObjects;
+
 namespace KE.API.ExternDocflowServiceV2.CheckResultDescriptions
 {
-    public class Fns534ReportCheckResultDescription
+    public class Fns534ReportCheckResultDescription : IFnsCheckResultDescription
     {
+        public CheckWarrantOption? NeedWarrantFlag { get; set; }
     }
 }

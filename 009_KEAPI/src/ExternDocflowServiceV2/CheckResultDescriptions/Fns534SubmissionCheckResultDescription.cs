@@ -1,6 +1,9 @@
+using KE.API.ExternDocflowServiceV2.TransportObjects;
+
 namespace KE.API.ExternDocflowServiceV2.CheckResultDescriptions
 {
-    public class Fns534SubmissionCheckResultDescription
+    public class Fns534SubmissionCheckResultDescription : IFnsCheckResultDescription
     {
+        public CheckWarrantOption? NeedWarrantFlag { get; set; }
     }
 }

@@ -1,6 +1,16 @@
 namespace KE.API.ExternDocflowServiceV2.DocumentDescriptions
 {
-    public class PfrReportDocumentDescription
+    /// <summary>
+    /// A PFR report document: form version, correction type and period (as the service writes dates).
+    /// </summary>
+    public class PfrReportDocumentDescription : DocumentDescription
     {
+        public int Gfv { get; set; }
+
+        public string CorrectionType { get; set; }
+
+        public string PeriodBegin { get; set; }
+
+        public string PeriodEnd { get; set; }
     }
 }

@@ -1,6 +1,10 @@
 namespace KE.API.ExternDocflowServiceV2.DocumentDescriptions
 {
-    public class SfrReportDocumentDescription
+    /// <summary>
+    /// An SFR report document: its form version.
+    /// </summary>
+    public class SfrReportDocumentDescription : DocumentDescription
     {
+        public int Gfv { get; set; }
     }
 }

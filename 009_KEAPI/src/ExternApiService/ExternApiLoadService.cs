@@ -1,0 +1,55 @@
+using System;
+
+using KE.API.Tools.Http.Xml;
+using KE.API.TransportObjects;
+using KE.API.TransportObjects.TransportPackage;
+
+using TelnoVik.GARLENOR.LandaNex.Tools.Data;
+
+namespace KE.API.ExternApiService
+{
+    /// <summary>
+    /// Loads a v1 transaction's documents: each content and signature by its link (routes in ExternApiService).
+    /// </summary>
+    public class ExternApiLoadService : IExternApiLoadService
+    {
+        internal ExternApiLoadService(ExternApiJsonInvoker invoker)
+        {
+            this.invoker = invoker;
+        }
+
+        public ExternPackage LoadPackage(ExternDocFlowEnum docflowType, ExternTransaction transaction, Predicate<ExternDocument> documentFilter = null)
+        {
+            if(transaction == null)
+                throw new ArgumentNullException(nameof(transaction));
+            var package = new ExternPackage(docflowType, transaction.Docflow?.GuidValue ?? Guid.Empty, transaction.Type)
+                {
+                    TransactionId = transaction.Id?.GuidValue,
+                    TransactionName = transaction.Type,
+                    TransactionDate = transaction.Date
+                };
+            foreach(var document in transaction.Documents)
+            {
+                if(documentFilter != null && !documentFilter(document))
+                    continue;
+                var documentId = document.Id?.GuidValue ?? Guid.NewGuid();
+                var content = document.Content;
+                package.AddDocument(new ExternPackageDocument(documentId, document.Type, document.Filename, content?.ContentType,
+                                                              content?.Compression ?? ExternCompressionEnum.None, content?.Encryption ?? ExternEncryptionEnum.None,
+                                                              content?.Data == null ? null : LoadContent(content.Data)));
+                foreach(var signature in document.Signatures)
+                    package.AddSignature(new ExternPackageSignature(documentId, signature.Signer, signature.Encryption, invoker.GetContentBytes(signature.Data?.HRef)));
+            }
+            return package;
+        }
+
+        public IDataWithSize LoadContent(Link contentLink)
+        {
+            if(contentLink == null)
+                throw new ArgumentNullException(nameof(contentLink));
+            return invoker.GetContent(contentLink.HRef);
+        }
+
+        private readonly ExternApiJsonInvoker invoker;
+    }
+}
