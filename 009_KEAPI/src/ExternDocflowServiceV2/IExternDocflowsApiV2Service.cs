@@ -29,6 +29,8 @@ namespace KE.API.ExternDocflowServiceV2
 
         IExternDocflowApiV2Checker Fns534SubmissionDocflowChecker { get; }
 
+        IExternDocflowApiV2Checker FssReportDocflowChecker { get; }
+
         IExternApiLoadService LoadService { get; }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using KE.API.Tools.Http.Xml;
+using KE.API.TransportObjects;
 
 namespace KE.API.ExternDocflowServiceV2.TransportObjects
 {
@@ -19,6 +20,8 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
         public string ContentType { get; set; }
 
         public bool Encrypted { get; set; }
+
+        public ExternCompressionEnum Compression { get; set; }
 
         public Link ContentLink { get; set; }
 

@@ -16,6 +16,8 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
 
         public Guid Id { get; set; }
 
+        public Guid DocflowId { get; set; }
+
         public string Type { get; set; }
 
         public DateTime? CreationDate { get; set; }
