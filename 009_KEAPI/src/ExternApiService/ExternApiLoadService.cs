@@ -1,6 +1,5 @@
 using System;
 
-using KE.API.Tools.Http.Xml;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
 
@@ -9,14 +8,10 @@ using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 namespace KE.API.ExternApiService
 {
     /// <summary>
-    /// Loads a v1 transaction's documents: each content and signature by its link (routes in ExternApiService).
+    /// Makes a transport package of a v1 transaction's documents, whose contents and signatures come inline.
     /// </summary>
     public class ExternApiLoadService : IExternApiLoadService
     {
-        internal ExternApiLoadService(ExternApiJsonInvoker invoker)
-        {
-            this.invoker = invoker;
-        }
 
         public ExternPackage LoadPackage(ExternDocFlowEnum docflowType, ExternTransaction transaction, Predicate<ExternDocument> documentFilter = null)
         {
@@ -36,20 +31,11 @@ namespace KE.API.ExternApiService
                 var content = document.Content;
                 package.AddDocument(new ExternPackageDocument(documentId, document.Type, document.Filename, content?.ContentType,
                                                               content?.Compression ?? ExternCompressionEnum.None, content?.Encryption ?? ExternEncryptionEnum.None,
-                                                              content?.Data == null ? null : LoadContent(content.Data)));
+                                                              content?.Data == null ? null : new MemoryData(content.Data)));
                 foreach(var signature in document.Signatures)
-                    package.AddSignature(new ExternPackageSignature(documentId, signature.Signer, signature.Encryption, invoker.GetContentBytes(signature.Data?.HRef)));
+                    package.AddSignature(new ExternPackageSignature(documentId, signature.SignerType, ExternEncryptionEnum.None, signature.Data));
             }
             return package;
         }
-
-        public IDataWithSize LoadContent(Link contentLink)
-        {
-            if(contentLink == null)
-                throw new ArgumentNullException(nameof(contentLink));
-            return invoker.GetContent(contentLink.HRef);
-        }
-
-        private readonly ExternApiJsonInvoker invoker;
     }
 }

@@ -18,7 +18,6 @@ namespace KE.API.ExternApiService
     ///   POST {docflows}/{kind}/{docflowId}/transactions?{auo}   body ExternTransaction -> ExternTransaction (as sent)
     ///   GET  {transaction link href}                                              -> ExternTransaction
     ///   GET  {news}?group={ExternDocflowGroupEnum}&amp;abonent=&amp;user=&amp;from={ISO date}[&amp;to={ISO date}] -> ExternNewsItem[]
-    ///   GET  {content or signature link href}                                    -> raw bytes
     /// Errors: a non-2xx status with body {"id": "urn:error:...", "message": ..., "sessionId": ...}.
     /// </summary>
     public class ExternApiService : IExternApiService
@@ -29,7 +28,7 @@ namespace KE.API.ExternApiService
                 throw new ArgumentNullException(nameof(description));
             invoker = new ExternApiJsonInvoker(httpConnector, apiKeyProvider, log);
             docflowsHref = description.GetLinkHref(DocflowsRelation);
-            LoadContentService = new ExternApiLoadService(invoker);
+            LoadContentService = new ExternApiLoadService();
             NewsService = new ExternApiNewsService(invoker, description.GetLinkHref(NewsRelation));
             StatReportService = new ExternApiStatReportService(invoker, docflowsHref);
             Fns534ReportService = new ExternApiFns534ReportService(invoker, docflowsHref);

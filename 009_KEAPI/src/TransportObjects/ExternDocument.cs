@@ -3,11 +3,11 @@ using System.Collections.Generic;
 namespace KE.API.TransportObjects
 {
     /// <summary>
-    /// A document of a transaction: its type, file name, content (by link) and signatures.
+    /// A document of a transaction: its type, file name, content and signatures.
     /// </summary>
     public class ExternDocument
     {
-        public ExternUrn Id { get; set; }
+        public ExternUuid Id { get; set; }
 
         public string Type { get; set; }
 
@@ -15,6 +15,6 @@ namespace KE.API.TransportObjects
 
         public ExternDocumentContent Content { get; set; }
 
-        public List<ExternDocumentSignature> Signatures { get; set; } = new List<ExternDocumentSignature>();
+        public List<ExternSignature> Signatures { get; set; } = new List<ExternSignature>();
     }
 }

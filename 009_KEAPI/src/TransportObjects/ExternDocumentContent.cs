@@ -1,13 +1,11 @@
-using KE.API.Tools.Http.Xml;
-
 namespace KE.API.TransportObjects
 {
     /// <summary>
-    /// The content of a transaction's document: where to load it from (Data) and how it is packed.
+    /// The content of a transaction's document, inline, compressed and encrypted as it says.
     /// </summary>
     public class ExternDocumentContent
     {
-        public Link Data { get; set; }
+        public byte[] Data { get; set; }
 
         public string ContentType { get; set; }
 

@@ -11,7 +11,7 @@ namespace KE.API.TransportObjects
 
         public ExternNewsTransactionInfo TransactionInfo { get; set; }
 
-        public ExternUrn Organization { get; set; }
+        public ExternUuidInAttribute Organization { get; set; }
 
         public DateTime? Date { get; set; }
 

@@ -2,7 +2,7 @@ namespace KE.API.TransportObjects
 {
     public class ExternNewsTransactionInfo
     {
-        public ExternUrn Id { get; set; }
+        public ExternUuid Id { get; set; }
 
         public string Type { get; set; }
     }

@@ -14,19 +14,19 @@ namespace KE.API.TransportObjects
     {
         public const string GenerateTransactionRelation = "generate-transaction";
 
-        public ExternUrn Id { get; set; }
+        public ExternUuid Id { get; set; }
 
         public string Type { get; set; }
 
         public DateTime? Date { get; set; }
 
-        public ExternUrn Docflow { get; set; }
+        public ExternUuidInAttribute Docflow { get; set; }
 
-        public ExternUrn Abonent { get; set; }
+        public ExternUuidInAttribute Abonent { get; set; }
 
-        public ExternUrn User { get; set; }
+        public ExternUuidInAttribute User { get; set; }
 
-        public ExternUrn Organization { get; set; }
+        public ExternUuidInAttribute Organization { get; set; }
 
         public List<ExternDocument> Documents { get; set; } = new List<ExternDocument>();
 

@@ -26,6 +26,14 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
 
         public List<Link> Links { get; set; } = new List<Link>();
 
+        /// <summary>
+        /// The first document of the type, or null.
+        /// </summary>
+        public Document FindDocument(string documentType)
+        {
+            return Documents.FirstOrDefault(d => d.Type == documentType);
+        }
+
         public IEnumerable<Link> GetGenerateTransactionLinks()
         {
             return Links.Where(l => l.Rel == GenerateTransactionRelation);

@@ -12,7 +12,7 @@ namespace KE.API.TransportObjects.Docflows
     /// </summary>
     public abstract class ExternDocflow : IExternDocflow
     {
-        public ExternUrn Id { get; set; }
+        public ExternUuid Id { get; set; }
 
         public List<Link> Links { get; set; } = new List<Link>();
 

@@ -69,7 +69,7 @@ namespace KE.API.TransportObjects.TransportPackage
 
         public ExternPackageDocument GetPackageDocument(string documentType)
         {
-            return FindPackageDocument(documentType) ?? throw new InvalidOperationException($"В пакете нет документа типа '{documentType}'");
+            return FindPackageDocument(documentType) ?? throw new ExternPackageDocumentNotFoundException(this, documentType);
         }
 
         public IEnumerable<ExternPackageSignature> GetSignatures()
