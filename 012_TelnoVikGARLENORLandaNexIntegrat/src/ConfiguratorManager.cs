@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.AccountData;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
-using TelnoVik.GARLENOR.LandaNex.Integration.Data.AccountData;
 using TelnoVik.GARLENOR.LandaNex.Integration.Interop;
 using TelnoVik.GARLENOR.LandaNex.Integration.Old.Interop;
 using TelnoVik.GARLENOR.LandaNex.Tools;

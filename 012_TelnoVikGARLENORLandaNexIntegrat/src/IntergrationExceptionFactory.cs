@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ErrorPresentations;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.TasksData;
 using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration

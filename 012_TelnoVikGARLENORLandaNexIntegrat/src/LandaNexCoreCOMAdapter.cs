@@ -40,7 +40,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
         public _UpdateVersionInfo GetUpdateVersionInfo()
         {
             // Always reports an absent update with an empty URL, whatever the installed version.
-            return UpdateVersionInfoCOMAdapter.Create(new UpdateVersionInfo(string.Empty, UpdateVersionInfo.VersionStatusType.Absent));
+            return UpdateVersionInfoCOMAdapter.Create(new UpdateVersionInfo(string.Empty, UpdateVersionInfo.VersionStatusType.Actual));
         }
 
         public void ShowCertificate(_Certificate certificate, string description)
@@ -60,9 +60,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
             {
                 switch (validator.GetAccountCertificateStatus(acc))
                 {
-                    case AccountCertificateValidator.CertificateStatus.NotFound:
+                    case AccountCertificateValidator.CertificateStatus.Missing:
                         throw new System.Exception("Сертификат пользователя " + acc.Title + " не найден среди личных сертификатов");
-                    case AccountCertificateValidator.CertificateStatus.Ambiguous:
+                    case AccountCertificateValidator.CertificateStatus.AmbiguousCommonName:
                         throw new System.Exception("Сертификат пользователя " + acc.Title + " неоднозначно задается своим именем среди личных сертификатов");
                 }
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using TelnoVik.GARLENOR.LandaNex.Core.Core;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.Descriptors
 {

@@ -5,7 +5,7 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
-using TelnoVik.GARLENOR.LandaNex.Tools.Extensions.GuidExtensions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl
 {

@@ -25,7 +25,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl
 
 		/// <summary>
 		/// The check result is always converted from the protocol, but a null document means no
-		/// DocumentCheckResult, so the whole descriptor is null. Content type is fixed to UTF8Xml
+		/// DocumentCheckResult, so the whole descriptor is null. Content type is fixed to Xml
 		/// whatever the protocol reports.
 		/// </summary>
 		internal static ICheckDocumentResultDescriptor CreateProviderProtocolDocumentDescriptor(IProviderProtocol providerProtocol, string providerProtocolType, IDocument document)
@@ -34,7 +34,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl
 			var checkDocumentResult = document == null
 			                          	? null
 			                          	: new DocumentCheckResult(document.Id.ToNumericString(), checkResult.ToString());
-			return Create(providerProtocol, providerProtocolType, DocumentContentType.UTF8Xml, checkDocumentResult);
+			return Create(providerProtocol, providerProtocolType, DocumentContentType.Xml, checkDocumentResult);
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
-using TelnoVik.GARLENOR.LandaNex.Core.Settings.ProxySetting;
+using static TelnoVik.GARLENOR.LandaNex.Core.Settings.ProxySetting;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using System.Runtime.InteropServices;

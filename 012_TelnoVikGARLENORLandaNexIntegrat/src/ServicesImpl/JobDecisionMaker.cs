@@ -41,17 +41,17 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
                         if(job != null)
                         {
                             if(!job.CanExecute())
-                                return JobProcessDecision.StopExecution;
+                                return JobProcessDecision.Stop;
                             
-                            return JobProcessDecision.RetryExecution;
+                            return JobProcessDecision.Retry;
                         }
                         
                         // A non-batch job that cannot be skipped stops the queue instead of being
                         // dropped.
                         if(!failedJob.CanSkip())
-                            return JobProcessDecision.StopExecution;
+                            return JobProcessDecision.Stop;
                         
-                        return JobProcessDecision.SkipJob;
+                        return JobProcessDecision.Skip;
                     }
 
                     try
@@ -70,7 +70,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
                     }
                     // This fallback ignores whether the job is a batch job, so a failing outside
                     // maker never causes a retry.
-                    return failedJob.CanSkip() ? JobProcessDecision.SkipJob : JobProcessDecision.StopExecution;
+                    return failedJob.CanSkip() ? JobProcessDecision.Skip : JobProcessDecision.Stop;
                 });
         }
 

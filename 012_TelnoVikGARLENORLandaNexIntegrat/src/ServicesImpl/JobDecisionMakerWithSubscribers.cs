@@ -16,7 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
             // JobDecisionMaker. With subscribers, only the last handler's return value is used.
             return JobExecutionDecision != null
                        ? JobExecutionDecision(failedJob, IntergrationExceptionFactory.CreateJobQueueException(error))
-                       : (failedJob.CanSkip ? JobProcessDecision.SkipJob : JobProcessDecision.StopExecution).ToString();
+                       : (failedJob.CanSkip ? JobProcessDecision.Skip : JobProcessDecision.Stop).ToString();
         }
 
         public event JobExecutionDecisionDelegate JobExecutionDecision;

@@ -25,7 +25,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
         {
             // Local search is capped at maxSearchResult (100) matches; the result is a new list of
             // descriptors.
-            return IntergationInvoker.Invoke(() => FindContacts(searchCondition, condition => letterContactCore.FindContactsByStringLocally(condition, maxSearchResult)));
+            return IntergationInvoker.Invoke(() => FindContacts(searchCondition, condition => letterContactCore.FindContactsByStringLocally(condition).Take(maxSearchResult).ToList()));
         }
 
         public ICollection<ILetterContactDescriptor> FindContactsByStringOnServer(string accountID, string searchCondition)

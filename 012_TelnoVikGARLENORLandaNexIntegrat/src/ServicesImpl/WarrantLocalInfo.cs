@@ -38,7 +38,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
         /// </summary>
         public static IWarrantLocalInfo Create([CanBeNull] WarrantDBCacheItem item)
         {
-            return item.CreateSafely(i => new WarrantLocalInfo(i));
+            return DescriptorsFactory.CreateSafely(item, i => new WarrantLocalInfo(i));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Kontur.Tools.Support;
 
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Collections;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl;

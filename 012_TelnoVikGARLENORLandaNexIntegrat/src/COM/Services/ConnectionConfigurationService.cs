@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Reads and replaces the connection settings as one object.

@@ -4,7 +4,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.COM.Collections;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Lists and clears records of exchanges marked bad.

@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Pages through all exchanges.

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Writes a document's content to disk.

@@ -4,7 +4,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Looks up the newest published version.

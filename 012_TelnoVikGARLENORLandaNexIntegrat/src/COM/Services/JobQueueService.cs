@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Services
 {
-    using Kontur.Tools.Support;
 
     /// <summary>
     /// Late-bound callback, with fixed DispIds so script clients can implement it by name.

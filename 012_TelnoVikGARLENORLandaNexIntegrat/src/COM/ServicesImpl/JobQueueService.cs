@@ -2,7 +2,7 @@ using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
-using JobDecisionMakerDelegate = TelnoVik.GARLENOR.LandaNex.Integration.COM.Services.JobExecutionDecisionDelegate;
+using JobDecisionMakerDelegate = TelnoVik.GARLENOR.LandaNex.Integration.COM.ServicesImpl.JobExecutionDecisionDelegate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.ServicesImpl
 {

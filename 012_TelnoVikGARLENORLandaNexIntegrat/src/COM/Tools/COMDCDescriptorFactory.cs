@@ -46,20 +46,20 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Tools
             new Dictionary<string, Func<IDCDescriptor, DCDescriptor>>
                 {
                     {
-                        DCType.GNI.ToString(),
+                        DCType.Fns.ToString(),
                         descriptor => FnsReportDCDescriptor.Create((IFnsReportDCDescriptor)descriptor)
                     },
                     {
-                        DCType.GNIIon.ToString(),
+                        DCType.Ion.ToString(),
                         descriptor => FnsIonDCDescriptor.Create((IFnsIonDCDescriptor)descriptor)
                     },
                     {
-                        DCType.PFRReport.ToString(),
+                        DCType.Pfr.ToString(),
                         descriptor =>
                                 PfrReportDCDescriptor.Create((IPfrReportDCDescriptor)descriptor)
                     },
                     {
-                        DCType.SFRReport.ToString(),
+                        DCType.Sfr.ToString(),
                         descriptor => SfrReportDCDescriptor.Create((ISfrReportDCDescriptor)descriptor)
                     }
                 };

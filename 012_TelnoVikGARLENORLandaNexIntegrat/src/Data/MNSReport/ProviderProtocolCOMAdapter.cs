@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Integration.Old.Interop;
-using TelnoVik.GARLENOR.LandaNex.Integration.Paths;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.Data.MNSReport
@@ -70,7 +69,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Data.MNSReport
         {
             // The sequence is lazy: each enumeration by the COM caller converts the signatures
             // again.
-            get { return providerProtocol.Signatures.Select(t => t.SignatureConvert()); }
+            get { return providerProtocol.Signatures.Select(t => ConvertHelper.SignatureConvert(t)); }
         }
 
         #endregion

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Integration.Old.Interop;
-using TelnoVik.GARLENOR.LandaNex.Integration.Paths;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.Data.MNSReport
 {
@@ -64,7 +63,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Data.MNSReport
         public IEnumerable Signatures
         {
             // Lazy projection; every enumeration converts the signatures again.
-            get { return report.Signatures.Select(t => t.SignatureConvert()); }
+            get { return report.Signatures.Select(t => ConvertHelper.SignatureConvert(t)); }
         }
 
         #endregion

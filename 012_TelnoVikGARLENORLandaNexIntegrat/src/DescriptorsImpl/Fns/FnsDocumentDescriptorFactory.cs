@@ -23,18 +23,18 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns
                 return FnsDeliveryNotificationDescriptor.Create((DeliveryNotificationDocument)document);
             if(document is ReportAttachmentDocument)
                 return FnsReportAttachmentDescriptor.Create((ReportAttachmentDocument)document);
-            // These receipts and results are always reported with content kind Protocol, whatever
+            // These receipts and results are always reported with content kind Xml, whatever
             // the document itself says.
             if(document is DateConfirmationDocument)
-                return DocumentDescriptor.Create(document, "reportDateConfirmation", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "reportDateConfirmation", ContentType.Xml);
             if(document is AcceptanceResultPositiveDocument)
-                return DocumentDescriptor.Create(document, "acceptanceResultPositive", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "acceptanceResultPositive", ContentType.Xml);
             if(document is AcceptanceResultNegativeDocument)
-                return DocumentDescriptor.Create(document, "acceptanceResultNegative", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "acceptanceResultNegative", ContentType.Xml);
             if(document is ProcessingResultPositiveDocument)
-                return DocumentDescriptor.Create(document, "processingResultPositive", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "processingResultPositive", ContentType.Xml);
             if(document is ProcessingResultNegativeDocument)
-                return DocumentDescriptor.Create(document, "processingResultNegative", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "processingResultNegative", ContentType.Xml);
             // Error messages, notifications, protocols and GPR notifications keep the document's
             // own content kind.
             if(document is ErrorMessageDocument)
@@ -53,11 +53,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns
             if(document is FnsGprNotification)
                 return DocumentDescriptor.Create(document, "gprNotification", document.ContentType);
             if(document is WarrantDocument)
-                return DocumentDescriptor.Create(document, "warrant", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "warrant", ContentType.Xml);
             if(document is AcceptanceResult2NdflProtocolDocument)
-                return DocumentDescriptor.Create(document, "acceptanceResult2NdflProtocol", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "acceptanceResult2NdflProtocol", ContentType.Xml);
             if(document is AcceptanceResult2NdflRegistryDocument)
-                return DocumentDescriptor.Create(document, "acceptanceResult2NdflRegistry", ContentType.Protocol);
+                return DocumentDescriptor.Create(document, "acceptanceResult2NdflRegistry", ContentType.Xml);
             // A warrant provider protocol is linked to the exchange's warrant document rather than
             // to the report.
             if(document is WarrantProviderProtocolDocument)

@@ -61,5 +61,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns
         {
             return DescriptorsFactory.CreateSafely(source, dc => new FnsReportDCDescriptor(dc, organization));
         }
+
+        private readonly string status;
+        private readonly ICollection<IDocumentDescriptor> documentDescriptors;
     }
 }

@@ -1,3 +1,4 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Letter;
@@ -10,5 +11,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Letter
     /// </summary>
     internal class LetterDocumentDescriptorFactory : IDocumentDescriptorFactory
     {
+        public IDocumentDescriptor Create(IDocument document)
+        {
+            var letterDocument = document as ILetterDocument;
+            if (letterDocument != null)
+                return LetterDocumentDescriptor.Create(letterDocument);
+            var attachmentDocument = document as LetterAttachmentDocument;
+            if (attachmentDocument != null)
+                return AttachmentDocumentDescriptor.Create(attachmentDocument, "attachment");
+            // As in the other factories, any other document gets a generic descriptor.
+            return DocumentDescriptor.Create(document, "unknown");
+        }
     }
 }

@@ -34,38 +34,30 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Pfr
 				return "пачкаАДВ3";
 			case PfrBunchType.Adv8:
 				return "пачкаАДВ8";
-			case PfrBunchType.Sev3:
-			case PfrBunchType.Sev41:
-			case PfrBunchType.Sev42:
-			case PfrBunchType.SevK:
-			case PfrBunchType.Sev92:
-			case PfrBunchType.Sev93:
-			case PfrBunchType.InformationContract:
-			case PfrBunchType.UdvSev1Payer:
+			case PfrBunchType.SzvK:
 				return "пачкаИС";
-			case PfrBunchType.Sev1:
+			case PfrBunchType.Szv1:
 				return "пачкаСЗВ1";
-			case PfrBunchType.Sev6:
+			case PfrBunchType.Szv6:
 				return "пачкаСЗВ6";
-			case PfrBunchType.Sev63:
+			case PfrBunchType.Szv6_3:
 				return "пачкаСЗВ63";
-			case PfrBunchType.Sev64:
+			case PfrBunchType.Szv6_4:
 				return "пачкаСЗВ64";
 			case PfrBunchType.Rv:
 				return "пачкаРВ";
 			case PfrBunchType.Spv:
 				return "пачкаСПВ";
 			case PfrBunchType.Svv:
-			case PfrBunchType.AdvIsp:
 				return "пачкаСВВ";
 			case PfrBunchType.Zpf:
 				return "пачкаЗПФ";
 			case PfrBunchType.Dsv:
 				return "пачкаДСВ";
 			// This type maps to "реестрДСВ", not a "пачка..." code.
-			case PfrBunchType.ReestrSpv:
+			case PfrBunchType.RegistryDsv:
 				return "реестрДСВ";
-			case PfrBunchType.Avk:
+			case PfrBunchType.Zvuk:
 				return "пачкаЗВУК";
 			// Unlisted types yield null rather than throwing, unlike the filing status converter.
 			default:

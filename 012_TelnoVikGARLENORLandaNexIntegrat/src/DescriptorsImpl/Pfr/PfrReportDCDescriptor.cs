@@ -3,7 +3,6 @@ using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Documents;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Pfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;

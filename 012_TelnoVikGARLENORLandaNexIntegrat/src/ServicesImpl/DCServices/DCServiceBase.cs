@@ -9,7 +9,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 {
@@ -79,7 +78,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
         {
             return IntergationInvoker.Invoke(() =>
                     {
-                        return CreateNews(GetAccounts(accountIDs), accounts => dcCore.RequestLogForAccounts(accounts));
+                        return CreateNews(GetAccounts(accountIDs), accounts => dcCore.RequestLog(accounts));
                     });
         }
 

@@ -14,7 +14,6 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Fns;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 {
@@ -156,7 +155,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
                 });
         }
 
-        private IFnsReportDCDescriptor CreateDC(Func<IFnsCore, IFnsReportDC> createDC)
+        private IFnsReportDCDescriptor CreateDC(System.Func<IFnsCore, IFnsReportDC> createDC)
         {
             return IntergationInvoker.Invoke(() =>
                 {
@@ -179,7 +178,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 
             // Names are sorted so the message reads the same whatever the set order. An empty side
             // is shown as a placeholder, not as a blank line.
-            Func<HashSet<string>, string> hashSetToString = @set =>
+            System.Func<HashSet<string>, string> hashSetToString = @set =>
             @set.Count == 0
                 ? "<пусто>"
                 : string.Join("\n", @set.OrderBy(name => name).ToArray());

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 {
@@ -16,6 +15,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 		public FnsIonDCService([NotNull] IIonCore dcCore, IDCCommonCore dcCommonCore, IAccountCore accountCore, IJobQueueManager jobQueueManager)
 			: base(dcCore, dcCommonCore, accountCore, jobQueueManager)
 		{
+			ionCore = dcCore;
 		}
 
 		public override string ServiceName

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Core.Tools;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;

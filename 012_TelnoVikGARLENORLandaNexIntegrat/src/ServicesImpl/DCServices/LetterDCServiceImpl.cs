@@ -53,7 +53,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
             ILetterData letterData;
             // With the CanCreate check above, this branch is the one taken; the FNS branch below
             // is not reached through CreateDC.
-            if (LetterContactTypeDetector.DetectType(contact.ContactId) == LetterContactType.UPFR)
+            if (LetterContactTypeDetector.DetectType(contact.ContactId) == LetterContactType.Pfr)
             {
                 if (pfrOrg == null)
                     throw new ApplicationException("Не найдена Организация ПФР для " + org);
@@ -84,7 +84,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
             // orgId must be a Guid string; otherwise the Guid constructor throws.
             var org = subjectsUtility.GetOrganizationById(new Guid(orgId));
             var contact = letterContactCore.GetByContactId(receiverId);
-            if (LetterContactTypeDetector.DetectType(contact.ContactId) != LetterContactType.UPFR)
+            if (LetterContactTypeDetector.DetectType(contact.ContactId) != LetterContactType.Pfr)
                 return false;
             var pfrOrg = org.FindSuitablePfrOrganization();
             return pfrOrg != null && pfrOrg.UpfrCode == contact.ContactId;

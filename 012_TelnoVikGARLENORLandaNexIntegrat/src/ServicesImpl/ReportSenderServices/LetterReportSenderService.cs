@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using JetBrains.Annotations;
-using KE.API.Channel.Model;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.ReportSenderServices;

@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 
-using Kontur.Tools.Support;
 
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Collections;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors;

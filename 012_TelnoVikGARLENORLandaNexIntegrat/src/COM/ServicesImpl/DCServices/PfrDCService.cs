@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Collections;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors.Pfr;

@@ -25,7 +25,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Fns
         {
             get
             {
-                return new FilenameInfo(GetSaveFilename(), su.UserType);
+                return new FilenameInfo(GetSaveFilename(), document.UserType);
             }
         }
 
@@ -37,11 +37,11 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Fns
         {
             // The cast throws when the circulation has no main document, so only circulations
             // implementing IDCWithMainDocument may hold these document types.
-            var mainDocument = ((IDCWithMainDocument)su.DC).MainDocument;
+            var mainDocument = ((IDCWithMainDocument)document.DC).MainDocument;
             // A fresh representation is made for the main document so its own naming rules apply;
             // its extension comes from the main document's content type, not from this one.
             var mainDocumentText = guiRepresentationsFactory.CreateRepresentation(mainDocument, null).FilenameInfo.GetSaveFilename(mainDocument.ContentType.FindExtension());
-            return su.UserType + " " + GetMainDocumentRefText(mainDocument) + " '" + mainDocumentText + "'";
+            return document.UserType + " " + GetMainDocumentRefText(mainDocument) + " '" + mainDocumentText + "'";
         }
 
         /// <summary>

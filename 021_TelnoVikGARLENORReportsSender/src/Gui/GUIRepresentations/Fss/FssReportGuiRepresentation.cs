@@ -21,7 +21,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Fss
             {
                 // The cast throws when the represented document does not implement
                 // IFssReportDocument.
-                return new FilenameInfo(new FssReportFilenameGenerator().GetFilenameForSaving((IFssReportDocument)su, "xml"));
+                return new FilenameInfo(new FssReportFilenameGenerator().GetFilenameForSaving((IFssReportDocument)document, "xml"));
             }
         }
     }

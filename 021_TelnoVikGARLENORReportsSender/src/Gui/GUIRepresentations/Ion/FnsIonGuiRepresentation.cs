@@ -19,7 +19,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Ion
         {
             get
             {
-                return new FilenameInfo(su.FileName, su.UserType);
+                return new FilenameInfo(document.FileName, document.UserType);
             }
         }
     }

@@ -18,13 +18,13 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Ion
         {
             get
             {
-                return new FilenameInfo(su.FileName, GetFilenameForExport());
+                return new FilenameInfo(document.FileName, GetFilenameForExport());
             }
         }
 
         private string GetFilenameForExport()
         {
-            var fnsIonRequestDocument = (FnsIonRequestDocument)su;
+            var fnsIonRequestDocument = (FnsIonRequestDocument)document;
             // Example: IFNS code 7701, INN/KPP "7701000000_770101001" and service id 5 give
             // "Запрос ИОН_7701_7701000000_770101001_5".
             return string.Format("Запрос ИОН_{0}_{1}_{2}", fnsIonRequestDocument.IfnsCode, fnsIonRequestDocument.GetInnKpp(), fnsIonRequestDocument.ServiceId);

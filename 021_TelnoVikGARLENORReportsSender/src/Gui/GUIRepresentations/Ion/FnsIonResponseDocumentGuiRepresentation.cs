@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Ion
         {
             get
             {
-                return new FilenameInfo(GetSaveFilename(), su.UserType);
+                return new FilenameInfo(GetSaveFilename(), document.UserType);
             }
         }
 
@@ -29,7 +29,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Ion
         {
             // Building the view info here means working out the displayed content just to get a
             // file name.
-            return Path.GetFileNameWithoutExtension(su.FileName) + "." + GetDocumentViewInfo().ContentType.FindExtension();
+            return Path.GetFileNameWithoutExtension(document.FileName) + "." + GetDocumentViewInfo().ContentType.FindExtension();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
 
         public override IAlternativeViewInfo GetAlternativeViewInfo()
         {
-            if(!su.HasContent())
+            if(!document.HasContent())
                 return PfrDeletedViewInfoFactory.Create();
             // Null means the ordinary view is used.
             return null;

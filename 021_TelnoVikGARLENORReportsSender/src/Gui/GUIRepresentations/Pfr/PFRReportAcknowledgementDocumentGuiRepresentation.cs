@@ -19,7 +19,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
         /// </summary>
         protected override IDocumentViewInfo GetDocumentViewInfoInternal()
         {
-            var reportConfirmation = (PFRReportAcknowledgementDocument)su;
+            var reportConfirmation = (PFRReportAcknowledgementDocument)document;
             // Assumes this document always lives in a PFR report circulation; any other
             // circulation type makes the cast throw.
             var reportDc = (PFRReportDC)reportConfirmation.DC;

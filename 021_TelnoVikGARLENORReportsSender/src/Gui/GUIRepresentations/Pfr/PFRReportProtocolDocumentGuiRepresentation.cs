@@ -22,7 +22,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
         {
             // The document is cast to both the BPI and the plain protocol interface, so it has to
             // implement both.
-            var protocolDocument = (IPFRReportBPIProtocolDocument)su;
+            var protocolDocument = (IPFRReportBPIProtocolDocument)document;
             var pfrReportDc = (PFRReportDC)protocolDocument.DC;
             // Only appendices whose parent is this very protocol are counted, because a
             // circulation may hold several protocols.
