@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 
 using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI;
-using TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
+using static TelnoVik.GARLENOR.LandaNex.Tools.WinAPI.Structs;
 
 namespace TelnoVik.GARLENOR.ReportsSender.Gui
 {

@@ -49,14 +49,14 @@ namespace TelnoVik.GARLENOR.ReportsSender.Jobs
                 GetPackagesFromLeftTime(job, packageInfoList, DCType.Fns, doShowDialog);
             }
             else if (job is RetrieveLetterLogFromLastPackageTimeJob)
-                GetPackagesFromLeftTime(job, packageInfoList, DCType.Declarant, typeof(LetterPackageInfo));
+                GetPackagesFromLeftTime(job, packageInfoList, DCType.Letter, typeof(LetterPackageInfo));
             else if (job is RetrieveFnsIonLogFromLastPackageTimeJob)
             {
                 bool doShowDialog = account.IsPackageMarkEmpty(typeof(FnsIon534PackageInfo));
                 GetPackagesFromLeftTime(job, packageInfoList, DCType.Ion, doShowDialog);
             }
             else if (job is RetrieveStatLogJob)
-                GetPackagesFromLeftTime(job, packageInfoList, DCType.Rpo, typeof(StatPackageInfo));
+                GetPackagesFromLeftTime(job, packageInfoList, DCType.Stat, typeof(StatPackageInfo));
         }
 
         /// <summary>

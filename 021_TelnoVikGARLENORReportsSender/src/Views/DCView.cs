@@ -244,7 +244,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Views
         {
             // Only changes that touch files redraw the tree. Casting int.MaxValue sets every flag
             // bit, so callers use it to force a full rebuild.
-            if(!((dcChangeInfo).HasFlag(DCChangeInfo.Files)))
+            if(!((dcChangeInfo).HasFlag(DCChangeInfo.Documents)))
                 return;
             // Reset before reloading, so if FindDC finds nothing the view stays empty and later
             // handlers see no exchange.

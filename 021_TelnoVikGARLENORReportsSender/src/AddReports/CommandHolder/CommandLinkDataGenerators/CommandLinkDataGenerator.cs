@@ -38,11 +38,11 @@ namespace TelnoVik.GARLENOR.ReportsSender.AddReports.CommandHolder.CommandLinkDa
             // yields null rather than throwing.
             switch(warningException.DCType)
             {
-            case DCType.FNS:
+            case DCType.Fns:
                 // Whatever the FNS generator returns, null included, is passed through unchanged.
                 return fnsCommandLinkDataGenerator.GenerateFor(warningException);
 
-            case DCType.PFR:
+            case DCType.Pfr:
                 return pfrCommandLinkDataGenerator.GenerateFor(warningException);
 
             default:
