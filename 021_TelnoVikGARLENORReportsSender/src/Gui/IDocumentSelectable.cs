@@ -1,0 +1,9 @@
+using System;
+
+namespace TelnoVik.GARLENOR.ReportsSender.Gui
+{
+    public interface IDocumentSelectable
+    {
+        void SelectDocument(Guid documentId);
+    }
+}

@@ -1,0 +1,10 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+
+namespace TelnoVik.GARLENOR.ReportsSender.Presentation
+{
+    public interface IDCPresentationFactory
+    {
+        [NotNull]
+        DCPresentation Get(DCType dcType);
+    }
+}
