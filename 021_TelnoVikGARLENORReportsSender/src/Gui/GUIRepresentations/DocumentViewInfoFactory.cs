@@ -31,7 +31,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 		}
 
 		/// <summary>
-		/// A non-null text overrides the text read from the document for display; for PDF form
+		/// A non-null text overrides the text read from the document for display; for XML
 		/// documents it also skips the view-information creator.
 		/// </summary>
 		public IDocumentViewInfo Create(IDocument document, string text = null)
@@ -45,7 +45,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 			var documentContentType = document.ContentType;
 			switch(documentContentType)
 			{
-			case ContentType.PdfGfvDocument:
+			case ContentType.Xml:
 				if(text == null)
 				{
 					var documentViewInformation = documentViewInformationCreator.CreateFor(document);
@@ -54,12 +54,12 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 				return CreateDocumentViewInfo(documentContentType, () => text, getContentForSavingFromAdditional);
 			case ContentType.Html:
 				return CreateDocumentViewInfo(documentContentType, () => text ?? htmlTextGetter.Get(document), getContentForSavingFromAdditional);
-			case ContentType.CP1251Str:
-			case ContentType.PlainText:
-			case ContentType.CP866Str:
+			case ContentType.Plain1251:
+			case ContentType.PlainUTF8:
+			case ContentType.Plain866:
 				// All three text encodings display as plain text after decoding, with line endings
 				// denormalized for display.
-				return CreateDocumentViewInfo(ContentType.PlainText, () => text ?? GetDecodedPlainText(documentContentType, document.GetContent()).DeNormalizeLineEndings(), getContentForSavingFromInitial);
+				return CreateDocumentViewInfo(ContentType.PlainUTF8, () => text ?? GetDecodedPlainText(documentContentType, document.GetContent()).DeNormalizeLineEndings(), getContentForSavingFromInitial);
 			}
 			// Unlisted content types show the given text, or an empty string, but still save the
 			// raw content.
@@ -81,11 +81,11 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 		{
 			switch(contentType)
 			{
-			case ContentType.CP866Str:
+			case ContentType.Plain866:
 				return sourceContent.DecodeString(RussianEncodings.Enc866);
-			case ContentType.CP1251Str:
+			case ContentType.Plain1251:
 				return sourceContent.DecodeString(RussianEncodings.Enc1251);
-			case ContentType.PlainText:
+			case ContentType.PlainUTF8:
 				return sourceContent.DecodeString(System.Text.Encoding.UTF8);
 			}
 			// Only the three plain-text content types routed from Create may reach this method.

@@ -22,7 +22,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 
         public IDocumentViewInfo GetDocumentViewInfo()
         {
-            return new DocumentViewInfo(ContentType.Empty, "", null);
+            return new DocumentViewInfo(ContentType.Unknown, "", null);
         }
 
         public IAlternativeViewInfo GetAlternativeViewInfo()

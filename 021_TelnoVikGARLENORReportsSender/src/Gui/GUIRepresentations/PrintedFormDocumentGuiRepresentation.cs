@@ -23,7 +23,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 		{
 			switch(Status)
 			{
-			case PrintFormStatus.NotSet:
+			case PrintFormStatus.None:
 			case PrintFormStatus.Done:
 				return null;
 			case PrintFormStatus.Preparing:

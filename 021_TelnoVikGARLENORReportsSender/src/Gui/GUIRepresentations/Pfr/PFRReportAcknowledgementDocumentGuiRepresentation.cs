@@ -34,7 +34,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
 Список полученных файлов:
 " + PFRDocumentTemplates.MakeList(reportConfirmation.GetBunchesAndAttachmentsFilenames()) + @"
 " + CreateAffirmation(signature)).TrimEnd();
-            return new DocumentViewInfo(ContentType.PlainText, text);
+            return new DocumentViewInfo(ContentType.PlainUTF8, text);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
             var signature = protocolDocument.FindSignature(SignatureTypes.PFRRepresentative);
             var text = CreateText(pfrReportDc.PfrRegistrationNumber, ((IPFRReportProtocolDocument)protocolDocument).SendDateTime, ((IPFRReportProtocolDocument)protocolDocument).IsAffirmative,
                                   protocolDocument.GetBunchesAndAttachmentsFilenames(), apendixCount, CreateAffirmation(signature));
-            return new DocumentViewInfo(ContentType.PlainText, text);
+            return new DocumentViewInfo(ContentType.PlainUTF8, text);
         }
 
         private static string CreateText(string registrationNumber,
