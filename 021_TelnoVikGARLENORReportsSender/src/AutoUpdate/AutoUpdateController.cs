@@ -50,7 +50,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.AutoUpdate
             // does not prompt a second time.
             if (mainFormIsClosing || !coreSettingsProvider.Settings.AutoUpdateSettings.AutoUpdateEnabled)
                 return;
-            var autoUpdateInfo = autoUpdateService.GetSuitableAutoUpdateInfoWithMaxVersion();
+            var autoUpdateInfo = autoUpdateService.GetAutoUpdateInfoFromDefaultServer();
             if (autoUpdateInfo == null)
                 return;
             // Passes false because the program is already shutting down. The dialog is shown
@@ -127,7 +127,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.AutoUpdate
                 return false;
             // A version the server requires is always offered. The skip list is consulted only for
             // a Recommended update.
-            var updateStatus = autoUpdateService.LandaNexNeedsUpdateForAnyServer() ? UpdateStatus.Blocking : UpdateStatus.Recommended;
+            var updateStatus = autoUpdateService.LandaNexNeedsUpdate() ? UpdateStatus.Blocking : UpdateStatus.Recommended;
             if (updateStatus != UpdateStatus.Blocking)
             {
                 //проверить daNotUpdate
