@@ -66,7 +66,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 		protected override IDocumentViewInfo GetDocumentViewInfoInternal()
 		{
 			if(document.ContentType == ContentType.Html)
-				return documentViewInfoFactory.Create(document, document.GetText(PrintedFormDocument.HtmlEncoding));
+				return documentViewInfoFactory.Create(document, PrintedFormDocument.HtmlEncoding.GetString(document.GetContent()));
 			return documentViewInfoFactory.Create(document, null);
 		}
 
