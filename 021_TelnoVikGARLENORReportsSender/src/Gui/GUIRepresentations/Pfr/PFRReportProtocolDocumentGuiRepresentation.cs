@@ -22,7 +22,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
         {
             // The document is cast to both the BPI and the plain protocol interface, so it has to
             // implement both.
-            var protocolDocument = (IPFRReportBPIProtocolDocument)su;
+            var protocolDocument = (IPFRReportBPIProtocolDocument)document;
             var pfrReportDc = (PFRReportDC)protocolDocument.DC;
             // Only appendices whose parent is this very protocol are counted, because a
             // circulation may hold several protocols.
@@ -30,7 +30,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
             var signature = protocolDocument.FindSignature(SignatureTypes.PFRRepresentative);
             var text = CreateText(pfrReportDc.PfrRegistrationNumber, ((IPFRReportProtocolDocument)protocolDocument).SendDateTime, ((IPFRReportProtocolDocument)protocolDocument).IsAffirmative,
                                   protocolDocument.GetBunchesAndAttachmentsFilenames(), apendixCount, CreateAffirmation(signature));
-            return new DocumentViewInfo(ContentType.PlainText, text);
+            return new DocumentViewInfo(ContentType.PlainUTF8, text);
         }
 
         private static string CreateText(string registrationNumber,
