@@ -7,7 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics
 {
-    public interface IEventKeSession
+    public interface IEventKeSession : IEventInfoSender
     {
         IEventInfoSender ForAccount(Guid? portalUserId, Guid? abonentId, Guid? userId, Guid? orgId);
         IEventInfoSender ForAccountWithHeadOrg([CanBeNull] IAccount account);
