@@ -5,7 +5,6 @@ using System.Linq;
 using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocflowApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.BadDCs.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.JobCreation;

@@ -4,15 +4,11 @@ using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Common.JobsCreator;
-using TelnoVik.GARLENOR.LandaNex.Core.Interaction;
 using TelnoVik.GARLENOR.LandaNex.Core.Service;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Checking;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Sending;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

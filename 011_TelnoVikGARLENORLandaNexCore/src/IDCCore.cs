@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobSchedulers;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Organizations;
-using TelnoVik.GARLENOR.LandaNex.Core.Organizations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.DC;
 using TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors;

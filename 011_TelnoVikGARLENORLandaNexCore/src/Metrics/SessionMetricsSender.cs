@@ -1,5 +1,4 @@
 using System;
-using Kontur.Common.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Metrics

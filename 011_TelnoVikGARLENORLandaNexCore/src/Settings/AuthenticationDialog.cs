@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
 using TelnoVik.GARLENOR.LandaNex.Tools.GUIControls.UserHelpingControls;
-using TelnoVik.GARLENOR.LandaNex.Tools.Labels;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
 {

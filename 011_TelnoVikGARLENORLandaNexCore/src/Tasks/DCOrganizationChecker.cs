@@ -6,7 +6,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
-    using TelnoVik.GARLENOR.LandaNex.Tools.AssertionAttributes;
 
     using JetBrains.Annotations;
 

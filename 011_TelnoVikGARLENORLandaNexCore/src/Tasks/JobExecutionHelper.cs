@@ -8,7 +8,6 @@ using NHibernate;
 
 using RoboContainer.Core;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;

@@ -7,7 +7,6 @@ using JetBrains.Annotations;
 
 using log4net;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;

@@ -2,7 +2,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {
     using System;
 
-    using TelnoVik.GARLENOR.LandaNex.Tools.AssertionAttributes;
 
     using JetBrains.Annotations;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using JetBrains.Annotations;
 using NHibernate.Loader.Custom;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Enums;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Table;

@@ -1,5 +1,4 @@
 using System;
-using KE.API.Auth.Domain;
 using LandaNex.Common.Tools.Caching;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 

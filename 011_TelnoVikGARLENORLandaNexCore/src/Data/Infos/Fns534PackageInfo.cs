@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-using KE.API.DataModels.Fns;
 using KE.API.TransportObjects;
 
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.Fns.Transactions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UserInterfaceNames.Transactions.Providers;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Transaction;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534.Transactions.Types;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport.MNSReportDC;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Mns705;

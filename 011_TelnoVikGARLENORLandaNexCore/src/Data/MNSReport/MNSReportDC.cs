@@ -2,13 +2,11 @@ using TelnoVik.GARLENOR.DocumentCirculationsDescription;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.Report;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.MNSReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Documents.Archive;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools;
-using TelnoVik.GARLENOR.LandaNex.Tools.DataWithSize;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 using System;

@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 
-using LandaNex.Common.Tools.Container;
 
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
@@ -10,7 +9,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tool.ContentAccessors;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Formats.FnsReport.Helpers;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 using System;

@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Warrant;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Warrant;
 

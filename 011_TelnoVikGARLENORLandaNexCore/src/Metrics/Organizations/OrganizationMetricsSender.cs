@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Kontur.Common.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;

@@ -7,7 +7,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Security;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor
 {

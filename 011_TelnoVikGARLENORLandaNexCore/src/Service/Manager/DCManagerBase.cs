@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using LandaNex.Synchronization.Service.Tools;
 using log4net;
 using NHibernate;
 using NHibernate.Loader.Custom;
@@ -13,9 +12,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SubReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Dao.DataBase.Events;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.DocumentCirculations.Events;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.DC;
@@ -26,7 +22,6 @@ using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TDXml.Common.Tools;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.FilterCriterias;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.LandaNex.Tools;

@@ -1,5 +1,4 @@
 using Reporting.Api.Models.Info.Event;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns352;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns705;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using Reporting.Api.Models.Info.Event;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns352;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns705;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics

@@ -1,9 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Companies;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Security;
-using TelnoVik.GARLENOR.LandaNex.Core.StoragePackages;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics

@@ -7,7 +7,6 @@ using NHibernate.Loader.Custom;
 using RoboContainer.Core;
 using RoboContainer.Infection;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.EventTypes;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;

@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools.Serialization;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
 {

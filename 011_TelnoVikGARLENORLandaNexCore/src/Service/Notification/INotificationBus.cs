@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.EventTypes;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

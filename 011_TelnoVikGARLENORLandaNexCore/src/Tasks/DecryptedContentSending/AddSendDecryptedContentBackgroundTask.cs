@@ -5,9 +5,6 @@ using JetBrains.Annotations;
 using log4net;
 
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending;
-using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending.DocumentsProxy;
-using TelnoVik.GARLENOR.LandaNex.Core.ExternalPackages;
-using TelnoVik.GARLENOR.LandaNex.Core.LMI;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.RequestLog;
 using TelnoVik.GARLENOR.LandaNex.Tools;

@@ -2,7 +2,6 @@ using System;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.RetrieveFnsWarrantInfo;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
 {

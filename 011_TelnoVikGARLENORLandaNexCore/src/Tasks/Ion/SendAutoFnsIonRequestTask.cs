@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TelnoVik.GARLENOR.Core.Log;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;

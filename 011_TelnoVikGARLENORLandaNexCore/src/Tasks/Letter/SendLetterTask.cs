@@ -7,7 +7,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PrepareForSend;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter

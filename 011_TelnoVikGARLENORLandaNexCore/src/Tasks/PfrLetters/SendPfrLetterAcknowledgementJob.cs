@@ -10,7 +10,6 @@ using TelnoVik.Common.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Stats;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;

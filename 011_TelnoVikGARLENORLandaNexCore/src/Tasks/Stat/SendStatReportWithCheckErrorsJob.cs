@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Module;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

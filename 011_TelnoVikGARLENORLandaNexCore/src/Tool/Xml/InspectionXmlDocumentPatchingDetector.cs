@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.General;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.Data;
 
 using Fns534 = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 

@@ -11,7 +11,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
-using TelnoVik.GARLENOR.LandaNex.Tools.Transport;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns
 {

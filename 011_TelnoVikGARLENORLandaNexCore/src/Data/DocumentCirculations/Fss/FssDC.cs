@@ -7,8 +7,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Tools;
-    using TelnoVik.GARLENOR.LandaNex.Tools.DataAccess;
-    using TelnoVik.GARLENOR.LandaNex.Tools.Guards;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
     using TelnoVik.GARLENOR.LandaNex.Tools.Serializers;
 

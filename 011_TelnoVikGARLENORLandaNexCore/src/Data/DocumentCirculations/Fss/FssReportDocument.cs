@@ -8,7 +8,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
     using TelnoVik.GARLENOR.LandaNex.Tools.DateTimeTools;
     using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
     using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-    using TelnoVik.GARLENOR.LandaNex.Tools.Guards;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter
 {

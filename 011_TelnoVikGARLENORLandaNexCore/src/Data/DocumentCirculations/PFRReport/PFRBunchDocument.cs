@@ -1,8 +1,6 @@
 using System;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Bpi;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.NHibernateHelpers;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;

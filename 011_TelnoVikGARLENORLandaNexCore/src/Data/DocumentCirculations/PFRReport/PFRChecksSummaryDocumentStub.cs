@@ -1,6 +1,5 @@
 using System;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Implementation;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
 {

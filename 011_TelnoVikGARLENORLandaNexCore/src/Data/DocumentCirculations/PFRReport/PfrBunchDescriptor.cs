@@ -1,4 +1,3 @@
-using LandaNex.Tools.LandaNexAttributes;
 
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using LandaNex.Tools.LandaNexAttributes;
 
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

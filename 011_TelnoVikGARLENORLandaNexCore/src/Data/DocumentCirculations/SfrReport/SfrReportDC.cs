@@ -1,6 +1,5 @@
 using System;
 using JetBrains.Annotations;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Bases;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.Sfr;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics;
 using static TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Event;
 

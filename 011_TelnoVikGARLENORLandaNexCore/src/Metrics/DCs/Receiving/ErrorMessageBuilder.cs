@@ -5,7 +5,6 @@ using System.Text;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UserInterfaceNames.Transactions.Providers;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Exceptions;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Tools.Text;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Receiving

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LandaNex.Tools.Sugar;
 using log4net;
 using Reporting.Api.Models.Info.Event;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics;

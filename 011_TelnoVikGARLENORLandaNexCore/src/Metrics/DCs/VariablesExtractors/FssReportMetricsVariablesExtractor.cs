@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Core.Gui.PeriodDescriptors;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

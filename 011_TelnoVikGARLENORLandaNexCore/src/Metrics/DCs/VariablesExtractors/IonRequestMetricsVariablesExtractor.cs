@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Core.Gui.PeriodDescriptors;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.VariablesExtractors.Common;
 
 using Reporting.Api.Models.Info.Event;

@@ -3,7 +3,6 @@ using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Trait;
 using TelnoVik.GARLENOR.LandaNex.Core.Gui.PeriodDescriptors;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TelnoVik.GARLENOR.DocumentCirculationsDescription.Enumerations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.DCMetaExtractors

@@ -5,10 +5,8 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.FSS;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
-using TelnoVik.GARLENOR.LandaNex.Core.Utility.Certificate;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Helpers;
 

@@ -1,5 +1,4 @@
 using System;
-using KE.API.Drive.Contents;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive
 {

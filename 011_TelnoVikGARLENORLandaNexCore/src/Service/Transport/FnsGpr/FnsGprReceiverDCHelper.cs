@@ -4,7 +4,6 @@ using TelnoVik.GARLENOR.Channel.Format4;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns544;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 

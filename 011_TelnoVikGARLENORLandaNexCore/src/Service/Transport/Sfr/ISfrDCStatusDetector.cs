@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Transports.ExternApi.Sfr;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Sfr
 {

@@ -1,7 +1,6 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Controller;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534
 {

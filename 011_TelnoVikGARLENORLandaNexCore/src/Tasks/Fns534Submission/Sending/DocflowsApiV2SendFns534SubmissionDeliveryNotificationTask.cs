@@ -1,7 +1,6 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 

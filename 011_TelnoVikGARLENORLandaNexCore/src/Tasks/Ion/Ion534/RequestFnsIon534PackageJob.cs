@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.BaseUpdating;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.DecryptedContentSending;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;

@@ -3,15 +3,11 @@ using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.API.Media.XML;
 using TelnoVik.GARLENOR.LandaNex.API.StructDOM;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.AttachmentsService;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesProblemFinder;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.DataChecking;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.DataChecking.Browsers;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.DataChecking.Media;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.DOM;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.DOM.Paging;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.DOM.Searching;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;

@@ -3,7 +3,6 @@ using Ionic.Crc;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Compression;
-using TelnoVik.GARLENOR.LandaNex.Tools.Data.Document.Content;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.PropertyExtractors
 {

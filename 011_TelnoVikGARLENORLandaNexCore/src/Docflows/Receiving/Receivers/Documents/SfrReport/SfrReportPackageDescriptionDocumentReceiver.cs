@@ -7,7 +7,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Too
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Services;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Core.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.SfrReport
