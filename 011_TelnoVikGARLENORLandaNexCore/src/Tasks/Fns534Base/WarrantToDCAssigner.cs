@@ -5,6 +5,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base
 {

@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns
         public FnsCheckDocumentsCreatorFactory(
             [NotNull] IDocumentToDriveUploaderFactory documentToDriveUploaderFactory,
             [NotNull] IDataToDriveUploaderFactory dataToDriveUploaderFactory,
-            [NotNull] IWarrantInfoGetter warrantInfoGetter,
+            [NotNull] IWarrantLocalInfoGetter warrantInfoGetter,
             [NotNull] IFnsReportTypeDetector fnsReportTypeDetector,
             [NotNull] IMediaTypeToContentTypesConverter mediaTypeConverter,
             [NotNull] IKELiteCoreSettings coreSettings)
@@ -55,7 +55,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns
 
         private readonly IDocumentToDriveUploaderFactory documentToDriveUploaderFactory;
         private readonly IDataToDriveUploaderFactory dataToDriveUploaderFactory;
-        private readonly IWarrantInfoGetter warrantInfoGetter;
+        private readonly IWarrantLocalInfoGetter warrantInfoGetter;
         private readonly IFnsReportTypeDetector fnsReportTypeDetector;
         private readonly IMediaTypeToContentTypesConverter mediaTypeConverter;
         private readonly IKELiteCoreSettings coreSettings;

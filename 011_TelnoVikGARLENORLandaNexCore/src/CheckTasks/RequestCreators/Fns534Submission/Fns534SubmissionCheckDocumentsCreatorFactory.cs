@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns534Submi
             [NotNull] IDocumentToDriveUploaderFactory documentToDriveUploaderFactory,
             [NotNull] IDataToDriveUploaderFactory dataToDriveUploaderFactory,
             [NotNull] IKELiteCoreSettingsProvider coreSettingsProvider,
-            [NotNull] IWarrantInfoGetter warrantInfoGetter,
+            [NotNull] IWarrantLocalInfoGetter warrantInfoGetter,
             [NotNull] IMediaTypeToContentTypesConverter mediaTypeToContentTypesConverter)
         {
             this.documentToDriveUploaderFactory = documentToDriveUploaderFactory ?? throw new ArgumentNullException(nameof(documentToDriveUploaderFactory));
@@ -51,7 +51,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns534Submi
         private readonly IDocumentToDriveUploaderFactory documentToDriveUploaderFactory;
         private readonly IDataToDriveUploaderFactory dataToDriveUploaderFactory;
         private readonly IKELiteCoreSettingsProvider coreSettingsProvider;
-        private readonly IWarrantInfoGetter warrantInfoGetter;
+        private readonly IWarrantLocalInfoGetter warrantInfoGetter;
         private readonly IMediaTypeToContentTypesConverter mediaTypeToContentTypesConverter;
     }
 }

@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
+{
+    public interface IFssErrorReceiptDocument : IDocument
+    {
+    }
+}

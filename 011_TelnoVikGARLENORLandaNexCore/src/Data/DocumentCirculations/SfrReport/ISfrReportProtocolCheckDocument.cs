@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport
+{
+    public interface ISfrReportProtocolCheckDocument : IDocument
+    {
+    }
+}

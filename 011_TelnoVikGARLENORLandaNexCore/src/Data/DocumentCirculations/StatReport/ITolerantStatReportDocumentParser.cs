@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport
+{
+	public interface ITolerantStatReportDocumentParser : IStatReportDocumentParser
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data
+{
+    public interface IAttachmentDocument : IDocument
+    {
+    }
+}

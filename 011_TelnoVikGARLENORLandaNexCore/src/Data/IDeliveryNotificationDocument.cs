@@ -1,0 +1,8 @@
+using System;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Data
+{
+    public interface IDeliveryNotificationDocument : IDocument
+    {
+    }
+}

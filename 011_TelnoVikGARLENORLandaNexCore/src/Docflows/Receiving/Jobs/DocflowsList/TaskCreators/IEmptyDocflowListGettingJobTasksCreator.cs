@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.TaskCreators
+{
+    public interface IEmptyDocflowListGettingJobTasksCreator : IDocflowListGettingJobTasksCreator
+    {
+    }
+}

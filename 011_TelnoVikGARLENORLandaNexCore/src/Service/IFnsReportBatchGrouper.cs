@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service
+{
+    public interface IFnsReportBatchGrouper : IDcBatchGrouper
+    {
+    }
+}

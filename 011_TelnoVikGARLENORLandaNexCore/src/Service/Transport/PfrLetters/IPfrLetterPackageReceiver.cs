@@ -1,0 +1,8 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
+{
+    public interface IPfrLetterPackageReceiver : IPackageReceiver
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
+{
+    public interface IWebExceptionHandler : IHttpExceptionHandler
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders
+{
+    public interface ITokenObtainingUriProvider : IUriWithAccountQueryDataProvider
+    {
+    }
+}

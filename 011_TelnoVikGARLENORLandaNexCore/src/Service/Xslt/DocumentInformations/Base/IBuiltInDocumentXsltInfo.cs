@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Xslt.DocumentInformations.Base
+{
+    public interface IBuiltInDocumentXsltInfo : IDocumentXsltInfo
+    {
+    }
+}

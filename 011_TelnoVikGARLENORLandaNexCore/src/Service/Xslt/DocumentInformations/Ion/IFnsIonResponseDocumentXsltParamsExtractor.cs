@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Xslt.DocumentInformations.Ion
+{
+    public interface IFnsIonResponseDocumentXsltParamsExtractor
+    {
+        Dictionary<string, object> GetParams(IFnsIonResponseDocument document);
+    }
+}

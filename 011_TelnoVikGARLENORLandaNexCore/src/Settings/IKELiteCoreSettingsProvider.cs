@@ -1,0 +1,8 @@
+using TelnoVik.GARLENOR.LandaNex.Tools;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
+{
+    public interface IKELiteCoreSettingsProvider : ISettingsProvider<IKELiteCoreSettings>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.FnsGpr
+{
+	public interface IFnsGprDCDescriptorFactory : IDCDescriptorFactory<FnsGprReportDCDescriptor>
+	{
+	}
+}

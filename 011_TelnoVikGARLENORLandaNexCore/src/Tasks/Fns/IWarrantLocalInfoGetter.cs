@@ -1,0 +1,9 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
+{
+    public interface IWarrantLocalInfoGetter
+    {
+        WarrantInfoData Get(IFns534DC dc);
+    }
+}

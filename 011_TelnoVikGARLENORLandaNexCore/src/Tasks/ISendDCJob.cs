@@ -1,0 +1,6 @@
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
+{
+    public interface ISendDCJob : IPersistedDCJob
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
+{
+    public interface IFns534IonCheckResultRetriever : IDCCheckResultRetriever<IFnsIonDC>
+    {
+    }
+}

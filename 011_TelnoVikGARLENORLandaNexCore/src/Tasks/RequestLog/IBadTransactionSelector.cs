@@ -1,0 +1,8 @@
+using System;
+
+namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.RequestLog
+{
+    public interface IBadTransactionSelector : ITransactionSelector<Guid>
+    {
+    }
+}
