@@ -7,7 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Tools.EnumDescription;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

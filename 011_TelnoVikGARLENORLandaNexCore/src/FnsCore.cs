@@ -19,7 +19,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.Performance;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

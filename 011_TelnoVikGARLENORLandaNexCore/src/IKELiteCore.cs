@@ -7,7 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Licencing;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.CertificateUpdaters;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

@@ -5,6 +5,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
     using JetBrains.Annotations;
 
     using LandaNex.Updater;
+    using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 
     // ReSharper disable once ClassNeverInstantiated.Global
     internal class LandaNexClientInfoProvider : ILandaNexClientInfoProvider

@@ -28,7 +28,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tool.Classification;
 using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Assemblies.Resolving;
 using TelnoVik.GARLENOR.LandaNex.Tools.FileSystem;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Tools.Log4Net;
 using TelnoVik.GARLENOR.LandaNex.Tools.Serialization;
 using JetBrains.Annotations;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;

@@ -13,7 +13,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.LandaNex.Tools;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using JetBrains.Annotations;
 using RoboContainer.Infection;
 

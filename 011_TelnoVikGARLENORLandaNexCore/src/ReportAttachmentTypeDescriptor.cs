@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Tools.EnumDescription;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.ReflectionHelpers;

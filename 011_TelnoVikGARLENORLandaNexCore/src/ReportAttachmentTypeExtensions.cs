@@ -1,4 +1,5 @@
 using System.Linq;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

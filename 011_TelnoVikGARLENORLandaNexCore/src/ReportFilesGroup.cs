@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core

@@ -1,3 +1,5 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
+
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {
     /// <summary>

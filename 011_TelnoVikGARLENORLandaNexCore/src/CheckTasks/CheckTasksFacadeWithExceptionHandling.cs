@@ -5,6 +5,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using TelnoVik.GARLENOR.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data

@@ -1,6 +1,6 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Tools;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service
 {

@@ -7,7 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr.Certificates;
 using TelnoVik.GARLENOR.LandaNex.Tools.Caching;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service
 {

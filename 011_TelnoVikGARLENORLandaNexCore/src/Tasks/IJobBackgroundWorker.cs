@@ -2,7 +2,7 @@ using System;
 
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {

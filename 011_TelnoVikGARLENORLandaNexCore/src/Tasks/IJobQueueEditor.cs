@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 // ReSharper disable once CheckNamespace
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks

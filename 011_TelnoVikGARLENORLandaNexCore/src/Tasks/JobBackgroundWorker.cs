@@ -12,7 +12,7 @@ using RoboContainer.Infection;
 using TelnoVik.GARLENOR.LandaNex.Core.DBSizeState;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {

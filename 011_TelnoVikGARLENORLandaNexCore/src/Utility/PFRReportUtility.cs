@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Tools;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;

@@ -4,7 +4,7 @@ using System.Linq;
 
 using JetBrains.Annotations;
 
-using LandaNex.Common.Tools.Exceptions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.Exceptions;

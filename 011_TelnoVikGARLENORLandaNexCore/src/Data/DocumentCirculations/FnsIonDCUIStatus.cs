@@ -1,3 +1,5 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
+
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
 {
     public class FnsIonDCUIStatus : DCUIStatusExtended<FnsIonDCStatus>

@@ -5,7 +5,7 @@ using log4net;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using LandaNex.Common.Tools.Exceptions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts
 {

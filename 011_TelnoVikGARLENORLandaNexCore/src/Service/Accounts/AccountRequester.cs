@@ -3,7 +3,7 @@ using Kontur.Api.Errors;
 using Kontur.LandaNex.Api.Client.V1;
 using Kontur.LandaNex.Api.Client.V1.Accounts;
 using Kontur.LandaNex.Api.Client.V1.Accounts.POCOs;
-using LandaNex.Common.Tools.Exceptions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;

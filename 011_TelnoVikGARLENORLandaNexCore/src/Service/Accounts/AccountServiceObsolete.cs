@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using LandaNex.Common.Tools.Exceptions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

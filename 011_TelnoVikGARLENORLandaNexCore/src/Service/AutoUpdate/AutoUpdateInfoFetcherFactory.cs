@@ -1,7 +1,7 @@
 using KE.API.Auth.Authenticators;
 using KE.API.Auth.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 #pragma warning disable RECS0130
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate

@@ -3,7 +3,7 @@ using System.Threading;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Tools.LocalInformation;
 using KE.API.Auth.Tools;
 using KE.API.KEService;

@@ -1,7 +1,7 @@
 using System;
 using log4net;
 using TelnoVik.GARLENOR.LandaNex.Tools;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate
 {

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate
 {

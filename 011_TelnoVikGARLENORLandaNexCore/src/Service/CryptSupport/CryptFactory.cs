@@ -7,7 +7,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.Cryptography.CryptoApi;
 using TelnoVik.GARLENOR.Cryptography.Utilities;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.Cryptography;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
 {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 using TelnoVik.GARLENOR.Cryptography;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
 {

@@ -2,7 +2,7 @@ using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.Cryptography;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
 {

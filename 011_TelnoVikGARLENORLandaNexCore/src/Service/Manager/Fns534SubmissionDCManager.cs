@@ -3,6 +3,7 @@ using System;
 using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission;

@@ -9,7 +9,7 @@ using RoboContainer.Infection;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
 {

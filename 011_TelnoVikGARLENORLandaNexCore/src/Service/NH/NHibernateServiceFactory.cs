@@ -10,7 +10,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Pagination;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
 {

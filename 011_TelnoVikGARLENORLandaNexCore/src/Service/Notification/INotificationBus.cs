@@ -1,5 +1,5 @@
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Notification
 {

@@ -2,7 +2,7 @@ using log4net;
 using RoboContainer.Infection;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier.Queue;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 #pragma warning disable RECS0130
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Notification

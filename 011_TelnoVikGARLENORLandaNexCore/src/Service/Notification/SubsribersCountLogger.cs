@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using log4net;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 #pragma warning disable RECS0130
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Notification

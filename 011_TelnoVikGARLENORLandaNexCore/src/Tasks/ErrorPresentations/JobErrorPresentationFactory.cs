@@ -1,6 +1,7 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.ExternalServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.RequestLog;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.ErrorPresentations

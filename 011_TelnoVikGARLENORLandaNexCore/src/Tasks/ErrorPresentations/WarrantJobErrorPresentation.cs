@@ -4,6 +4,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.ExternalServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;

@@ -2,6 +2,7 @@ using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi

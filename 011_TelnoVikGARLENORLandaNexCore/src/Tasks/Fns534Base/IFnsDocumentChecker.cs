@@ -1,4 +1,5 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base

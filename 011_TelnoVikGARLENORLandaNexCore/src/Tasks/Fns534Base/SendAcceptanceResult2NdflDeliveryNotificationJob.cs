@@ -1,9 +1,11 @@
 using System;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base

@@ -6,6 +6,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base
 {

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.Cryptography;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using System;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.CertificatesInquiring

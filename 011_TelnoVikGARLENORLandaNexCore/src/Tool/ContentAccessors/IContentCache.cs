@@ -1,5 +1,5 @@
 using JetBrains.Annotations;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.ContentAccessors
 {

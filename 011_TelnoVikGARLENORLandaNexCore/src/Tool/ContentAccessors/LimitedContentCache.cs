@@ -11,7 +11,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.Document;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.ContentAccessors
 {

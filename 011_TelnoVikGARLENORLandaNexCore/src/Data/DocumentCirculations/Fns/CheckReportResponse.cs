@@ -2,6 +2,7 @@ using System.Xml.Serialization;
 
 using JetBrains.Annotations;
 
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns

@@ -1,3 +1,4 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission.Documents;
 

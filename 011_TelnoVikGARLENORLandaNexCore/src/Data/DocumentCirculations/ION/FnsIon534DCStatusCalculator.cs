@@ -1,3 +1,4 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION

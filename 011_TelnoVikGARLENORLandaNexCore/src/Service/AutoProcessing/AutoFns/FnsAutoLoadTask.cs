@@ -2,6 +2,7 @@ using System;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoCore;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.Errors.Obsolete;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;

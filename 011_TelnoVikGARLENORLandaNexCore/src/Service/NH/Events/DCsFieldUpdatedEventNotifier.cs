@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.DC;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using JetBrains.Annotations;

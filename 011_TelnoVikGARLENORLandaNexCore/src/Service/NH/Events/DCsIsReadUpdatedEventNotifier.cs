@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.DC;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;

@@ -1,7 +1,7 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.Document;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using JetBrains.Annotations;
 using NHibernate.Event;

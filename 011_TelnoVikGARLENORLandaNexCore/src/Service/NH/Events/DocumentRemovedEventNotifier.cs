@@ -4,7 +4,7 @@ using NHibernate.Event;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.Document;
 using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using JetBrains.Annotations;
 using NHibernate.Event;
 

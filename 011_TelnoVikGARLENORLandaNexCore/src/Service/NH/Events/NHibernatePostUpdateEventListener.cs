@@ -1,5 +1,5 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using JetBrains.Annotations;
 using NHibernate.Event;
 

@@ -3,6 +3,8 @@ using System.Linq;
 using JetBrains.Annotations;
 using KE.API.FSprinterV3.TransportObjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.PrintedFormsService.StampInfo

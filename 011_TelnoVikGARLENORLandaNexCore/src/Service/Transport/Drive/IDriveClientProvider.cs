@@ -3,6 +3,7 @@ using System;
 using JetBrains.Annotations;
 
 using KE.API.Drive;
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive
 {

@@ -1,6 +1,7 @@
 using KE.API.TransportObjects.TransportPackage;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;

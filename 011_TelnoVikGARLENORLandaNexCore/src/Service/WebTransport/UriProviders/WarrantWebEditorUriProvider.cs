@@ -1,3 +1,5 @@
+using TelnoVik.GARLENOR.LandaNex.Core.Service.ExternalServices;
+
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 
 using JetBrains.Annotations;
 
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Tools.Warrant;
 

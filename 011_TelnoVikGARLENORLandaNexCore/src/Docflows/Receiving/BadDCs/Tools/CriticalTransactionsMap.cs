@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission.Documents;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;

@@ -3,7 +3,7 @@ using System.Text;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentContentDecryptor;
+using static TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentContentDecryptor;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Exceptions.Converting
 {

@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.Core.Exceptions;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Certificates;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Services;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

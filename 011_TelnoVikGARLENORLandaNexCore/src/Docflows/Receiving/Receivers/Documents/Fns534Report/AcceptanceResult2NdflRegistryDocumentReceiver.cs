@@ -3,6 +3,7 @@ using System;
 using TelnoVik.Catalogue.Core.Validation;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentsReceivers;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
