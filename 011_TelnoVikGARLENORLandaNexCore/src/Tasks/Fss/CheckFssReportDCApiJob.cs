@@ -4,7 +4,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using System.Collections.Generic;
     using System.Linq;
 
-    using TelnoVik.GARLENOR.LandaNex.Core.Common.NHibernate;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser;

@@ -4,9 +4,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using System.Collections.Generic;
     using System.Linq;
 
-    using TelnoVik.GARLENOR.LandaNex.Core.Common.NHibernate;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
-    using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Deposit;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

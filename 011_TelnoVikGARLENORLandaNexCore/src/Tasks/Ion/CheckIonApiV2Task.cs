@@ -5,14 +5,8 @@ using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Messages;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Settings;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Documents;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Documents.ExternDocflowServiceV2;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Providers.ConfigurationProvider;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 

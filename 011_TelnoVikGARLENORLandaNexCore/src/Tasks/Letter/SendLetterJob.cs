@@ -6,7 +6,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter

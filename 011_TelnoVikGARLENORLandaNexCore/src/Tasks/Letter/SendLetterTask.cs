@@ -4,10 +4,8 @@ using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter
 {

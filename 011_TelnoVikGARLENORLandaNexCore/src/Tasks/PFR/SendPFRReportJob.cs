@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.AuthSystem;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

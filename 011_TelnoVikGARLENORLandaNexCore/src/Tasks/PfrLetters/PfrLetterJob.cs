@@ -4,15 +4,11 @@ using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
-using TelnoVik.Common.Extensions;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Documents;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Documents.ExternDocflowServiceV2;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
@@ -20,7 +16,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PfrLetters
 {

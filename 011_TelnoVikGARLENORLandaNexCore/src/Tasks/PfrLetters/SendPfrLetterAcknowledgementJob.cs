@@ -6,11 +6,9 @@ using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
-using TelnoVik.Common.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

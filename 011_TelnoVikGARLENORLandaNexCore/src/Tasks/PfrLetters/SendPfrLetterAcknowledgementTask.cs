@@ -4,13 +4,10 @@ using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.RequestFactories;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Documents;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PfrLetters
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using TelnoVik.Common.Extensions;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
@@ -10,7 +9,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.UpdateAccountConfiguration;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PfrLetters

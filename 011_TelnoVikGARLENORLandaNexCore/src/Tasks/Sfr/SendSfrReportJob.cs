@@ -9,8 +9,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Too
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.CheckAccountState;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.CheckAccountState.UpdateSfrReportAccounts;
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Service;
 using TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Sending;

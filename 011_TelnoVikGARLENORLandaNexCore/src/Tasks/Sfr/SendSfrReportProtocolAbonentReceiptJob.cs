@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Sfr;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.ContentsHttpDownloader;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.CheckAccountState;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Linq;
 
-using TelnoVik.GARLENOR.LandaNex.Core.ClientApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

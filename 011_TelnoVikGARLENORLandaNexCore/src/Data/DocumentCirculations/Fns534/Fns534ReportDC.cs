@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Common;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;

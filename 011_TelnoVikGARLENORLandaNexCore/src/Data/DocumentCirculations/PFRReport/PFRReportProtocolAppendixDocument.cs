@@ -1,6 +1,5 @@
 using System;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Anonymization;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;

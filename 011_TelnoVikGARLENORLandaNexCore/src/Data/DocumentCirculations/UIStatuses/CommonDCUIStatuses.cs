@@ -6,7 +6,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
-using TelnoVik.GARLENOR.KRS.Tools.Primitives;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions
 {

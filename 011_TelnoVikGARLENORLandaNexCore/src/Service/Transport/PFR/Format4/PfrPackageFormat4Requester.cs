@@ -1,15 +1,9 @@
 using JetBrains.Annotations;
 
-using kontur.landanex.api.client;
-using kontur.landanex.api.client.ErrorHandlers;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
-using TelnoVik.GARLENOR.LandaNex.Core.Entities.FormatDefinitions;
-using TelnoVik.GARLENOR.LandaNex.Core.Entities.NotarizedContent;
-using TelnoVik.GARLENOR.LandaNex.Core.Entities.Packages;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.OutResult;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4

@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentsReceivers;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.Fns534;
-using TelnoVik.GARLENOR.LandaNex.Core.Utils.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Fns534Ion
 {

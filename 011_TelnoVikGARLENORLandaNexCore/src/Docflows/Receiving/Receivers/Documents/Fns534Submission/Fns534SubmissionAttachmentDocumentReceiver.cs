@@ -1,13 +1,11 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ContentParsers;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission.Documents;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport;
-using TelnoVik.GARLENOR.LandaNex.Core.Utils.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Fns534Submission
 {

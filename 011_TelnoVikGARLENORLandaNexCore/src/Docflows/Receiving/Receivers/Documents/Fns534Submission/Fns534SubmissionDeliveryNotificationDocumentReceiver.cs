@@ -12,7 +12,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Too
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentsReceivers;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Core.Utils.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Fns534Submission
 {

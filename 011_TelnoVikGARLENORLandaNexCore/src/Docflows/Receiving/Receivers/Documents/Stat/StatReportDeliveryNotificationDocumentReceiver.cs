@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Stat.Misc;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentsReceivers;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using TelnoVik.Catalogue.Core.Validation;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;

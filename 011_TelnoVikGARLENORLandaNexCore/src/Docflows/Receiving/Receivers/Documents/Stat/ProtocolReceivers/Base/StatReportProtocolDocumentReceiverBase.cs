@@ -11,7 +11,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Sta
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.DocumentsReceivers;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Tools.Attributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Stat.ProtocolReceivers.Base
 {
