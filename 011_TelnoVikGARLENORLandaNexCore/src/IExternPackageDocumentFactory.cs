@@ -3,7 +3,6 @@ using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
-using TelnoVik.GARLENOR.LandaNex.Core.StorageFiles;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.Cryptography;
 

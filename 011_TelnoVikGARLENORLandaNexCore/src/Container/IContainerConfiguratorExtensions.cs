@@ -12,7 +12,6 @@ using TelnoVik.GARLENOR.Cryptography.CryptoApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Auth.Sid;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.OfflineDCAddingMetricSending;
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks;
-using TelnoVik.GARLENOR.LandaNex.Core.Container.TypesToIgnore;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;

@@ -7,7 +7,6 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.KECollections;
 using TelnoVik.GARLENOR.LandaNex.Tools.DateTimeTools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;

@@ -2,7 +2,6 @@ using System;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Exceptions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending
 {

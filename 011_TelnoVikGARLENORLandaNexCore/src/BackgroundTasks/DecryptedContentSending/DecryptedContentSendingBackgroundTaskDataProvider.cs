@@ -4,7 +4,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
-using TelnoVik.GARLENOR.LandaNex.Core.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending

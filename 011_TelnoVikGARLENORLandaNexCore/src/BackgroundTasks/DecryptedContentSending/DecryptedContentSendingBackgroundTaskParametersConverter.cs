@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.Tools;
-using TelnoVik.GARLENOR.LandaNex.Core.Exceptions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending
 {

@@ -2,7 +2,6 @@ using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.MNSReport.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Tools.CertificateChecker;
 using TelnoVik.GARLENOR.LandaNex.Tools.Classification;

@@ -15,7 +15,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.UploadAttachment;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

@@ -4,7 +4,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Fss;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
 
     public class CalculateCheckStatusTask : Task
     {

@@ -7,7 +7,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CheckFss.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Helpers;
 
     public class CheckCertificateComplianceTask : Task

@@ -9,7 +9,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

@@ -9,7 +9,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
 
     internal class CheckFssReportDCApiTask : Task
     {

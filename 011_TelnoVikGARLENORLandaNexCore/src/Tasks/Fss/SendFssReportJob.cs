@@ -8,7 +8,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

@@ -2,7 +2,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
 {
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
 
     internal class SendFssReportTask : Task
     {

@@ -5,7 +5,6 @@ using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;

@@ -5,10 +5,7 @@ using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 using TelnoVik.Catalogue.ExternIntegration.ExternApiV2.AggregateModels.Document;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Checking;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Exceptions;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Providers.Ion;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.GetFile;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
 {

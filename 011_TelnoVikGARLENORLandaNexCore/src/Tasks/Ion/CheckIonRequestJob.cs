@@ -9,8 +9,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.AccessRights;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Loader;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Transport;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
 {

@@ -4,7 +4,6 @@ using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;

@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using KE.API;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
-using TelnoVik.GARLENOR.LandaNex.Core.CheckAccounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport;

@@ -3,8 +3,6 @@ using KE.API.TransportObjects.DocflowDescriptions;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.DocflowDescriptions;
-using TelnoVik.GARLENOR.LandaNex.Core.DocflowImplementations.Check;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;

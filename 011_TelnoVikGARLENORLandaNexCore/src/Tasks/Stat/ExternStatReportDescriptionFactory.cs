@@ -7,7 +7,6 @@ using KE.API.TransportObjects.DocflowDescriptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows;
-using TelnoVik.GARLENOR.LandaNex.Core.Docflows.DocflowDescriptions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

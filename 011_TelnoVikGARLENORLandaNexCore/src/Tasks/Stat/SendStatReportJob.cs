@@ -7,7 +7,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.AccessRights;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Docflows;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

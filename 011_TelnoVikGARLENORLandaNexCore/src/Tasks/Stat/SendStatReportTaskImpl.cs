@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Stat;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Docflows;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using KE.API;

@@ -6,7 +6,6 @@ using Reporting.Api.Models.Info.Event;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
-using TelnoVik.GARLENOR.LandaNex.Core.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Summary;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;

@@ -1,6 +1,5 @@
 using System;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Others;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.Config;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.PropertyExtractors;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.DocumentView;

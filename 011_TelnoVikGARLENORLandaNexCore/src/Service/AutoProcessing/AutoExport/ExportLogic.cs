@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Others;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.Config;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.Exporters;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.PropertyExtractors;

@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.SimpleGfvsDC;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.XNamespaces;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;

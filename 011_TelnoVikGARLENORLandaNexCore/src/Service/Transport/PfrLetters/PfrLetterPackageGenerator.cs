@@ -1,5 +1,4 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using RoboContainer.Infection;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION.Ion534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Ion534;

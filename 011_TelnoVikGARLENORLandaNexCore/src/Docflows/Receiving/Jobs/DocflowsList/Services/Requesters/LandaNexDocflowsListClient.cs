@@ -6,7 +6,6 @@ using Kontur.LandaNex.Api.Client.V1.Docflows.POCOs;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Converters;
-using TelnoVik.GARLENOR.LandaNex.Core.Service.ApiAccess;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi.Docflows;
 
