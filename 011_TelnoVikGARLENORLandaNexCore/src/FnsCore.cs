@@ -17,7 +17,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
-using TelnoVik.GARLENOR.LandaNex.Core.Tool.Performance;
+using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using LandaNex.Common.Tools.Attributes;
 
@@ -196,7 +196,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
 
         private IFns534ReportDC Create(FnsDCCreationParams fnsDCCreationParams, Guid? userId = null)
         {
-            using (new Logger("CreateFnsDC").Measure())
+            using (Performance.Logger("CreateFnsDC").Measure())
             {
                 return dcUtility.Create(fnsDCCreationParams, userId);
             }

@@ -213,7 +213,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         {
             // Uses a committed container without a transaction, so the account updates and the
             // saved mark are not written atomically.
-            using(var sessionContainer = sessionContainerFactory.GetSessionCommitedContainer(useTransaction: false))
+            using(var sessionContainer = sessionContainerFactory.GetSessionCommitedContainer(concurrentTransaction: false))
             {
                 var parametersManager = sessionContainer.Get<IParametersManager>();
                 // The stored parameter marks a one-time mass update and holds the UTC time it

@@ -100,7 +100,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.DBSizeState
 
         /// <summary>
         /// An SQL Server edition string containing "express" in any case means Express; an empty or
-        /// other string means StandartOrHigher. CeExternal means CE, anything else Unknown.
+        /// other string means StandartOrHigher. MSSqlCE means CE, anything else Unknown.
         /// </summary>
         private DBEdition GetEdition(ServerTypes? type, string editionString)
         {
@@ -108,14 +108,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.DBSizeState
             {
                 switch (type.GetValueOrDefault())
                 {
-                case ServerTypes.MsSql:
+                case ServerTypes.MSSql:
                     if (string.IsNullOrEmpty(editionString))
                         return DBEdition.StandartOrHigher;
                     if (editionString.IndexOf("express", StringComparison.OrdinalIgnoreCase) >= 0)
                         return DBEdition.Express;
                     else
                         return DBEdition.StandartOrHigher;
-                case ServerTypes.CeExternal:
+                case ServerTypes.MSSqlCE:
                         return DBEdition.CE;
                 }
             }

@@ -41,7 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
                     return CreateForFirebird();
                 case ServerTypes.MSSql:
                     return CreateForMSSql();
-                case ServerTypes.MSSqlCompact:
+                case ServerTypes.MSSqlCE:
                     return CreateForMSSqlCE();
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -58,7 +58,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         {
             return new LandaNexCoreSettings
                    {
-                       MsSqlDbSetting = dbSettingFactory.CreateMsSqlDbSettingFor(ServerTypes.LocalMsSqlServer)
+                       MsSqlDbSetting = dbSettingFactory.CreateMsSqlDbSettingFor(ServerTypes.MSSqlCE)
                    };
         }
 

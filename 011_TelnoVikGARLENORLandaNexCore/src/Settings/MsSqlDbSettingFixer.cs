@@ -35,10 +35,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
             // Only MsSql and MsSqlCe are handled; any other server type throws ArgumentException.
             switch (setting.ServerType)
             {
-                case ServerTypes.MsSql:
+                case ServerTypes.MSSql:
                     FixMSSql(setting);
                     break;
-                case ServerTypes.MsSqlCe:
+                case ServerTypes.MSSqlCE:
                     FixMSSqlCE(setting);
                     break;
                 default:

@@ -38,9 +38,9 @@ public class DCDescriptorQueryExecutor : IDCDescriptorQueryExecutor
             if (scalarReturns == null)
                 throw new ArgumentNullException(nameof(scalarReturns));
 
-            // On SQL Express the query is split into chunks of document ids; with no groups there
+            // On SQL Server (Express among its editions) the query is split into chunks of document ids; with no groups there
             // is nothing to ask for, so an empty list comes back without touching the database.
-            if (hibernateService.DBServerType == ServerTypes.SqlExpress)
+            if (hibernateService.DBServerType == ServerTypes.MSSql)
             {
                 if (packageInfoDcGroups.Count() == 0)
                     return new List<object>();

@@ -37,7 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Utility
         {
             // The container is opened without committing its transaction, so committing or rolling
             // back is left to whatever runs around this call.
-            using (var sessionContainer = sessionFactory.GetSessionCommitedContainer(commitTransaction: false))
+            using (var sessionContainer = sessionFactory.GetSessionCommitedContainer(concurrentTransaction: false))
             {
                 var dcId = Guid.NewGuid();
                 var createTime = DateTime.UtcNow;

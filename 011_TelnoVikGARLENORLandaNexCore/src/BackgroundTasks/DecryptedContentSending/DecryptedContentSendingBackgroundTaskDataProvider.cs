@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.Exceptions;

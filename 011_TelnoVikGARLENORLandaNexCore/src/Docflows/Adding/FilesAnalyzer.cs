@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LandaNex.Common.Tools.Extensions;
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Classification.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;

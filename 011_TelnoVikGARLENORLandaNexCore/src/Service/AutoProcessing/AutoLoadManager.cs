@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.FileSystem;
 using log4net;

@@ -3,7 +3,7 @@ using System.IO;
 
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Jobs;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.Errors;

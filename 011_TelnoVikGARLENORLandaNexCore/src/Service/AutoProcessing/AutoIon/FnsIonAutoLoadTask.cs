@@ -1,5 +1,5 @@
 using System;
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoCore;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using MetricsConstant.Event;
+using static TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Event;
 
 using Reporting.Api.Models.Info.Event;
 
@@ -17,7 +17,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tasks.RequestLog;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
-using Action = MetricsConstant.Event.Action;
+using Action = TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Event.Action;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns705
 {

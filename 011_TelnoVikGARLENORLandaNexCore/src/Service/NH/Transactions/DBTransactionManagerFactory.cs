@@ -21,7 +21,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions
 			if (hibernateService == null)
 				throw new ArgumentNullException(nameof(hibernateService));
 			var useBatchHandling = settings.FnsBatchHandlingSettings.BatchHandlingEnabled;
-			return (hibernateService.DBServerType == ServerTypes.MsSqlCE || useBatchHandling) && concurrentTransaction
+			return (hibernateService.DBServerType == ServerTypes.MSSqlCE || useBatchHandling) && concurrentTransaction
 				? (IDBTransactionManager)new ConcurrentDBTransactionManager(hibernateService)
 				: new DBTransactionManager(hibernateService);
 		}

@@ -41,7 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
 
         /// <summary>
         /// Compresses then encrypts for the certificates of the target subjects; the package
-        /// records the compression actually applied, or NoCompression when compression is off.
+        /// records the compression actually applied, or None when compression is off.
         /// </summary>
         protected PackageDocument CreatePackageDocumentEncrypted(IDocument document, string documentType, DocumentContentType contentType, ICertificatesProvider certificatesProvider, string cryptLogMessage = null)
         {
@@ -50,7 +50,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
 
             IDataWithSize sourceData = content.GetData();
             IData compressedData = sourceData;
-            var compressionType = CompressionType.NoCompression;
+            var compressionType = CompressionType.None;
             if (CompressDocument)
             {
                 compressionType = CompressionType;
@@ -87,7 +87,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
             PackageSignature packageSignature = new PackageSignature(
                 document.Id,
                 signatureType.Name,
-                TelnoVik.GARLENOR.Channel.Format4.EncryptionType.NoEncryption,
+                TelnoVik.GARLENOR.Channel.Format4.EncryptionType.None,
                 signature.Content);
             return packageSignature;
         }
@@ -125,7 +125,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
         {
             // An uncompressed document is added with both compression and encryption off.
             if (!CompressDocument)
-                return new PackageDocument(documentId, documentType, contentType.Name, CompressionType.NoCompression, TelnoVik.GARLENOR.Channel.Format4.EncryptionType.NoEncryption, documentContent);
+                return new PackageDocument(documentId, documentType, contentType.Name, CompressionType.None, TelnoVik.GARLENOR.Channel.Format4.EncryptionType.None, documentContent);
 
             // The compressed path passes contentType.ToString() where the uncompressed path passes
             // contentType.Name.

@@ -84,8 +84,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
                 System.Guid.NewGuid(),
                 "info",
                 DocumentContentTypes.Xml.Name,
-                CompressionType.No,
-                EncryptionType.No,
+                CompressionType.None,
+                EncryptionType.None,
                 letterInfoBytes.AsMemoryStream());
             package.AddDocument(letterInfoPackageDocument);
 
@@ -107,7 +107,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
             package.AddSignature(new PackageSignature(
                                      letterTransportInfoPackageDocumentId,
                                      chief.Name,
-                                     EncryptionType.No,
+                                     EncryptionType.None,
                                      filexData.ReadAllBytes()));
 
             return package;
