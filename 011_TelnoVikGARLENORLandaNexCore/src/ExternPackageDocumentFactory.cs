@@ -15,6 +15,7 @@ using KE.API.TransportObjects.TransportPackage;
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {
     using JetBrains.Annotations;
+    using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
     /// <summary>
     /// Builds a transport document: the content is compressed first and then encrypted, so

@@ -5,6 +5,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.Cryptography;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

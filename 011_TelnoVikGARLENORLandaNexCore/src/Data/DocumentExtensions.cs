@@ -52,7 +52,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
         }
 
         [CanBeNull]
-        public static Certificate FindSignatureCertificate([NotNull] this IDocument document, SignatureTypeObsolete signatureType)
+        public static Cryptography.Certificate FindSignatureCertificate([NotNull] this IDocument document, SignatureTypeObsolete signatureType)
         {
             var signature = document.FindSignature(signatureType.Name);
             return signature?.Certificate.GetX509Certificate();

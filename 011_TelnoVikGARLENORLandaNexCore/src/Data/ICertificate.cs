@@ -9,7 +9,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
   /// </summary>
   public interface ICertificate
   {
-    Certificate GetX509Certificate();
+    Cryptography.Certificate GetX509Certificate();
 
     Guid Id { get; }
 

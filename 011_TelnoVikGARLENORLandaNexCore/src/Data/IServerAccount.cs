@@ -13,7 +13,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
         /// Identifies the server, the certificate and the user ids of an account.
         /// </summary>
         string ServerName { get; }
-        Certificate Certificate { get; }
+        Cryptography.Certificate Certificate { get; }
         Guid PortalUserId { get; }
         Guid AbonentId { get; }
         Guid UserId { get; }

@@ -15,6 +15,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks
     using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive;
     using TelnoVik.GARLENOR.LandaNex.Tools.Data;
+    using Document = TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs.Document;
 
     /// <summary>
     /// Checks the editor for one task's document and, when editing is finished, downloads the

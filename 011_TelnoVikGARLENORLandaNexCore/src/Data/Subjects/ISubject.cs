@@ -20,7 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
         /// <summary>
         /// Certificates are read through the given cache service, which must not be null.
         /// </summary>
-        Certificate[] GetCertificates([NotNull] ISubjectDetailsCacheService subjectDetailsCacheService);
+        Cryptography.Certificate[] GetCertificates([NotNull] ISubjectDetailsCacheService subjectDetailsCacheService);
     }
 
     /// <summary>

@@ -135,7 +135,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
             Update(newInn, newKpp, newTitle);
         }
 
-        public virtual Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
+        public virtual Cryptography.Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             var fssCertificate = subjectDetailsCacheService.FindCertificate(this);
             // Returns null, not an empty array, when no certificate is found.

@@ -24,7 +24,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
         /// throws if both yield nothing.
         /// </summary>
         [NotNull]
-        public Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
+        public Cryptography.Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             if(subjectDetailsCacheService == null)
                 throw new ArgumentNullException("subjectDetailsCacheService");
@@ -35,7 +35,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
             {
                 var cert = findAlternativeCertificate();
 
-                foundCertificate = cert != null ? new[] {cert} : new Certificate[0];
+                foundCertificate = cert != null ? new[] {cert} : new Cryptography.Certificate[0];
             }
             if(foundCertificate.IsNullOrEmpty())
             {
@@ -54,7 +54,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
             get { return id; }
         }
 
-        public void SetAlternativeCertificate(Func<Certificate> findAlternativeCertificate)
+        public void SetAlternativeCertificate(Func<Cryptography.Certificate> findAlternativeCertificate)
         {
             this.findAlternativeCertificate = findAlternativeCertificate;
         }
@@ -88,7 +88,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
         /// May return null or an empty array; GetCertificates treats both as "not found".
         /// </summary>
         [CanBeNull]
-        protected virtual Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
+        protected virtual Cryptography.Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             var cert = subjectDetailsCacheService.FindCertificate(this);
             return cert != null ? new[] {cert} : null;
@@ -104,6 +104,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
         /// </summary>
         [NonSerialized]
         [CanBeNull]
-        private Func<Certificate> findAlternativeCertificate;
+        private Func<Cryptography.Certificate> findAlternativeCertificate;
     }
 }

@@ -8,6 +8,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
 using LandaNex.Common.Tools.Exceptions;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts
 {

@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs;
+using Document = TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs.Document;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor
 {

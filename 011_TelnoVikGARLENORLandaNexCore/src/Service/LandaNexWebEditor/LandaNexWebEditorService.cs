@@ -7,6 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive;
+using Document = TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor.Api.V1.Documents.POCOs.Document;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor
 {

@@ -10,6 +10,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Regist
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

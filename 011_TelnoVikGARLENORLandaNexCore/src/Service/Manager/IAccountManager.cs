@@ -7,6 +7,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

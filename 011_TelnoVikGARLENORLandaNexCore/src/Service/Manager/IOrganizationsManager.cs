@@ -10,6 +10,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

@@ -16,6 +16,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

@@ -6,6 +6,7 @@ using Kontur.LandaNex.Api.Client.V1.Accounts.POCOs;
 using Kontur.LandaNex.Api.Client.V1.Organizations.POCOs;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Organizations
 {

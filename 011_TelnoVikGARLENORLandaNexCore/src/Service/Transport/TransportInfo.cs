@@ -1,5 +1,6 @@
 using TelnoVik.GARLENOR.Channel;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
+using Subject = TelnoVik.GARLENOR.Channel.Subject;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport
 {

@@ -7,6 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
+using NeedWarrantFlag = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534.NeedWarrantFlag;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base
 {
@@ -50,7 +51,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Base
         public IFnsDC Assign(IFns534DC dc, IOrganization organization, IAccount account)
         {
             var warrantInf = warrantUserInfoGetter.Get(dc);
-            if (warrantInf.Flag != NeedWarrantFlag.NotNeed)
+            if (warrantInf.Flag != Tasks.Fns.NeedWarrantFlag.NotNeed)
             {
                 if (warrantInf.Content == null)
                     throw new ApplicationException($"Для отправки ДО '{dc.Id}' нужна доверенность");

@@ -8,6 +8,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CheckFss.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
     using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Helpers;
+    using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
     public class CheckCertificateComplianceTask : Task
     {

@@ -13,6 +13,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
     using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
     using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
+    using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
     public class FssCertComplianceChecker : IFssCertComplianceChecker
     {

@@ -20,6 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
     using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi.SignCertificateProviders;
     using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+    using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
     public class SendFssReportImpl : ISendFssReportImpl
     {

@@ -1,7 +1,5 @@
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.Cryptography;
-
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Settings.Shared
 {
     /// <summary>
@@ -10,9 +8,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Settings.Shared
     public class CertificateAccessor
     {
         [NotNull]
-        public Certificate Get([NotNull] byte[] certificateContent)
+        public Cryptography.Certificate Get([NotNull] byte[] certificateContent)
         {
-            return new Certificate(certificateContent);
+            return new Cryptography.Certificate(certificateContent);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
     public interface IPFROrganization : IOrganization, IEquatable<PFROrganization>
     {
         [CanBeNull]
-        Certificate ChiefX509Certificate { get; }
+        Cryptography.Certificate ChiefX509Certificate { get; }
 
         [CanBeNull]
         ICertificate ChiefCertificate { get; set; }
@@ -44,6 +44,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
         /// Unlike ChiefX509Certificate, this method never returns null.
         /// </summary>
         [NotNull]
-        Certificate GetChiefX509Certificate();
+        Cryptography.Certificate GetChiefX509Certificate();
     }
 }

@@ -49,7 +49,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
         [NotNull]
         public string Title { get { return title.GetStringSafely(); } }
 
-        protected override Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
+        protected override Cryptography.Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             return subjectDetailsCacheService.FindPfrInspectionCertificates(this).ToArray();
         }

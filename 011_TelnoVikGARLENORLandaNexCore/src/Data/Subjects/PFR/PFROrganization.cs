@@ -85,7 +85,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
         /// Throws if the chief certificate serial number is unset or no matching certificate is
         /// found.
         /// </summary>
-        public Certificate GetChiefX509Certificate()
+        public Cryptography.Certificate GetChiefX509Certificate()
         {
             var certificate = ChiefX509Certificate;
             if(certificate == null)
@@ -96,7 +96,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
         /// <summary>
         /// Null when either the certificate lookup or the X509 conversion yields null.
         /// </summary>
-        public Certificate ChiefX509Certificate { get { return ChiefCertificate?.GetX509Certificate(); } }
+        public Cryptography.Certificate ChiefX509Certificate { get { return ChiefCertificate?.GetX509Certificate(); } }
 
         public ICertificate ChiefCertificate
         {
@@ -128,7 +128,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR
 
         public string WhyNeedsRegistration { get { return whyNeedsRegistration; } }
 
-        public override Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
+        public override Cryptography.Certificate[] GetCertificates(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             // Unlike the base method, never throws and may return an array holding one null.
             return new[] {ChiefX509Certificate};

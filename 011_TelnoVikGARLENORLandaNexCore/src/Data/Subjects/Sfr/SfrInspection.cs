@@ -51,7 +51,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.Sfr
         [NotNull]
         public string Title { get { return title.GetStringSafely(); } }
 
-        protected override Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
+        protected override Cryptography.Certificate[] FindCertificatesInternal(ISubjectDetailsCacheService subjectDetailsCacheService)
         {
             return subjectDetailsCacheService.FindSfrInspectionCertificates(this).ToArray();
         }

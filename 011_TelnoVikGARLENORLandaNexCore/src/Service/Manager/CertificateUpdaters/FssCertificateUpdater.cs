@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Fss;
 using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Helpers;
 using RoboContainer.Infection;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.CertificateUpdaters
 {

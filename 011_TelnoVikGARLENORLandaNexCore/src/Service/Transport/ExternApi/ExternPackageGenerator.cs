@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.Cryptography;
 using KE.API.TransportObjects;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
 {

@@ -11,6 +11,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
 using Package = TelnoVik.GARLENOR.Channel.Format4.Package;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
 {

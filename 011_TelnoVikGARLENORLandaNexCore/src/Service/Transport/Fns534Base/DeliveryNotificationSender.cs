@@ -7,6 +7,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534Base
 {

@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fss
 {

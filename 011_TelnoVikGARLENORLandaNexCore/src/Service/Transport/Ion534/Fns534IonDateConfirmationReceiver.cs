@@ -14,6 +14,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using KE.API.TransportObjects.TransportPackage;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion.Ion534;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Ion534
 {

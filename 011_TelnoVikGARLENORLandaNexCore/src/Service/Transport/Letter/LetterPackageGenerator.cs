@@ -16,6 +16,10 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.CertificatesInquiring;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
+using Package = TelnoVik.GARLENOR.Channel.Format4.Package;
+using PackageSignature = TelnoVik.GARLENOR.Channel.Format4.PackageSignature;
+using PackageDocument = TelnoVik.GARLENOR.Channel.Format4.PackageDocument;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Letter
 {

@@ -14,6 +14,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi.SignCertificateProviders;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using System.Linq;
 using System.Xml.Serialization;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR
 {

@@ -12,6 +12,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.mnsReportTransactionsReceiver
 {

@@ -3,6 +3,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using System;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders
 {

@@ -12,6 +12,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
         /// <summary>
         /// Chief certificate may be null.
         /// </summary>
-        RegistrationRequest Create(Organization organization, [CanBeNull] Certificate chiefCertificate);
+        RegistrationRequest Create(Organization organization, [CanBeNull] Cryptography.Certificate chiefCertificate);
     }
 }

@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
             return request;
         }
 
-        public RegistrationRequest Create(Organization organization, Certificate chiefCertificate)
+        public RegistrationRequest Create(Organization organization, Cryptography.Certificate chiefCertificate)
         {
             var request = CreateRequestWithoutCertificates(organization);
             if (chiefCertificate != null)

@@ -13,6 +13,7 @@ using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.Exporters
 {

@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Servic
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using ICertificate = TelnoVik.GARLENOR.LandaNex.Core.Data.ICertificate;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Edok
 {

@@ -11,6 +11,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
 using EncryptionType = TelnoVik.GARLENOR.Channel.Format4.EncryptionType;
 using SignatureType = TelnoVik.GARLENOR.Channel.Format4.SignatureType;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4
 {

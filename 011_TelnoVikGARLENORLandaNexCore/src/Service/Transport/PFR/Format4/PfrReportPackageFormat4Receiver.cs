@@ -22,6 +22,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4
 {

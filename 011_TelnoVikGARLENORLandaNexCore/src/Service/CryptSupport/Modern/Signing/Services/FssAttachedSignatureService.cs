@@ -8,6 +8,7 @@ using TelnoVik.GARLENOR.Cryptography.CryptoApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.GARLENORCryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
+using SignatureException = TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions.SignatureException;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Services
 {

@@ -7,6 +7,7 @@ using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions;
+using SignatureException = TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions.SignatureException;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.XmlDSig.Tools
 {

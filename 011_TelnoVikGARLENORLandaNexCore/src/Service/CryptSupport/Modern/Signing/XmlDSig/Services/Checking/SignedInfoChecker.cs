@@ -11,6 +11,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Xm
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.XmlDSig.Services.Common;
     using TelnoVik.GARLENOR.LandaNex.Tools.Data;
+    using SignatureException = TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Exceptions.SignatureException;
 
     /// <summary>
     /// Checks only that SignatureValue matches the canonical SignedInfo. The content's digest is
