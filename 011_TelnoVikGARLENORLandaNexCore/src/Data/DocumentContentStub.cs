@@ -19,7 +19,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
 
         public bool HasContent => content.Length != 0;
 
-        public DocumentContentLocation Location => DocumentContentLocation.Db;
+        public DocumentContentLocation Location => DocumentContentLocation.Blob;
 
         public DocumentContentCompression Compression => DocumentContentCompression.None;
 

@@ -95,7 +95,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
 
         public Guid Id => id;
 
-        public DocumentContentLocation Location => DocumentContentLocation.InDB;
+        public DocumentContentLocation Location => DocumentContentLocation.Blob;
 
         public DocumentContentCompression Compression => DocumentContentCompression.GZip;
 

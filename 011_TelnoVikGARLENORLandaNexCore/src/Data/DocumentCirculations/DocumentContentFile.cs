@@ -68,7 +68,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
             }
         }
 
-        public DocumentContentLocation Location { get { return DocumentContentLocation.Outside; } }
+        public DocumentContentLocation Location { get { return DocumentContentLocation.FileSystem; } }
 
         public DocumentContentCompression Compression { get { return DocumentContentCompression.Zip; } }
 

@@ -40,18 +40,18 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
         }
 
         /// <summary>
-        /// The most severe level wins: one error gives Red even with warnings present; an empty log
-        /// gives Green.
+        /// The most severe level wins: one error gives Error even with warnings present; an empty log
+        /// gives OK.
         /// </summary>
         private static LandaNexCheckResult CalculateCheckResult(ProviderProtocolErrorLog log)
         {
             if (log.Any(e => e.Level == ErrorLevel.Error))
-                return LandaNexCheckResult.Red;
+                return LandaNexCheckResult.Error;
 
             if (log.Any(e => e.Level == ErrorLevel.Warning))
-                return LandaNexCheckResult.Yellow;
+                return LandaNexCheckResult.Warning;
 
-            return LandaNexCheckResult.Green;
+            return LandaNexCheckResult.OK;
         }
     }
 }

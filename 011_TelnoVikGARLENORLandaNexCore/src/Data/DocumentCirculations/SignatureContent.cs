@@ -32,7 +32,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
         public override DocumentContentInfo ToDocumentContentInfo()
         {
             // Always saved GZip-compressed in the database.
-            return new SignatureContentInfo(Id, GetCompressedContent(), DocumentContentLocation.InDB, DocumentContentCompression.GZip);
+            return new SignatureContentInfo(Id, GetCompressedContent(), DocumentContentLocation.Blob, DocumentContentCompression.GZip);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding
             var dcType = fnsDocument.InfType.EqualsIgnoreCase(FormsClassificationConstants.SubmissionsInfType)
                              ? PossibleDCType.Fns534Submission
                              : PossibleDCType.Fns;
-            if (WarrantTypeResolver.GetWarrantType(fnsDocument.Knd) != WarrantType.Unknown)
+            if (WarrantTypeResolver.GetWarrantType(fnsDocument.Knd) != WarrantType.None)
                 dcType = PossibleDCType.Fns;
             return CreateFileProperties(file, fnsDocument.Gfv, fnsDocument.ShortFormName, fnsDocument.FormName, dcType);
         }

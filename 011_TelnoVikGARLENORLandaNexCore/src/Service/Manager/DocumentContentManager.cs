@@ -60,9 +60,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             var documentContentInfo = hibernateService.Get<DocumentContentInfo>(documentId);
             switch (documentContentInfo.Location)
             {
-            case DocumentContentLocation.InDatabase:
+            case DocumentContentLocation.Blob:
                 return new DocumentContent(documentContentInfo);
-            case DocumentContentLocation.OnDisk:
+            case DocumentContentLocation.FileSystem:
                 var documentContentFileInfo = hibernateService.Get<DocumentContentFileInfo>(documentId);
                 // The stored path is relative to the storage directory, so moving the directory in
                 // settings keeps existing records readable.

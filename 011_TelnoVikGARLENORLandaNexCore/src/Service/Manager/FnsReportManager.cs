@@ -216,7 +216,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             var documentContent = document.GetDocumentContent();
             // The hash is saved only for report documents whose content is stored in the database;
             // other documents and other storage locations are skipped.
-            if (document is TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport.Report && documentContent.Location == TelnoVik.GARLENOR.LandaNex.Tools.DbService.DocumentContentLocation.DataBase)
+            if (document is TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport.Report && documentContent.Location == TelnoVik.GARLENOR.LandaNex.Tools.DbService.DocumentContentLocation.Blob)
             {
                 DocumentContentHashManager.SaveHash(document);
             }

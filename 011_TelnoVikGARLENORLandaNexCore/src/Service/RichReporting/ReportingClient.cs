@@ -30,7 +30,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.RichReporting
             // here.
             var errorReport = ErrorReport.Create(exception);
             TrySend(
-                client => client.ErrorsChannel.Send(errorReport, ReportDeliveryType.Async),
+                client => client.ErrorsChannel.Send(errorReport, ReportDeliveryType.Queued),
                 ex => logger.Warn("Error while trying to send error to rich reporting", ex));
         }
 
@@ -38,7 +38,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.RichReporting
         {
             var eventReport = EventReport.Create(eventInfo);
             TrySend(
-                client => client.EventsChannel.Send(eventReport, ReportDeliveryType.Async),
+                client => client.EventsChannel.Send(eventReport, ReportDeliveryType.Queued),
                 ex => logger.Error("Error while trying to send event to rich reporting", ex));
         }
 

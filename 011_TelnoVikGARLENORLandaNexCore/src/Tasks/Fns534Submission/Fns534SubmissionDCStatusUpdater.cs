@@ -46,7 +46,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission
                 return Fns534SubmissionDCStatus.CheckedErrors;
             case LandaNexCheckResult.Warning:
                 return Fns534SubmissionDCStatus.CheckedWarnings;
-            case LandaNexCheckResult.Ok:
+            case LandaNexCheckResult.OK:
                 return Fns534SubmissionDCStatus.CheckedOK;
             default:
                 throw new ApplicationException("Неизвестное значение CheckResult");

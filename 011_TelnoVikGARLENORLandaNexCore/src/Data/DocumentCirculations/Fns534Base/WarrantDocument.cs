@@ -51,12 +51,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base
 
         private WarrantType GetWarrantTypeForUserType()
         {
-            // Any warrant type other than Representative, including an unresolved one, is shown as
-            // FaceProxy.
+            // Any warrant type other than Representation, including an unresolved one, is shown as
+            // Warrant.
             var warrantType = WarrantTypeResolver.GetWarrantType(Knd);
-            return warrantType == WarrantType.Representative
-                       ? WarrantType.Representative
-                       : WarrantType.FaceProxy;
+            return warrantType == WarrantType.Representation
+                       ? WarrantType.Representation
+                       : WarrantType.Warrant;
         }
     }
 }

@@ -10,9 +10,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport
     {
         public static bool CanCheck(StatReportDCStatus status)
         {
-            // Checking is possible only from Initial and only while checking is enabled in the
+            // Checking is possible only from New and only while checking is enabled in the
             // settings.
-            return status == StatReportDCStatus.Initial && CheckEnabled;
+            return status == StatReportDCStatus.New && CheckEnabled;
         }
 
         public static bool CanSend(StatReportDCStatus status, bool ignoreCheckErrors = false)
@@ -20,7 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport
             if(status == StatReportDCStatus.CheckedOK || status == StatReportDCStatus.CheckedWarnings)
                 return true;
             // When checking is disabled, an unchecked report can be sent straight away.
-            if ((status == StatReportDCStatus.Initial) && (!CheckEnabled) )
+            if ((status == StatReportDCStatus.New) && (!CheckEnabled) )
                 return true;
             return ignoreCheckErrors && (status == StatReportDCStatus.CheckedErrors);
         }
@@ -29,7 +29,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.StatReport
         {
             // When the delete setting is on, a circulation can be removed in any status, including
             // after sending.
-            return status == StatReportDCStatus.Initial ||
+            return status == StatReportDCStatus.New ||
                    status == StatReportDCStatus.CheckedErrors ||
                    status == StatReportDCStatus.CheckedWarnings ||
                    status == StatReportDCStatus.CheckedOK ||

@@ -124,7 +124,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion
         {
             IDocumentProxy documentProxy = fnsDCCreationParams.Document;
             FnsIonRequestParseResult requestParseResult = this.fnsIonRequestParser.Parse(documentProxy.Data);
-            if (requestParseResult.RequestFormat != IonRequestFormat.Oper231)
+            if (requestParseResult.RequestFormat != IonRequestFormat.Actual)
             {
                 throw new FnsIonOldFormatException();
             }

@@ -37,11 +37,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
         {
             switch(checkResult)
             {
-            case LandaNexCheckResult.WithErrors:
+            case LandaNexCheckResult.Error:
                 return Fns534ReportDCStatus.CheckedErrors;
-            case LandaNexCheckResult.WithWarnings:
+            case LandaNexCheckResult.Warning:
                 return Fns534ReportDCStatus.CheckedWarnings;
-            case LandaNexCheckResult.WithoutErrors:
+            case LandaNexCheckResult.OK:
                 return Fns534ReportDCStatus.CheckedOK;
             // Any check result outside the three handled values throws instead of mapping to a
             // default status.

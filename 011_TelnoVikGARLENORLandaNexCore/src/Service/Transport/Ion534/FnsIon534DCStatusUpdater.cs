@@ -40,11 +40,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Ion534
         {
             switch (checkResult)
             {
-            case LandaNexCheckResult.Fail:
+            case LandaNexCheckResult.Error:
                 return FnsIonDCStatus.CheckedErrors;
-            case LandaNexCheckResult.CheckedWithWarnings:
+            case LandaNexCheckResult.Warning:
                 return FnsIonDCStatus.CheckedWarnings;
-            case LandaNexCheckResult.Success:
+            case LandaNexCheckResult.OK:
                 return FnsIonDCStatus.CheckedOK;
             // A new LandaNexCheckResult value must be added to this switch, or status updates for it
             // will throw.

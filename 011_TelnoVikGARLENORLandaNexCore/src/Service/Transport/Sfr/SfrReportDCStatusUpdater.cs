@@ -73,7 +73,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Sfr
         {
             switch (checkResult)
             {
-                case LandaNexCheckResult.Errors: return SfrReportDCStatus.CheckedErrors;
+                case LandaNexCheckResult.Error: return SfrReportDCStatus.CheckedErrors;
                 case LandaNexCheckResult.Warning: return SfrReportDCStatus.CheckedWarnings;
                 case LandaNexCheckResult.OK: return SfrReportDCStatus.CheckedOK;
                 // Any check result outside Errors, Warning and OK throws, so a new enum value must

@@ -41,11 +41,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Stat
         {
             switch (checkResult)
             {
-                case LandaNexCheckResult.Errors:
+                case LandaNexCheckResult.Error:
                     return StatReportDCStatus.CheckedErrors;
-                case LandaNexCheckResult.Warnings:
+                case LandaNexCheckResult.Warning:
                     return StatReportDCStatus.CheckedWarnings;
-                case LandaNexCheckResult.Ok:
+                case LandaNexCheckResult.OK:
                     return StatReportDCStatus.CheckedOK;
                 default:
                     // Any LandaNexCheckResult value not listed above stops the update with this

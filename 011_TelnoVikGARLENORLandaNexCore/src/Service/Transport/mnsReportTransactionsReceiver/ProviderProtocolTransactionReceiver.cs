@@ -40,7 +40,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.mnsReportTransaction
                     return Fns534ReportDCStatus.CheckedErrors;
                 case LandaNexCheckResult.Warning:
                     return Fns534ReportDCStatus.CheckedWarnings;
-                case LandaNexCheckResult.Success:
+                case LandaNexCheckResult.OK:
                     return Fns534ReportDCStatus.CheckedOK;
                 default:
                     throw new Exception(@"Неизвестное значение CheckResult");

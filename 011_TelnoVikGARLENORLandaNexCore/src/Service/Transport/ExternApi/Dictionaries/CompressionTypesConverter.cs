@@ -20,8 +20,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionari
         private static readonly IDictionary<ExternCompressionEnum, CompressionType> dictionary =
             new Dictionary<ExternCompressionEnum, CompressionType>
                 {
-                    {ExternCompressionEnum.GZip, CompressionType.GZip1},
-                    {ExternCompressionEnum.PKZip, CompressionType.PKZip},
+                    {ExternCompressionEnum.GZip, CompressionType.Gzip},
+                    {ExternCompressionEnum.PKZip, CompressionType.Zip},
                     {ExternCompressionEnum.None, CompressionType.None}
                 };
     }
