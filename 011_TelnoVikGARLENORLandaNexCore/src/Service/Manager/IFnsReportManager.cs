@@ -6,6 +6,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
+using ProviderProtocol = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ProviderProtocol;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

@@ -6,6 +6,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using DataFromAgreement = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration.DataFromAgreement;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 {

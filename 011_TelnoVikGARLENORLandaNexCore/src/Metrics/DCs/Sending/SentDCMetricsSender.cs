@@ -12,6 +12,7 @@ using MetricsConstantAction = TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Me
 using MetricsConstantCategory = TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Event.Category;
 using MetricsConstantLabel = TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Event.Label;
 using MetricsConstantTopic = TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.MetricsConstant.Topic;
+using Certificate = TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Sending
 {

@@ -19,11 +19,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
         /// </summary>
         [NotNull]
         [Obsolete("Use GetEncryptionCertificates")]
-        Certificate[] GetEncryptionCryptographyCertificates([NotNull] IDC dc);
+        Cryptography.Certificate[] GetEncryptionCryptographyCertificates([NotNull] IDC dc);
 
         [NotNull]
         [Obsolete("Use GetDecryptionCertificate")]
-        Certificate GetDecryptionCryptographyCertificate([NotNull] IAccount account, [NotNull] IDC dc);
+        Cryptography.Certificate GetDecryptionCryptographyCertificate([NotNull] IAccount account, [NotNull] IDC dc);
 
         [NotNull]
         ICertificate[] GetEncryptionCertificates([NotNull] IDC dc);

@@ -16,7 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Ce
     {
         [NotNull]
         [Obsolete("Use GetCertificate")]
-        Certificate GetCryptographyCertificate([NotNull] IDC dc);
+        Cryptography.Certificate GetCryptographyCertificate([NotNull] IDC dc);
 
         [NotNull]
         ICertificate GetCertificate([NotNull] IDC dc);
