@@ -28,7 +28,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tool.Classification;
 using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Assemblies.Resolving;
 using TelnoVik.GARLENOR.LandaNex.Tools.FileSystem;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Tools.Log4Net;
 using TelnoVik.GARLENOR.LandaNex.Tools.Serialization;
 using JetBrains.Annotations;
@@ -213,7 +213,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         {
             // Uses a committed container without a transaction, so the account updates and the
             // saved mark are not written atomically.
-            using(var sessionContainer = sessionContainerFactory.GetSessionCommitedContainer(useTransaction: false))
+            using(var sessionContainer = sessionContainerFactory.GetSessionCommitedContainer(concurrentTransaction: false))
             {
                 var parametersManager = sessionContainer.Get<IParametersManager>();
                 // The stored parameter marks a one-time mass update and holds the UTC time it

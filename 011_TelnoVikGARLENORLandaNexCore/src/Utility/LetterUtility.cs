@@ -8,7 +8,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Letter;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
+using LandaNex.Common.Tools.Attributes;
 using System;
 using System.Linq;
 
@@ -37,7 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Utility
         {
             // The container is opened without committing its transaction, so committing or rolling
             // back is left to whatever runs around this call.
-            using (var sessionContainer = sessionFactory.GetSessionCommitedContainer(commitTransaction: false))
+            using (var sessionContainer = sessionFactory.GetSessionCommitedContainer(concurrentTransaction: false))
             {
                 var dcId = Guid.NewGuid();
                 var createTime = DateTime.UtcNow;

@@ -1,10 +1,10 @@
 using System;
+using System.Linq;
 
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
-using TelnoVik.GARLENOR.LandaNex.Core.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending

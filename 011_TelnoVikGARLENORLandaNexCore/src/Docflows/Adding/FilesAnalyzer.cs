@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LandaNex.Common.Tools.Extensions;
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Classification.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
@@ -93,7 +93,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding
             var dcType = fnsDocument.InfType.EqualsIgnoreCase(FormsClassificationConstants.SubmissionsInfType)
                              ? PossibleDCType.Fns534Submission
                              : PossibleDCType.Fns;
-            if (WarrantTypeResolver.GetWarrantType(fnsDocument.Knd) != WarrantType.Unknown)
+            if (WarrantTypeResolver.GetWarrantType(fnsDocument.Knd) != WarrantType.None)
                 dcType = PossibleDCType.Fns;
             return CreateFileProperties(file, fnsDocument.Gfv, fnsDocument.ShortFormName, fnsDocument.FormName, dcType);
         }

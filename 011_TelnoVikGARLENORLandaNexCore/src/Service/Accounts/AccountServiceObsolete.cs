@@ -1,9 +1,10 @@
 using System;
 using System.Linq;
-using LandaNex.Common.Tools.Exceptions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Exceptions;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
+using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts
 {

@@ -7,8 +7,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CheckFss.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Helpers;
+    using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
     public class CheckCertificateComplianceTask : Task
     {

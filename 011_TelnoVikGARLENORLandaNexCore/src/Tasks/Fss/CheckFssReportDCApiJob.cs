@@ -4,13 +4,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using System.Collections.Generic;
     using System.Linq;
 
-    using TelnoVik.GARLENOR.LandaNex.Core.Common.NHibernate;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

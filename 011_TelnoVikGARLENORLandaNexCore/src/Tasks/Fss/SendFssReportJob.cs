@@ -4,13 +4,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
     using System.Collections.Generic;
     using System.Linq;
 
-    using TelnoVik.GARLENOR.LandaNex.Core.Common.NHibernate;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
-    using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Deposit;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss;
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
-    using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Common.Tasks;
     using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 

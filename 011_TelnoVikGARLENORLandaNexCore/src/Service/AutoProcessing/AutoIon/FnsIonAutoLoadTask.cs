@@ -1,7 +1,8 @@
 using System;
-using TelnoVik.GARLENOR.Core;
+using IFile = TelnoVik.GARLENOR.Core.IFile;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoCore;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.Errors.Obsolete;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion;

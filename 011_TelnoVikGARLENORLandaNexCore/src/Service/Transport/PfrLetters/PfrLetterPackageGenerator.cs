@@ -1,5 +1,4 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
-using TelnoVik.GARLENOR.LandaNex.Core.Data.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
@@ -85,8 +84,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
                 System.Guid.NewGuid(),
                 "info",
                 DocumentContentTypes.Xml.Name,
-                CompressionType.No,
-                EncryptionType.No,
+                CompressionType.None,
+                EncryptionType.None,
                 letterInfoBytes.AsMemoryStream());
             package.AddDocument(letterInfoPackageDocument);
 
@@ -108,7 +107,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
             package.AddSignature(new PackageSignature(
                                      letterTransportInfoPackageDocumentId,
                                      chief.Name,
-                                     EncryptionType.No,
+                                     EncryptionType.None,
                                      filexData.ReadAllBytes()));
 
             return package;
