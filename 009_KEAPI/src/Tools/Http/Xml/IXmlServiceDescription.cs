@@ -1,0 +1,14 @@
+namespace KE.API.Tools.Http.Xml
+{
+    /// <summary>
+    /// A service's description: links to its parts by relation.
+    /// </summary>
+    public interface IXmlServiceDescription
+    {
+        Link[] Links { get; }
+
+        Link FindLink(string relation);
+
+        string GetLinkHref(string relation);
+    }
+}

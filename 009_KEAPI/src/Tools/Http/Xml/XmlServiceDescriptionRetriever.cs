@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Concurrent;
+
+namespace KE.API.Tools.Http.Xml
+{
+    public class XmlServiceDescriptionRetriever : IXmlServiceDescriptionRetriever
+    {
+        public XmlServiceDescriptionRetriever(IHttpConnectorBase httpConnector)
+        {
+            this.httpConnector = httpConnector ?? throw new ArgumentNullException(nameof(httpConnector));
+        }
+
+        public T Get<T>(Uri uri, IHttpRequestParams requestParams = null, bool useCache = false, bool throwOnError = true) where T : class
+        {
+            var key = typeof(T).FullName + " " + uri;
+            if(useCache && cache.TryGetValue(key, out var cached))
+                return (T)cached;
+            try
+            {
+                var result = new HttpConnectorInvoker(httpConnector, uri).Invoke(requestParams ?? HttpRequestParams.GetXmlHttpParams());
+                var description = new DocumentSerializer<T>().DeSerialize(result.Data);
+                cache[key] = description;
+                return description;
+            }
+            catch(Exception) when(!throwOnError)
+            {
+                return null;
+            }
+        }
+
+        private static readonly ConcurrentDictionary<string, object> cache = new ConcurrentDictionary<string, object>();
+        private readonly IHttpConnectorBase httpConnector;
+    }
+}

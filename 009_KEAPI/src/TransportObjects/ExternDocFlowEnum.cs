@@ -1,0 +1,15 @@
+namespace KE.API.TransportObjects
+{
+    /// <summary>
+    /// The kind of docflow a transport package belongs to.
+    /// </summary>
+    public enum ExternDocFlowEnum
+    {
+        Fns534Report,
+        Ion,
+        Stat,
+        PFRReport,
+        FSSReport,
+        Sfr
+    }
+}
