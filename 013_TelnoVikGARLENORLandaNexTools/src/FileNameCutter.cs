@@ -50,7 +50,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
 
         public static string GetCuttedFilename(string filename, Directory directory)
         {
-            return GetCuttedFilenameInternal(filename, directory, File.Exists);
+            return GetCuttedFilenameInternal(filename, directory, System.IO.File.Exists);
         }
 
         public static string GetCuttedFilename(string filename, Directory directory, IList<string> alreadyCutedFileNames)

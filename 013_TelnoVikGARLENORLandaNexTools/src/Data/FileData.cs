@@ -1,5 +1,6 @@
 using System.IO;
 using TelnoVik.GARLENOR.Core;
+using File = System.IO.File;
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 {
     public class FileData : IDataWithSize

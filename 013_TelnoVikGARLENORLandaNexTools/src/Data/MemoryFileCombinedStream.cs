@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
+using ICSharpCode.SharpZipLib.Core;
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 {
     /// <summary>

@@ -28,7 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
         {
             try
             {
-                File.Delete(filePath);
+                System.IO.File.Delete(filePath);
             }
             catch
             {

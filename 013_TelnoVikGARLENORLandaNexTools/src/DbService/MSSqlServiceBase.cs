@@ -87,14 +87,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.DbService
         }
 
         /// <summary>
-        /// Runs the commands one by one, in order, on the connection (opened here if it is closed).
+        /// Runs the commands one by one, in order, on the connection (opened if it is closed).
         /// </summary>
         public void ExecuteCommands(IDbConnection connection, IEnumerable<string> commands)
         {
-            if(connection == null)
-                throw new ArgumentNullException("connection");
-            if(connection.State != ConnectionState.Open)
-                connection.Open();
             foreach(var command in commands)
                 ExecuteCommand(connection, command);
         }
@@ -105,6 +101,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.DbService
                 throw new ArgumentNullException("connection");
             if(commandText == null)
                 throw new ArgumentNullException("commandText");
+            if(connection.State != ConnectionState.Open)
+                connection.Open();
             using(var command = connection.CreateCommand())
             {
                 command.CommandText = commandText;

@@ -5,6 +5,7 @@ using System.Text;
 using TelnoVik.GARLENOR.Channel.Compression;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
+using ICSharpCode.SharpZipLib.Core;
 
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
 {
@@ -24,7 +25,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
         /// </summary>
         public static void WriteToFile([NotNull] this Stream stream, [NotNull] string filePath)
         {
-            using(var output = File.Create(filePath))
+            using(var output = System.IO.File.Create(filePath))
             {
                 var buffer = new byte[16 * 1024];
                 StreamUtils.Copy(stream, output, buffer);

@@ -58,7 +58,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Log4Net
             }
             var logsDirectory = GetLogsDirectory();
             logFile = new File(logsDirectory.GetFile(defaultLogFileName, false).GetPath());
-            encoding = Encodings.CP1251;
+            encoding = RussianEncodings.Enc1251;
         }
 
         private XmlElement FindConfiguration(string configFileName)

@@ -10,7 +10,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.ReflectionHelpers
         /// null is returned even when a matching attribute comes later.
         /// </summary>
         [CanBeNull]
-        public static TAttribute FindAttribute<TAttribute>(Enum enumValue)
+        public static TAttribute FindAttribute<TAttribute>(this Enum enumValue)
             where TAttribute : Attribute
         {
             // Combined flag values or undefined numbers have no field of that name, so the result

@@ -7,6 +7,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.UserNameProviders
     using JetBrains.Annotations;
 
     using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
+    using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
     public class LandaNexUserNameProvider : IKELiteUserNameProvider
     {
@@ -38,7 +39,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.UserNameProviders
             if (string.IsNullOrWhiteSpace(userName))
                 return null;
 
-            var splitted = userName.SplitRemovingEmptyEntries(@"\");
+            var splitted = userName.SplitRemoveEmptyEntries(@"\");
             switch (splitted.Length)
             {
             case 1:
