@@ -22,7 +22,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificate
         private X509Extension FindExtension(Asn1.Certificate certificate, DerObjectIdentifier oid)
         {
             // A certificate with no extensions gives null here and so counts as not qualified.
-            return certificate.Raw.TbsCertificate.extensions?.GetExtension(oid);
+            return certificate.Raw.TbsCertificate.Extensions?.GetExtension(oid);
         }
 
         private bool CompoundExtensionContainsOid(X509Extension extension, DerObjectIdentifier oid)

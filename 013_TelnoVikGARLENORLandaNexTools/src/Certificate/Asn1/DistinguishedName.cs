@@ -24,8 +24,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Asn1
         {
             // GetOids and GetValues are parallel lists, so index i of one pairs with index i of
             // the other. Order and repeated OIDs are kept.
-            var oids = bcName.GetOids();
-            var values = bcName.GetValues();
+            var oids = bcName.GetOidList();
+            var values = bcName.GetValueList();
             for(var i = 0; i < oids.Count; i++)
                 dnAttrs_.Add(new KeyValuePair<Oid, string>(Oid.GetInstance(oids[i]), (string)values[i]));
         }

@@ -23,7 +23,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Detectors
                 throw new ArgumentNullException("certificate");
             using(var certificateStream = new MemoryStream(certificate.RawData))
             {
-                Certificate.Asn1.Certificate asn1Certificate = CertificateFactory.CreateCertificate(certificateStream);
+                Tools.Certificate.Asn1.Certificate asn1Certificate = CertificateFactory.CreateCertificate(certificateStream);
                 return qualifiedCertificateDetector.IsQualifiedCertificate(asn1Certificate);
             }
         }

@@ -27,7 +27,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Extractors
             // is returned.
             using(var certificateStream = new MemoryStream(certificate.RawData))
             {
-                Certificate.Asn1.Certificate asn1Certificate = CertificateFactory.CreateCertificate(certificateStream);
+                Tools.Certificate.Asn1.Certificate asn1Certificate = CertificateFactory.CreateCertificate(certificateStream);
                 return certificateSubjectSubValueExtractor.FindSubjectSubValue(asn1Certificate, valueOID);
             }
         }

@@ -35,7 +35,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.IO.Xml
         public XmlNodeType NodeType => xmlReader.NodeType;
         public bool EOF => xmlReader.EOF;
 
-        private XmlReaderWrapper([NotNull] Stream stream, [NotNull] Encoding encoding)
+        public XmlReaderWrapper([NotNull] Stream stream, [NotNull] Encoding encoding)
         {
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));

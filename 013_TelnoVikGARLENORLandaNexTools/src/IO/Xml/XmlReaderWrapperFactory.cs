@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.IO.Xml
             if (encoding == null)
                 throw new ArgumentNullException(nameof(encoding));
 
-            return new XmlReaderWrapper(data, encoding);
+            return new XmlReaderWrapper(new System.IO.MemoryStream(data), encoding);
         }
 
         public IXmlReaderWrapper Create(IData data, Encoding encoding)
@@ -27,7 +27,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.IO.Xml
             if (encoding == null)
                 throw new ArgumentNullException(nameof(encoding));
 
-            return new XmlReaderWrapper(data, encoding);
+            return new XmlReaderWrapper(data.GetStream(), encoding);
         }
     }
 }
