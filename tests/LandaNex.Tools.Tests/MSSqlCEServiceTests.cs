@@ -80,6 +80,28 @@ namespace LandaNex.Tools.Tests
         }
 
         [Fact]
+        public void BackuperCopiesTheDatabaseFile()
+        {
+            var directory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                var service = new MSSqlCEService(new DbSettingInformation {DataSource = Path.Combine(directory, "RSBase_test.sdf")}, new MSSqlCEUpgradeService(directory));
+                service.CreateDbIfNotExists(createCommands, null);
+                var backupsDirectory = new TelnoVik.GARLENOR.Core.Directory(Path.Combine(directory, "backups"));
+                backupsDirectory.Create();
+                service.Backuper.Init(backupsDirectory).Backup();
+
+                var backup = new MSSqlCEService(new DbSettingInformation {DataSource = Path.Combine(directory, "backups", "RSBase_test.sdf")}, new MSSqlCEUpgradeService(directory));
+                Assert.Equal(new Version(7, 12, 2), backup.GetDbVersion());
+            }
+            finally
+            {
+                if(Directory.Exists(directory))
+                    Directory.Delete(directory, true);
+            }
+        }
+
+        [Fact]
         public void GetCommandsSplitsScriptOnGoLines()
         {
             var service = new MSSqlCEService(new DbSettingInformation {DataSource = "unused.sdf"}, new MSSqlCEUpgradeService("backups"));

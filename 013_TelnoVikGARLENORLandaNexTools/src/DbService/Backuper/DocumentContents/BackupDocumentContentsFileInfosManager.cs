@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper.DocumentContents
         public IList<BackupDocumentContentFileInfo> GetFileInfos(DocumentContentLocation location)
         {
             var result = new List<BackupDocumentContentFileInfo>();
-            if (dbService.GetDbVersion() < DbService.VersionContainingDocumentContentsFileInfos)
+            if (dbService.GetDbVersion() < new System.Version(3, 7))
                 return result;
 
             using (var connection = dbService.CreateConnection())
