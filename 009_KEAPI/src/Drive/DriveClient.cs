@@ -43,7 +43,7 @@ namespace KE.API.Drive
                     request.Headers["Content-Range"] = range;
                     AddApiKey(request);
                 });
-            var location = result.Headers[HttpResponseHeader.Location];
+            var location = result.Headers[System.Net.HttpResponseHeader.Location];
             if(string.IsNullOrEmpty(location))
                 throw new ApplicationException($"Драйв не вернул адрес загруженного контента. Ответ от '{partsUploadUri}'");
             return new Uri(partsUploadUri, location);
