@@ -43,7 +43,7 @@ namespace TelnoVik.GARLENOR.Core
 
         public File CopyTo(File destination)
         {
-            System.IO.File.Copy(fullPath, destination.FullPath);
+            System.IO.File.Copy(fullPath, destination.FullPath, true);
             return destination;
         }
 
