@@ -1,0 +1,181 @@
+// Stands in for the provider's docflow processing: a sent report (an ExternPackage of either Extern API) becomes a
+// docflow whose replies — date confirmation, receipt and acceptance protocol — are made from the report it got and its
+// time of arrival.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security;
+using System.Text;
+
+using Newtonsoft.Json.Linq;
+
+namespace ProviderServer
+{
+    public class DocflowFactory
+    {
+        public DocflowFactory(Store store)
+        {
+            this.store = store;
+        }
+
+        // kind: the v1 ExternDocFlowEnum name or the v2 kind; package: ExternPackage JSON (camelCase).
+        public DocflowRecord Create(string kind, Guid portalUserId, Guid abonentId, Guid userId, Guid organizationId, JObject package)
+        {
+            var arrival = DateTime.UtcNow;
+            var names = NamesOf(kind);
+            var docflow = new DocflowRecord
+                {
+                    Id = Guid.NewGuid(),
+                    Kind = kind,
+                    LandaNexType = names.LandaNexType,
+                    PortalUserId = portalUserId,
+                    AbonentId = abonentId,
+                    UserId = userId,
+                    OrganizationId = organizationId,
+                    SendDateTime = arrival,
+                    LastChange = arrival
+                };
+            var sent = ReadTransaction(package, names.SentTransaction, arrival);
+            docflow.Transactions.Add(sent);
+            var report = sent.Documents.FirstOrDefault(d => d.Type == null || !(d.Type.Contains("warrant") || d.Type.Contains("attachment"))) ?? sent.Documents.FirstOrDefault();
+            var check = ContentChecker.Check(report == null ? null : store.GetContent(report.ContentId), report?.Filename, report?.Compression, report?.Encryption);
+            var reportName = report?.Filename ?? "";
+            var arrivalText = arrival.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
+            sent.Documents.Add(Generated(names.Prefix + "-date-confirmation", "ПодтверждениеДаты",
+                                         $"<ПодтверждениеДаты ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" ИдДокументооборота=\"{docflow.Id}\"/>"));
+            docflow.Transactions.Add(Reply(names.ReceiptTransaction, names.Prefix + "-receipt", arrival.AddSeconds(1),
+                                           $"<Квитанция ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(check.Errors.Count == 0 ? "принят" : "не принят")}\"/>"));
+            var positive = check.Errors.Count == 0;
+            var protocol = new StringBuilder($"<Протокол ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(positive ? "положительный" : "отрицательный")}\">");
+            foreach(var error in check.Errors)
+                protocol.Append("<Ошибка>").Append(Esc(error)).Append("</Ошибка>");
+            foreach(var warning in check.Warnings)
+                protocol.Append("<Предупреждение>").Append(Esc(warning)).Append("</Предупреждение>");
+            protocol.Append("</Протокол>");
+            var suffix = positive ? "positive" : "negative";
+            docflow.Transactions.Add(Reply(names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix, arrival.AddSeconds(2), protocol.ToString()));
+            return store.AddDocflow(docflow);
+        }
+
+        // Transactions the client sends later (receipts of the abonent, letters ...) are kept as they come.
+        public TransactionRecord AddTransaction(DocflowRecord docflow, JObject package, string type)
+        {
+            var transaction = ReadTransaction(package, type, DateTime.UtcNow);
+            lock(store.Sync)
+                docflow.Transactions.Add(transaction);
+            store.Touch(docflow);
+            return transaction;
+        }
+
+        private TransactionRecord ReadTransaction(JObject package, string defaultType, DateTime date)
+        {
+            var transaction = new TransactionRecord
+                {
+                    Type = (string)package?["transactionType"] ?? (string)package?["transactionName"] ?? defaultType,
+                    Date = date
+                };
+            if(Guid.TryParse((string)package?["transactionId"], out var transactionId))
+                transaction.Id = transactionId;
+            foreach(var item in package?["documents"] ?? new JArray())
+            {
+                var content = item["rawContent"] == null ? null : Convert.FromBase64String((string)item["rawContent"]);
+                var document = new DocumentRecord
+                    {
+                        Id = Guid.TryParse((string)item["id"], out var id) ? id : Guid.NewGuid(),
+                        Type = (string)item["type"],
+                        Filename = (string)item["filename"],
+                        ContentType = (string)item["contentType"],
+                        Compression = (string)item["compressionType"] ?? "None",
+                        Encryption = (string)item["encryptionType"] ?? "None",
+                        ContentId = content == null ? null : store.PutContent(content)
+                    };
+                if((bool?)item["isContentLink"] == true && content != null)
+                    document.ContentId = ContentIdOf(Encoding.UTF8.GetString(content)) ?? document.ContentId;
+                transaction.Documents.Add(document);
+            }
+            foreach(var item in package?["signatures"] ?? new JArray())
+            {
+                var document = transaction.Documents.FirstOrDefault(d => d.Id.ToString() == (string)item["documentId"]);
+                if(document != null && item["contentBytes"] != null)
+                    document.Signatures.Add(new KeyValuePair<string, string>((string)item["type"] ?? "Organization",
+                                                                             store.PutContent(Convert.FromBase64String((string)item["contentBytes"]))));
+            }
+            return transaction;
+        }
+
+        // A content link names the stand-in's content or drive address: .../contents/{id}.
+        public static string ContentIdOf(string uri)
+        {
+            var i = uri.LastIndexOf("/contents/", StringComparison.Ordinal);
+            return i < 0 ? null : uri.Substring(i + "/contents/".Length).Trim();
+        }
+
+        private TransactionRecord Reply(string transactionType, string documentSuffix, DateTime date, string xml)
+        {
+            var transaction = new TransactionRecord {Type = transactionType, Date = date, FromServer = true};
+            transaction.Documents.Add(Generated(documentSuffix, documentSuffix, xml));
+            return transaction;
+        }
+
+        private DocumentRecord Generated(string documentSuffix, string filename, string xml)
+        {
+            return new DocumentRecord
+                {
+                    Type = "urn:document:" + documentSuffix,
+                    Filename = filename + ".xml",
+                    ContentType = "application/xml",
+                    ContentId = store.PutContent(Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + xml))
+                };
+        }
+
+        private static string Esc(string text) => SecurityElement.Escape(text ?? "");
+
+        public class Names
+        {
+            public string LandaNexType;
+            public string Prefix;
+            public string SentTransaction;
+            public string ReceiptTransaction;
+            public string ProtocolTransaction;
+            public string ProtocolDocument;
+        }
+
+        public static Names NamesOf(string kind)
+        {
+            switch(kind)
+            {
+            case "Fns534Report":
+            case "fns534-report":
+                return new Names {LandaNexType = "Fns534Report", Prefix = "report534", SentTransaction = "urn:transaction:report534-report", ReceiptTransaction = "urn:transaction:report534-receipt-report-cu",
+                                  ProtocolTransaction = "urn:transaction:report534-acceptance-result-", ProtocolDocument = "report534-acceptance-result-"};
+            case "Stat":
+            case "stat-report":
+                return new Names {LandaNexType = "StatReport", Prefix = "statreport", SentTransaction = "urn:transaction:statreport-report", ReceiptTransaction = "urn:transaction:statreport-receipt-report-cu",
+                                  ProtocolTransaction = "urn:transaction:statreport-protocol-", ProtocolDocument = "statreport-protocol-"};
+            case "Ion":
+            case "fns-ion-report":
+                return new Names {LandaNexType = "Fns534Ion", Prefix = "ion534", SentTransaction = "urn:transaction:ion534-request", ReceiptTransaction = "urn:transaction:ion534-receipt-request-cu",
+                                  ProtocolTransaction = "urn:transaction:ion534-acceptance-result-", ProtocolDocument = "ion534-acceptance-result-"};
+            default:
+                var prefix = kind.ToLowerInvariant();
+                return new Names {LandaNexType = LandaNexTypeOf(kind), Prefix = prefix, SentTransaction = "urn:transaction:" + prefix, ReceiptTransaction = "urn:transaction:" + prefix + "-receipt",
+                                  ProtocolTransaction = "urn:transaction:" + prefix + "-protocol-", ProtocolDocument = prefix + "-protocol-"};
+            }
+        }
+
+        private static string LandaNexTypeOf(string kind)
+        {
+            switch(kind)
+            {
+            case "fns534-submission": case "EdokFNS534SVPr": return "Fns534Submission";
+            case "pfr-report": case "PFRReport": return "PfrReport";
+            case "sfr-report": case "Sfr": return "SfrReport";
+            case "fss4-report": case "FSSReport": return "FssReport";
+            case "EdoServPfr": return "PfrLetter";
+            default: return kind;
+            }
+        }
+
+        private readonly Store store;
+    }
+}
