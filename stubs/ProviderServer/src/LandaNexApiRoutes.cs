@@ -95,7 +95,7 @@ namespace ProviderServer
             case "DCApiV2": return baseUri + "/extern/v2/";
             case "PrintService": return baseUri + "/print/";
             case "Rich": return baseUri + "/reporting/";
-            case "Auth": return baseUri + "/auth/";
+            case "Auth": return baseUri + "/auth";
             case "LandaNexWebEditor": return baseUri + "/editor/";
             case "PfrChecker": return baseUri + "/pfr-checker/";
             case "WarrantWebEditorUriTemplate": return baseUri + "/warrant-editor/?inn={inn}&kpp={kpp}";

@@ -8,6 +8,7 @@
 //   /reporting/...             reporting API            (ReportingRoutes)
 //   /lite/...                  update server            (UpdateRoutes)
 //   /soap/KEWebService.asmx    KEWebService SOAP        (SoapRoutes)
+//   /auth/...                  certificate sign-in      (SidAuthRoutes)
 using System;
 using System.IO;
 using System.Net;
@@ -33,6 +34,7 @@ namespace ProviderServer
             reporting = new ReportingRoutes(Store, BaseUri);
             updates = new UpdateRoutes(options);
             soap = new SoapRoutes(Store, options);
+            auth = new SidAuthRoutes(Store, BaseUri);
             listener.Prefixes.Add(BaseUri + "/");
             // The TLS relay's clients name the host "localhost" (Mono checks no IP address against the certificate).
             listener.Prefixes.Add("http://localhost:" + options.Port + "/");
@@ -128,6 +130,9 @@ namespace ProviderServer
             case "soap":
                 soap.Serve(exchange);
                 break;
+            case "auth":
+                auth.Serve(exchange);
+                break;
             }
         }
 
@@ -151,6 +156,7 @@ namespace ProviderServer
         private readonly ReportingRoutes reporting;
         private readonly UpdateRoutes updates;
         private readonly SoapRoutes soap;
+        private readonly SidAuthRoutes auth;
         private TlsRelay tlsRelay;
     }
 }
