@@ -30,18 +30,23 @@ namespace ProviderServer
                 AuthenticateByCertificate(x);
             else if(x.Is("POST", 3) && x.Segment(1) == "approve-cert")
             {
-                byte[] key;
+                (byte[] Key, string Certificate) pending;
                 lock(store.Sync)
-                    pendingKeys.TryGetValue(x.Segment(2), out key);
+                    pendingKeys.TryGetValue(x.Segment(2), out pending);
+                var key = pending.Key;
                 if(key == null)
                     x.ReplyJson(new JObject {["Code"] = 302}, 403);
                 else if(!key.SequenceEqual(x.Body))
                     x.ReplyJson(new JObject {["Code"] = 305}, 403);
                 else
                 {
+                    var sid = Guid.NewGuid().ToString("N");
                     lock(store.Sync)
+                    {
                         pendingKeys.Remove(x.Segment(2));
-                    x.ReplyJson(new JObject {["Sid"] = Guid.NewGuid().ToString("N")});
+                        store.Sessions[sid] = pending.Certificate;
+                    }
+                    x.ReplyJson(new JObject {["Sid"] = sid});
                 }
             }
         }
@@ -71,7 +76,7 @@ namespace ProviderServer
                 random.GetBytes(key);
             var requestId = Guid.NewGuid().ToString("N");
             lock(store.Sync)
-                pendingKeys[requestId] = key;
+                pendingKeys[requestId] = (key, Convert.ToBase64String(certificate.RawData));
             x.ReplyJson(new JObject
                 {
                     ["EncryptedKey"] = Encrypt(key, certificate),
@@ -108,6 +113,6 @@ namespace ProviderServer
 
         private readonly Store store;
         private readonly string baseUri;
-        private readonly Dictionary<string, byte[]> pendingKeys = new Dictionary<string, byte[]>();
+        private readonly Dictionary<string, (byte[] Key, string Certificate)> pendingKeys = new Dictionary<string, (byte[] Key, string Certificate)>();
     }
 }

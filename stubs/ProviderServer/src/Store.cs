@@ -114,6 +114,7 @@ namespace ProviderServer
         public readonly Dictionary<Guid, Dictionary<string, string>> DocflowMeta = new Dictionary<Guid, Dictionary<string, string>>();
         public readonly Dictionary<Guid, byte[]> DecryptedContents = new Dictionary<Guid, byte[]>();
         public readonly List<JObject> ReportingRecords = new List<JObject>();
+        public readonly Dictionary<string, string> Sessions = new Dictionary<string, string>(); // sid -> certificate (base64)
         public readonly Dictionary<string, byte[]> SoapPackages = new Dictionary<string, byte[]>();
         private long lastTimestamp;
     }
