@@ -9,6 +9,7 @@
 //   /lite/...                  update server            (UpdateRoutes)
 //   /soap/KEWebService.asmx    KEWebService SOAP        (SoapRoutes)
 //   /auth/...                  certificate sign-in      (SidAuthRoutes)
+//   /diadoc/...                e-document service API   (DiadocRoutes)
 using System;
 using System.IO;
 using System.Net;
@@ -35,6 +36,7 @@ namespace ProviderServer
             updates = new UpdateRoutes(options);
             soap = new SoapRoutes(Store, options);
             auth = new SidAuthRoutes(Store, BaseUri);
+            diadoc = new DiadocRoutes(Store);
             listener.Prefixes.Add(BaseUri + "/");
             // The TLS relay's clients name the host "localhost" (Mono checks no IP address against the certificate).
             listener.Prefixes.Add("http://localhost:" + options.Port + "/");
@@ -133,6 +135,9 @@ namespace ProviderServer
             case "auth":
                 auth.Serve(exchange);
                 break;
+            case "diadoc":
+                diadoc.Serve(exchange);
+                break;
             }
         }
 
@@ -157,6 +162,7 @@ namespace ProviderServer
         private readonly UpdateRoutes updates;
         private readonly SoapRoutes soap;
         private readonly SidAuthRoutes auth;
+        private readonly DiadocRoutes diadoc;
         private TlsRelay tlsRelay;
     }
 }

@@ -6,8 +6,6 @@
 //   POST {auth}/approve-cert/{requestId}          body the decrypted key -> {"Sid"}; 403 {"Code": 302} unknown request, 305 wrong key
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -79,36 +77,9 @@ namespace ProviderServer
                 pendingKeys[requestId] = (key, Convert.ToBase64String(certificate.RawData));
             x.ReplyJson(new JObject
                 {
-                    ["EncryptedKey"] = Encrypt(key, certificate),
+                    ["EncryptedKey"] = CmsEncryptor.Encrypt(key, certificate),
                     ["Link"] = new JObject {["Rel"] = "approve-cert", ["Href"] = baseUri + "/auth/approve-cert/" + requestId}
                 });
-        }
-
-        private static byte[] Encrypt(byte[] content, X509Certificate2 certificate)
-        {
-            var directory = Path.Combine(Path.GetTempPath(), "provider-server-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(directory);
-            try
-            {
-                File.WriteAllText(Path.Combine(directory, "recipient.pem"),
-                                  "-----BEGIN CERTIFICATE-----\n" + Convert.ToBase64String(certificate.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
-                File.WriteAllBytes(Path.Combine(directory, "content"), content);
-                var gost = certificate.PublicKey.Oid.Value.StartsWith("1.2.643");
-                var arguments = "cms -encrypt -binary -outform DER " + (gost ? "-engine gost -gost89" : "-aes256") + " -in content -out content.cms recipient.pem";
-                using(var openssl = Process.Start(new ProcessStartInfo("openssl", arguments) {WorkingDirectory = directory, UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true}))
-                {
-                    var errors = openssl.StandardError.ReadToEnd();
-                    openssl.StandardOutput.ReadToEnd();
-                    openssl.WaitForExit();
-                    if(openssl.ExitCode != 0)
-                        throw new InvalidOperationException("openssl cms: " + errors);
-                }
-                return File.ReadAllBytes(Path.Combine(directory, "content.cms"));
-            }
-            finally
-            {
-                Directory.Delete(directory, true);
-            }
         }
 
         private readonly Store store;

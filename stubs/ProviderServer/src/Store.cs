@@ -12,7 +12,8 @@ namespace ProviderServer
     public class Store
     {
         // The accounts file: {"accounts": [{"portalUserId", "abonentId", "userId", "groupName", "organizations": [OrganizationDto]}],
-        // "controllingUnits": [ControllingUnitDTO], "opportunities": {name: value}, "encryptionCertificates": [{"type", "rawData"}]}
+        // "controllingUnits": [ControllingUnitDTO], "opportunities": {name: value}, "encryptionCertificates": [{"type", "rawData"}],
+        // "boxes": [{"boxId", "title"}] (of the e-document service)}
         public void Load(string accountsFile)
         {
             var root = JObject.Parse(File.ReadAllText(accountsFile));
@@ -21,6 +22,7 @@ namespace ProviderServer
             ControllingUnits = root["controllingUnits"] as JArray ?? ControllingUnits;
             Opportunities = root["opportunities"] as JObject ?? Opportunities;
             EncryptionCertificates = root["encryptionCertificates"] as JArray ?? EncryptionCertificates;
+            Boxes = root["boxes"] as JArray ?? Boxes;
         }
 
         public JObject AddAccount(JObject account)
@@ -107,6 +109,7 @@ namespace ProviderServer
         public JArray ControllingUnits = new JArray();
         public JObject Opportunities = new JObject();
         public JArray EncryptionCertificates = new JArray();
+        public JArray Boxes = new JArray();
         public readonly Dictionary<string, byte[]> Contents = new Dictionary<string, byte[]>();
         public readonly List<DocflowRecord> Docflows = new List<DocflowRecord>();
         public readonly Dictionary<Guid, JObject> CheckTasks = new Dictionary<Guid, JObject>();
