@@ -1,10 +1,12 @@
 // Stands in for the legacy KEWebService (SOAP 1.1, document/literal wrapped, namespace http://tempuri.org/), the
-// operations listed at the top of 011's KEWebServiceProxy. It keeps the letter packages it is sent and gives them back
-// by id; operations that need the provider's package formats answer with a fault.
+// operations listed at the top of 011's KEWebServiceProxy. It answers the time and the update question, finds the
+// certificates it knows by thumbprint, keeps the letter packages it is sent and gives them back by id; operations that
+// need the provider's package formats (ExchangePackage, the news and event logs, warrant info) answer with a fault.
 //   POST /soap/KEWebService.asmx
 using System;
 using System.Linq;
 using System.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Xml;
 
@@ -54,6 +56,15 @@ namespace ProviderServer
                                                 + (positive ? "<ExceptionType xsi:nil=\"true\"/><ExceptionMessage xsi:nil=\"true\"/>" : "<ExceptionType>ArgumentException</ExceptionType><ExceptionMessage>Пустой пакет</ExceptionMessage>")
                                                 + "</SendPackageResponse>");
                 break;
+            case "GPR_FindCert":
+                var found = FindCertificate(Arg("thumbprint") ?? "");
+                if(found == null)
+                {
+                    Fault(x, "soap:Client", "Нет сертификата " + Arg("thumbprint"));
+                    return;
+                }
+                result = Convert.ToBase64String(found);
+                break;
             case "LETTER_GetPackage":
             case "PFR_GetLetterPackage":
             case "GPR_GetPackage":
@@ -73,6 +84,21 @@ namespace ProviderServer
                 return;
             }
             x.ReplyText(Envelope($"<{call.LocalName}Response xmlns=\"{Ns}\"><{call.LocalName}Result>{result}</{call.LocalName}Result></{call.LocalName}Response>"), "text/xml; charset=utf-8");
+        }
+
+        // The certificates the stand-in knows: of the organizations, the controlling units and the encryption certificates.
+        private byte[] FindCertificate(string thumbprint)
+        {
+            lock(store.Sync)
+                foreach(var token in store.Accounts.SelectMany(a => a.SelectTokens("organizations[*]..rawData"))
+                                         .Concat(store.ControllingUnits.SelectTokens("[*].certificates[*].rawData"))
+                                         .Concat(store.EncryptionCertificates.SelectTokens("[*].rawData")))
+                {
+                    var raw = Convert.FromBase64String((string)token);
+                    if(string.Equals(new X509Certificate2(raw).Thumbprint, thumbprint.Replace(" ", ""), StringComparison.OrdinalIgnoreCase))
+                        return raw;
+                }
+            return null;
         }
 
         private static void Fault(Exchange x, string code, string message)
