@@ -19,13 +19,18 @@ namespace ProviderServer
             public string FileId { get; set; }
         }
 
-        public static Result Check(byte[] content, string filename, string compression = null, string encryption = null)
+        // Encrypted content is read when it is encrypted to the server's certificate (options).
+        public static Result Check(byte[] content, string filename, ServerOptions options, string compression = null, string encryption = null)
         {
             var result = new Result();
-            if(!string.IsNullOrEmpty(encryption) && encryption != "None")
+            if(!string.IsNullOrEmpty(encryption) && encryption != "None" && content != null)
             {
-                result.Warnings.Add("Содержимое зашифровано: проверено только имя файла.");
-                return result;
+                content = Cms.Decrypt(content, options);
+                if(content == null)
+                {
+                    result.Warnings.Add("Содержимое зашифровано не на сертификат сервера и не проверено.");
+                    return result;
+                }
             }
             if(content == null || content.Length == 0)
             {

@@ -41,7 +41,7 @@ namespace ProviderServer
                 var token = Guid.NewGuid().ToString("N");
                 lock(store.Sync)
                     tokens.Add(token);
-                x.Reply(200, CmsEncryptor.Encrypt(Encoding.UTF8.GetBytes(token), certificate), "application/octet-stream");
+                x.Reply(200, Cms.Encrypt(Encoding.UTF8.GetBytes(token), certificate), "application/octet-stream");
             }
             else if(x.Is("GET", 2) && x.Segment(1) == "GetBox")
             {

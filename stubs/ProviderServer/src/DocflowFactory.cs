@@ -13,9 +13,10 @@ namespace ProviderServer
 {
     public class DocflowFactory
     {
-        public DocflowFactory(Store store)
+        public DocflowFactory(Store store, ServerOptions options)
         {
             this.store = store;
+            this.options = options;
         }
 
         // kind: the v1 ExternDocFlowEnum name or the v2 kind; package: ExternPackage JSON (camelCase).
@@ -38,7 +39,7 @@ namespace ProviderServer
             var sent = ReadTransaction(package, names.SentTransaction, arrival);
             docflow.Transactions.Add(sent);
             var report = sent.Documents.FirstOrDefault(d => d.Type == null || !(d.Type.Contains("warrant") || d.Type.Contains("attachment"))) ?? sent.Documents.FirstOrDefault();
-            var check = ContentChecker.Check(report == null ? null : store.GetContent(report.ContentId), report?.Filename, report?.Compression, report?.Encryption);
+            var check = ContentChecker.Check(report == null ? null : store.GetContent(report.ContentId), report?.Filename, options, report?.Compression, report?.Encryption);
             var reportName = report?.Filename ?? "";
             var arrivalText = arrival.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
             sent.Documents.Add(Generated(names.Prefix + "-date-confirmation", "ПодтверждениеДаты",
@@ -177,5 +178,6 @@ namespace ProviderServer
         }
 
         private readonly Store store;
+        private readonly ServerOptions options;
     }
 }

@@ -22,8 +22,9 @@ namespace ProviderServer
 {
     public class ExternApiRoutes
     {
-        public ExternApiRoutes(Store store, DocflowFactory factory, string baseUri)
+        public ExternApiRoutes(Store store, DocflowFactory factory, string baseUri, ServerOptions options)
         {
+            this.options = options;
             this.store = store;
             this.factory = factory;
             this.baseUri = baseUri;
@@ -154,7 +155,7 @@ namespace ProviderServer
             foreach(var item in request["documents"] ?? new JArray())
             {
                 var content = item["rawContent"] == null ? null : Convert.FromBase64String((string)item["rawContent"]);
-                var check = ContentChecker.Check(content, (string)item["filename"], (string)item["compressionType"], (string)item["encryptionType"]);
+                var check = ContentChecker.Check(content, (string)item["filename"], options, (string)item["compressionType"], (string)item["encryptionType"]);
                 var logs = new JArray(check.Errors.Select(e => new JObject {["level"] = "error", ["message"] = e, ["source"] = (string)item["filename"]})
                                           .Concat(check.Warnings.Select(w => new JObject {["level"] = "warning", ["message"] = w, ["source"] = (string)item["filename"]})));
                 var document = new JObject
@@ -289,5 +290,6 @@ namespace ProviderServer
         private readonly Store store;
         private readonly DocflowFactory factory;
         private readonly string baseUri;
+        private readonly ServerOptions options;
     }
 }

@@ -300,7 +300,7 @@ namespace ProviderServer
             foreach(var document in request["documents"] ?? new JArray())
             {
                 var content = store.GetContent(DocflowFactory.ContentIdOf((string)document["contentUri"] ?? ""));
-                var check = ContentChecker.Check(content, (string)document["filename"]);
+                var check = ContentChecker.Check(content, (string)document["filename"], options);
                 if(content == null)
                     check.Errors.Insert(0, "Содержимое " + document["contentUri"] + " не найдено на сервере.");
                 protocols[(string)document["id"]] = new JObject

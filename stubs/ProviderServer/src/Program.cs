@@ -9,7 +9,7 @@ namespace ProviderServer
     public static class Program
     {
         // ProviderServer.exe --port N [--tls-port M] [--accounts accounts.json] [--versions versions.xml] [--update-dir DIR]
-        //                    [--certificate file.pfx] [--version 1.0.0.0]
+        //                    [--certificate file.pfx] [--version 1.0.0.0] [--server-cert server.cer --server-key server.key]
         public static int Main(string[] args)
         {
             var options = new ServerOptions();
@@ -24,6 +24,8 @@ namespace ProviderServer
                 case "--versions": options.VersionsFile = value; break;
                 case "--update-dir": options.UpdateDirectory = value; break;
                 case "--certificate": options.CertificateFile = value; break;
+                case "--server-cert": options.ServerCertificateFile = value; break;
+                case "--server-key": options.ServerKeyFile = value; break;
                 case "--version": options.ServiceVersion = value; break;
                 default:
                     Console.Error.WriteLine("Неизвестный параметр " + args[i]);
@@ -32,7 +34,7 @@ namespace ProviderServer
             }
             if(options.Port == 0)
             {
-                Console.Error.WriteLine("Usage: ProviderServer.exe --port N [--tls-port M] [--accounts FILE] [--versions FILE] [--update-dir DIR] [--certificate FILE.pfx] [--version V]");
+                Console.Error.WriteLine("Usage: ProviderServer.exe --port N [--tls-port M] [--accounts FILE] [--versions FILE] [--update-dir DIR] [--certificate FILE.pfx] [--version V] [--server-cert FILE --server-key FILE.pem]");
                 return 2;
             }
             if(options.CertificateFile == null)

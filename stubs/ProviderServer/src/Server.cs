@@ -28,9 +28,9 @@ namespace ProviderServer
             Store = new Store();
             if(options.AccountsFile != null)
                 Store.Load(options.AccountsFile);
-            var docflows = new DocflowFactory(Store);
+            var docflows = new DocflowFactory(Store, options);
             landaNexApi = new LandaNexApiRoutes(Store, BaseUri, options);
-            externApi = new ExternApiRoutes(Store, docflows, BaseUri);
+            externApi = new ExternApiRoutes(Store, docflows, BaseUri, options);
             contents = new ContentRoutes(Store, BaseUri);
             reporting = new ReportingRoutes(Store, BaseUri);
             updates = new UpdateRoutes(options);

@@ -9,6 +9,8 @@ namespace ProviderServer
         public string VersionsFile { get; set; }
         public string UpdateDirectory { get; set; }
         public string CertificateFile { get; set; }
+        public string ServerCertificateFile { get; set; }
+        public string ServerKeyFile { get; set; }
         public string ServiceVersion { get; set; } = "1.0.0.0";
     }
 }

@@ -77,7 +77,7 @@ namespace ProviderServer
                 pendingKeys[requestId] = (key, Convert.ToBase64String(certificate.RawData));
             x.ReplyJson(new JObject
                 {
-                    ["EncryptedKey"] = CmsEncryptor.Encrypt(key, certificate),
+                    ["EncryptedKey"] = Cms.Encrypt(key, certificate),
                     ["Link"] = new JObject {["Rel"] = "approve-cert", ["Href"] = baseUri + "/auth/approve-cert/" + requestId}
                 });
         }
