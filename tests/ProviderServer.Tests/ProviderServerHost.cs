@@ -33,7 +33,11 @@ namespace ProviderServer.Tests
             TlsPort = options.TlsPort;
         }
 
-        public static ProviderServerHost Start(string accountsFile = null, string versionsFile = null, string updateDirectory = null)
+        /// <summary>
+        /// The arguments are those of the command line (see stubs/ProviderServer/src/Program.cs); null leaves one out.
+        /// </summary>
+        public static ProviderServerHost Start(string accountsFile = null, string versionsFile = null, string updateDirectory = null,
+                                               string serverCertificateFile = null, string serverKeyFile = null)
         {
             return new ProviderServerHost(new ServerOptions
                 {
@@ -42,6 +46,8 @@ namespace ProviderServer.Tests
                     AccountsFile = accountsFile,
                     VersionsFile = versionsFile,
                     UpdateDirectory = updateDirectory,
+                    ServerCertificateFile = serverCertificateFile,
+                    ServerKeyFile = serverKeyFile,
                     CertificateFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localhost.pfx")
                 });
         }
