@@ -145,11 +145,8 @@ namespace ProviderServer
         {
             var links = new StringBuilder();
             void Link(string rel, string href) => links.Append($"<link rel=\"{rel}\" href=\"{WebUtility.HtmlEncode(href)}\"/>");
+            // Only the links the stand-in serves: without "actual-abonent-host" the core keeps the account's server name.
             Link("landanex-api", BaseUri + "/landanex.api/");
-            Link("actual-abonent-host", BaseUri + "/");
-            Link("soap-service", BaseUri + "/soap/KEWebService.asmx");
-            Link("drive-initial-upload-link-for-permanent-content", BaseUri + "/drive/upload/");
-            Link("drive-initial-upload-link-for-temporary-content", BaseUri + "/drive/upload/");
             return $"<?xml version=\"1.0\" encoding=\"utf-8\"?><service version=\"{options.ServiceVersion}\">{links}</service>";
         }
 
