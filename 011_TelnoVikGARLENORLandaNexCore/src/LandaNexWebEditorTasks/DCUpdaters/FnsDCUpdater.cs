@@ -46,9 +46,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks.DCUpdaters
             var dcInSession = manager.Find(dc.Id);
             if (dcInSession == null)
                 throw new LandaNexWebEditorTaskClientException($"DC with id '{dc.Id}' no longer exists");
-            // Relies on status ordering: every status from SentToFNS onward counts as sent and
+            // Relies on status ordering: every status from Sent onward counts as sent and
             // must not be overwritten.
-            if (dcInSession.Fns534Status >= Fns534ReportDCStatus.SentToFNS)
+            if (dcInSession.Fns534Status >= Fns534ReportDCStatus.Sent)
                 throw new LandaNexWebEditorTaskClientException($"DC with id '{dc.Id}' has already been sent");
 
             // Content is written first because organization and inspection assignment below read

@@ -42,8 +42,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks.DCUpdaters
             var dcInSession = manager.Find(dc.Id);
             if (dcInSession == null)
                 throw new LandaNexWebEditorTaskClientException($"DC with id '{dc.Id}' no longer exists");
-            // Relies on status ordering: FormingOrSent and every later status count as sent.
-            if (dcInSession.Status >= StatReportDCStatus.FormingOrSent)
+            // Relies on status ordering: Sent and every later status count as sent.
+            if (dcInSession.Status >= StatReportDCStatus.Sent)
                 throw new LandaNexWebEditorTaskClientException($"DC with id '{dc.Id}' has already been sent");
 
             manager.UpdateDocumentContent(dcInSession.MainDocument, new DocumentProxy(dcInSession.MainDocument.Id, documentContent), getter);

@@ -22,9 +22,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks.Tools
                 return fns.Fns534Status >= Fns534ReportDCStatus.Sent;
 
             var stat = dc as IStatReportDC;
-            // For stat reports Processed and every later status count as sent.
+            // For stat reports Sent and every later status count as sent.
             if (stat != null)
-                return stat.Status >= StatReportDCStatus.Processed;
+                return stat.Status >= StatReportDCStatus.Sent;
 
             throw new ArgumentException("Неподдерживаемый тип ДО: '" + dc.GetType().Name + "'", nameof(dc));
         }

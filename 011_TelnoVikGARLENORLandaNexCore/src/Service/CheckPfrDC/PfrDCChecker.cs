@@ -61,7 +61,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CheckPfrDC
                 // code only waits.
                 checkInfo = new PfrDCCheckInfo(sessionId, CheckPfrDCStatus.Checking, dc.CheckPassword);
                 CheckPfrDCStatus status = pfrDCChecker.GetCheckStatus(checkInfo);
-                if(status == CheckPfrDCStatus.Idle)
+                if(status == CheckPfrDCStatus.New)
                 {
                     checkInfo = pfrDCChecker.BeginSession(sessionId, account.Certificate, crypt);
                     dcManager.SetCheckPassword(dc, checkInfo.Password);
@@ -70,7 +70,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CheckPfrDC
 
             // Upload only for a session that is Idle; a check already running or done is not
             // resent.
-            if(checkInfo.CheckPfrDcStatus == CheckPfrDCStatus.Idle)
+            if(checkInfo.CheckPfrDcStatus == CheckPfrDCStatus.New)
                 pfrDCChecker.StartCheck(checkInfo, dc);
             pfrDCChecker.WaitForStatusIsChecked(checkInfo, timeoutsGenerator.GetTimeouts(dc));
             return pfrDCChecker.GetProtocol(checkInfo);

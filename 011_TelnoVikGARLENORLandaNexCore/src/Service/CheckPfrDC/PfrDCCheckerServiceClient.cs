@@ -36,7 +36,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CheckPfrDC
         public void StartCheck(PfrDCCheckInfo checkInfo, IPFRReportDC dc)
         {
             // Only an Idle session gets the package; in any other state this is a no-op.
-            if(checkInfo.CheckPfrDcStatus != CheckPfrDCStatus.Idle)
+            if(checkInfo.CheckPfrDcStatus != CheckPfrDCStatus.New)
                 return;
             byte[] bunches = CreateDCCheckPackage(dc);
             service.StartCheck(checkInfo.SessionId, checkInfo.Password, bunches);

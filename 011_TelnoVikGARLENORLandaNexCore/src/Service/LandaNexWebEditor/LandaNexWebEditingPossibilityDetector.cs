@@ -57,7 +57,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor
         /// </summary>
         private bool IsEditable(IStatReportDC dc)
         {
-            if(dc.Status >= StatReportDCStatus.Received)
+            if(dc.Status >= StatReportDCStatus.Delivered)
                 return false;
             if(dc.Account == null || dc.Organization == null || dc.MainDocument == null)
                 return false;

@@ -163,7 +163,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
         private void AssignWarrantIfNecessary(IAccount account, IFns534ReportDC dc)
         {
             // A warrant is assigned only when none is set and the report has not been checked.
-            if (dc.Warrant == null && dc.Fns534Status == Fns534ReportDCStatus.NotChecked)
+            if (dc.Warrant == null && dc.Fns534Status == Fns534ReportDCStatus.New)
             {
                 warrantToDcAssigner.Assign(dc, dc.Organization, account);
             }

@@ -34,9 +34,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
         private void AssignWarrantIfNecessary(IDCJob dcJob)
         {
             var dc = dcJob.GetDC<IFnsIonDC>(dcManager);
-            // A warrant is assigned only to a dc still in Created state that has none, so a
+            // A warrant is assigned only to a dc still in New state that has none, so a
             // retried job never replaces an existing warrant.
-            if (dc.Warrant == null && dc.Status == FnsIonDCStatus.Created)
+            if (dc.Warrant == null && dc.Status == FnsIonDCStatus.New)
             {
                 var account = dcJob.GetAccount();
                 // The account is looked up by the INN/KPP of the request; when none is found, a

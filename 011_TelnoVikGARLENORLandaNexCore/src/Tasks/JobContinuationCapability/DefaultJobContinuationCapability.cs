@@ -14,7 +14,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability
             if(job == null)
                 throw new ArgumentNullException("job");
             // NotActual is runnable as well, so the job can be rechecked.
-            return (job.State == JobState.AllowPass) || (job.State == JobState.Failed) || (job.State == JobState.Skipped) || (job.State == JobState.NotActual);
+            return (job.State == JobState.Unprocessed) || (job.State == JobState.Failed) || (job.State == JobState.Skipped) || (job.State == JobState.NotActual);
         }
 
         public virtual bool CanSkip([NotNull] IJob job)
@@ -30,7 +30,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability
             if(job == null)
                 throw new ArgumentNullException("job");
             // Obligatory jobs can never be cancelled; NotActual jobs cannot be cancelled either.
-            return ((job.State == JobState.AllowPass) || (job.State == JobState.Failed) || (job.State == JobState.Skipped)) && (job.JobType != JobType.jtObligatory);
+            return ((job.State == JobState.Unprocessed) || (job.State == JobState.Failed) || (job.State == JobState.Skipped)) && (job.JobType != JobType.jtObligatory);
         }
 
         /// <summary>

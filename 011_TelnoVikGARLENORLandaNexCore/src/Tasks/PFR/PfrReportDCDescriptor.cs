@@ -22,7 +22,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR
         public bool HasProtocolReceipt { get; }
 
         /// <summary>
-        /// True only for statuses from Parsed through ParseFailedNothingPrepared inclusive, so it
+        /// True only for statuses from CheckProcessing through CheckedOK inclusive, so it
         /// depends on the numeric order of the enum values; reordering the enum changes this
         /// result.
         /// </summary>
@@ -30,7 +30,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR
 // ReSharper disable ArrangeMissingParentheses
 // ReSharper disable IdentifierTypo
         {
-            get { return Status >= PFRReportDCStatus.Parsed && Status <= PFRReportDCStatus.ParseFailedNothingPrepared; }
+            get { return Status >= PFRReportDCStatus.CheckProcessing && Status <= PFRReportDCStatus.CheckedOK; }
 // ReSharper restore IdentifierTypo
         }
 // ReSharper restore ArrangeMissingParentheses

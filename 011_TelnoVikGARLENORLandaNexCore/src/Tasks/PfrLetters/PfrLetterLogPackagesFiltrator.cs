@@ -76,7 +76,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PfrLetters
                 switch(transactionName)
                 {
                 case "letter":
-                    return dcStatus != PfrLetterDCStatus.Unknown;
+                    return dcStatus != PfrLetterDCStatus.New;
                 case "letterAcknowledgement":
                     // An acknowledgement counts as present when the letter was delivered, or when
                     // it is incoming and the acknowledgement document is already stored.

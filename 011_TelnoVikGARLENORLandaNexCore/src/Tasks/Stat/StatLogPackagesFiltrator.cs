@@ -105,12 +105,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Stat
                 switch (transactionName)
                 {
                 case "urn:transaction:statreport-report":
-                    return status >= StatReportDCStatus.ExtractionCompleted;
+                    return status >= StatReportDCStatus.Sent;
                 case "urn:transaction:statreport-receipt-report-cu":
-                    return status >= StatReportDCStatus.ExtractionAccepted;
+                    return status >= StatReportDCStatus.Delivered;
                 case "urn:transaction:statreport-protocol-positive":
                 case "urn:transaction:statreport-protocol-negative":
-                    return status >= StatReportDCStatus.MessageAccepted;
+                    return status >= StatReportDCStatus.ProtocolSuccess;
                 case "urn:transaction:statreport-protocol-receipt":
                     // Receipts are judged by stored notification flags, not by status.
                     return dcDescriptor.HasProtocolNotification;
@@ -118,7 +118,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Stat
                 case "urn:transaction:statreport-protocol-v2-negative":
                 case "urn:transaction:statreport-protocol-v2-precise":
                 case "urn:transaction:statreport-protocol-v2-reject":
-                    return status >= StatReportDCStatus.MessageAccepted;
+                    return status >= StatReportDCStatus.ProtocolSuccess;
                 case "urn:transaction:statreport-protocol-v2-receipt":
                     return dcDescriptor.HasProtocolV2Notification;
                 }

@@ -103,7 +103,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsIon
         {
             get
             {
-                return Status != FnsIonDCStatus.WaitingFirstAck   &&
+                return Status != FnsIonDCStatus.Sent              &&
                        Status != FnsIonDCStatus.CheckedOK         &&
                        Status != FnsIonDCStatus.CheckedErrors     &&
                        Status != FnsIonDCStatus.CheckedWarnings;

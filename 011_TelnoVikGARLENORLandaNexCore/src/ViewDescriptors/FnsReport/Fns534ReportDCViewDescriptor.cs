@@ -48,7 +48,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsReport
         /// Everything except the states before sending and while checking, so a report still being
         /// prepared cannot be archived.
         /// </summary>
-        public override bool IsArchivable => !(Fns534Status == Fns534ReportDCStatus.OutgoingNotCreated
+        public override bool IsArchivable => !(Fns534Status == Fns534ReportDCStatus.New
                                               || Fns534Status == Fns534ReportDCStatus.CheckProcessing
                                               || Fns534Status == Fns534ReportDCStatus.CheckedOK
                                               || Fns534Status == Fns534ReportDCStatus.CheckedErrors

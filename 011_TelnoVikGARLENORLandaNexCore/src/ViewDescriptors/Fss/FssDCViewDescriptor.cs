@@ -121,8 +121,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.Fss
 		public override bool IsArchivable
 		{
 			// Relies on the numeric order of FssDCStatus: every status at or after
-			// FssRecieveConfirmation can be archived.
-			get { return (int)Status >= (int)FssDCStatus.FssRecieveConfirmation; }
+			// Delivered can be archived.
+			get { return (int)Status >= (int)FssDCStatus.Delivered; }
 		}
 
 		/// <summary>

@@ -79,9 +79,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.Stat
 		{
 			get
 			{
-				// Reports whose status is unknown or only checked cannot be archived; any other
+				// New reports and reports only checked cannot be archived; any other
 				// status can.
-				return !(Status == StatReportDCStatus.Unknown
+				return !(Status == StatReportDCStatus.New
 				         || Status == StatReportDCStatus.CheckedOK
 				         || Status == StatReportDCStatus.CheckedErrors
 				         || Status == StatReportDCStatus.CheckedWarnings);

@@ -16,9 +16,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
 
         public static bool CanRemove(FssDCStatus status)
         {
-            // Circulations can be removed only before partial delivery, unless the local-delete
+            // Circulations can be removed only before delivery, unless the local-delete
             // setting allows it. This relies on the order in which the enum values are declared.
-            return status < FssDCStatus.PartiallyDelivered || AllowToDeleteDC;
+            return status < FssDCStatus.Delivered || AllowToDeleteDC;
         }
 
         public static bool CanPrint(FssDCStatus status)

@@ -3,18 +3,18 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
     public static class PFRReportDCAvailability
     {
         /// <summary>
-        /// Send, remove and check are allowed for New and for the range Sending through Sended. The
+        /// Send, remove and check are allowed for New and for the range Send through SendError. The
         /// range depends on the enum's declaration order.
         /// </summary>
-        public static bool CanSend(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Sending && status <= PFRReportDCStatus.Sended);
-        public static bool CanRemove(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Sending && status <= PFRReportDCStatus.Sended);
-        public static bool CanCheck(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Sending && status <= PFRReportDCStatus.Sended);
+        public static bool CanSend(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Send && status <= PFRReportDCStatus.SendError);
+        public static bool CanRemove(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Send && status <= PFRReportDCStatus.SendError);
+        public static bool CanCheck(PFRReportDCStatus status) => status == PFRReportDCStatus.New || (status >= PFRReportDCStatus.Send && status <= PFRReportDCStatus.SendError);
         public static bool CanPrint(PFRReportDCStatus status) => true;
         /// <summary>
         /// Only these two final outcomes are archived automatically. Any status except New can be
         /// archived by hand.
         /// </summary>
-        public static bool IsAutoArchivable(PFRReportDCStatus status) => status == PFRReportDCStatus.AcknowledgementReceived || status == PFRReportDCStatus.Perfected;
+        public static bool IsAutoArchivable(PFRReportDCStatus status) => status == PFRReportDCStatus.ProtocolPositive || status == PFRReportDCStatus.ProtocolNotPositive;
         public static bool IsArchivable(PFRReportDCStatus status) => status != PFRReportDCStatus.New;
     }
 }

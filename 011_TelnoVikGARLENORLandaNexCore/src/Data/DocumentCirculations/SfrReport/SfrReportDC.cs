@@ -56,19 +56,19 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport
 
     /// <summary>
     /// These rules depend on the declaration order of SfrReportDCStatus: every status up to
-    /// SendedToSfr still allows editing actions.
+    /// Send still allows editing actions.
     /// </summary>
     public static class SfrReportDCAvailability
     {
-        public static bool CanSend(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendedToSfr;
-        public static bool CanRemove(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendedToSfr;
-        public static bool CanCheck(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendedToSfr;
+        public static bool CanSend(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
+        public static bool CanRemove(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
+        public static bool CanCheck(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
         public static bool CanPrint(SfrReportDCStatus status) => true;
         public static bool IsAutoArchivable(SfrReportDCStatus status) => false;
         /// <summary>
-        /// Only statuses from Closed onward can be archived by hand. IsAutoArchivable is always
+        /// Only statuses from ProtocolPositive onward can be archived by hand. IsAutoArchivable is always
         /// false, so nothing is archived automatically.
         /// </summary>
-        public static bool IsArchivable(SfrReportDCStatus status) => status >= SfrReportDCStatus.Closed;
+        public static bool IsArchivable(SfrReportDCStatus status) => status >= SfrReportDCStatus.ProtocolPositive;
     }
 }

@@ -111,7 +111,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoCore
 
         private FnsDCCreationParams CreateDCCreationParams()
         {
-            // A warrant file must be a decrypted warrant; any other type or a detection failure is
+            // A warrant file must be a warrant message; any other type or a detection failure is
             // reported as a wrong warrant format.
             if(warrantFile != null)
             {
@@ -120,7 +120,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoCore
                     try
                     {
                         var warrantType = strictWarrantTypeDetector.GetWarrantType(stream);
-                        if(warrantType != WarrantType.DecryptedWarrant)
+                        if(warrantType != WarrantType.Warrant)
                             throw new WrongRepresentationWarrantFormatException();
                     }
                     catch(Exception)

@@ -90,10 +90,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Ion
                 throw new ArgumentNullException(nameof(dc));
             var ionRequest = dc.GetRequest();
             var request = fnsIonRequestParser.Parse(ionRequest);
-            // For Oper236 requests the MRI code comes from the DC's account, because the request
+            // For Old-format requests the MRI code comes from the DC's account, because the request
             // code is not used for that format. Other formats take the code parsed from the
             // request.
-            string requestCode = request.RequestFormat == IonRequestFormat.Oper236
+            string requestCode = request.RequestFormat == IonRequestFormat.Old
                                      ? dc.GetAccount().MriCode
                                      : request.MriCode;
             AssignInspectionsInternal(dc, ionRequest.IfnsCode, requestCode, dc.Account);

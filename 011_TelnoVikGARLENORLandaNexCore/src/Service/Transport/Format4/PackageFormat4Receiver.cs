@@ -343,8 +343,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
         {
             IDataWithSize signature = new MemoryData(packageSignature.ContentBytes);
 
-            // Signatures not marked Encrypted are used exactly as they arrive in the package.
-            if (packageSignature.EncryptionType == EncryptionType.Encrypted)
+            // Signatures marked None are used exactly as they arrive in the package.
+            if (packageSignature.EncryptionType != EncryptionType.None)
                 signature = cryptForDecryption.Decrypt(signature, recipientAccount.Certificate);
 
             return signature;

@@ -66,9 +66,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
                                              (content, cType) =>
                                              new PfrLetterDescriptionDocument(dc, content, packageInfo.PackageDateTime),
                                              throwException : true);
-                // Letters to the office become Sent when received back, and letters from the
+                // Letters to the office become Outgoing when received back, and letters from the
                 // office become Delivered.
-                var status = dc.LetterDirection == PfrLetterDirection.ToUpfr ? PfrLetterDCStatus.Sent : PfrLetterDCStatus.Delivered;
+                var status = dc.LetterDirection == PfrLetterDirection.ToUpfr ? PfrLetterDCStatus.Outgoing : PfrLetterDCStatus.Delivered;
                 letterManager.SetStatus(dc, status);
 
                 UpdateSendTimeIfNull(dc, packageInfo);

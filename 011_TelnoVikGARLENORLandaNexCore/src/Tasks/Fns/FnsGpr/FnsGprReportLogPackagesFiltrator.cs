@@ -113,13 +113,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.FnsGpr
                 case "report":
                 case "confirmation":
                 case "confirmationReceipt":
-                    return status >= Fns534ReportDCStatus.HasReport;
+                    return status >= Fns534ReportDCStatus.Sent;
                 case "reportReceipt":
                 case "savedReportReceipt":
-                    return status >= Fns534ReportDCStatus.HasReportProtocol;
+                    return status >= Fns534ReportDCStatus.Accepted;
                 case "protocol":
                 case "protocolReceipt":
-                    return status >= Fns534ReportDCStatus.HasReportProtocolSignature;
+                    return status >= Fns534ReportDCStatus.Processed;
                 // Notifications are checked by a separate flag, not by status, because their
                 // arrival is tracked outside the status order.
                 case "notification":

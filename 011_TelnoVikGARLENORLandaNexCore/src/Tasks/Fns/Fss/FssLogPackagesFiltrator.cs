@@ -78,11 +78,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fss
                 switch(transactionName)
                 {
                 case "report":
-                    return status >= FssDCStatus.HasReport;
+                    return status >= FssDCStatus.Sent;
                 case "reportDeliveryNotification":
-                    return status >= FssDCStatus.ReportSigned;
+                    return status >= FssDCStatus.Delivered;
                 case "protocol":
-                    return status >= FssDCStatus.HasFinalStatus;
+                    return status >= FssDCStatus.Processed;
                 default:
                     return false;
                 }

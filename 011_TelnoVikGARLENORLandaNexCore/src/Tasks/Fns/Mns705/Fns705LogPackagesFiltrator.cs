@@ -117,16 +117,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Mns705
                 if (transactionName == types.Report.Name
                     || transactionName == types.Confirmation.Name
                     || transactionName == types.ConfirmationOrganizationSignature.Name) 
-                    return status >= Fns534ReportDCStatus.HasReport;
+                    return status >= Fns534ReportDCStatus.Sent;
 
                 if (transactionName == types.ProviderProtocol.Name) 
-                    return status >= Fns534ReportDCStatus.HasNotification;
+                    return status >= Fns534ReportDCStatus.Delivered;
 
                 if (transactionName == types.ReportSignature.Name) 
-                    return status >= Fns534ReportDCStatus.HasReportProtocol;
+                    return status >= Fns534ReportDCStatus.Accepted;
 
                 if (transactionName == types.Protocol.Name) 
-                    return status >= Fns534ReportDCStatus.HasReportProtocolSignature;
+                    return status >= Fns534ReportDCStatus.Processed;
 
                 // Protocol signatures are checked by count, not by status; a single stored
                 // signature makes every protocol signature count as present.

@@ -116,18 +116,18 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion.Ion534
                         // Status checks use >=, so they rely on the order of FnsIonDCStatus
                         // values: reaching a later status implies the earlier transactions
                         // arrived.
-                        return status >= FnsIonDCStatus.ReceivedTaxAuthority;
+                        return status >= FnsIonDCStatus.Sent;
                     case "urn:transaction:ion534-receipt-date-confirmation-abonent":
                         return dcDescriptor.HasConfirmationNotification;
                     case "urn:transaction:ion534-receipt-request-cu":
-                        return status >= FnsIonDCStatus.ReceiveRequest;
+                        return status >= FnsIonDCStatus.Delivered;
                     case "urn:transaction:ion534-acceptance-result-positive":
                     case "urn:transaction:ion534-acceptance-result-negative":
-                        return status >= FnsIonDCStatus.RequestManagementReceived;
+                        return status >= FnsIonDCStatus.Accepted;
                     case "urn:transaction:ion534-receipt-acceptance-result-abonent":
                         return dcDescriptor.HasAcceptanceResultNotification;
                     case "urn:transaction:ion534-response":
-                        return status >= FnsIonDCStatus.OriginalConfirmedInKe;
+                        return status >= FnsIonDCStatus.Response;
                     case "urn:transaction:ion534-receipt-response-abonent":
                         return dcDescriptor.HasResponseNotification;
                     default:

@@ -5,7 +5,7 @@ using TelnoVik.GARLENOR.Channel.Format4;
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries
 {
     /// <summary>
-    /// Maps extern encryption values to the local encryption enum. Only GCM and no encryption are
+    /// Maps extern encryption values to the local encryption enum. Only GOST cipher and no encryption are
     /// supported.
     /// </summary>
     public class EncryptionTypesConverter : ExternParamsConverter<ExternEncryptionEnum, EncryptionType>
@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionari
         private static readonly IDictionary<ExternEncryptionEnum, EncryptionType> dictionary =
             new Dictionary<ExternEncryptionEnum, EncryptionType>
                 {
-                    {ExternEncryptionEnum.Gcm, EncryptionType.Gcm},
+                    {ExternEncryptionEnum.GostCipher, EncryptionType.CryptoApi},
                     {ExternEncryptionEnum.None, EncryptionType.None}
                 };
     }

@@ -16,13 +16,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.T
         {
             switch(dcType)
             {
-            // Torg12 is the only type that also schedules the check-results load.
-            case DCType.Torg12:
+            // Fns is the only type that also schedules the check-results load.
+            case DCType.Fns:
                 yield return typeof(AddLoadPrintedFormJobsTask);
                 yield return typeof(AddLoadCheckResultsJobsTask);
                 break;
-            case DCType.OrdinaryDocument:
-            case DCType.UniversalTransferDocument:
+            case DCType.Pfr:
             case DCType.Sfr:
                 yield return typeof(AddLoadPrintedFormJobsTask);
                 break;

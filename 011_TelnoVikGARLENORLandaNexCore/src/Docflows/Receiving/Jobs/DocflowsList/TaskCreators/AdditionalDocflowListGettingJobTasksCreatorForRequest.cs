@@ -15,7 +15,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.T
         {
             switch(dcType)
             {
-            case DCType.Torg12:
+            case DCType.Fns:
             case DCType.Sfr:
                 yield return typeof(CreateRequestDocflowJobsTask);
                 break;
