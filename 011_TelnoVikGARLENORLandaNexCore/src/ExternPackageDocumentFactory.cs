@@ -55,33 +55,33 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         {
             switch (encryption)
             {
-            case ExternEncryptionEnum.Disable:
+            case ExternEncryptionEnum.None:
                 return compressedContent;
-            case ExternEncryptionEnum.Enable:
+            case ExternEncryptionEnum.GostCipher:
                 return CryptService.Encrypt(
                     cryptographyTypeConverter.ToLandaNexCryptographyType(encryption),
                     compressedContent, recipientsCertificates, string.Format("[document. fileName: '{0}', id: '{1}', type: '{2}']", fileName ?? "<unnamed>", document.Id, documentType));
             default:
-                // Values outside Disable and Enable throw instead of sending the content
+                // Values outside None and GostCipher throw instead of sending the content
                 // unchanged.
                 throw new ArgumentOutOfRangeException("compressedContent", string.Format("unknown encryption type for '{0}' with id '{1}'", documentType, document.Id));
             }
         }
 
         /// <summary>
-        /// Zip and Disable read the document content directly; any value not handled here throws.
+        /// PKZip and None read the document content directly; any value not handled here throws.
         /// </summary>
         private IDataWithSize CompressIfNeeded(IDocument document, string documentType, ExternCompressionEnum compression)
         {
             switch (compression)
             {
-            case ExternCompressionEnum.Zip:
+            case ExternCompressionEnum.PKZip:
                 return document.GetDocumentContent().GetZipCompressedData();
             case ExternCompressionEnum.GZip:
                 // The stream is disposed once its data has been read.
                 using(var uncompressedContentStream = new GZipCompressedData(document.GetDocumentContent().GetData()).GetStream())
                     return uncompressedContentStream.ReadData();
-            case ExternCompressionEnum.Disable:
+            case ExternCompressionEnum.None:
                 return document.GetDocumentContent().GetData();
             default:
                 throw new ArgumentOutOfRangeException("compression", string.Format("unknown compression type for '{0}' with id '{1}'", documentType, document.Id));

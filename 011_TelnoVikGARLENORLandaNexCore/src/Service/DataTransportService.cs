@@ -32,7 +32,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
             if (data == null)
                 throw new ArgumentNullException("data");
             // Certificates are required only when encryption is requested.
-            if (encryption != ExternEncryptionEnum.none && certificates.IsNullOrEmpty())
+            if (encryption != ExternEncryptionEnum.None && certificates.IsNullOrEmpty())
                 throw new ArgumentNullException("certificates");
 
             var compressed = this.Compress(data, compression);
@@ -48,9 +48,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
             // certificate.
             switch (encryption)
             {
-            case ExternEncryptionEnum.none:
+            case ExternEncryptionEnum.None:
                 return Decompress(data, compression);
-            case ExternEncryptionEnum.cryptoApi:
+            case ExternEncryptionEnum.GostCipher:
                 if (certificate == null)
                     throw new ArgumentNullException("certificate", "Для получения содержимого документа необходим сертификат.");
                 return this.Decrypt(data, encryption, compression, certificate);
@@ -72,7 +72,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
         {
             if (compression == ExternCompressionEnum.GZip)
                 return new GzipCompressingStream(contentStream);
-            if (compression == ExternCompressionEnum.DotNetZip)
+            if (compression == ExternCompressionEnum.PKZip)
                 return new ZipCompressingStream(contentStream);
             // Any other compression value passes the content through unchanged.
             return contentStream;
@@ -88,7 +88,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
             {
                 if (compression == ExternCompressionEnum.GZip)
                     return new GZipDecompressedData(data);
-                if (compression == ExternCompressionEnum.DotNetZip)
+                if (compression == ExternCompressionEnum.PKZip)
                     return new DotNetZipDecompressedData(data);
             }
             catch (Exception e)
@@ -103,9 +103,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
         {
             switch (encryption)
             {
-            case ExternEncryptionEnum.none:
+            case ExternEncryptionEnum.None:
                 return data;
-            case ExternEncryptionEnum.cryptoApi:
+            case ExternEncryptionEnum.GostCipher:
                 // A null log message skips the recipient logging in the crypt.
                 return this.crypt.Encrypt(data, null, certificates);
             default:
@@ -115,7 +115,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service
 
         private IDataWithSize Decrypt(IDataWithSize data, ExternEncryptionEnum encryption, ExternCompressionEnum compression, [NotNull] Certificate certificate)
         {
-            if (encryption == ExternEncryptionEnum.none)
+            if (encryption == ExternEncryptionEnum.None)
                 throw new DocumentIsNotEcryptedException("Содержимое документа не зашифровано");
             try
             {

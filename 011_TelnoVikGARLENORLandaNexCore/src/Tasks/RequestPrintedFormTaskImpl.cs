@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.PrintedFormsService;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Tools.Repeaters;
 using TelnoVik.GARLENOR.LandaNex.Tools.Repeaters.TimeIntervals;
+using PrintStatus = TelnoVik.GARLENOR.LandaNex.Core.Data.PrintStatus;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {

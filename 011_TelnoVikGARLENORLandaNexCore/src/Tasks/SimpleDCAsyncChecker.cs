@@ -45,7 +45,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
                 externPackageDocuments,
                 senderCertificateInfo,
                 CheckWarrantOption.NoCheck,
-                CheckPatchOption.NoPatch,
+                CheckPatchOption.Off,
                 null,
                 null,
                 constants.DCType);

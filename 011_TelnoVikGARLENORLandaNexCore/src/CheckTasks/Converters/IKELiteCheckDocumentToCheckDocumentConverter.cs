@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;

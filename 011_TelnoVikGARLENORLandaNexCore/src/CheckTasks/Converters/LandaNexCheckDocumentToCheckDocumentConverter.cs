@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 using KE.API.Tools.Http.Json;
 using LandaNex.Common.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models;

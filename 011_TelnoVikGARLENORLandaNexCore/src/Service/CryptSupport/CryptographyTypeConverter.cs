@@ -48,7 +48,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
         }
 
         /// <summary>
-        /// The extern enum has no Capicom case; None and Crypto are the only values that map.
+        /// The extern enum has no Capicom case; None and GostCipher are the only values that map.
         /// </summary>
         public LandaNexCryptographyType ToLandaNexCryptographyType(KE.API.TransportObjects.ExternEncryptionEnum externEncryption)
         {
@@ -56,7 +56,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
             {
                 case KE.API.TransportObjects.ExternEncryptionEnum.None:
                     return LandaNexCryptographyType.None;
-                case KE.API.TransportObjects.ExternEncryptionEnum.Crypto:
+                case KE.API.TransportObjects.ExternEncryptionEnum.GostCipher:
                     return LandaNexCryptographyType.CryptoApi;
                 default:
                     throw new ArgumentException($"Неподдерживаемый тип криптографии: '{externEncryption}'");
@@ -74,7 +74,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport
                 case LandaNexCryptographyType.None:
                     return KE.API.TransportObjects.ExternEncryptionEnum.None;
                 case LandaNexCryptographyType.CryptoApi:
-                    return KE.API.TransportObjects.ExternEncryptionEnum.Crypto;
+                    return KE.API.TransportObjects.ExternEncryptionEnum.GostCipher;
                 default:
                     throw new ArgumentException($"Неподдерживаемый тип криптографии: '{cryptographyType}'");
             }

@@ -47,7 +47,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.DCApi
                 case DCType.Stat:
                     return apiService.StatReportServiceApi.GetTransaction(auo, dcId, transactionId, null);
                 case DCType.Fns534Submission:
-                    return apiService.Fns534SubmissionServiceApi.GetTransaction(auo, dcId, transactionId, ExternDocFlowEnum.REPSUBM);
+                    return apiService.Fns534SubmissionServiceApi.GetTransaction(auo, dcId, transactionId, ExternDocFlowEnum.EdokFNS534SVPr);
                 case DCType.Sfr:
                     return apiService.SfrReportServiceApi.GetTransaction(auo, dcId, transactionId, null);
                 // Any DC type without a case here, including ones added later, throws instead of

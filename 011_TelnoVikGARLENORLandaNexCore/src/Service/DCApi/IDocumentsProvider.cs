@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using Document = KE.API.ExternDocflowServiceV2.TransportObjects.Document;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 

@@ -1,4 +1,3 @@
-using KE.API.Tools.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.PrintedFormsService.Exceptions;
 

@@ -1,7 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using KE.API.FSprinterV3.TransportObjects;
-using KE.API.Tools.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.PrintedFormsService.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive;

@@ -182,7 +182,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi
 
 		{
 			var packer = new ExternDocumentContentPacker(cryptService);
-			var deliveryNotificationExtternDocumentContent = packer.GetExternDocumentContent(documentData, ExternCompressionEnum.Zip, ExternEncryptionEnum.None, null);
+			var deliveryNotificationExtternDocumentContent = packer.GetExternDocumentContent(documentData, ExternCompressionEnum.PKZip, ExternEncryptionEnum.None, null);
 			// The content type is copied from the template document, overriding whatever the
 			// packer set.
 			deliveryNotificationExtternDocumentContent.ContentType = deliveryNotificationDocumentTemplate.Content.ContentType;

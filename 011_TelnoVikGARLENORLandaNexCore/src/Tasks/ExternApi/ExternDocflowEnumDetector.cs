@@ -23,11 +23,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi
         /// </summary>
         private readonly Dictionary<Type, ExternDocFlowEnum> dictionary = new Dictionary<Type, ExternDocFlowEnum>
         {
-            {typeof (IFns534ReportDC), ExternDocFlowEnum.Fns534},
-            {typeof (IStatReportDC), ExternDocFlowEnum.StatReport},
-            {typeof (IFssDC), ExternDocFlowEnum.Fss},
-            {typeof (IFnsIonDC), ExternDocFlowEnum.ION},
-            {typeof (IMNSReportDC), ExternDocFlowEnum.MNSReport},
+            {typeof (IFns534ReportDC), ExternDocFlowEnum.Fns534Report},
+            {typeof (IStatReportDC), ExternDocFlowEnum.Stat},
+            {typeof (IFssDC), ExternDocFlowEnum.FSSReport},
+            {typeof (IFnsIonDC), ExternDocFlowEnum.Ion},
+            {typeof (IMNSReportDC), ExternDocFlowEnum.Fns534Report},
         };
 
         public ExternDocFlowEnum GetDocflowEnumFor(Type dcType)

@@ -66,7 +66,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
         {
             yield return Filter(hibernateService, account, keserviceDCEvents, "Mns705Report", Fns705PackageInfo.Create, fns705LogPackagesFiltrator);
             yield return Filter(hibernateService, account, keserviceDCEvents, "FnsGprReport", FnsGprPackageInfo.Create, fnsGprReportLogPackagesFiltrator);
-            yield return Filter(hibernateService, account, fnsExternApiNews, ExternDocFlowEnum.Enabled, new TransactionTypes(), 
+            yield return Filter(hibernateService, account, fnsExternApiNews, ExternDocFlowEnum.Fns534Report, new TransactionTypes(), 
                 ExternFns534PackageInfo.Create, fns534LogPackagesFiltrator);
         }
 

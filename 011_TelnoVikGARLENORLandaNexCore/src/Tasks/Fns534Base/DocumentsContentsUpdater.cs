@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using KE.API;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;

@@ -95,7 +95,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
         {
             var confirmationPackageLoader = new ExternPackageLoaderV2<Fss4ReportDocflowDescription>(externApiService.LoadService, docflowService);
             var confirmationPackage = confirmationPackageLoader.LoadPackage(
-                ExternDocFlowEnum.Fss4Report,
+                ExternDocFlowEnum.FSSReport,
                 dateConfirmationTransaction,
                 doc => doc.Type == reportDateConfirmation);
 

@@ -1,8 +1,6 @@
 using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
-using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
-using TelnoVik.Catalogue.ExternIntegration.ExternApiV2.AggregateModels.Document;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Checking;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;

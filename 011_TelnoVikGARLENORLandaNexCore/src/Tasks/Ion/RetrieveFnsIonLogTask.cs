@@ -34,7 +34,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
             var packageInfoList = new PackageInfoList();
             // No extra filter function is passed; packages are selected only by the Ion 534
             // filtrator.
-            var filtredPInfos = Filter(hibernateService, account, news, ExternDocFlowEnum.Ion534,
+            var filtredPInfos = Filter(hibernateService, account, news, ExternDocFlowEnum.Ion,
                                        null, FnsIon534PackageInfo.Create, fnsIon534LogPackagesFiltrator);
             packageInfoList.Join(filtredPInfos);
             return packageInfoList;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
-using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;

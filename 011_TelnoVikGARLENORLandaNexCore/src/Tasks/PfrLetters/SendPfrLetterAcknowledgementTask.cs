@@ -2,7 +2,6 @@ using System;
 
 using KE.API.ExternDocflowServiceV2;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
-using KE.API.ExternDocflowServiceV2.TransportObjects.Common;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;

@@ -5,6 +5,7 @@ using System.Text;
 using JetBrains.Annotations;
 
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;

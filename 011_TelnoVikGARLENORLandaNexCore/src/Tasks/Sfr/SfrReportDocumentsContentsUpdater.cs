@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using KE.API;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
+using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport;

@@ -15,7 +15,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Converters.Extractors
         {
             if (metaInfo == null)
                 throw new ArgumentException(exceptionMessage);
-            return Extract(metaInfo) ? CheckWarrantOption.Need : CheckWarrantOption.DontNeed;
+            return Extract(metaInfo) ? CheckWarrantOption.Need : CheckWarrantOption.NoNeed;
         }
 
         private bool Extract(IDictionary<string, string> metaInfo)

@@ -48,7 +48,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         {
             switch (compressionType)
             {
-                case ExternCompressionEnum.NoCompression:
+                case ExternCompressionEnum.None:
                     // The same stream is returned, so disposing the result also disposes the
                     // caller's input.
                     return contentStream;
@@ -87,7 +87,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         {
             switch (compressionType)
             {
-                case ExternCompressionEnum.NoCompression:
+                case ExternCompressionEnum.None:
                     return contentStream;
                 case ExternCompressionEnum.GZip:
                     return new GzipDecompressingStream(contentStream);
@@ -102,7 +102,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         {
             if (string.IsNullOrEmpty(compressionTypeUrn))
             {
-                return ExternCompressionEnum.NoCompression;
+                return ExternCompressionEnum.None;
             }
 
             // Only the last colon-separated part counts, case-insensitively:
@@ -117,7 +117,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
                     return ExternCompressionEnum.PKZip;
                 // Unrecognised names fall back to no compression instead of failing.
                 default:
-                    return ExternCompressionEnum.NoCompression;
+                    return ExternCompressionEnum.None;
             }
         }
     }

@@ -186,7 +186,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         private IData DecryptSignature(ExternPackageSignature packageSignature, [NotNull] IServerAccount recipientAccount)
         {
             IDataWithSize signatureData = new MemoryData(packageSignature.ContentBytes);
-            if (packageSignature.EncryptionType == ExternEncryptionEnum.Encryption)
+            if (packageSignature.EncryptionType == ExternEncryptionEnum.GostCipher)
                 signatureData = cryptService.Decrypt(cryptographyType, signatureData, recipientAccount.Certificate);
             return signatureData;
         }

@@ -94,7 +94,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         {
             // A null provider is allowed only when no encryption is requested, since encryption
             // needs recipient certificates.
-            if (certificatesProvider == null && encryption != ExternEncryptionEnum.NoEncryption)
+            if (certificatesProvider == null && encryption != ExternEncryptionEnum.None)
                 throw new ArgumentException("certificatesProvider");
             var certs = certificatesProvider != null ? certificatesProvider.GetCertificates(subjectDetailsCacheService) : null;
             var packedContent = documentContentPacker.GetPackedContent(documentData, CompressionType, encryption, certs);
@@ -106,7 +106,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
             // Outgoing signatures are always of the organization signer type and sent unencrypted.
             var externSignatureInfo = ExternSignatureConstants.Organiztion;
             var signature = SignOrGetSignature(document, externSignatureInfo.SignType, certForSign);
-            return new ExternPackageSignature(document.Id, externSignatureInfo.Signer, ExternEncryptionEnum.NoEncryption, signature.Content);
+            return new ExternPackageSignature(document.Id, externSignatureInfo.Signer, ExternEncryptionEnum.None, signature.Content);
         }
 
         /// <summary>

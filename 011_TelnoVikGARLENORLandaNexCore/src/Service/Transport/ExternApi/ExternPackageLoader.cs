@@ -56,7 +56,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
             // unencrypted under a fresh id.
             var packageDocument = new ExternPackageDocument(
                 Guid.NewGuid(), deliveryNotificationDocument.Type, deliveryNotificationDocument.Filename,
-                content.ContentType, ExternCompressionEnum.CompressionNone, ExternEncryptionEnum.NoEncryption, documentContent,
+                content.ContentType, ExternCompressionEnum.None, ExternEncryptionEnum.None, documentContent,
                 false, null);
             package.AddDocument(packageDocument);
         }

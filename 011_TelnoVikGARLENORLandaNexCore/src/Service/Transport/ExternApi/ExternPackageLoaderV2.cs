@@ -57,8 +57,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
 				document.Type,
 				document.Filename,
 				document.ContentType,
-				ExternCompressionEnum.NoCompression,
-				ExternEncryptionEnum.NoEncryption,
+				ExternCompressionEnum.None,
+				ExternEncryptionEnum.None,
 				deliveryNotification);
 			package.AddDocument(externPackageDocument);
 		}

@@ -169,14 +169,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR
                                                                signCertificate,
                                                                signatureInfo,
                                                                documentType,
-                                                               ExternCompressionEnum.SharpZip,
-                                                               ExternEncryptionEnum.GOSTWithMD5,
+                                                               ExternCompressionEnum.PKZip,
+                                                               ExternEncryptionEnum.GostCipher,
                                                                documentDescription);
         }
 
         /// <summary>
-        /// Receipt-package variant: the transport entry carries no description and the Nerasary
-        /// compression and encryption values; the signature is made over the document itself.
+        /// Receipt-package variant: the transport entry carries no description and no
+        /// compression or encryption; the signature is made over the document itself.
         /// </summary>
         private SignedDocument CreateSignedDocument(IDocument document,
                                                     ExternSignatureInfo signatureInfo,
@@ -187,12 +187,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR
                                                               documentType,
                                                               null,
                                                               "application/xml",
-                                                              ExternCompressionEnum.Nerasary,
-                                                              ExternEncryptionEnum.Nerasary);
+                                                              ExternCompressionEnum.None,
+                                                              ExternEncryptionEnum.None);
             var signature = signatureGenerator.CreateSignature(document,
                                                                signatureInfo,
                                                                signCertificate,
-                                                               ExternEncryptionEnum.GOSTWithMD5);
+                                                               ExternEncryptionEnum.GostCipher);
             return new SignedDocument(transportDocument,
                                       signature);
         }

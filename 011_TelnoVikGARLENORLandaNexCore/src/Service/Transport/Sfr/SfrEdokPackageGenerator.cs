@@ -76,11 +76,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Sfr
             // The compression and encryption values passed here must match the ones passed to
             // CreateExternPackageDocument below. Otherwise the declared format will not describe
             // the content.
-            IDataWithSize encryptedContent = EncryptWithCompression(document, signedContent, ExternCompressionEnum.Gzip, ExternEncryptionEnum.NotEncrypted);
+            IDataWithSize encryptedContent = EncryptWithCompression(document, signedContent, ExternCompressionEnum.GZip, ExternEncryptionEnum.None);
 
             var documentDescription = reportDocumentDescriptionBuilder.BuildFor(document);
 
-            return CreateExternPackageDocument(document, DocumentType.SfrReport.ReportDocument, ExternCompressionEnum.Gzip, ExternEncryptionEnum.NotEncrypted, encryptedContent, documentDescription);
+            return CreateExternPackageDocument(document, DocumentType.SfrReport.ReportDocument, ExternCompressionEnum.GZip, ExternEncryptionEnum.None, encryptedContent, documentDescription);
         }
 
         private IDataWithSize EncryptWithCompression(IDocument document, IDataWithSize content, ExternCompressionEnum compressionType, ExternEncryptionEnum encryptionType)

@@ -40,7 +40,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Stat
         {
             // The package is keyed by the DC id, and the transaction name must match what the
             // receiving side registers for report packages.
-            var package = new ExternPackage(KE.API.TransportObjects.ExternDocFlowEnum.StatReport, dc.Id, "urn:transaction:statreport-report");
+            var package = new ExternPackage(KE.API.TransportObjects.ExternDocFlowEnum.Stat, dc.Id, "urn:transaction:statreport-report");
             AddReport(dc, package, certForSign, certificateProvider);
             return package;
         }

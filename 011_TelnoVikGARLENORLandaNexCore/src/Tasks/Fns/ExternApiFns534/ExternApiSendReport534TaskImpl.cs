@@ -110,7 +110,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.ExternApiFns534
             ExternPackageLoader externPackageLoader = new ExternPackageLoader(externApiService.LoadContentService, reportService, documentContentRetriever);
             // Only documents of the date-confirmation type are loaded from the transaction. Any
             // other documents in it are skipped.
-            ExternPackage confirmationPackage = externPackageLoader.LoadPackage(KE.API.TransportObjects.ExternDocFlowEnum.ForNormalSend, dateConfirmationTransaction, certificate, (KE.API.TransportObjects.ExternDocument doc) => doc.Type == "urn:document:report534-date-confirmation");
+            ExternPackage confirmationPackage = externPackageLoader.LoadPackage(KE.API.TransportObjects.ExternDocFlowEnum.Fns534Report, dateConfirmationTransaction, certificate, (KE.API.TransportObjects.ExternDocument doc) => doc.Type == "urn:document:report534-date-confirmation");
             ReceiveReportDateConfirmation(dc, transactionId, certificate, confirmationPackage, dateConfirmationTransaction.Date);
             // The status is set to Sent only after the confirmation has been received. A failure
             // above therefore leaves the report unsent and lets it be sent again.

@@ -1,6 +1,5 @@
 using System;
 using KE.API.ExternDocflowServiceV2.DocflowDescriptions;
-using KE.API.ExternDocflowServiceV2.DocflowServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submission;
 

@@ -38,7 +38,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission.Sending
             // GOST 28147-89. Each document's entry records both settings, so the receiving side
             // can reverse them.
             const ExternCompressionEnum compressionType = ExternCompressionEnum.Deflate;
-            const ExternEncryptionEnum encryptionType = ExternEncryptionEnum.Gost28147_89;
+            const ExternEncryptionEnum encryptionType = ExternEncryptionEnum.GostCipher;
 
             // The package is keyed by the circulation's own Id and the fixed Submission
             // transaction. Receipts later reuse the same docflow type, so they land in this
@@ -95,7 +95,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission.Sending
 
             const ExternCompressionEnum compressionType = ExternCompressionEnum.Deflate;
             // Receipts are compressed but sent without encryption, unlike the submission itself.
-            const ExternEncryptionEnum encryptionType = ExternEncryptionEnum.NoEncryption;
+            const ExternEncryptionEnum encryptionType = ExternEncryptionEnum.None;
             const string documentType = DocumentType.Fns534Submission.Receipt;
 
             var package = new ExternPackage(ExternDocFlowEnum.EdokFNS534SVPr, dcId, transactionName);
@@ -139,7 +139,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission.Sending
             var externPackageSignature = new ExternPackageSignature(
                 document.Id,
                 ExternSignerEnum.Organization,
-                ExternEncryptionEnum.Gost28147_89,
+                ExternEncryptionEnum.GostCipher,
                 signature.ReadAllBytes());
             return externPackageSignature;
         }

@@ -14,11 +14,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types.Converters
         public ExternCompressionEnum ToExternCompression(string typeString)
         {
             if (typeString == CompressionType.None)
-                return ExternCompressionEnum.ecNone;
+                return ExternCompressionEnum.None;
             if (typeString == CompressionType.PkZip)
-                return ExternCompressionEnum.ecZip;
+                return ExternCompressionEnum.PKZip;
             if (typeString == CompressionType.Gzip)
-                return ExternCompressionEnum.ecGZip;
+                return ExternCompressionEnum.GZip;
             // Null, an empty string, or any string not listed above ends up here. The message
             // shows the raw value in quotes; a null value shows as empty quotes.
             throw new ArgumentException("Неизвестный тип сжатия '" + typeString + "'", nameof(typeString));

@@ -25,7 +25,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
             case ExternEncryptionEnum.None:
                 // No encryption maps to the pass-through service rather than to a missing service.
                 return typeof(FakeEncryptionService);
-            case ExternEncryptionEnum.CryptoApi:
+            case ExternEncryptionEnum.GostCipher:
                 if (document.DC.DCType == DCType.Fns)
                     return typeof(CryptoApiStreamingEncryptionService);
                 return typeof(CryptoApiEncryptionService);
