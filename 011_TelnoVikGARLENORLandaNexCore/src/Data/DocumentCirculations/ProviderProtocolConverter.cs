@@ -12,6 +12,8 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
 {
+    using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
+
     /// <summary>
     /// Turns a provider's check results into an XML error log whose root is an "errors" element.
     /// </summary>
