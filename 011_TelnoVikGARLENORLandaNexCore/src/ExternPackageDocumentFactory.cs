@@ -91,7 +91,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         private ICryptService CryptService
         {
             // The crypt service is created on first use and then reused for all later documents.
-            get { return cryptService ?? (cryptService = cryptServiceFactory.Create(encryptEnable: false)); }
+            get { return cryptService ?? (cryptService = cryptServiceFactory.Create(tryUseStreaming: false)); }
         }
 
         private readonly ICryptServiceFactory cryptServiceFactory;

@@ -80,7 +80,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         {
             // Full retrieval is driven by last-change time with both bounds passed as null. It
             // uses the empty task creator instead of the additional one.
-            return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, dateTimeMin : null, dateTimeMax : null, jobTasksCreator : emptyDocflowListGettingJobTasksCreator);
+            return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, fromDate : null, toDate : null, tasksCreator : emptyDocflowListGettingJobTasksCreator);
         }
 
         private readonly IDCCreator dcCreator;

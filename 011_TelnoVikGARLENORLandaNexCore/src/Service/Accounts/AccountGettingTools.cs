@@ -43,14 +43,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts
                 throw new ArgumentNullException(nameof(accountDataToPersist));
 
             // A null database account means nothing compatible was found, so a new record is
-            // created; new accounts are never marked default here.
+            // created; new accounts are created enabled.
             if (accountInDBToUpdate == null)
             {
-                return accountManager.Create(accountDataToPersist.AbonentId, accountDataToPersist.UserId, accountDataToPersist.PortalUserId, accountDataToPersist.HeadOrgId, accountDataToPersist.ServerName, accountDataToPersist.GroupName, accountDataToPersist.Certificate, accountDataToPersist.Organizations, accountDataToPersist.OrganizationStats, accountDataToPersist.PfrOrganizationList, accountDataToPersist.OrganizationsFssRequisites, accountDataToPersist.OrganizationsSfrRequisites, isDefault: false);
+                return accountManager.Create(accountDataToPersist.AbonentId, accountDataToPersist.UserId, accountDataToPersist.PortalUserId, accountDataToPersist.HeadOrgId, accountDataToPersist.ServerName, accountDataToPersist.GroupName, accountDataToPersist.Certificate, accountDataToPersist.Organizations, accountDataToPersist.OrganizationStats, accountDataToPersist.PfrOrganizationList, accountDataToPersist.OrganizationsFssRequisites, accountDataToPersist.OrganizationsSfrRequisites, disabled: false);
             }
             // On update the MRI code is taken from the stored account, not the description,
-            // because the server data carries none; isDefault is forced to false on every update.
-            return accountManager.Update(accountInDBToUpdate, accountDataToPersist.AbonentId, accountDataToPersist.UserId, accountDataToPersist.PortalUserId, accountDataToPersist.HeadOrgId, accountDataToPersist.ServerName, accountDataToPersist.GroupName, accountDataToPersist.Certificate, isDefault: false, accountDataToPersist.Organizations, accountDataToPersist.OrganizationStats, accountDataToPersist.PfrOrganizationList, accountDataToPersist.OrganizationsFssRequisites, accountDataToPersist.OrganizationsSfrRequisites, accountInDBToUpdate.MriCode);
+            // because the server data carries none; disabled is forced to false on every update.
+            return accountManager.Update(accountInDBToUpdate, accountDataToPersist.AbonentId, accountDataToPersist.UserId, accountDataToPersist.PortalUserId, accountDataToPersist.HeadOrgId, accountDataToPersist.ServerName, accountDataToPersist.GroupName, accountDataToPersist.Certificate, disabled: false, accountDataToPersist.Organizations, accountDataToPersist.OrganizationStats, accountDataToPersist.PfrOrganizationList, accountDataToPersist.OrganizationsFssRequisites, accountDataToPersist.OrganizationsSfrRequisites, accountInDBToUpdate.MriCode);
         }
 
         public void SaveOrganizationsSignCertificates(IAccount savedAccount, IAccountDescription accountDescription)

@@ -225,7 +225,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 
         private void SaveAccountCertificate(IAccount account)
         {
-            certificateManager.AddCertificateIfNotExists(account.Certificate, notUpdateExisting: true);
+            certificateManager.AddCertificateIfNotExists(account.Certificate);
         }
 
         private void UpdateHeadOrg(IAccount account, Guid headOrgId)

@@ -69,7 +69,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr
         {
             var report = dc.GetReport();
             return accountSelector
-                .GetSuitableAccount(new FnsAccountSelectorParams(report.GetInnKpp()), accountId: null, lastAccount: null);
+                .GetSuitableAccount(new FnsAccountSelectorParams(report.GetInnKpp()), organizationId: null, account: null);
         }
 
         private readonly IMNSReportManager mnsReportManager;

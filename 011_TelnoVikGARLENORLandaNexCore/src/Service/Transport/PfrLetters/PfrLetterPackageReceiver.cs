@@ -57,15 +57,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
             var dc = (PfrLetterDC)letterManager.Find(package.DCId);
             if (package.TransactionType == "letter")
             {
-                // For a letter already known, only the description is stored again. throwException
-                // makes a missing description fail the whole receive.
+                // For a letter already known, only the description is stored again. A missing
+                // description fails the whole receive.
                 if (dc == null)
                     dc = CreateDC(account, (PfrLetterPackageInfo)packageInfo, package);
                 else
-                    ReceiveDocumentIfExists(dc, package, "letterDescription",
+                    ReceiveDocument(dc, package, "letterDescription",
                                              (content, cType) =>
                                              new PfrLetterDescriptionDocument(dc, content, packageInfo.PackageDateTime),
-                                             throwException : true);
+                                             dc.PfrOrganization.ChiefX509Certificate, true);
                 // Letters to the office become Outgoing when received back, and letters from the
                 // office become Delivered.
                 var status = dc.LetterDirection == PfrLetterDirection.ToUpfr ? PfrLetterDCStatus.Outgoing : PfrLetterDCStatus.Delivered;

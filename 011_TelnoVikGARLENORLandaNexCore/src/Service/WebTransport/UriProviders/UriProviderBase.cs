@@ -60,7 +60,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders
             try
             {
                 // The strict match by relation is tried first, then a non-strict match.
-                var xmlServiceDescription = keHttpServiceDescriptionRetriever.Get(account, withoutTryCache: false);
+                var xmlServiceDescription = keHttpServiceDescriptionRetriever.Get(account, invalidate: false);
                 return xmlServiceDescription.FindLink(linkRelation) ??
                        xmlServiceDescription.FindLink(linkRelation, strict: false);
             }

@@ -82,10 +82,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             // ArgumentException.
             var submissionDc = dc as IFns534SubmissionDC ?? throw new ArgumentException($"ДО '{dc.DCType}' с идентификатором '{dc.Id}' не является представлением ФНС 534", nameof(dc));
 
-            // The base receiver does the content fetch and save; the certificate document format
-            // flag is set, and the document is stamped with the transaction creation date.
+            // The base receiver does the content fetch and save; signatures are
+            // saved, and the document is stamped with the transaction creation date.
             var receivedDocument = documentReceiver.Receive(account, submissionDc, landaNexDocument, (content, type) =>
-                new AcceptanceResultNegativeDocument(submissionDc, content, transaction.CreationDate), useCertificateDocumentFormat: true);
+                new AcceptanceResultNegativeDocument(submissionDc, content, transaction.CreationDate), saveSignatures: true);
             // The notification job is queued only after the document is saved, because the job
             // factory receives that document; the same job type serves both negative and positive
             // results.

@@ -77,9 +77,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             var submissionDc = dc as IFns534SubmissionDC ?? throw new ArgumentException($"ДО '{dc.DCType}' с идентификатором '{dc.Id}' не является представлением ФНС 534", nameof(dc));
 
             // Same flow as the negative result, but the stored document is a positive acceptance
-            // result with the certificate document format and the transaction creation date.
+            // result with its signatures and the transaction creation date.
             var receivedDocument = documentReceiver.Receive(account, submissionDc, landaNexDocument, (content, type) =>
-                new AcceptanceResultPositiveDocument(submissionDc, content, transaction.CreationDate), useCertificateDocumentFormat: true);
+                new AcceptanceResultPositiveDocument(submissionDc, content, transaction.CreationDate), saveSignatures: true);
             // The delivery notification job needs the saved document and the transaction, so it is
             // queued after the save; it is the same job type used for negative results.
             deliveryNotificationJobAppender.AppendJob(account, submissionDc, transaction, receivedDocument,
