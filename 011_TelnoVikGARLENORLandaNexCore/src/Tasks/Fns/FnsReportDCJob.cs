@@ -13,7 +13,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
     /// Base for jobs bound to one report circulation; the title and hint are built lazily and
     /// cached once per instance.
     /// </summary>
-    public abstract class FnsReportDCJob : PersistedDCJob
+    public abstract class FnsReportDCJob : PersistedDCJob, IFnsJob
     {
         private string formNameText;
         private string hint;
