@@ -23,7 +23,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
         private readonly IDocumentSigner documentSigner;
         private readonly ICheckProtocolSaver<PFRReportDC> checkProtocolSaver;
         private readonly IPfrBunchDescriptorFactory pfrBunchDescriptorFactory;
-        private readonly PfrBunchesRestrictions.IPfrBunchesValidator pfrBunchesValidator;
+        private readonly Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions.IPfrBunchesValidator pfrBunchesValidator;
         private readonly IPfrOrganizationSelector pfrOrganizationSelector;
         private readonly IPfrRegNumberExtractor pfrRegNumberExtractor;
         private readonly IPfrInspectionSearcher pfrInspectionSearcher;
@@ -36,7 +36,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             IDocumentContentManager documentContentManager,
             ICheckProtocolSaver<PFRReportDC> checkProtocolSaver,
             IPfrBunchDescriptorFactory pfrBunchDescriptorFactory,
-            PfrBunchesRestrictions.IPfrBunchesValidator pfrBunchesValidator,
+            Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions.IPfrBunchesValidator pfrBunchesValidator,
             [NotNull] IPfrOrganizationSelector pfrOrganizationSelector,
             [NotNull] IPfrRegNumberExtractor pfrRegNumberExtractor,
             [NotNull] IPfrInspectionSearcher pfrInspectionSearcher,

@@ -4,6 +4,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
     using System.Collections.Generic;
     using System.Linq;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
+    using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 
     /// <summary>
     /// Picks the receiver that handles a named server transaction for one document circulation
