@@ -33,7 +33,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
 
         private static bool IsPlainText(this ContentType contentType)
         {
-            return contentType == ContentType.Text || contentType == ContentType.Plain866 || contentType == ContentType.PlainUTF8;
+            return contentType == ContentType.Plain1251 || contentType == ContentType.Plain866 || contentType == ContentType.PlainUTF8;
         }
     }
 }

@@ -6,6 +6,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Mns705;
+using DCType = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.DCType;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 {
@@ -76,6 +77,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
             transactionOrderedList.Add(TransactionTypes.ProtocolSignature.Name);
         }
 
+        private static readonly ReportTransactionTypes TransactionTypes = MNSReport.MNSReportDC.TransactionTypes;
         private static readonly List<string> transactionOrderedList; 
     }
 }
