@@ -10,7 +10,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.Compression
         {
             // Entry names are encoded with code page 866 for every ZipCompressor and other
             // SharpZipLib users in the process, because this static is global.
-            ZipConstants.DefaultCodePage = 866;
+            ZipStrings.CodePage = 866;
         }
 
         public ZipCompressor([NotNull] Stream stream)

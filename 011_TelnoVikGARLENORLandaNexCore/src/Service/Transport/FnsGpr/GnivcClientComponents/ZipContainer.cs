@@ -69,7 +69,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr.GnivcClientCo
         {
             // This sets a process-wide SharpZipLib default. It must precede reading so entry names
             // decode as CP866, and it affects every other zip use in the process.
-            ZipConstants.DefaultCodePage = 866;
+            ZipStrings.CodePage = 866;
             var entryList = new ArrayList();
             using (var zipStream = new ZipInputStream(serializedContainer.AsMemoryStream()))
             {
@@ -107,7 +107,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr.GnivcClientCo
         {
             // Set again before writing, because the static code page may have been changed since
             // construction.
-            ZipConstants.DefaultCodePage = 866;
+            ZipStrings.CodePage = 866;
             var result = new MemoryStream();
             // Zip64 is off to keep the archive readable by consumers limited to classic zip. An
             // entry over the classic size limits will fail.
