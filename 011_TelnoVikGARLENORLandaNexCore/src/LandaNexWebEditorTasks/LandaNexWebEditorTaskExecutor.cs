@@ -1,7 +1,6 @@
 using System;
 
 using LandaNex.Common.Tools.Extensions;
-using LandaNex.Updater.Dependencies.Annotations;
 
 using TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks.Exceptions;

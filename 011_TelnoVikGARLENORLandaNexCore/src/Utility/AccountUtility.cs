@@ -1,6 +1,5 @@
 using System;
 
-using LandaNex.Tools;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;

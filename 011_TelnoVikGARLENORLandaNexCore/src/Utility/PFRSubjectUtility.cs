@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using LandaNex.Tools;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using LandaNex.Updater.Dependencies.Annotations;
 
 using Reporting.Api.Models.Info.Event;
 

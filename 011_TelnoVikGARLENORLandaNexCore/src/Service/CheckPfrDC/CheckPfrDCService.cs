@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using KE.API.Tools.Extensions;
 using KE.API.Tools.Http;
 
 using TelnoVik.GARLENOR.Cryptography;

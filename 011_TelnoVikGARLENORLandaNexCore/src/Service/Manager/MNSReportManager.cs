@@ -3,7 +3,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
-using TelnoVik.GARLENOR.LandaNex.Tools.CertificateChecker;
 using TelnoVik.GARLENOR.LandaNex.Tools.Classification;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 using IAccount = TelnoVik.GARLENOR.LandaNex.Core.Data.IAccount;

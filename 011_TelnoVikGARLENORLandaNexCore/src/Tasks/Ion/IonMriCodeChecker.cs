@@ -1,7 +1,6 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
-using TelnoVik.GARLENOR.LandaNex.Tools.Errors;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
-using TelnoVik.GARLENOR.LandaNex.Tools.Errors;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
 {

@@ -6,7 +6,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.AccessRights;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.JobContinuationCapability;
-using TelnoVik.GARLENOR.LandaNex.Tools.Errors;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
 {

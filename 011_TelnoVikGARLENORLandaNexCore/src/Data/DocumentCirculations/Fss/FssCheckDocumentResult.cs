@@ -8,7 +8,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Service.CheckFss.Data;
     using TelnoVik.GARLENOR.LandaNex.Tools;
     using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-    using TelnoVik.GARLENOR.LandaNex.Tools.Serializers;
 
     /// <summary>
     /// Serialized as the check result for a report: overall counts and summary, plus per-section

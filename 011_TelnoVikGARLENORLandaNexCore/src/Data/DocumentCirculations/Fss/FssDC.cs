@@ -8,7 +8,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss
     using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
     using TelnoVik.GARLENOR.LandaNex.Tools;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
-    using TelnoVik.GARLENOR.LandaNex.Tools.Serializers;
 
     /// <summary>
     /// An FSS document circulation. The Can* flags and the UI status come from Status alone.

@@ -6,7 +6,6 @@ using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Parsers;
 
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;

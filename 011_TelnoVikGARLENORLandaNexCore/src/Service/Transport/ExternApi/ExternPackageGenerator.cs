@@ -1,7 +1,6 @@
 using System;
 using KE.API.ExternDocflowServiceV2.DocumentDescriptions;
 using KE.API.TransportObjects.TransportPackage;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;

@@ -4,7 +4,6 @@ using KE.API.ExternApiService;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
 using log4net;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.Cryptography;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi

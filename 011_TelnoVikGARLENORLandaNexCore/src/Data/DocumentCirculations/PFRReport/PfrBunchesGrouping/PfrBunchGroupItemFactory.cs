@@ -3,17 +3,10 @@ using Kontur.FormsClassification;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions;
-using TelnoVik.GARLENOR.LandaNex.API.Media;
-using TelnoVik.GARLENOR.LandaNex.API.Media.Validate;
-using TelnoVik.GARLENOR.LandaNex.API.Media.XML;
-using TelnoVik.GARLENOR.LandaNex.API.StructDOM;
-using TelnoVik.GARLENOR.LandaNex.API.StructDOM.Paging;
-using TelnoVik.GARLENOR.LandaNex.API.StructDOM.Searching;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesGrouping;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Formats.PFR;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesGrouping
 {

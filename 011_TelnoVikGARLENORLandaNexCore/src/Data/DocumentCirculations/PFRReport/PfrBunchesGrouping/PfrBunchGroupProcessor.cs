@@ -5,11 +5,9 @@ using System.Linq;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
-using TelnoVik.GARLENOR.LandaNex.API.StructDOM;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesGrouping;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Formats.PFR;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesGrouping
 {

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using TelnoVik.GARLENOR.LandaNex.API.Media.XML;
-using TelnoVik.GARLENOR.LandaNex.API.StructDOM;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Formats.PFR;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions
 {

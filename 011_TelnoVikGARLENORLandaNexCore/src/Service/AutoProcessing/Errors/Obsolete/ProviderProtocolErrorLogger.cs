@@ -11,7 +11,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoFns;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
-using TelnoVik.GARLENOR.LandaNex.Tools.Data.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 

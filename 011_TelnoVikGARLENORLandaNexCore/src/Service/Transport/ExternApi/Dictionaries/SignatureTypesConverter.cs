@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using KE.API.TransportObjects;
-using TelnoVik.GARLENOR.Channel.Format4.Constants;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries
 {

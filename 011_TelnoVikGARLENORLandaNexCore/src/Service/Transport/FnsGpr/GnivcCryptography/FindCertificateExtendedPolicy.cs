@@ -1,7 +1,6 @@
 using System;
 
 using TelnoVik.GARLENOR.Cryptography;
-using TelnoVik.GARLENOR.Cryptography.Gnivc;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr.GnivcCryptography
 {

@@ -1,6 +1,5 @@
 using System;
 using JetBrains.Annotations;
-using TelnoVik.GARLENOR.Core.Exceptions;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;

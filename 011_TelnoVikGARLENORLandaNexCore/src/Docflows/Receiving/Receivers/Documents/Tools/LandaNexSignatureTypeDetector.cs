@@ -1,5 +1,4 @@
 using System;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types;

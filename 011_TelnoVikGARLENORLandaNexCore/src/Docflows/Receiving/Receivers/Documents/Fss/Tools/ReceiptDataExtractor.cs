@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.Compression;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 

@@ -1,5 +1,4 @@
 using System;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Services;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.Compression;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;

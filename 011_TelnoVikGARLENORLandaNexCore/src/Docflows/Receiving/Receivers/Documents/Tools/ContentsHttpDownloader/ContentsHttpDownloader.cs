@@ -1,6 +1,5 @@
 using System;
 using KE.API.Tools.Http;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents.Tools.ContentsHttpDownloader

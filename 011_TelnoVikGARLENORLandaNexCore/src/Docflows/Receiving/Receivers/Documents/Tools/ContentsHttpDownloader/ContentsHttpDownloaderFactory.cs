@@ -2,7 +2,6 @@ using System;
 using KE.API.ApiKeyProviders;
 using KE.API.Tools.Http;
 using log4net;
-using TelnoVik.GARLENOR.LandaNex.Common.Tools;
 using TelnoVik.GARLENOR.LandaNex.Core.Auth.Authenticators;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport;
