@@ -10,6 +10,7 @@ using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.Log4Net.Loggers;
 using TelnoVik.GARLENOR.LandaNex.Tools.Warrant;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding
 {

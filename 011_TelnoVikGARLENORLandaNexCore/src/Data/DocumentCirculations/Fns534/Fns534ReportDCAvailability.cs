@@ -1,4 +1,5 @@
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
+using System.Linq;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534
 {

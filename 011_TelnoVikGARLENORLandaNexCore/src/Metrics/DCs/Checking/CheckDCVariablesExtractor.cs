@@ -9,6 +9,7 @@ using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Certificates;
 using TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Detectors;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using Certificate = TelnoVik.GARLENOR.LandaNex.Tools.Certificates.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Checking
