@@ -6,24 +6,24 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types
     /// </summary>
     public static class TransactionType
     {
-        public static string Error { get; } = "urn:transaction:error";
-        public static string ErrorNotification { get; } = "urn:transaction:error-notification";
+        public const string Error = "urn:transaction:error";
+        public const string ErrorNotification = "urn:transaction:error-notification";
         public static string Unknown { get; } = "urn:transaction:unknown";
         public static string UnknownDocuments { get; } = "urn:transaction:unknown-documents";
 
         public static class Fns534Report
         {
-            public static string Report { get; } = "urn:transaction:fns534-report";
+            public const string Report = "urn:transaction:fns534-report";
             public static string ReceiptDateConfirmationAbonent { get; } = "urn:transaction:fns534-report-receipt-date-confirmation-abonent";
             public static string ReceiptReportCu { get; } = "urn:transaction:fns534-report-receipt-report-cu";
 
-            public static string AcceptanceResultPositive { get; } = "urn:transaction:fns534-report-acceptance-result-positive";
-            public static string AcceptanceResultNegative { get; } = "urn:transaction:fns534-report-acceptance-result-negative";
-            public static string AcceptanceResult2Ndfl { get; } = "urn:transaction:fns534-report-acceptance-result-2ndfl";
+            public const string AcceptanceResultPositive = "urn:transaction:fns534-report-acceptance-result-positive";
+            public const string AcceptanceResultNegative = "urn:transaction:fns534-report-acceptance-result-negative";
+            public const string AcceptanceResult2Ndfl = "urn:transaction:fns534-report-acceptance-result-2ndfl";
             public static string ReceiptAcceptanceResultAbonent { get; } = "urn:transaction:fns534-report-receipt-acceptance-result-abonent";
 
-            public static string ProcessingResultOk { get; } = "urn:transaction:fns534-report-processing-result-ok";
-            public static string ProcessingResultPrecise { get; } = "urn:transaction:fns534-report-processing-result-precise";
+            public const string ProcessingResultOk = "urn:transaction:fns534-report-processing-result-ok";
+            public const string ProcessingResultPrecise = "urn:transaction:fns534-report-processing-result-precise";
             public static string ReceiptProcessingResultAbonent { get; } = "urn:transaction:fns534-report-receipt-processing-result-abonent";
         }
 
@@ -54,15 +54,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types
 
         public static class StatReport
         {
-            public static string Report { get; } = "urn:transaction:stat-report";
+            public const string Report = "urn:transaction:stat-report";
             public static string ReceiptReportCu { get; } = "urn:transaction:stat-report-receipt-report-cu";
 
-            public static string ProtocolPositive { get; } = "urn:transaction:stat-report-protocol-positive";
-            public static string ProtocolNegative { get; } = "urn:transaction:stat-report-protocol-negative";
-            public static string ProtocolV2Positive { get; } = "urn:transaction:stat-report-protocol-v2-positive";
-            public static string ProtocolV2Negative { get; } = "urn:transaction:stat-report-protocol-v2-negative";
-            public static string ProtocolV2Precise { get; } = "urn:transaction:stat-report-protocol-v2-precise";
-            public static string ProtocolV2Reject { get; } = "urn:transaction:stat-report-protocol-v2-reject";
+            public const string ProtocolPositive = "urn:transaction:stat-report-protocol-positive";
+            public const string ProtocolNegative = "urn:transaction:stat-report-protocol-negative";
+            public const string ProtocolV2Positive = "urn:transaction:stat-report-protocol-v2-positive";
+            public const string ProtocolV2Negative = "urn:transaction:stat-report-protocol-v2-negative";
+            public const string ProtocolV2Precise = "urn:transaction:stat-report-protocol-v2-precise";
+            public const string ProtocolV2Reject = "urn:transaction:stat-report-protocol-v2-reject";
             public static string ProtocolReceipt { get; } = "urn:transaction:stat-report-protocol-receipt";
             public static string ProtocolV2Receipt { get; } = "urn:transaction:stat-report-protocol-v2-receipt";
         }
@@ -79,22 +79,22 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types
         }
 
         /// <summary>
-        /// These members are expression-bodied and the others are initialised properties. Both
-        /// return the same string value on every call, and string equality compares by value, so
-        /// comparisons behave the same for either form.
+        /// These members are constants, as the documents extractor switches on them; the others are
+        /// initialised properties. String equality compares by value, so comparisons behave the same
+        /// for either form.
         /// </summary>
         public static class SfrReport
         {
-            public static string Report => "urn:transaction:sfr-report";
-            public static string ReportAcknowledgement => "urn:transaction:sfr-report-report-acknowledgement";
+            public const string Report = "urn:transaction:sfr-report";
+            public const string ReportAcknowledgement = "urn:transaction:sfr-report-report-acknowledgement";
 
-            public static string ProtocolPositive => "urn:transaction:sfr-report-protocol-positive";
-            public static string ProtocolSuppositive => "urn:transaction:sfr-report-protocol-suppositive";
-            public static string ProtocolProviderReceipt => "urn:transaction:sfr-report-protocol-provider-receipt";
-            public static string ProtocolAbonentReceipt => "urn:transaction:sfr-report-protocol-abonent-receipt";
+            public const string ProtocolPositive = "urn:transaction:sfr-report-protocol-positive";
+            public const string ProtocolSuppositive = "urn:transaction:sfr-report-protocol-suppositive";
+            public const string ProtocolProviderReceipt = "urn:transaction:sfr-report-protocol-provider-receipt";
+            public const string ProtocolAbonentReceipt = "urn:transaction:sfr-report-protocol-abonent-receipt";
 
-            public static string DeclineNotice => "urn:transaction:sfr-report-decline-notice";
-            public static string ImpossibleDeliveryNotice => "urn:transaction:sfr-report-impossible-delivery-notice";
+            public const string DeclineNotice = "urn:transaction:sfr-report-decline-notice";
+            public const string ImpossibleDeliveryNotice = "urn:transaction:sfr-report-impossible-delivery-notice";
         }
 
         /// <summary>
