@@ -31,7 +31,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
         /// Key by which this receiver is chosen; it must differ from every other receiver's
         /// DocumentType.
         /// </summary>
-        public override string DocumentType => Types.DocumentType.Fns534Ion.AcceptanceResultPositive;
+        public override string DocumentType => Models.Types.DocumentType.Fns534Ion.AcceptanceResultPositive;
 
         /// <summary>
         /// The content type argument is ignored, and the creation date comes from the transaction,

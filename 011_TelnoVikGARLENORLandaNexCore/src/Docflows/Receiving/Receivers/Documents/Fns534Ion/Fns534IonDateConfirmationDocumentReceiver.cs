@@ -65,7 +65,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             return document;
         }
 
-        public string DocumentType => Types.DocumentType.Fns534Ion.DateConfirmation;
+        public string DocumentType => Models.Types.DocumentType.Fns534Ion.DateConfirmation;
 
         /// <summary>
         /// ExportIfNotNull skips whatever is absent, so a circulation with no request or no warrant

@@ -48,7 +48,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
                                                 new DeliveryNotificationDocument(ionDc, content, parentDocument, transaction.CreationDate));
         }
 
-        public string DocumentType => Types.DocumentType.Fns534Ion.Receipt;
+        public string DocumentType => Models.Types.DocumentType.Fns534Ion.Receipt;
 
         private readonly IDocumentReceiver documentReceiver;
         private readonly IFns534ParentDocumentWithoutNotificationProvider parentDocumentProvider;

@@ -67,7 +67,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             return request;
         }
 
-        public string DocumentType => Types.DocumentType.Fns534Ion.Request;
+        public string DocumentType => Models.Types.DocumentType.Fns534Ion.Request;
 
         /// <summary>
         /// Finds an account and organization matching the INN/KPP of the circulation, with the

@@ -46,7 +46,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             return responseDocument;
         }
 
-        public string DocumentType => Types.DocumentType.Fns534Ion.Response;
+        public string DocumentType => Models.Types.DocumentType.Fns534Ion.Response;
 
         private readonly IDocumentReceiver documentReceiver;
         private readonly IFns534IonSendDeliveryNotificationJobAppender sendDeliveryNotificationJobAppender;

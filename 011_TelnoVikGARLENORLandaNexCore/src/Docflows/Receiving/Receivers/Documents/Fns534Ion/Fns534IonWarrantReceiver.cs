@@ -35,7 +35,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             return documentReceiver.Receive(account, dc, landaNexDocument, (content, type) => new WarrantDocument(dc, content, transaction.CreationDate));
         }
 
-        public string DocumentType => Types.DocumentType.Fns534Ion.Warrant;
+        public string DocumentType => Models.Types.DocumentType.Fns534Ion.Warrant;
 
         private readonly IDocumentReceiver documentReceiver;
     }
