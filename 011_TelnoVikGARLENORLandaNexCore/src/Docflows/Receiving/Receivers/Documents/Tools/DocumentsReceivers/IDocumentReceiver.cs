@@ -11,7 +11,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
     public interface IDocumentReceiver
     {
         /// <summary>
-        /// When saveSignatures is false, signatures are not stored with the document.
+        /// When saveSignatures is false, signatures are not stored with the document; by default they are.
         /// </summary>
         [NotNull]
         TDocument Receive<TDocument>(
@@ -19,6 +19,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             [NotNull] IDC dc,
             [NotNull] LandaNexDocument landaNexDocument, 
             [NotNull] Func<IDocumentContent, ContentType, TDocument> createDocument,
-            bool saveSignatures) where TDocument : class, IDocument;
+            bool saveSignatures = true) where TDocument : class, IDocument;
     }
 }
