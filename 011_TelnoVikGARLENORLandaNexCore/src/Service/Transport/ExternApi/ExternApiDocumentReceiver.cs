@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
@@ -186,7 +185,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         private IData DecryptSignature(ExternPackageSignature packageSignature, [NotNull] IServerAccount recipientAccount)
         {
             IDataWithSize signatureData = new MemoryData(packageSignature.ContentBytes);
-            if (packageSignature.EncryptionType == ExternEncryptionEnum.Encryption)
+            if (packageSignature.EncryptionType == ExternEncryptionEnum.GostCipher)
                 signatureData = cryptService.Decrypt(cryptographyType, signatureData, recipientAccount.Certificate);
             return signatureData;
         }

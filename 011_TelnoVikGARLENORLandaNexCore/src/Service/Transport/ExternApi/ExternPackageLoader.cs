@@ -4,7 +4,6 @@ using KE.API.ExternApiService;
 using KE.API.TransportObjects;
 using KE.API.TransportObjects.TransportPackage;
 using log4net;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.Cryptography;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
@@ -56,7 +55,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
             // unencrypted under a fresh id.
             var packageDocument = new ExternPackageDocument(
                 Guid.NewGuid(), deliveryNotificationDocument.Type, deliveryNotificationDocument.Filename,
-                content.ContentType, ExternCompressionEnum.CompressionNone, ExternEncryptionEnum.NoEncryption, documentContent,
+                content.ContentType, ExternCompressionEnum.None, ExternEncryptionEnum.None, documentContent,
                 false, null);
             package.AddDocument(packageDocument);
         }

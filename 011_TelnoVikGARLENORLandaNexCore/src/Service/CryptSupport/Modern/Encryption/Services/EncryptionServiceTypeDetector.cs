@@ -4,6 +4,7 @@ using KE.API.TransportObjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Types;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption.Services
 {
@@ -25,7 +26,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
             case ExternEncryptionEnum.None:
                 // No encryption maps to the pass-through service rather than to a missing service.
                 return typeof(FakeEncryptionService);
-            case ExternEncryptionEnum.CryptoApi:
+            case ExternEncryptionEnum.GostCipher:
                 if (document.DC.DCType == DCType.Fns)
                     return typeof(CryptoApiStreamingEncryptionService);
                 return typeof(CryptoApiEncryptionService);
