@@ -40,7 +40,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Formats
             return document;
         }
 
-        private const DocumentsFactoryMode mode = DocumentsFactoryMode.Material;
+        private const DocumentsFactoryMode mode = DocumentsFactoryMode.Flash;
         private readonly TelnoVik.GARLENOR.LandaNex.Tools.VostokLogging.IVostokLog log = new TelnoVik.GARLENOR.LandaNex.Tools.VostokLogging.VostokLog();
         private readonly TelnoVik.Formats.IDocumentsFactory<T> documentsFactory;
         private readonly IDocumentFixer[] documentFixers;

@@ -198,21 +198,21 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Formats
             // reaching the wrong converter.
             switch (document)
             {
-                case FnsDocument fnsDocument when fnsDocument.DocType == Kontur.FormsClassification.DocumentType.Fns:
+                case FnsDocument fnsDocument when fnsDocument.DocType == Kontur.FormsClassification.DocumentType.FnsDocument:
                     return fnsDocumentConverter.ToLandaNexDocument(fnsDocument);
-                case PfrDocument pfrDocument when pfrDocument.DocType == Kontur.FormsClassification.DocumentType.Pfr:
+                case PfrDocument pfrDocument when pfrDocument.DocType == Kontur.FormsClassification.DocumentType.PfrDocument:
                     return pfrDocumentConverter.ToLandaNexDocument(pfrDocument);
-                case FssDocument fssDocument when fssDocument.DocType == Kontur.FormsClassification.DocumentType.Fss:
+                case FssDocument fssDocument when fssDocument.DocType == Kontur.FormsClassification.DocumentType.FssDocument:
                     return fssDocumentConverter.ToLandaNexDocument(fssDocument);
-                case StatDocument statDocument when statDocument.DocType == Kontur.FormsClassification.DocumentType.Stat:
+                case StatDocument statDocument when statDocument.DocType == Kontur.FormsClassification.DocumentType.StatDocument:
                     return statDocumentConverter.ToLandaNexDocument(statDocument);
-                case IonDocument ionDocument when ionDocument.DocType == Kontur.FormsClassification.DocumentType.Ion:
+                case IonDocument ionDocument when ionDocument.DocType == Kontur.FormsClassification.DocumentType.IonDocument:
                     return ionDocumentConverter.ToLandaNexDocument(ionDocument);
                 // Both the current and the old class carry the same DocType, so the runtime class
                 // alone decides which converter runs.
-                case IonDocumentOld ionDocumentOld when ionDocumentOld.DocType == Kontur.FormsClassification.DocumentType.Ion:
+                case IonDocumentOld ionDocumentOld when ionDocumentOld.DocType == Kontur.FormsClassification.DocumentType.IonDocument:
                     return ionDocumentOldConverter.ToLandaNexDocument(ionDocumentOld);
-                case SfrDocument sfrDocument when sfrDocument.DocType == Kontur.FormsClassification.DocumentType.Sfr:
+                case SfrDocument sfrDocument when sfrDocument.DocType == Kontur.FormsClassification.DocumentType.SfrDocument:
                     return sfrDocumentConverter.ToLandaNexDocument(sfrDocument);
                 default:
                     throw new FormatsConversionException(document.GetType(), document.DocType.ToString());

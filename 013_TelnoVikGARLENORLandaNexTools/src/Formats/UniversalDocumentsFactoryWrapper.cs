@@ -29,7 +29,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Formats
         }
 
         public TelnoVik.Formats.IDocument Create(Stream content, IEnumerable<PropEntry> inputProperties,
-            DocumentsFactoryMode mode = DocumentsFactoryMode.Default, Vostok.Logging.Abstractions.ILog log = null, string propertiesScenario = null)
+            DocumentsFactoryMode mode = DocumentsFactoryMode.LegacyFormats, Vostok.Logging.Abstractions.ILog log = null, string propertiesScenario = null)
         {
             // The log and propertiesScenario arguments are ignored. A new VostokLog is always
             // passed and the scenario is sent as null, while mode and inputProperties are
