@@ -66,7 +66,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Updater
             var updateSelector = new UpdateSelector(sqlService);
             DbCreationResult result = CreateDb(sqlService, updateSelector.LastDbUpdateVersion, doDbCreate);
             // The version is checked only when creation reports that a check is needed.
-            if (result == DbCreationResult.DbCheckNeeded)
+            if (result == DbCreationResult.TablesAlreadyExists)
                 updateSelector.CheckDbVersion();
         }
 

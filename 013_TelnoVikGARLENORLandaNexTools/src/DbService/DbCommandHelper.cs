@@ -57,7 +57,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.DbService
         /// <summary>
         /// Sets the value of the command's parameter created by CreateDataParameter (type is the one it was created with).
         /// </summary>
-        public static void SetParamValue(IDbCommand command, string name, object value, SqlDbType type)
+        public static void SetParamValue(this IDbCommand command, string name, object value, SqlDbType type)
         {
             var parameter = (IDbDataParameter)command.Parameters[name];
             parameter.Value = value ?? DBNull.Value;

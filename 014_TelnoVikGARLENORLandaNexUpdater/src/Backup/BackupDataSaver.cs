@@ -11,7 +11,6 @@ using log4net;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper;
-using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Helpers;
 
 using Directory = TelnoVik.GARLENOR.Core.Directory;
 using File = TelnoVik.GARLENOR.Core.File;

@@ -14,6 +14,10 @@ using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper.DocumentContents;
 using TelnoVik.GARLENOR.LandaNex.Tools.DBSettings;
 
+using Directory = TelnoVik.GARLENOR.Core.Directory;
+using File = TelnoVik.GARLENOR.Core.File;
+using IFile = LandaNex.Common.Tools.IO.IFile;
+
 namespace TelnoVik.GARLENOR.LandaNex.Updater.Backup
 {
     /// <summary>

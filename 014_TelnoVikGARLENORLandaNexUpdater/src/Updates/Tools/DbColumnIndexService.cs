@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
-using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper.DbObjectEnumerator;
 
 namespace TelnoVik.GARLENOR.LandaNex.Updater.Updates.Tools
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
-using TelnoVik.GARLENOR.LandaNex.Tools.DbService.Backuper.DbObjectEnumerator;
 
 namespace TelnoVik.GARLENOR.LandaNex.Updater.Updates.Tools
 {

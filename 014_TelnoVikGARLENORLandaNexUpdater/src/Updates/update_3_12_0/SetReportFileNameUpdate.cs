@@ -94,7 +94,7 @@ where doc.documentType='Report' and doc.filename is null";
 
         private IKELiteDocumentsCreator CreateDocumentsCreator()
         {
-            var classificationProvider = new LazyUpdatableClassificationProvider(new LocalClassificationResourcesManager(new ClassificationResourcesLocator(ApplicationLocations.ApplicationLocation.InstallationLocation), new ClassificationVersionParser()));
+            var classificationProvider = new LazyUpdatableClassificationProvider(new LocalClassificationResourcesManager(new ClassificationResourcesLocator(TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations.ApplicationLocation.InstallationLocation), new ClassificationVersionParser()));
             var propertiesConverter = new AdditionalPropertiesConverter();
             var periodConverter = new DatePeriodConverter();
             var taxPayerConverter = new TaxPayerConverter();
