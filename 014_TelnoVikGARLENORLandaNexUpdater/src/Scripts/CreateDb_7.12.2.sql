@@ -4,15 +4,19 @@
 --  * A persisted class is stored in the table named after it plus "s" (Account -> Accounts), as UpdateQuery does.
 --    A class hierarchy shares the table of its topmost class (table per hierarchy): Documents, DCs, JobBases, ...
 --    The class name is kept in the discriminator column <TopClass>Type (DocumentType, DCType, JobBaseType, ...).
---    Organizations, Providers and the inspections (subjects) have a table each, as the code's SQL shows.
+--    Organizations, Providers and the inspections (subjects) have a table each, as the code's SQL shows; a subclass
+--    of Organization (PFROrganization) has its own table holding the Id of its Organizations row and its own fields.
 --    Tables named otherwise by the code's own SQL keep that name: WarrantsDBCache, DocumentContentsFileInfos,
 --    DocumentContents, Parameters.
 --  * A column is named after the persisted field (NHibernate field access) with its first letter in upper case
 --    (title -> Title); a reference to another persisted class is <Field>Id holding that row's Id.
 --  * A field declared in a subclass gets the prefix <Subclass>_ where <Subclass> is the class name without the
---    top class name at its end (FnsIonRequestDocument.inn -> FnsIonRequest_Inn, PFRReportDC.status -> PFRReport_Status).
---    Columns the code's SQL names otherwise are there too (Fns_Inn, FnsProtocol_Status, Letter_TransactionType, DCs.Status ...).
---  * Every Id is uniqueidentifier and the primary key; all other columns allow NULL.
+--    top class name at its end (FnsIonRequestDocument.inn -> FnsIonRequest_Inn, JobBases: PersistedDCJob_CreateTime).
+--    Exception: in DCs the subclasses' fields share unprefixed columns (Status, OrganizationId, InspectionId ...), as
+--    the code's SQL reads them. Columns that the code's SQL names otherwise follow, at the end of each table: they
+--    carry the short family prefix that SQL uses (Fns_, Ion_, Fss_, Sfr_, Pfr_, Stat_, Letter_, PfrLetter_,
+--    FnsProtocol_ ...) or none (Documents.FormName, BeginPeriod ...); mappings point the fields they hold at them.
+--  * Every table but Parameters and DCMetaInfos has Id uniqueidentifier as its primary key; all other columns allow NULL.
 --  * Types: string nvarchar(4000), byte[] image, Guid uniqueidentifier, bool bit, int and enums int, long bigint,
 --    DateTime datetime, decimal numeric(19,5), double float.
 --  * The version mark is the DbVersion row of Parameters.
@@ -144,49 +148,34 @@ CREATE TABLE DCs (
 	IsRead bit NULL,
 	IsArchived bit NULL,
 	BadDCInfoId uniqueidentifier NULL,
-	FnsReport_OrganizationId uniqueidentifier NULL,
-	FnsReport_ProviderId uniqueidentifier NULL,
-	FnsReport_InspectionId uniqueidentifier NULL,
-	FnsReport_Fns534Status int NULL,
-	FnsReport_TerritorialInspectionId uniqueidentifier NULL,
-	Fns534Submission_Status int NULL,
-	Fns534Submission_OrganizationId uniqueidentifier NULL,
-	Fns534Submission_InspectionId uniqueidentifier NULL,
-	Fns534Submission_TerritorialInspectionId uniqueidentifier NULL,
-	FnsIon_InspectionId uniqueidentifier NULL,
-	FnsIon_TerritorialInspectionId uniqueidentifier NULL,
-	FnsIon_OrganizationId uniqueidentifier NULL,
-	FnsIon_Status int NULL,
-	Fss_Status int NULL,
-	Fss_FssId nvarchar(4000) NULL,
-	Fss_OrganizationId uniqueidentifier NULL,
-	Fss_InspectionId uniqueidentifier NULL,
-	LetterDCBase_ReceiveTime datetime NULL,
-	Letter_Status int NULL,
-	Letter_SenderId uniqueidentifier NULL,
-	Letter_RecipientId uniqueidentifier NULL,
-	Letter_OrganizationId uniqueidentifier NULL,
-	MNSReport_CryptographyType nvarchar(4000) NULL,
-	PFRReport_PfrInspectionId uniqueidentifier NULL,
-	PFRReport_OrganizationInnerId uniqueidentifier NULL,
-	PFRReport_Status int NULL,
-	PFRReport_PfrOrganizationId uniqueidentifier NULL,
-	PFRReport_PfrRegistrationNumber nvarchar(4000) NULL,
-	PFRReport_PeriodOtchStart datetime NULL,
-	PFRReport_PeriodOtchFinish datetime NULL,
-	PfrLetter_PfrOrganizationId uniqueidentifier NULL,
-	PfrLetter_PfrInspectionId uniqueidentifier NULL,
-	PfrLetter_PfrRegistrationNumber nvarchar(4000) NULL,
-	PfrLetter_LetterDirectionId uniqueidentifier NULL,
-	PfrLetter_LetterStatus int NULL,
-	SfrReport_Status int NULL,
-	SfrReport_OrganizationId uniqueidentifier NULL,
-	SfrReport_SfrInspectionId uniqueidentifier NULL,
-	StatReport_Status int NULL,
-	StatReport_OrganizationId uniqueidentifier NULL,
-	StatReport_InspectionId uniqueidentifier NULL,
+	OrganizationId uniqueidentifier NULL,
+	ProviderId uniqueidentifier NULL,
+	InspectionId uniqueidentifier NULL,
+	Fns534Status int NULL,
+	TerritorialInspectionId uniqueidentifier NULL,
 	Status int NULL,
-	OrganizationId uniqueidentifier NULL
+	FssId nvarchar(4000) NULL,
+	ReceiveTime datetime NULL,
+	SenderId uniqueidentifier NULL,
+	RecipientId uniqueidentifier NULL,
+	CryptographyType nvarchar(4000) NULL,
+	PfrInspectionId uniqueidentifier NULL,
+	OrganizationInnerId uniqueidentifier NULL,
+	PfrOrganizationId uniqueidentifier NULL,
+	PfrRegistrationNumber nvarchar(4000) NULL,
+	PeriodOtchStart datetime NULL,
+	PeriodOtchFinish datetime NULL,
+	LetterDirectionId uniqueidentifier NULL,
+	LetterStatus int NULL,
+	SfrInspectionId uniqueidentifier NULL,
+	Letter_Recipientid uniqueidentifier NULL,
+	Letter_Senderid uniqueidentifier NULL,
+	Pfr_PeriodOtchFinish datetime NULL,
+	Pfr_PeriodOtchStart datetime NULL,
+	Fss_FssId nvarchar(4000) NULL,
+	Letter_ReceiveTime datetime NULL,
+	PfrLetter_Direction int NULL,
+	Pfr_RegNumber nvarchar(4000) NULL
 )
 GO
 
@@ -221,6 +210,7 @@ CREATE TABLE DocumentToPrintDriveInformations (
 GO
 
 CREATE TABLE Documents (
+	Id uniqueidentifier NOT NULL PRIMARY KEY,
 	DocumentType nvarchar(255) NULL,
 	Filename nvarchar(4000) NULL,
 	ContentType int NULL,
@@ -344,7 +334,29 @@ CREATE TABLE Documents (
 	Fns_Knd nvarchar(4000) NULL,
 	Fns_IfnsCode nvarchar(4000) NULL,
 	FnsProtocol_Status int NULL,
-	Letter_TransactionType nvarchar(4000) NULL
+	Letter_TransactionType nvarchar(4000) NULL,
+	Pfr_Correctiontype int NULL,
+	Fss_NumCorr nvarchar(4000) NULL,
+	Pfr_Formtype int NULL,
+	Fss_Subordinatecode nvarchar(4000) NULL,
+	Senddatetime datetime NULL,
+	Receivedatetime datetime NULL,
+	Fss_Dopnumber int NULL,
+	Pfrprotocol_Isaffirmative bit NULL,
+	Ion_Responseformat nvarchar(4000) NULL,
+	Fss_Regnumber nvarchar(4000) NULL,
+	Fns_Prizviddok nvarchar(4000) NULL,
+	Ion_Servicedescription nvarchar(4000) NULL,
+	Fns_Contentlength nvarchar(4000) NULL,
+	Fns_FullName nvarchar(4000) NULL,
+	Fss_Reportid uniqueidentifier NULL,
+	Sfr_CorrectionType int NULL,
+	BeginPeriod datetime NULL,
+	EndPeriod datetime NULL,
+	FormName nvarchar(4000) NULL,
+	Ion_ServiceId nvarchar(4000) NULL,
+	Sfr_RegNumber nvarchar(4000) NULL,
+	Stat_OKPO nvarchar(4000) NULL
 )
 GO
 
@@ -414,7 +426,6 @@ GO
 
 CREATE TABLE Organizations (
 	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	OrganizationType nvarchar(255) NULL,
 	AccountId uniqueidentifier NULL,
 	FssRegNumber nvarchar(4000) NULL,
 	Okpo nvarchar(4000) NULL,
@@ -426,14 +437,7 @@ CREATE TABLE Organizations (
 	SfrCertificateSN nvarchar(4000) NULL,
 	Inn nvarchar(4000) NULL,
 	Kpp nvarchar(4000) NULL,
-	Title nvarchar(4000) NULL,
-	PFR_WhyNeedsRegistration nvarchar(4000) NULL,
-	PFR_RegNumbersCSV nvarchar(4000) NULL,
-	PFR_UpfrCode nvarchar(4000) NULL,
-	PFR_AgreementNumber nvarchar(4000) NULL,
-	PFR_AgreementDateTime datetime NULL,
-	PFR_NeedsRegistration bit NULL,
-	PFR_ChiefCertificateSN nvarchar(4000) NULL
+	Title nvarchar(4000) NULL
 )
 GO
 
@@ -444,6 +448,18 @@ CREATE TABLE PFRInspections (
 )
 GO
 
+CREATE TABLE PFROrganizations (
+	Id uniqueidentifier NOT NULL PRIMARY KEY,
+	WhyNeedsRegistration nvarchar(4000) NULL,
+	RegNumbersCSV nvarchar(4000) NULL,
+	UpfrCode nvarchar(4000) NULL,
+	AgreementNumber nvarchar(4000) NULL,
+	AgreementDateTime datetime NULL,
+	NeedsRegistration bit NULL,
+	ChiefCertificateSN nvarchar(4000) NULL
+)
+GO
+
 CREATE TABLE Parameters (
 	ParamName nvarchar(255) NULL,
 	ParamValue nvarchar(4000) NULL
@@ -451,6 +467,7 @@ CREATE TABLE Parameters (
 GO
 
 CREATE TABLE PfrLetterDirections (
+	Id uniqueidentifier NOT NULL PRIMARY KEY,
 	Direction nvarchar(4000) NULL
 )
 GO
@@ -485,6 +502,7 @@ CREATE TABLE ReportContentPreviews (
 GO
 
 CREATE TABLE RequestPrintedFormJobBases (
+	Id uniqueidentifier NOT NULL PRIMARY KEY,
 	RequestPrintedFormJobBaseType nvarchar(255) NULL,
 	RequestPrintedFormJob_PrintedFormName nvarchar(4000) NULL
 )
