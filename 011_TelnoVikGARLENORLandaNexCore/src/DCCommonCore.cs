@@ -7,7 +7,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
     /// Every operation forwards to the DC utility; this class adds only the removal guard and the
     /// document not-found check.
     /// </summary>
-    [TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes.InstanceIsThreadSafeAttribute]
+    [global::LandaNex.Common.Tools.Attributes.InstanceIsThreadSafeAttribute]
     [UsedImplicitlyAttribute]
     public class DCCommonCore : IDCCommonCore
     {

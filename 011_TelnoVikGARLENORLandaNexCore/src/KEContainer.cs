@@ -3,7 +3,6 @@ using System;
 using RoboContainer.Core;
 using RoboContainer.Impl;
 
-using TelnoVik.Catalogue.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Jobs;
 using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding;
@@ -15,13 +14,9 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Files;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Tools.Transport.Timeouters;
-using TelnoVik.GARLENOR.ReportsSender.Channel;
-using TelnoVik.GARLENOR.ReportsSender.DOM;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.Cryptography.Capicom;
 using TelnoVik.GARLENOR.Cryptography.CryptoApi;
-using TelnoVik.GARLENOR.Cryptography.StandardPck;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core
 {

@@ -5,7 +5,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
     using System.Collections.ObjectModel;
     using System.Linq;
 
-    using LandaNex.Common.Tools.Attributes;
+    using global::LandaNex.Common.Tools.Attributes;
     using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
     using JetBrains.Annotations;

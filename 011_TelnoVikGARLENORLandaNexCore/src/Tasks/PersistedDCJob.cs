@@ -2,7 +2,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {
     using System;
 
-    using LandaNex.Common.Tools.Attributes;
+    using global::LandaNex.Common.Tools.Attributes;
     using TelnoVik.GARLENOR.LandaNex.Core.Data;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
     using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using LandaNex.Tools;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Infos;

@@ -1,7 +1,6 @@
 using System;
 
 using LandaNex.Common.Tools.Extensions;
-using LandaNex.Updater.Dependencies.Annotations;
 
 using Kontur.LandaNex.Api.Client.V1.LandaNexWebEditorTimeouts.POCOs;
 

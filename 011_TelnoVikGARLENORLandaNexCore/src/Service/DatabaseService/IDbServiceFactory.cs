@@ -12,6 +12,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.DatabaseService
         [NotNull]
         IDbService CreateSqlService();
         [NotNull]
-        IDbService CreateSqlService([NotNull] DBSettings.DbSetting dbSetting);
+        IDbService CreateSqlService([NotNull] Tools.DBSettings.DbSetting dbSetting);
     }
 }

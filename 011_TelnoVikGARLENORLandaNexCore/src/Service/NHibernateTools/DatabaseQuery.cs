@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
 
         internal IQuery SetParameters(IQuery query)
         {
-            foreach (var parameterName in parametersCollection.GetParameterAliases())
+            foreach (string parameterName in parametersCollection.GetParameterAliases())
             {
                 var parameterValue = parametersCollection.GetParameterValue(parameterName);
                 // String, int, DateTime and bool use typed setters. Any other value goes through

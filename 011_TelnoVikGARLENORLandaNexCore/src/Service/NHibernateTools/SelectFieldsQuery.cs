@@ -52,7 +52,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
         {
             var select = GetSelect();
             var from = From.GetText(TypesCollection);
-            var where = WhereExpression.ToSqlString(ParametersCollection, TypesCollection);
+            var where = ((IExpression)WhereExpression).ToSqlString(ParametersCollection, TypesCollection);
             var orderBy = GetOrderBy();
             var groupBy = GetGroupBy();
             var having = GetHaving();
@@ -75,7 +75,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
             {
                 return string.Empty;
             }
-            return havingExpression.ToSqlString(ParametersCollection, TypesCollection);
+            return ((IExpression)havingExpression).ToSqlString(ParametersCollection, TypesCollection);
         }
 
         private string GetSelect()
@@ -119,7 +119,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
             for (int index = 0; index < groupByFields.Length; index++)
             {
                 var field = groupByFields[index];
-                groupByTexts[index] = field.GetAlias(TypesCollection);
+                groupByTexts[index] = ((IAlias)field).GetAlias(TypesCollection);
             }
             return "group by " + string.Join(", ", groupByTexts);
         }
@@ -135,7 +135,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
             for(int index = 0; index < orderByFieldData.Length; index++)
             {
                 var field = orderByFieldData[index].Item1;
-                orderByTexts[index] = field.GetAlias(TypesCollection) + " " + (orderByFieldData[index].Item2 == OrderByCourse.Asc ? "asc" : "desc");
+                orderByTexts[index] = ((IAlias)field).GetAlias(TypesCollection) + " " + (orderByFieldData[index].Item2 == OrderByCourse.Asc ? "asc" : "desc");
             }
             return "order by " + string.Join(", ", orderByTexts);
         }

@@ -46,7 +46,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
             string updatePart = ("update " + className + " set " + setExpressionString).Trim(' ');
             // SET values are added to ParametersCollection before the WHERE parameters, so all
             // parameters share one collection and one naming sequence.
-            string wherePart = WhereExpression.ToSqlString(ParametersCollection, TypesCollection);
+            string wherePart = ((IExpression)WhereExpression).ToSqlString(ParametersCollection, TypesCollection);
             var queryString = (updatePart + " where " + wherePart).Trim(' ');
             var sqlQuery = session.CreateSQLQuery(queryString).AddEntity(
                 TypesCollection.GetTypeAlias(updatableType), updatableType);

@@ -20,5 +20,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events
         {
             OnEvent(postDeleteEvent);
         }
+
+        // NHibernate 5 also calls the async form; it does the same work.
+        public System.Threading.Tasks.Task OnPostDeleteAsync([CanBeNull] PostDeleteEvent postDeleteEvent, System.Threading.CancellationToken cancellationToken)
+        {
+            OnPostDelete(postDeleteEvent);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

@@ -24,5 +24,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events
         {
             OnEvent(postInsertEvent);
         }
+
+        // NHibernate 5 also calls the async form; it does the same work.
+        public System.Threading.Tasks.Task OnPostInsertAsync([CanBeNull] PostInsertEvent postInsertEvent, System.Threading.CancellationToken cancellationToken)
+        {
+            OnPostInsert(postInsertEvent);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
     }
 }

@@ -24,5 +24,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Events
 		{
 			OnEvent(postUpdateEvent);
 		}
+
+		// NHibernate 5 also calls the async form; it does the same work.
+		public System.Threading.Tasks.Task OnPostUpdateAsync([CanBeNull] PostUpdateEvent postUpdateEvent, System.Threading.CancellationToken cancellationToken)
+		{
+			OnPostUpdate(postUpdateEvent);
+			return System.Threading.Tasks.Task.CompletedTask;
+		}
 	}
 }
