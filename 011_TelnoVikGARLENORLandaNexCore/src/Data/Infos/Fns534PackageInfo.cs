@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;
-using TelnoVik.GARLENOR.LandaNex.Tools.EqualityChecker;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 {

@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Letter;
-using TelnoVik.GARLENOR.LandaNex.Tools.EqualityChecker;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 {

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription.GnivcReport;
-using TelnoVik.GARLENOR.LandaNex.Tasks.TasksExecutor;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 {

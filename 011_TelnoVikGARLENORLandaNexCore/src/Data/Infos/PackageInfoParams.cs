@@ -8,8 +8,6 @@ using TelnoVik.GARLENOR.DocumentCirculationsDescription.PackageTransfer;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.News;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
-using TelnoVik.GARLENOR.LandaNex.Tasks.TasksExecutor;
-using TelnoVik.GARLENOR.LandaNex.Tools.EqualityChecker;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos

@@ -7,7 +7,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
-using TelnoVik.GARLENOR.LandaNex.Tools.Extensions.LinqExtensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.InformationAttributes;
 
 using System;

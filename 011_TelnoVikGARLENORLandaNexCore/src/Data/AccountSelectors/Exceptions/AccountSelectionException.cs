@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.GUIControls.UserHelpingControls;
-using TelnoVik.GARLENOR.Channel.Exceptions.Connections;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors.Exceptions
 {

@@ -1,3 +1,4 @@
+using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534

@@ -1,4 +1,3 @@
-using LandaNex.Libs.KEContainerCoreUsingFacade;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;

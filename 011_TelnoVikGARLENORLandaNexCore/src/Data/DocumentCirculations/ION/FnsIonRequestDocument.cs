@@ -1,5 +1,4 @@
 using System;
-using LandaNex.Libs.KEContainerCoreUsingFacade;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;

@@ -32,7 +32,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
         [UsedImplicitly, XmlElement("датаВремяПолучения")]
         public string ReceiptDateTimeString
         {
-            get => DateTimeFormats.ToString(ReceiptDateTime);
+            get => DateTimeFormats.ToString(ReceiptDateTime, DateTimeFormats.PFRFormat);
             set => ReceiptDateTime = SoapDateTime.Parse(value);
         }
 

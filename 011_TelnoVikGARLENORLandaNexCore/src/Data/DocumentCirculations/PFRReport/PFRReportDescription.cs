@@ -55,8 +55,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
         [UsedImplicitly, XmlElement("датаВремяОтправки")]
         public string SendDateTimeString
         {
-            get => DateTimeFormats.ToString(sendDateTime);
-            set => sendDateTime = DateTimeFormats.FromString(value);
+            get => DateTimeFormats.ToString(sendDateTime, DateTimeFormats.PFRFormat);
+            set => sendDateTime = DateTimeFormats.FromString(value, DateTimeFormats.PFRFormat);
         }
 
         [UsedImplicitly, XmlElement("регистрационныйНомерОрганизации")]

@@ -105,7 +105,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList
         {
             // The cast throws InvalidCastException for a job of any other type.
             var requestDocflowsListJob = (RequestDocflowsListUsingAccountPackageMarkJob)job;
-            return dcTypes.SetEquals(requestDocflowsListJob.dcTypes);
+            return EnumerableExtensions.SetEquals(dcTypes, requestDocflowsListJob.dcTypes);
         }
 
         private readonly DCType[] dcTypes;

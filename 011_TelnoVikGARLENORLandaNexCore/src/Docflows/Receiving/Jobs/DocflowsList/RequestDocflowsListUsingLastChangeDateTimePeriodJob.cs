@@ -112,7 +112,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList
             var otherTypedJob = (RequestDocflowsListUsingLastChangeDateTimePeriodJob)job;
             // Compares the types as sets, so order and repeats make no difference: {A, B} equals
             // {B, A, A}.
-            return dcTypes.SetEquals(otherTypedJob.dcTypes)
+            return EnumerableExtensions.SetEquals(dcTypes, otherTypedJob.dcTypes)
                    && fromDate == otherTypedJob.fromDate
                    && toDate == otherTypedJob.toDate;
         }
