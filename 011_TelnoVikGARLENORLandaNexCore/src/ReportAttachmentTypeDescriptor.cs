@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
                 return ReportAttachmentType.Unknown;
 
             // Unknown is the fallback when no value's prefixes match the start of the name.
-            return EnumReflectionHelper.FindEnum<ReportAttachmentType, ReportAttachmentTypeDescriptionAttribute>(attribute => filename.StartsWith(attribute.FilenamePrefixes, true), ReportAttachmentType.Unknown);
+            return EnumReflectionHelper.FindEnum<ReportAttachmentType, ReportAttachmentTypeDescriptionAttribute>(attribute => System.Array.Exists(attribute.FilenamePrefixes, prefix => filename.StartsWith(prefix, true, null)), ReportAttachmentType.Unknown);
         }
 
         /// <summary>

@@ -117,7 +117,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 
         public bool IsCriticalTransaction
         {
-            get { return criticalTransactionsMap.HasCriticalTransaction(DCType, TransactionName); }
+            get { return criticalTransactionsMap.HasCriticalTransaction(DCType, new[] { TransactionName }); }
         }
 
         public string TransactionName { get; protected set; }

@@ -118,7 +118,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.MNSReport
         /// <summary>
         /// Query path to the Id of the owning circulation, through the dc field.
         /// </summary>
-        internal static readonly Field DCIdField = new Field(typeof(Report), $"{nameof(dc)}.{nameof(Id)}");
+        internal static readonly Field DCIdField = new Field(typeof(Report), $"dc.{nameof(Id)}");
         /// <summary>
         /// Resolved once, when the type is initialized. The container must already hold
         /// IKELiteDocumentsCreator; otherwise the type fails with TypeInitializationException.

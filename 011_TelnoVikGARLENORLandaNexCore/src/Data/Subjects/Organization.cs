@@ -37,6 +37,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
 
         #endregion
 
+        internal const string _Account = "Account";
+        internal const string _OrganizationId = "OrganizationId";
+
         #region ISubjectInternal members
 
         public IAccount Account { get; set; }

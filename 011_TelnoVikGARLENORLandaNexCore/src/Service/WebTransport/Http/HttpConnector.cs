@@ -12,6 +12,7 @@ using log4net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.Channel.Compression;
+using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http.AbonentsService;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.Formatters;
@@ -91,7 +92,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
             return connectorBase.GetLoggedResponse(httpWebRequest);
         }
 
-        public IWebProxyProvider WebProxyProvider
+        public KE.API.Tools.Http.IWebProxyProvider WebProxyProvider
         {
             get => connectorBase.WebProxyProvider;
             set => connectorBase.WebProxyProvider = value;
@@ -151,7 +152,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
                         responseData = StreamConverter.ToArray(responseStream);
                 }
             }
-            var server = new ServerInfo(uri.GetUriWithoutQuery(), webHeaders);
+            var server = new ServerInfo(new Uri(uri.GetLeftPart(UriPartial.Path)), webHeaders);
             var authenticationException = webException.FindInnerException<AuthenticationException>();
             // Authentication failures skip the handlers and carry no response text.
             if (authenticationException != null)

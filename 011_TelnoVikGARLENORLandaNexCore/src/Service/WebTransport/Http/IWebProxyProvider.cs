@@ -3,7 +3,7 @@ using System.Net;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
 {
-    public interface IWebProxyProvider
+    public interface IWebProxyProvider : KE.API.Tools.Http.IWebProxyProvider
     {
         bool SuppressUI { set; }
         IWebProxy GetWebProxy(Uri uri);
