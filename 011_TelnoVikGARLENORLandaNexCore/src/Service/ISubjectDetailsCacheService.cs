@@ -8,7 +8,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.PFR;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.Sfr;
 using LandaNex.Common.Tools.Attributes;
-using Subject = TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.Subject;
+using Subject = TelnoVik.GARLENOR.Channel.Subject;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service
 {

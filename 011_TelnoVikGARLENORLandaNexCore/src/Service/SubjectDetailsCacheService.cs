@@ -8,7 +8,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr.Certificates;
 using TelnoVik.GARLENOR.LandaNex.Tools.Caching;
 using LandaNex.Common.Tools.Attributes;
-using Subject = TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects.Subject;
+using Subject = TelnoVik.GARLENOR.Channel.Subject;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service
 {

@@ -39,6 +39,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
 
         internal const string _Account = "Account";
         internal const string _OrganizationId = "OrganizationId";
+        internal const string _Id = "Id";
 
         #region ISubjectInternal members
 

@@ -91,7 +91,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns
 
 		public virtual IProviderProtocol ProviderProtocol
 		{
-			get { return this.FindDocument<ProviderProtocol>(); }
+			get { return this.FindDocument<DocumentCirculations.ProviderProtocol>(); }
 		}
 
 		public List<IProtocol> GetProtocols()

@@ -11,10 +11,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534
         /// </summary>
         [NotNull]
         [XmlElement("ReportProviderProtocol")]
-        ProviderProtocol ReportProviderProtocol { get; set; }
+        Fns.ProviderProtocol ReportProviderProtocol { get; set; }
 
         [CanBeNull]
         [XmlElement("WarrantProviderProtocol", IsNullable = true)]
-        ProviderProtocol WarrantProviderProtocol { get; set; }
+        Fns.ProviderProtocol WarrantProviderProtocol { get; set; }
     }
 }

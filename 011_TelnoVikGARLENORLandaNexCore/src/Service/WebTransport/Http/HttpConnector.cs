@@ -12,7 +12,6 @@ using log4net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.Channel.Compression;
-using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http.AbonentsService;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.Formatters;
@@ -199,7 +198,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
 
         private string GetResponseXmlString(byte[] responseData)
         {
-            using (var responseContent = new BinaryData(responseData))
+            using (var responseContent = new TelnoVik.GARLENOR.Core.BinaryData(responseData))
             {
                 try
                 {
