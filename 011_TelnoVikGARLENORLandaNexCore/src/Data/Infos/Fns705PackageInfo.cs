@@ -6,6 +6,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Mns705;
+using DCType = TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.DCType;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Infos
 {
