@@ -26,6 +26,17 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
             this.log = log;
         }
 
+        /// <summary>
+        /// Every document read is first checked against the schema xsdFileName that the factory
+        /// finds; one that does not match throws XmlSchemaException naming documentDescription.
+        /// </summary>
+        public DocumentSerializer(string documentDescription, XmlSchemaValidator.IXmlSchemaValidatorFactory validatorFactory, string xsdFileName, ILog log)
+            : this(log)
+        {
+            this.documentDescription = documentDescription;
+            validator = new Lazy<XmlSchemaValidator.XmlSchemaValidator>(() => validatorFactory.Create(xsdFileName));
+        }
+
         public Encoding Encoding { get; set; } = new UTF8Encoding(false);
 
         public byte[] Serialize(TDocument document)
@@ -49,6 +60,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
 
         public TDocument DeSerialize(IDataWithSize data, XmlElementEventHandler unknownElementEventHandler = null)
         {
+            if(validator != null)
+                using(var validated = data.GetStream())
+                    validator.Value.Validate(validated, documentDescription);
             string text;
             using(var stream = data.GetStream())
             using(var reader = new StreamReader(stream, Encoding, true))
@@ -102,6 +116,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
         }
 
         private readonly ILog log;
+        private readonly string documentDescription;
+        private readonly Lazy<XmlSchemaValidator.XmlSchemaValidator> validator;
         private readonly XmlSerializer serializer = new XmlSerializer(typeof(TDocument));
     }
 }
