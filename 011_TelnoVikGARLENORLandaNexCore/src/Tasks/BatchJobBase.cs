@@ -89,6 +89,14 @@ public abstract class BatchJobBase : Job, IBatchJob
         }
 
         /// <summary>
+        /// A batch runs no tasks of its own, so none of them is its main task.
+        /// </summary>
+        public override bool IsMainTask(ITask task)
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Throws when the sub-jobs span several types, and also when the collection is empty,
         /// since zero distinct types is not one.
         /// </summary>

@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
 		private readonly int subJobsCount;
 
 		public BatchFnsCheckReportAsyncJob(IFnsReportDC[] dcs) :
-			base(dcs.Select(dc => (IFnsJob)new CheckReportAsyncJob(dc)), dcs.First().GetAccount())
+			base(dcs.Select(dc => (FnsReportDCJob)new CheckReportAsyncJob(dc)), dcs.First().GetAccount())
 		{
 			// Stored separately because the count is persisted and shown in Text().
 			subJobsCount = dcs.Length;

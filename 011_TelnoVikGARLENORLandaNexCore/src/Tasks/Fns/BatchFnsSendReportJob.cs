@@ -20,7 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
 		/// An empty array throws in First(); all docflows are assumed to share the first one's
 		/// account.
 		/// </summary>
-		public BatchFnsSendReportJob(IFnsReportDC[] dcs) : base(dcs.Select(dc => (IFnsJob) new SendReportJob(dc)), dcs.First().GetAccount())
+		public BatchFnsSendReportJob(IFnsReportDC[] dcs) : base(dcs.Select(dc => (FnsReportDCJob) new SendReportJob(dc)), dcs.First().GetAccount())
 		{
 			subJobsCount = dcs.Length;
 		}
