@@ -102,7 +102,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
                 var props = GetInputProperties(document.DC, addMriCodeInfo);
                 // The order of these checks decides the parser for a document that implements
                 // several of these interfaces.
-                if(document is MNSReport.IReport || document is Fns534Base.IWarrantDocument || document is Fns534.IReportAttachmentDocument || document is Fns534Submission.Documents.IFns534SubmissionDocument || document is Fns534Submission.Documents.IFns534SubmissionAttachmentDocument)
+                if(document is Data.MNSReport.IReport || document is Fns534Base.IWarrantDocument || document is Fns534.IReportAttachmentDocument || document is Fns534Submission.Documents.IFns534SubmissionDocument || document is Fns534Submission.Documents.IFns534SubmissionAttachmentDocument)
                     return landaNexDocumentsCreator.GetLandaNexFnsDocument(stream, props);
                 if(document is ION.IFnsIonRequestDocument)
                     return ionDocumentFactory.Create(stream, props);
