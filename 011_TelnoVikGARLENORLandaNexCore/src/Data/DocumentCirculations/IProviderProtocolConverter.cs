@@ -10,6 +10,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
     /// </summary>
     public interface IProviderProtocolConverter
     {
-        string SerializeToErrorLog(IEnumerable<CheckDocument> checkDocuments, ExternParamsConverter<string, string> documentTypeConverter);
+        string SerializeToErrorLog(IEnumerable<KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument> checkDocuments, ExternParamsConverter<string, string> documentTypeConverter);
     }
 }

@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
     /// </summary>
     public class ProviderProtocolConverter : IProviderProtocolConverter
     {
-        public string SerializeToErrorLog(IEnumerable<CheckDocument> checkDocuments, ExternParamsConverter<string, string> documentTypeConverter)
+        public string SerializeToErrorLog(IEnumerable<KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument> checkDocuments, ExternParamsConverter<string, string> documentTypeConverter)
         {
             var document = new XmlDocument();
 
@@ -109,7 +109,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
             }
         }
 
-        private List<XmlElement> GetCheckDocumentErrorElements(CheckDocument checkDocument, XmlDocument xmlDocument, ExternParamsConverter<string, string> documentTypeConverter)
+        private List<XmlElement> GetCheckDocumentErrorElements(KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument checkDocument, XmlDocument xmlDocument, ExternParamsConverter<string, string> documentTypeConverter)
         {
             var errorElements = new List<XmlElement>();
             var documentType = GetDocumentType(checkDocument, documentTypeConverter);
@@ -129,7 +129,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
             return errorElements;
         }
 
-        private string GetDocumentType(CheckDocument checkDocument, ExternParamsConverter<string, string> documentTypeConverter)
+        private string GetDocumentType(KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument checkDocument, ExternParamsConverter<string, string> documentTypeConverter)
         {
             // May return null when the converter has no mapping, which callers replace with an
             // empty string.
