@@ -37,6 +37,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects
 
         #endregion
 
+        internal const string _Account = "Account";
+        internal const string _OrganizationId = "OrganizationId";
+        internal const string _Id = "Id";
+
         #region ISubjectInternal members
 
         public IAccount Account { get; set; }

@@ -1,3 +1,4 @@
+using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using System.Linq;
 

@@ -91,7 +91,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
             return connectorBase.GetLoggedResponse(httpWebRequest);
         }
 
-        public IWebProxyProvider WebProxyProvider
+        public KE.API.Tools.Http.IWebProxyProvider WebProxyProvider
         {
             get => connectorBase.WebProxyProvider;
             set => connectorBase.WebProxyProvider = value;
@@ -151,7 +151,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
                         responseData = StreamConverter.ToArray(responseStream);
                 }
             }
-            var server = new ServerInfo(uri.GetUriWithoutQuery(), webHeaders);
+            var server = new ServerInfo(new Uri(uri.GetLeftPart(UriPartial.Path)), webHeaders);
             var authenticationException = webException.FindInnerException<AuthenticationException>();
             // Authentication failures skip the handlers and carry no response text.
             if (authenticationException != null)
@@ -198,7 +198,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
 
         private string GetResponseXmlString(byte[] responseData)
         {
-            using (var responseContent = new BinaryData(responseData))
+            using (var responseContent = new TelnoVik.GARLENOR.Core.BinaryData(responseData))
             {
                 try
                 {
