@@ -35,6 +35,14 @@ namespace KE.API.ExternApiService
             return Invoker.Post<ExternTransaction>(ExternApiJsonInvoker.BuildUri(KindHref, $"{docflowId}/transactions", ExternApiJsonInvoker.AuoArgs(auo)), transaction);
         }
 
+        /// <summary>
+        /// Sends a new docflow of this kind on behalf of the portal user.
+        /// </summary>
+        internal T PostDocflow<T>(Guid portalUserId, ExternSendDocflowRequest request)
+        {
+            return Invoker.Post<T>(ExternApiJsonInvoker.BuildUri(KindHref, null, ExternApiJsonInvoker.Arg("portalUser", portalUserId)), request);
+        }
+
         internal ExternApiJsonInvoker Invoker { get; }
 
         internal string KindHref { get; }

@@ -19,7 +19,7 @@ namespace KE.API.ExternApiService
                                                IEnumerable<string> allowedThumbprints)
         {
             var request = ExternApiRequests.CreateSendDocflowRequest(auo, package, description, senderThumbprint, null, allowedThumbprints);
-            return Invoker.Post<ExternIon534Docflow>(ExternApiJsonInvoker.BuildUri(KindHref, null, ExternApiJsonInvoker.Arg("portalUser", portalUserId)), request);
+            return PostDocflow<ExternIon534Docflow>(portalUserId, request);
         }
     }
 }

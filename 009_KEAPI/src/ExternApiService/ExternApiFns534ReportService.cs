@@ -19,7 +19,7 @@ namespace KE.API.ExternApiService
                                                      IEnumerable<string> adminThumbprints, IEnumerable<string> groupThumbprints)
         {
             var request = ExternApiRequests.CreateSendDocflowRequest(auo, package, description, senderThumbprint, adminThumbprints, groupThumbprints);
-            return Invoker.Post<ExternFns534ReportDocflow>(ExternApiJsonInvoker.BuildUri(KindHref, null, ExternApiJsonInvoker.Arg("portalUser", portalUserId)), request);
+            return PostDocflow<ExternFns534ReportDocflow>(portalUserId, request);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace KE.API.ExternApiService
         public ExternStatReportDocflow SendDocflow(Guid portalUserId, AUO auo, ExternPackage package, ExternStatReportDescription description, string senderThumbprint)
         {
             var request = ExternApiRequests.CreateSendDocflowRequest(auo, package, description, senderThumbprint, null, null);
-            return Invoker.Post<ExternStatReportDocflow>(ExternApiJsonInvoker.BuildUri(KindHref, null, ExternApiJsonInvoker.Arg("portalUser", portalUserId)), request);
+            return PostDocflow<ExternStatReportDocflow>(portalUserId, request);
         }
     }
 }
