@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using KE.API.ExternDocflowServiceV2.TransportObjects;
 using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 using KE.API.Tools.Http.Json;
+using KE.API.Tools.Http.Xml;
 using LandaNex.Common.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Models;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;

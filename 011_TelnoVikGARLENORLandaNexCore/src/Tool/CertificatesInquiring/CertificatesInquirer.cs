@@ -59,6 +59,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.CertificatesInquiring
             return GetInspectionCryptographyCertificates(account, subjectId).Select(x => new Data.Certificate(x)).Cast<ICertificate>().ToArray();
         }
 
+        public ICertificate[] GetAdminCertificates(IAccount account)
+        {
+            return GetAdminCryptographyCertificates(account).Select(x => new Data.Certificate(x)).Cast<ICertificate>().ToArray();
+        }
+
         private readonly ICertificatesCache certificatesCache;
         private readonly IKELiteApiClientFactory landaNexApiClientFactory;
     }

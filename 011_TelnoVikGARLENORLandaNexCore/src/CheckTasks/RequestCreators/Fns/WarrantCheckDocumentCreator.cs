@@ -46,7 +46,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns
             if (warrantInfo.Content is null)
                 return null;
 
-            var mediaType = mediaTypeConverter.GetMediaTypeName(ContentType.Xml);
+            var mediaType = mediaTypeConverter.GetMediaTypeName(ContentType.Xml, null);
             
             // Content is stored as XML under a fresh drive id and kept for the configured number
             // of days. The check has to read it before that lifetime ends.

@@ -41,6 +41,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
             return encryptionCertificatesGetter.GetFor(dc);
         }
 
+        public ICertificate GetDecryptionCertificate(IAccount account, IDC dc)
+        {
+            return new TelnoVik.GARLENOR.LandaNex.Core.Data.Certificate(GetDecryptionCryptographyCertificate(account, dc));
+        }
+
         private readonly IEncryptionCertificatesGetter encryptionCertificatesGetter;
     }
 }

@@ -19,5 +19,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
 
             return account.Certificate;
         }
+
+        public ICertificate[] GetEncryptionCertificates(IDC dc)
+        {
+            throw new NotSupportedException();
+        }
+
+        public ICertificate GetDecryptionCertificate(IAccount account, IDC dc)
+        {
+            return new TelnoVik.GARLENOR.LandaNex.Core.Data.Certificate(GetDecryptionCryptographyCertificate(account, dc));
+        }
     }
 }

@@ -15,12 +15,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
     public interface IEncryptionCertificatesProvider
     {
         /// <summary>
-        /// The obsolete members return the older certificate type.
+        /// The obsolete member returns the older certificate type.
         /// </summary>
-        [NotNull]
-        [Obsolete("Use GetEncryptionCertificates")]
-        Cryptography.Certificate[] GetEncryptionCryptographyCertificates([NotNull] IDC dc);
-
         [NotNull]
         [Obsolete("Use GetDecryptionCertificate")]
         Cryptography.Certificate GetDecryptionCryptographyCertificate([NotNull] IAccount account, [NotNull] IDC dc);

@@ -21,6 +21,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
             return GetPfrOrganizationChiefCertificate(dc);
         }
 
+        public ICertificate[] GetEncryptionCertificates(IDC dc)
+        {
+            throw new NotSupportedException();
+        }
+
+        public ICertificate GetDecryptionCertificate(IAccount account, IDC dc)
+        {
+            return new TelnoVik.GARLENOR.LandaNex.Core.Data.Certificate(GetDecryptionCryptographyCertificate(account, dc));
+        }
+
         private Certificate GetPfrOrganizationChiefCertificate(IDC dc)
         {
             // The exchange must be a Pfr report. Any other type throws ArgumentException instead

@@ -20,6 +20,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Ce
             this.signCertificateCachedProvider = signCertificateCachedProvider ?? throw new ArgumentNullException("signCertificateCachedProvider");
         }
 
+        public Certificate GetCryptographyCertificate(IDC dc)
+        {
+            return GetCertificate(dc).GetX509Certificate();
+        }
+
         public ICertificate GetCertificate(IDC dc)
         {
             // No null check here, so a null dc fails inside GetAccount rather than with
@@ -71,6 +76,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Ce
             this.signCertificateCachedProvider = signCertificateCachedProvider ?? throw new ArgumentNullException("signCertificateCachedProvider");
         }
 
+        public Certificate GetCryptographyCertificate(IDC dc)
+        {
+            return GetCertificate(dc).GetX509Certificate();
+        }
+
         public ICertificate GetCertificate(IDC dc)
         {
             var account = dc.GetAccount();
@@ -116,6 +126,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Ce
             this.signCertificateCachedProvider = signCertificateCachedProvider ?? throw new ArgumentNullException("signCertificateCachedProvider");
         }
 
+        public Certificate GetCryptographyCertificate(IDC dc)
+        {
+            return GetCertificate(dc).GetX509Certificate();
+        }
+
         public ICertificate GetCertificate(IDC dc)
         {
             var account = dc.GetAccount();
@@ -138,6 +153,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Signing.Ce
             var pfrReportDC = dc as IPFRReportDC;
             if (!(dc is IPFRReportDC)) throw new ArgumentException(string.Format("ДО '{0}' с идентификатором '{1}' не является ПФР", dc.DCType, dc.Id));
             return pfrReportDC.PfrOrganization.ChiefX509Certificate;
+        }
+
+        public ICertificate GetCertificate(IDC dc)
+        {
+            return new Data.Certificate(GetCryptographyCertificate(dc));
         }
     }
 }
