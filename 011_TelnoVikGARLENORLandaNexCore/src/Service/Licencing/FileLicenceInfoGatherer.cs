@@ -7,7 +7,7 @@ using JetBrains.Annotations;
 
 using log4net;
 
-using TelnoVik.GARLENOR.Core;
+using File = TelnoVik.GARLENOR.Core.File;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Licencing
