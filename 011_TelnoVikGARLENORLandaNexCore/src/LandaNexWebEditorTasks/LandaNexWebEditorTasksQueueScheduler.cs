@@ -140,7 +140,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.LandaNexWebEditorTasks
             }
 
             if (!token.IsCancellationRequested)
-                await TaskEx.Delay(delay, token).ConfigureAwait(false);
+                await Task.Delay(delay, token).ConfigureAwait(false);
         }
 
         private static readonly TimeSpan nextTasksBatchGettingTimeout = TimeSpan.FromSeconds(15);

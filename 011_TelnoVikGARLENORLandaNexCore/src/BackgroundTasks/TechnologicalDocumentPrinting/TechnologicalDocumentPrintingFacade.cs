@@ -4,8 +4,6 @@ using LandaNex.Common.Tools.Tools.Repeaters.TimeIntervals;
 using Kontur.LandaNex.Api.Client.V1.PrintTasks.POCOs;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Common;
-using TelnoVik.GARLENOR.LandaNex.Tools.Repeaters;
-using TelnoVik.GARLENOR.LandaNex.Tools.Repeaters.TimeIntervals;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.TechnologicalDocumentPrinting
 {

@@ -91,7 +91,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics
 
         public IEventInfoVariables WithEventPath(
             MetricsConstant.Event.Category category,
-            MetricsConstant.Event.Action action,
+            MetricsConstant.Event.Action action = MetricsConstant.Event.Action.None,
             MetricsConstant.Event.Label? label = null,
             MetricsConstant.Event.View? view = null)
         {

@@ -14,10 +14,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.Common
         /// </summary>
         void ExecuteInTransaction<T>(
             [NotNull] Action<T> action,
-            bool concurrentTransaction);
+            bool concurrentTransaction = false);
 
         void ExecuteInTransaction<R, S, T>(
             [NotNull] Action<R, S, T> action,
-            bool concurrentTransaction);
+            bool concurrentTransaction = false);
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using LandaNex.Common.Tools.Extensions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.BadDCs.Tools
 {
@@ -15,7 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.BadDCs.Tools
             var result = new List<int>();
             foreach (var gfvString in string.IsNullOrWhiteSpace(badDC.Gfvs)
                                           ? new string[0]
-                                          : badDC.Gfvs.SplitRemovingEmptyEntries(","))
+                                          : badDC.Gfvs.SplitRemoveEmptyEntries(","))
             {
                 int gfv;
                 if (int.TryParse(gfvString, out gfv))
