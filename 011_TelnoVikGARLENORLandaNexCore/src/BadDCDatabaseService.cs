@@ -115,5 +115,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
             {
                 typeof(DocflowNotFoundException)
             };
+
+        private readonly IBadDCInfoManager badDCManager;
+        private readonly IBadTransactionInfoManager badTransactionInfoManager;
+        private readonly IPackageInfoTypeMarkConverter packageInfoTypeMarkConverter;
+        private readonly IDateTimeFixer dateTimeFixer;
     }
 }

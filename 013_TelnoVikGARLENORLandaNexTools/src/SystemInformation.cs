@@ -105,6 +105,11 @@ public class SystemInformation
 
 		public string ToString([NotNull] ToStringConversionMode mode, [CanBeNull] string delimiter)
 		{
+			// OnlyValues gives the byte counts alone, in field order, with no labels and no other section.
+			if((mode & ToStringConversionMode.OnlyValues) == ToStringConversionMode.OnlyValues)
+				return string.Join(delimiter, MaxWorkingSet, MinWorkingSet, NonpagedSystemMemorySize64, PagedMemorySize64, PagedSystemMemorySize64,
+					PeakPagedMemorySize64, PeakVirtualMemorySize64, PeakWorkingSet64, PrivateMemorySize64, VirtualMemorySize64, WorkingSet64);
+
 			var sb = new StringBuilder();
 
 			// WorkingSet is 0, so it cannot be tested as a flag; its section is shown only when
@@ -140,7 +145,8 @@ public class SystemInformation
 			VirtualMemory = 0x01,
 			SystemMemory = 0x02,
 			PagedMemory = 0x03,
-			PrivateSet = 0x04
+			PrivateSet = 0x04,
+			OnlyValues = 0x08
 		}
 
 		public readonly long MaxWorkingSet;

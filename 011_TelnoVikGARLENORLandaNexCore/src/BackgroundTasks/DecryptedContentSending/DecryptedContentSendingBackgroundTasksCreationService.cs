@@ -1,7 +1,6 @@
 using System;
 using KE.API.TransportObjects.TransportPackage;
 using log4net;
-using LandaNex.Tools.Logging;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSending.Metrics;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;

@@ -216,10 +216,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSendin
         {
             return externPackage
                    .Documents
-                   .Where(x => x.EncryptionType != PackageDocumentEncryptionType.None);
+                   .Where(x => x.EncryptionType != KE.API.TransportObjects.ExternEncryptionEnum.None);
         }
 
         private static readonly Type taskHandlerType = typeof(DecryptedContentSendingBackgroundTaskHandler);
+        private readonly IDecryptedContentSendingOpportunityChecker decryptedContentSendingOpportunityChecker;
+        private readonly IDecryptedContentSendingBackgroundTaskParametersConverter decryptedContentSendingBackgroundTaskParametersConverter;
+        private readonly IDocumentsProvider documentsProvider;
+        private readonly IBackgroundTaskManager backgroundTaskManager;
         private static readonly ILog log = LogManager.GetLogger("");
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using log4net;
-using LandaNex.Tools.Logging;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 

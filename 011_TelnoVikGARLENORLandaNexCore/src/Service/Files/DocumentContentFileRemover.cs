@@ -2,10 +2,11 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.Document;
+using TelnoVik.GARLENOR.LandaNex.Tools.EventsNotifier;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Files
 {
-    public class DocumentContentFileRemover : IDocumentContentFileRemover
+    public class DocumentContentFileRemover : IDocumentContentFileRemover, IEventSubscriber<DocumentRemovedEvent>
     {
         public DocumentContentFileRemover([NotNull] INotificationBus notificationBus,
                                           [NotNull] ISessionContainerFactory sessionContainerFactory)

@@ -7,7 +7,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool.Formatters
     /// <summary>
     /// Re-indents XML with one tab per level, dropping insignificant whitespace.
     /// </summary>
-    public class XmlFormatter : IXmlFormatter
+    public class XmlFormatter : IXmlFormatter, ITextFormatter
     {
         #region IXmlFormatter Members
         public string Format(Stream content)
