@@ -59,7 +59,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 			case ContentType.Plain866:
 				// All three text encodings display as plain text after decoding, with line endings
 				// denormalized for display.
-				return CreateDocumentViewInfo(ContentType.PlainUTF8, () => text ?? GetDecodedPlainText(documentContentType, document.GetContent()).DeNormalizeLineEndings(), getContentForSavingFromInitial);
+				return CreateDocumentViewInfo(ContentType.PlainUTF8, () => text ?? TextNormalizer.DeNormalizeLineEndings(GetDecodedPlainText(documentContentType, document.GetContent())), getContentForSavingFromInitial);
 			}
 			// Unlisted content types show the given text, or an empty string, but still save the
 			// raw content.

@@ -55,9 +55,9 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Fns
                 else
                 {
                     var confirmation = report.DC.FindDocument<Confirmation>();
-                    // Only KE-format confirmations are parsed, since other content types would not
+                    // Only text (cp866) confirmations are parsed, since other content types would not
                     // match the parser.
-                    if (confirmation != null && confirmation.ContentType == LandaNex.Core.Data.DocumentCirculations.ContentType.KEConfirmation)
+                    if (confirmation != null && confirmation.ContentType == LandaNex.Core.Data.DocumentCirculations.ContentType.Plain866)
                         probablySavingFileMask = new LandaNex.Core.Data.DocumentCirculations.MNSReport.ConfirmationContentParser(confirmation.GetContent()).ReportName;
                 }
             }
