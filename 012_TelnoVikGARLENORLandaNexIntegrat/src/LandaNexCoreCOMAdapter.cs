@@ -196,7 +196,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
         {
             // Unlike CheckReport and SendReport, the created jobs are queued right away.
             var coll = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).RequestLog(GetAccounts(accounts));
-            ((IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
+            ((Core.Tasks.IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
         }
 
         public void RequestLogForPeriod(System.DateTime from, System.DateTime to)
@@ -207,7 +207,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
         public void RequestLogForPeriodForAccounts(System.DateTime from, System.DateTime to, System.Collections.IEnumerable accounts)
         {
             var coll = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).RequestLogForPeriod(GetAccounts(accounts), @from, to);
-            ((IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
+            ((Core.Tasks.IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
         }
 
         public System.Collections.IEnumerable GetAllBadDCInfos()

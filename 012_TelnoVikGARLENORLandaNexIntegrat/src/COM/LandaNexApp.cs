@@ -58,7 +58,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM
 
         public ICollectionWrapper GetAvailableServices()
         {
-            return new CollectionWrapper(sourceApp.GetAvailableServices());
+            return new CollectionWrapper(new System.Collections.Generic.List<string>(sourceApp.GetAvailableServices()));
         }
 
         [CanBeNull]

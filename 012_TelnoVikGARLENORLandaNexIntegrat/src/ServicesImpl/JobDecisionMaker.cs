@@ -2,6 +2,7 @@ using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using IJobDecisionMaker = TelnoVik.GARLENOR.LandaNex.Integration.Services.IJobDecisionMaker;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
 using log4net;
 using JetBrains.Annotations;

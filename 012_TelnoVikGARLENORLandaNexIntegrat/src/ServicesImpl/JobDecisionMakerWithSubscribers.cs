@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using IJobDecisionMaker = TelnoVik.GARLENOR.LandaNex.Integration.Services.IJobDecisionMaker;
 using System;
 using System.Runtime.InteropServices;
 

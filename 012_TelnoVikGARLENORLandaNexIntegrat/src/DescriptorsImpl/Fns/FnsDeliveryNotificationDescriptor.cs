@@ -31,7 +31,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns
         public static IFnsDeliveryNotificationDescriptor Create([CanBeNull] DeliveryNotificationDocument source)
         {
             // With no parent document, an empty string is passed so the id is never null.
-            return DescriptorsFactory.CreateSafely(source, s => new FnsDeliveryNotificationDescriptor(s, "deliveryNotification", ContentType.Xml, s.ParentDocument == null ? "" : s.ParentDocument.Id.ToNumericString()));
+            return DescriptorsFactory.CreateSafely(source, s => new FnsDeliveryNotificationDescriptor(s, "deliveryNotification", Core.Data.DocumentCirculations.ContentType.Xml, s.ParentDocument == null ? "" : s.ParentDocument.Id.ToNumericString()));
         }
     }
 }

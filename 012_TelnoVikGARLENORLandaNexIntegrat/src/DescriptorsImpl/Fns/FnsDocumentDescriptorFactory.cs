@@ -45,16 +45,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns
             // document.DC, so this branch needs the document attached to an exchange.
             if(document is ProviderProtocol)
                 return CheckDocumentResultDescriptor.CreateProviderProtocolDocumentDescriptor((IProviderProtocol)document, "providerProtocol", document.DC.FindDocument<Report>());
-            // Confirmations are always reported as a File.
+            // Confirmations are always cp866 text.
             if(document is Confirmation)
-                return DocumentDescriptor.Create(document, "confirmation", ContentType.File);
+                return DocumentDescriptor.Create(document, "confirmation", ContentType.Plain866);
             if(document is Protocol)
                 return DocumentDescriptor.Create(document, "protocol", document.ContentType);
             if(document is FnsGprNotification)
                 return DocumentDescriptor.Create(document, "gprNotification", document.ContentType);
             if(document is WarrantDocument)
                 return DocumentDescriptor.Create(document, "warrant", ContentType.Xml);
-            if(document is AcceptanceResult2NdflProtocolDocument)
+            if(document is Core.Data.DocumentCirculations.Fns.AcceptanceResult2NdflProtocolDocument)
                 return DocumentDescriptor.Create(document, "acceptanceResult2NdflProtocol", ContentType.Xml);
             if(document is AcceptanceResult2NdflRegistryDocument)
                 return DocumentDescriptor.Create(document, "acceptanceResult2NdflRegistry", ContentType.Xml);

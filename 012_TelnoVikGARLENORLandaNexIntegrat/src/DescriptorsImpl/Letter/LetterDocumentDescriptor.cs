@@ -55,9 +55,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Letter
         /// </summary>
         private static Encoding GetEncodingForPlainContent(ContentType contentType)
         {
-            if (contentType == ContentType.Plain1251)
+            if (contentType == Core.Data.DocumentCirculations.ContentType.Plain1251)
                 return RussianEncodings.Enc1251;
-            if (contentType == ContentType.Plain866)
+            if (contentType == Core.Data.DocumentCirculations.ContentType.Plain866)
                 return RussianEncodings.Enc866;
             throw new ApplicationException("Неподдерживаемый тип содержимого документа");
         }

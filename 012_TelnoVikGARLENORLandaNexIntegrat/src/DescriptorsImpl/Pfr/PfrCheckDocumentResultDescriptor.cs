@@ -11,7 +11,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Pfr
         private PfrCheckDocumentResultDescriptor([NotNull] ICheckDocument source)
             : base(source,
                    "checkDocument",
-                   Core.Data.DocumentCirculations.ContentType.Document)
+                   source.ContentType)
         {
             // An empty string, not null, stands for a check document with no parent, so consumers
             // always get a string.

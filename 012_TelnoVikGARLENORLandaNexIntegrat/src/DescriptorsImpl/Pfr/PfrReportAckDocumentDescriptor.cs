@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Pfr
         private PfrReportAckDocumentDescriptor([NotNull] IPFRReportAcknowledgementDocument source)
             : base(source,
                    "reportAcknowledgement",
-                   ContentType.Xml)
+                   Core.Data.DocumentCirculations.ContentType.Xml)
         {
             ReceiveDateTime = source.ReceiveDateTime;
         }

@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Pfr
         private PfrReportProtocolDocumentDescriptor([NotNull] IPFRReportProtocolDocument source, string documentType)
             : base(source,
                    documentType,
-                   ContentType.Xml)
+                   Core.Data.DocumentCirculations.ContentType.Xml)
         {
             SendDateTime = source.SendDateTime;
             // IsAffirmative is copied as it stands, letting consumers tell positive from negative

@@ -12,6 +12,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Tool.ReportAttachments;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Fns;
+using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
 
