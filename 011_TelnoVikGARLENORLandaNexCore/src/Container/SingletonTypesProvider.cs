@@ -124,10 +124,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Container
                                     typeof(CertificateValidFilter)
                             },
                             {
-                                    typeof(ICheckAttachmentInfoDocumentSerializer),
-                                    typeof(CheckAttachmentInfoDocumentSerializer)
-                            },
-                            {
                                     typeof(IApiKeyProvider),
                                     typeof(ExternApiKeyProvider)
                             },

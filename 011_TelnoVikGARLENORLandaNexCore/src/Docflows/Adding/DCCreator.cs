@@ -17,6 +17,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Core.Utility;
 using TelnoVik.GARLENOR.LandaNex.Tools;
+using File = TelnoVik.GARLENOR.Core.File;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Adding
 {

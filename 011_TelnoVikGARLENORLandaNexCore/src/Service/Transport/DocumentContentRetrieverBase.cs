@@ -14,7 +14,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport
 	public abstract class DocumentContentRetrieverBase
 	{
 		protected DocumentContentRetrieverBase([NotNull] ICrypt crypt)
-			: this(new DataCrypt(crypt))
+			: this(new DataCrypt(crypt, false))
 		{
 		}
 

@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 
+using KE.API.AbonentsService;
 using KE.API.AbonentsService.ActualAbonentHost;
 using KE.API.ExternApiService;
 using KE.API.ExternDocflowServiceV2;
@@ -27,5 +28,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
         /// </summary>
         [NotNull]
         IActualAbonentHostGetter CreateActualAbonentHostGetter(IServerAccount account);
+
+        /// <summary>
+        /// The legacy SOAP web service of the account's server.
+        /// </summary>
+        [NotNull]
+        IKEWebService CreateWebService([NotNull] IServerAccount account);
+
+        [NotNull]
+        IKEAbonentsHttpService CreateAbonentsHttpService([NotNull] IAccount account);
     }
 }

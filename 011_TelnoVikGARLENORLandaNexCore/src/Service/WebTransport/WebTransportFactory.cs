@@ -8,13 +8,17 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.ExternalServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Soap;
 using TelnoVik.GARLENOR.LandaNex.Tools.Json;
 using KE.API.AbonentsService;
 using KE.API.AbonentsService.ActualAbonentHost;
+using KE.API.AbonentsService.OrganizationStatInfo;
+using KE.API.AbonentsService.Users;
 using KE.API.ApiKeyProviders;
 using KE.API.ExternApiService;
 using KE.API.ExternDocflowServiceV2;
 using KE.API.KEService;
+using KE.API.Tools;
 using KE.API.Tools.Http;
 using KE.API.Tools.Http.Xml;
 
@@ -33,6 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
         private readonly ICheckTaskResponseHeadersExtractor checkTaskResponseHeadersExtractor;
 
         private readonly IExternalServiceUriProviderHolder externalServiceUriProviderHolder;
+        private readonly IAuthenticatorFactory authenticatorFactory;
 
         /// <summary>
         /// One key provider is shared by the V1 and V2 services created here.
@@ -46,7 +51,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
             [NotNull] IKEServiceRootDescriptionRetriever keHttpServiceDescriptionRetriever,
             [NotNull] IJsonSerializerWrapper jsonSerializerWrapper,
             [NotNull] ICheckTaskResponseHeadersExtractor checkTaskResponseHeadersExtractor,
-            [NotNull] IExternalServiceUriProviderHolder externalServiceUriProviderHolder)
+            [NotNull] IExternalServiceUriProviderHolder externalServiceUriProviderHolder,
+            [NotNull] IAuthenticatorFactory authenticatorFactory)
         {
             if(autoUpdatesChecker == null)
                 throw new ArgumentNullException("autoUpdatesChecker");
@@ -67,6 +73,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
             this.jsonSerializerWrapper = jsonSerializerWrapper;
             this.checkTaskResponseHeadersExtractor = checkTaskResponseHeadersExtractor;
             this.externalServiceUriProviderHolder = externalServiceUriProviderHolder;
+            this.authenticatorFactory = authenticatorFactory ?? throw new ArgumentNullException(nameof(authenticatorFactory));
         }
 
         /// <summary>
@@ -114,6 +121,44 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
             if(string.IsNullOrEmpty(url))
                 return new ActualAbonentHostGetterStub();
             return new ActualAbonentHostGetter(httpConnector, jsonSerializerWrapper, url);
+        }
+
+        /// <summary>
+        /// The address comes from the root description's "kewebservice" link, or is the server's
+        /// default one; calls carry the account's abonent and user and are authenticated by Sid.
+        /// </summary>
+        public IKEWebService CreateWebService(IServerAccount account)
+        {
+            string url = keHttpServiceDescriptionRetriever.Get(account).FindLink("kewebservice")?.HRef;
+            var proxy = new KeWebServiceProxyWrapper(authenticatorFactory.Create(AuthenticatorType.Sid, account))
+                {
+                    Url = string.IsNullOrEmpty(url) ? $"https://{account.ServerName}/soap/KEWebService.asmx" : url,
+                    AbonentId = account.AbonentId,
+                    UserId = account.UserId
+                };
+            return new KEWebService(proxy);
+        }
+
+        /// <summary>
+        /// The abonents service is found by the root description's "abonents" link; its own
+        /// description gives the users and administrators' certificates collections.
+        /// </summary>
+        public IKEAbonentsHttpService CreateAbonentsHttpService(IAccount account)
+        {
+            account.CheckIsUpdated();
+            IHttpConnector httpConnector = connectorsFactory.CreateHttpConnector(account, null);
+            var rootDescription = keHttpServiceDescriptionRetriever.Get(account);
+            var description = new ServiceDescriptionRetrieverBase<IXmlServiceDescription>(new XmlServiceDescriptionRetriever(httpConnector))
+                .Get<KEAbonentsHttpServiceDescription>(new Uri(rootDescription.GetLinkHref("abonents")));
+            string adminCertsUrl = description.FindLink(KEAbonentsHttpServiceDescription.LinkRelations.AdminCertificates)?.HRef;
+            var urnDecoder = new LandaNexUrnDecoder();
+            return new KEAbonentsHttpService(httpConnector,
+                                             new UserInfoAdapter(urnDecoder),
+                                             new OrganizationInfoAdapter(urnDecoder),
+                                             new OrganizationStatInfoAdapter(urnDecoder),
+                                             new HttpConnectorInvoker(httpConnector, new Uri(description.GetLinkHref(KEAbonentsHttpServiceDescription.LinkRelations.Users))),
+                                             string.IsNullOrEmpty(adminCertsUrl) ? null : new HttpConnectorInvoker(httpConnector, new Uri(adminCertsUrl)),
+                                             jsonSerializerWrapper);
         }
     }
 }

@@ -39,9 +39,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi.Opportunities
                 // Keeps the stored permission in step with the server switch, so the local value
                 // is current for the next time the server cannot be reached.
                 if(opportunityEnabled)
-                    dbQueryExecutor.ExecuteInTransaction<IUserPermissionsManager>(x => x.Set(account, "StatSeparateSubdivisionOrgSelector"));
+                    dbQueryExecutor.ExecuteInTransaction<IUserPermissionsManager>(x => x.Set(account, "StatSeparateSubdivisionOrgSelector"), false);
                 else
-                    dbQueryExecutor.ExecuteInTransaction<IUserPermissionsManager>(x => x.Remove(account, "StatSeparateSubdivisionOrgSelector"));
+                    dbQueryExecutor.ExecuteInTransaction<IUserPermissionsManager>(x => x.Remove(account, "StatSeparateSubdivisionOrgSelector"), false);
 
                 return opportunityEnabled;
             }

@@ -14,31 +14,19 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive
         /// <summary>
         /// Every dependency is checked here, so later calls can use the fields without null checks.
         /// </summary>
-        public DataToDriveUploaderFactory(
-            [NotNull] IDriveInfoServiceFactory driveInfoServiceFactory,
-            [NotNull] IDriveClientProvider driveClientProvider,
-            [NotNull] IDriveServiceLinkExtractor driveServiceLinkExtractor)
+        public DataToDriveUploaderFactory([NotNull] IDataToDriveUploader dataToDriveUploader)
         {
-            this.driveInfoServiceFactory = driveInfoServiceFactory ?? throw new ArgumentNullException(nameof(driveInfoServiceFactory));
-            this.driveClientProvider = driveClientProvider ?? throw new ArgumentNullException(nameof(driveClientProvider));
-            this.driveServiceLinkExtractor = driveServiceLinkExtractor ?? throw new ArgumentNullException(nameof(driveServiceLinkExtractor));
+            this.dataToDriveUploader = dataToDriveUploader ?? throw new ArgumentNullException(nameof(dataToDriveUploader));
         }
 
         public IDataToDriveUploader CreateFor(IAccount account)
         {
             if(account == null)
                 throw new ArgumentNullException(nameof(account));
-            // The info service and client are both bound to the same account, so uploads and
-            // service lookups run under one identity.
-            var driveInfoService = driveInfoServiceFactory.CreateFor(account);
-            var driveClient = driveClientProvider.CreateFor(account);
-            // A new uploader is returned on each call; nothing is cached between accounts or
-            // calls.
-            return new DataToDriveUploader(driveInfoService, driveClient, driveServiceLinkExtractor);
+            // The uploader takes the account with every upload, so one serves all accounts.
+            return dataToDriveUploader;
         }
 
-        private readonly IDriveInfoServiceFactory driveInfoServiceFactory;
-        private readonly IDriveClientProvider driveClientProvider;
-        private readonly IDriveServiceLinkExtractor driveServiceLinkExtractor;
+        private readonly IDataToDriveUploader dataToDriveUploader;
     }
 }

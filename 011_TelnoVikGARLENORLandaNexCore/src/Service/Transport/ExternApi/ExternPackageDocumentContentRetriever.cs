@@ -1,5 +1,4 @@
 using KE.API.TransportObjects.TransportPackage;
-using TelnoVik.Cryptography;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.Channel.Format4;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
@@ -29,7 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
             {
                 var encryptionType = encryptionTypesConverter.GetFormat4(packageDocument.EncryptionType);
                 var compressionType = compressionTypesConverter.GetFormat4(packageDocument.CompressionType);
-                return GetContent(packageDocument.RawContent, encryptionType, compressionType, certificate);
+                return GetContent(packageDocument.Content, encryptionType, compressionType, certificate);
             }
             catch (DataTransportService.DataDecryptionException e)
             {

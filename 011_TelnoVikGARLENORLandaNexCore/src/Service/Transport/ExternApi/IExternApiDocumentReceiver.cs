@@ -20,7 +20,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         /// so callers must check the result.
         /// </summary>
         [CanBeNull]
-        TDocument ReceiveDocument<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, string documentType, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures)
+        TDocument ReceiveDocument<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, string documentType, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures = true)
             where TDocument : Document;
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         /// null rather than failing.
         /// </summary>
         [CanBeNull]
-        TDocument ReceiveDocumentIfExists<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, string documentType, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures)
+        TDocument ReceiveDocumentIfExists<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, string documentType, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures = true)
             where TDocument : Document;
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi
         /// type takes place.
         /// </summary>
         [CanBeNull]
-        TDocument ReceiveDocument<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, [NotNull] ExternPackageDocument packageDocument, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures)
+        TDocument ReceiveDocument<TDocument>([NotNull] TDC dc, [NotNull] ExternPackage package, [NotNull] ExternPackageDocument packageDocument, [NotNull] CreateDocument<TDocument> createDocument, Certificate certificate, bool importSignatures = true)
             where TDocument : Document;
 
         /// <summary>

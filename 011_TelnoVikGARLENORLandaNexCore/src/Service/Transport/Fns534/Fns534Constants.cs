@@ -1,7 +1,7 @@
 using System.Linq;
 using JetBrains.Annotations;
 
-using TelnoVik.GARLENOR.LandaNex.Tools.Extensions.TypeExtensions;
+using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
 {

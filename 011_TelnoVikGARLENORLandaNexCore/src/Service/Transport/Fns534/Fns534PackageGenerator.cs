@@ -1,4 +1,3 @@
-using TelnoVik.GARLENOR.Channel.CertificatesProvider;
 using TelnoVik.GARLENOR.Channel.Format4;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
@@ -44,8 +43,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
 
 		protected override CompressionType CompressionType
 		{
-			// Package contents are compressed as tar.gz.
-			get { return CompressionType.TarGz; }
+			// Package contents are compressed as gzip.
+			get { return CompressionType.Gzip; }
 		}
 
 		private void AddReport(IFns534ReportDC reportDC, Package package, Certificate certForSign, ICertificatesProvider certificatesProvider)
@@ -64,7 +63,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
 				var contentType = ContentTypeConverter.ToDocumentContentType(reportAttachmentDocument.ContentType);
 				// The attachment keeps its own file name in the package rather than a generated
 				// one.
-				var packageDocument = CreatePackageDocumentEncrypted(reportAttachmentDocument, "reportAttachment", contentType, certificatesProvider, fileNameOverride: reportAttachmentDocument.FileName);
+				var packageDocument = CreatePackageDocumentEncrypted(reportAttachmentDocument, "reportAttachment", contentType, certificatesProvider);
 				package.AddDocument(packageDocument);
 				package.AddSignature(CreateDocumentSignature(reportAttachmentDocument, Format4Constants.SignatureTypes.Organization, certForSign));
 			}
@@ -87,7 +86,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534
 		/// </summary>
 		private void AddDocumentEncryptedWithSignature([NotNull] Package package, [NotNull] IDocument document, string documentType, DocumentContentType contentType, Certificate certForSign, ICertificatesProvider certificatesProvider)
 		{
-			var packageDocument = CreatePackageDocumentEncrypted(document, documentType, contentType, certificatesProvider, fileNameOverride: document.FileName);
+			var packageDocument = CreatePackageDocumentEncrypted(document, documentType, contentType, certificatesProvider);
 			package.AddDocument(packageDocument);
 			package.AddSignature(CreateDocumentSignature(document, Format4Constants.SignatureTypes.Organization, certForSign));
 		}

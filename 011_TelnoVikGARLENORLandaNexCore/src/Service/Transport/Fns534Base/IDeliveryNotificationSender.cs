@@ -14,7 +14,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534Base
     /// Sends delivery notifications for a received transaction to either the tax service flow or
     /// the ION flow.
     /// </summary>
-    public interface IDeliveryNotificationSender<in TDC>
+    public interface IDeliveryNotificationSender<TDC>
         where TDC : IFns534DC
     {
         /// <summary>

@@ -3,7 +3,6 @@ using System.IO;
 
 using JetBrains.Annotations;
 
-using TelnoVik.KommERC.Addressing;
 using TelnoVik.GARLENOR.Channel.Format4;
 using TelnoVik.GARLENOR.Cryptography;
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
@@ -59,7 +58,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
                 // the package still records that type.
                 switch (compressionType)
                 {
-                case CompressionType.GZip:
+                case CompressionType.Gzip:
                     compressedData = new GZipCompressedData(sourceData);
                     break;
                 case CompressionType.Zip:

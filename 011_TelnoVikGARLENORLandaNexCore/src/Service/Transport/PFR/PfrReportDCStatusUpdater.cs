@@ -5,6 +5,7 @@ using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
+using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR
 {
@@ -49,6 +50,26 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR
             // If none of these documents are present, the filing is taken to be sent but not yet
             // answered.
             pfrReportManager.SetStatus(dc, PFRReportDCStatus.Send);
+        }
+
+        public void UpdateDCStatus(IPFRReportDC dc, LandaNexCheckResult result)
+        {
+            pfrReportManager.SetStatus(dc, ConvertCheckStatus(result));
+        }
+
+        private static PFRReportDCStatus ConvertCheckStatus(LandaNexCheckResult checkResult)
+        {
+            switch (checkResult)
+            {
+                case LandaNexCheckResult.Error:
+                    return PFRReportDCStatus.CheckedErrors;
+                case LandaNexCheckResult.Warning:
+                    return PFRReportDCStatus.CheckedWarnings;
+                case LandaNexCheckResult.OK:
+                    return PFRReportDCStatus.CheckedOK;
+                default:
+                    throw new ApplicationException("Неизвестное значение CheckResult");
+            }
         }
 
         private readonly IPFRReportManager pfrReportManager;

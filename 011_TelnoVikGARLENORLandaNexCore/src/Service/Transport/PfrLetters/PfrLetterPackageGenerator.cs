@@ -72,7 +72,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
                 letterDescriptionDocument.Id,
                 "letterDescription",
                 DocumentContentTypes.Xml.Name,
-                letterDescriptionDocument.GetContent().AsBinaryData());
+                letterDescriptionDocument.GetContent().AsBinaryData(),
+                CompressionType);
             package.AddDocument(letterDescriptionPackageDocument);
             package.AddSignature(CreateDocumentSignature(letterDescriptionDocument, chief, letterDescriptionDocument.DC.GetAccount().Certificate));
 
@@ -96,7 +97,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
                 letterTransportInfoPackageDocumentId,
                 "transportInfo",
                 DocumentContentTypes.Xml.Name,
-                letterTransportInfoBytes.AsMemoryStream()));
+                letterTransportInfoBytes.AsMemoryStream(),
+                CompressionType));
 
             // Transport info is signed directly with the organization chief's certificate instead
             // of through CreateDocumentSignature. That is because it has no stored document; its

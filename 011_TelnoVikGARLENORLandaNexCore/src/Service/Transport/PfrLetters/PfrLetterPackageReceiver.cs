@@ -92,7 +92,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PfrLetters
             // The description is read before the letter exists because its fields, such as topic,
             // category, parent and send time, are needed to create it.
             var letterDescriptionProxy = ReceiveDocumentProxy(package, "letterDescription", null);
-            var letterDescription = new PfrLetterDescriptionSerializer().DeSerialize(letterDescriptionProxy.Data, null);
+            var letterDescription = new PfrLetterDescriptionSerializer().DeSerialize(letterDescriptionProxy.Data);
             var topic = letterDescription.Topic;
             var category = letterDescription.Category;
             var parentLetterId = letterDescription.ParentLetterId.ToNullableGuid();

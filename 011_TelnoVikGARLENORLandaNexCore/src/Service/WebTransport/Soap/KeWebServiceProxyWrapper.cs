@@ -13,7 +13,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Soap
     /// SOAP proxy that adds user agent, account headers and authorization headers to every call and
     /// retries once after authentication.
     /// </summary>
-    public class KeWebServiceProxyWrapper : KEWebServiceProxy
+    public class KeWebServiceProxyWrapper : KEWebServiceProxy, IWebServiceInvoker
     {
 
         private IUserAgentBinder userAgentBinder;
@@ -32,6 +32,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Soap
         }
 
         #region Soap
+
+        public object InvokeMethod(string methodName, params object[] args)
+        {
+            return InvokePublic(methodName, args);
+        }
 
         public object InvokePublic(string name, object[] args)
         {

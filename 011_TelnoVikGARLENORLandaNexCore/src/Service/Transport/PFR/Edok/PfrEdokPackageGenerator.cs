@@ -60,6 +60,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Edok
         }
 
         /// <summary>
+        /// The Edok flow has no organisation receipt for a protocol: its protocols come signed by
+        /// the fund, and no receipt job is queued for them.
+        /// </summary>
+        public ExternPackage CreateProtocolReceiptPackage(IPFRReportDC dc, Guid protocolId)
+        {
+            throw new NotSupportedException($"Для ДО ЭДОК '{dc?.Id}' квитанция о получении протокола не отправляется");
+        }
+
+        /// <summary>
         /// The report message is not sent as plain content: its chief signature is what gets
         /// compressed and encrypted, and the resulting document also carries a description built
         /// for it.

@@ -10,7 +10,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4;
 using EncryptionType = TelnoVik.GARLENOR.Channel.Format4.EncryptionType;
-using SignatureType = TelnoVik.GARLENOR.Channel.Format4.SignatureType;
 using Certificate = TelnoVik.GARLENOR.Cryptography.Certificate;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4
@@ -70,7 +69,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.PFR.Format4
         /// </summary>
         protected override CompressionType CompressionType
         {
-            get { return CompressionType.PerDocumentCompression; }
+            get { return CompressionType.Gzip; }
         }
 
         protected readonly IPFRReportManager pfrReportManager;
