@@ -8,6 +8,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.ExternalServices;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Exceptions;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http.AbonentsService;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Soap;
 using TelnoVik.GARLENOR.LandaNex.Tools.Json;
 using KE.API.AbonentsService;
@@ -146,7 +147,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport
         public IKEAbonentsHttpService CreateAbonentsHttpService(IAccount account)
         {
             account.CheckIsUpdated();
-            IHttpConnector httpConnector = connectorsFactory.CreateHttpConnector(account, null);
+            IHttpConnector httpConnector = connectorsFactory.CreateHttpConnector(account, new KEAbonentsExceptionHandler());
             var rootDescription = keHttpServiceDescriptionRetriever.Get(account);
             var description = new ServiceDescriptionRetrieverBase<IXmlServiceDescription>(new XmlServiceDescriptionRetriever(httpConnector))
                 .Get<KEAbonentsHttpServiceDescription>(new Uri(rootDescription.GetLinkHref("abonents")));
