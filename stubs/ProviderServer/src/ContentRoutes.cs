@@ -1,5 +1,7 @@
 // Stands in for the provider's drive (content storage) and print service v3 (FSprinter): contents uploaded in parts and
 // read back, and print tasks whose printable form (plain text) is made from the content given.
+//   GET  /drive/              the drive's JSON description: content name template, initial upload links
+//   POST /drive/initpartialupload[?lifetimeInDays=N]   {name, type} -> {uploadSessionId, name, partsUploadUri, alreadyUploadedBytes}
 //   PUT  /drive/upload/{id}   Content-Range: bytes {from}-{last}/{total} (or bytes */{total}) -> 201, Location: /contents/{id}
 //   GET  /contents/{id}       the content
 //   POST /print/tasks         PrintRequest (fuf: driveUri or content) -> PrintTask (completed at once)
@@ -29,6 +31,18 @@ namespace ProviderServer
                     x.Fail(404, "Нет содержимого " + x.Segment(1));
                 else
                     x.Reply(200, content, "application/octet-stream");
+            }
+            else if(x.Segment(0) == "drive" && x.Is("GET", 1))
+                x.ReplyJson(new JObject
+                    {
+                        ["driveContentNameTemplate"] = "{id}",
+                        ["links"] = new JArray(new JObject {["rel"] = "drive-initial-upload-link-for-permanent-content", ["href"] = baseUri + "/drive/initpartialupload"},
+                                               new JObject {["rel"] = "drive-initial-upload-link-for-temporary-content", ["href"] = baseUri + "/drive/initpartialupload?lifetimeInDays={lifetimeInDays}"})
+                    });
+            else if(x.Segment(0) == "drive" && x.Segment(1) == "initpartialupload" && x.Is("POST", 2))
+            {
+                var name = (string)x.Json()["name"] ?? Guid.NewGuid().ToString("N");
+                x.ReplyJson(new JObject {["uploadSessionId"] = name, ["name"] = name, ["partsUploadUri"] = baseUri + "/drive/upload/" + Uri.EscapeDataString(name), ["alreadyUploadedBytes"] = store.GetContent(name)?.Length ?? 0});
             }
             else if(x.Segment(0) == "drive" && x.Segment(1) == "upload" && x.Is("PUT", 3))
                 Upload(x, x.Segment(2));

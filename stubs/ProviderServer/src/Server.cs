@@ -1,10 +1,11 @@
 // Stands in for the provider's servers: one HTTP listener on 127.0.0.1 (plus the TLS relay in front of it) that hands
 // each request to the part that serves its path.
 //   /keservice/                service discovery (XML root description)
+//   /abonents/actual-host?abonId=&userId=   abonents service: {"Host": the server name of the account}
 //   /landanex.api/...          LandaNex API             (LandaNexApiRoutes)
 //   /extern/v1/..., /extern/v2/...   Extern API v1 and v2 (ExternApiRoutes)
 //   /print/tasks...            print service v3         (ContentRoutes)
-//   /drive/upload/{id}, /contents/{id}   drive and stored contents (ContentRoutes)
+//   /drive/, /drive/upload/{id}, /contents/{id}   drive (description, uploads) and stored contents (ContentRoutes)
 //   /reporting/...             reporting API            (ReportingRoutes)
 //   /lite/...                  update server            (UpdateRoutes)
 //   /soap/KEWebService.asmx    KEWebService SOAP        (SoapRoutes)
@@ -16,6 +17,8 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
+
+using Newtonsoft.Json.Linq;
 
 namespace ProviderServer
 {
@@ -112,6 +115,10 @@ namespace ProviderServer
                 if(exchange.Is("GET", 1))
                     exchange.ReplyText(RootDescription(), "application/xml; charset=utf-8");
                 break;
+            case "abonents":
+                if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")
+                    ActualHost(exchange);
+                break;
             case "landanex.api":
                 landaNexApi.Serve(exchange);
                 break;
@@ -145,9 +152,22 @@ namespace ProviderServer
         {
             var links = new StringBuilder();
             void Link(string rel, string href) => links.Append($"<link rel=\"{rel}\" href=\"{WebUtility.HtmlEncode(href)}\"/>");
-            // Only the links the stand-in serves: without "actual-abonent-host" the core keeps the account's server name.
+            // Only the links the stand-in serves.
             Link("landanex-api", BaseUri + "/landanex.api/");
+            Link("actual-abonent-host", BaseUri + "/abonents/actual-host?abonId={abonId}&userId={userId}");
+            Link("drive", BaseUri + "/drive/");
             return $"<?xml version=\"1.0\" encoding=\"utf-8\"?><service version=\"{options.ServiceVersion}\">{links}</service>";
+        }
+
+        // The server an account lives on: its "serverName" in the accounts file, else this one (by its TLS port); an
+        // unknown account gets no answer, so the client keeps the name it has.
+        private void ActualHost(Exchange exchange)
+        {
+            var account = Guid.TryParse(exchange.Arg("abonId"), out var abonentId) && Guid.TryParse(exchange.Arg("userId"), out var userId) ? Store.FindAccount(abonentId, userId) : null;
+            if(account == null)
+                exchange.Reply(404, new byte[0], null);
+            else
+                exchange.ReplyJson(new JObject {["Host"] = (string)account["serverName"] ?? "localhost:" + (options.TlsPort != 0 ? options.TlsPort : options.Port)});
         }
 
         private readonly ServerOptions options;

@@ -1,5 +1,6 @@
 // Stands in for the provider's servers: their in-memory state — accounts and organizations (from the accounts file or
-// told about), contents, docflows with their transactions, check and print tasks, reporting records.
+// told about), contents, docflows with their transactions, check and print tasks, reporting records, the packages of
+// the legacy SOAP service.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,8 @@ namespace ProviderServer
 {
     public class Store
     {
-        // The accounts file: {"accounts": [{"portalUserId", "abonentId", "userId", "groupName", "organizations": [OrganizationDto]}],
+        // The accounts file: {"accounts": [{"portalUserId", "abonentId", "userId", "groupName", "organizations": [OrganizationDto],
+        // "serverName" (optional: the server the abonents service names)}],
         // "controllingUnits": [ControllingUnitDTO], "opportunities": {name: value}, "encryptionCertificates": [{"type", "rawData"}],
         // "boxes": [{"boxId", "title"}] (of the e-document service)}
         public void Load(string accountsFile)
@@ -118,7 +120,7 @@ namespace ProviderServer
         public readonly Dictionary<Guid, byte[]> DecryptedContents = new Dictionary<Guid, byte[]>();
         public readonly List<JObject> ReportingRecords = new List<JObject>();
         public readonly Dictionary<string, string> Sessions = new Dictionary<string, string>(); // sid -> certificate (base64)
-        public readonly Dictionary<string, byte[]> SoapPackages = new Dictionary<string, byte[]>();
+        public readonly List<LegacyPackage> LegacyPackages = new List<LegacyPackage>();
         private long lastTimestamp;
     }
 }
