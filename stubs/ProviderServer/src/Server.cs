@@ -1,7 +1,7 @@
 // Stands in for the provider's servers: one HTTP listener on 127.0.0.1 (plus the TLS relay in front of it) that hands
 // each request to the part that serves its path.
 //   /keservice/                service discovery (XML root description)
-//   /abonents/actual-host?abonId=&userId=   abonents service: {"Host": the server name of the account}
+//   /abonents/actual-host?abonId=&userId=&host=   abonents service: {"Host": the server name of the account}
 //   /landanex.api/...          LandaNex API             (LandaNexApiRoutes)
 //   /extern/v1/..., /extern/v2/...   Extern API v1 and v2 (ExternApiRoutes)
 //   /print/tasks...            print service v3         (ContentRoutes)
@@ -113,7 +113,7 @@ namespace ProviderServer
             {
             case "keservice":
                 if(exchange.Is("GET", 1))
-                    exchange.ReplyText(RootDescription(), "application/xml; charset=utf-8");
+                    exchange.ReplyText(RootDescription(exchange.Request.Url.Authority), "application/xml; charset=utf-8");
                 break;
             case "abonents":
                 if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")
@@ -148,26 +148,27 @@ namespace ProviderServer
             }
         }
 
-        private string RootDescription()
+        private string RootDescription(string serverName)
         {
             var links = new StringBuilder();
             void Link(string rel, string href) => links.Append($"<link rel=\"{rel}\" href=\"{WebUtility.HtmlEncode(href)}\"/>");
             // Only the links the stand-in serves.
             Link("landanex-api", BaseUri + "/landanex.api/");
-            Link("actual-abonent-host", BaseUri + "/abonents/actual-host?abonId={abonId}&userId={userId}");
+            Link("actual-abonent-host", BaseUri + "/abonents/actual-host?abonId={abonId}&userId={userId}&host=" + Uri.EscapeDataString(serverName));
             Link("drive", BaseUri + "/drive/");
             return $"<?xml version=\"1.0\" encoding=\"utf-8\"?><service version=\"{options.ServiceVersion}\">{links}</service>";
         }
 
-        // The server an account lives on: its "serverName" in the accounts file, else this one (by its TLS port); an
-        // unknown account gets no answer, so the client keeps the name it has.
+        // The server an account lives on: its "serverName" in the accounts file, else the name the service discovery was
+        // asked by (host); an unknown account gets no answer, so the client keeps the name it has.
         private void ActualHost(Exchange exchange)
         {
             var account = Guid.TryParse(exchange.Arg("abonId"), out var abonentId) && Guid.TryParse(exchange.Arg("userId"), out var userId) ? Store.FindAccount(abonentId, userId) : null;
-            if(account == null)
+            var host = (string)account?["serverName"] ?? exchange.Arg("host");
+            if(account == null || string.IsNullOrEmpty(host))
                 exchange.Reply(404, new byte[0], null);
             else
-                exchange.ReplyJson(new JObject {["Host"] = (string)account["serverName"] ?? "localhost:" + (options.TlsPort != 0 ? options.TlsPort : options.Port)});
+                exchange.ReplyJson(new JObject {["Host"] = host});
         }
 
         private readonly ServerOptions options;
