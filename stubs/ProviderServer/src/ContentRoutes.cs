@@ -41,7 +41,7 @@ namespace ProviderServer
                     });
             else if(x.Segment(0) == "drive" && x.Segment(1) == "initpartialupload" && x.Is("POST", 2))
             {
-                var name = (string)x.Json()["name"] ?? Guid.NewGuid().ToString("N");
+                var name = (string)(x.Json() as JObject)?.GetValue("name", StringComparison.OrdinalIgnoreCase) ?? Guid.NewGuid().ToString("N");
                 x.ReplyJson(new JObject {["uploadSessionId"] = name, ["name"] = name, ["partsUploadUri"] = baseUri + "/drive/upload/" + Uri.EscapeDataString(name), ["alreadyUploadedBytes"] = store.GetContent(name)?.Length ?? 0});
             }
             else if(x.Segment(0) == "drive" && x.Segment(1) == "upload" && x.Is("PUT", 3))
