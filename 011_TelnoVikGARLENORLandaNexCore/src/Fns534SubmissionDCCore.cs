@@ -129,6 +129,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
                                                                                                                 emptyDocflowListGettingJobTasksCreator);
         }
 
+        protected override IJob CreateRequestLogJob(IAccount account)
+        {
+            return CreateRetrieveLogJob(account);
+        }
+
+        protected override IJob CreateRequestLogJobForPeriod(IAccount account, DateTime from, DateTime to)
+        {
+            return new Docflows.Receiving.Jobs.DocflowsList.RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, from, to, emptyDocflowListGettingJobTasksCreator);
+        }
+
         private readonly IDCCreator dcCreator;
         private readonly IRequestDocflowsMetricsSender metricsSender;
         private readonly IAccountPackageMarkService accountPackageMarkService;

@@ -83,6 +83,16 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
             return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, fromDate : null, toDate : null, tasksCreator : emptyDocflowListGettingJobTasksCreator);
         }
 
+        protected override IJob CreateRequestLogJob(IAccount account)
+        {
+            return CreateRetrieveLogJob(account);
+        }
+
+        protected override IJob CreateRequestLogJobForPeriod(IAccount account, DateTime from, DateTime to)
+        {
+            return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, from, to, emptyDocflowListGettingJobTasksCreator);
+        }
+
         private readonly IDCCreator dcCreator;
         private readonly IRequestDocflowsMetricsSender metricsSender;
         private readonly IAccountPackageMarkService accountPackageMarkService;

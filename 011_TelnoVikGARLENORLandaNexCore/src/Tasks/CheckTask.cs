@@ -18,7 +18,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.AccessRights;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ExternApi.SignCertificateProviders;
-using CheckDocument = KE.API.ExternDocflowServiceV2.TransportObjects.CheckDocument;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {

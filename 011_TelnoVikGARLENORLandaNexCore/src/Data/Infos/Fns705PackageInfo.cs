@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using TelnoVik.GARLENOR.DocumentCirculationsDescription;
+using TelnoVik.GARLENOR.DocumentCirculationsDescription.Report;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;

@@ -37,7 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             // The limit comes from settings, while the message text always says 25 MB. If the
             // setting changes, the text goes stale.
             if(fnsDCCreationParams.Attachments.Sum(a => a.Value.Size) + fnsDCCreationParams.Document.Size + warrantSize > settings.FnsReportMaxPackageSize)
-                throw new AddDocumentErrorException(packageSizeLimitMessage, packageSizeLimitComment);
+                throw new AddDocumentErrorException(packageSizeLimitMessage, packageSizeLimitComment, null);
         }
 
         public void CheckReportFilesGroupProblems(ReportFilesGroup filesGroup)
@@ -59,13 +59,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             switch(actualProblemType)
             {
             case ReportFilesProblemType.UnknownFile:
-                return new AddDocumentErrorException(unknownFileMessage, unknownFileComment);
+                return new AddDocumentErrorException(unknownFileMessage, unknownFileComment, null);
             case ReportFilesProblemType.MissingNdsReport:
                 return AddDocumentErrorException.ReportNotFoundException();
             case ReportFilesProblemType.MissingAttachment:
-                return new AddDocumentErrorException(missingAttachmentMessage, GetMissingAttachmentsDescription(filesGroup));
+                return new AddDocumentErrorException(missingAttachmentMessage, GetMissingAttachmentsDescription(filesGroup), null);
             case ReportFilesProblemType.DuplicateAttachment:
-                return new AddDocumentErrorException(duplicateAttachmentMessage, duplicateAttachmentComment);
+                return new AddDocumentErrorException(duplicateAttachmentMessage, duplicateAttachmentComment, null);
             default:
                 // The message is Russian for "Unknown error while checking files".
                 return new AddDocumentErrorException("Неизвестная ошибка при проверке файлов");

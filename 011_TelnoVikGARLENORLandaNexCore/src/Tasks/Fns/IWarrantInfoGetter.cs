@@ -11,6 +11,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns
     public interface IWarrantInfoGetter
     {
         [NotNull]
-        WarrantInfoData Get([NotNull] IFns534DC dc);
+        WarrantInfoData GetFromDCOrOrganization([NotNull] IFns534DC dc);
     }
 }

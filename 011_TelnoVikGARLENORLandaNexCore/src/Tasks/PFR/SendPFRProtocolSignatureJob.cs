@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Kontur.Rich.Reporting.Api.Models.Attributes;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
@@ -143,6 +142,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR
                 // only the top-level exception.
                 return job.State == JobState.Failed && exceptionFinder.FindFirst<SaveOnlyFlagMismatchException>(job.Exception) != null;
             }
+
+            [NotNull]
+            private readonly IInnerExceptionFinder exceptionFinder;
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using LandaNex.Libs.KEContainerCoreUsingFacade;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool.AddDocumentWrapping;
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
@@ -55,7 +54,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submis
             }
             // An empty attachment list, or one with no recognised documents, passes silently.
             if (mismatchedFilenames.Any())
-                throw new AddDocumentErrorException("Значение атрибута ИдФайл не совпадает с именем документа.", GetComment(mismatchedFilenames));
+                throw new AddDocumentErrorException("Значение атрибута ИдФайл не совпадает с именем документа.", GetComment(mismatchedFilenames), null);
         }
 
         private string GetComment(List<string> mismatchedFileNames)

@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534
         /// never null.
         /// </summary>
         [NotNull]
-        IFnsDC AssignFromCheckResponse([NotNull] IFnsDC dc, byte[] correctedWarrant, string serverErrorMessage, NeedWarrantFlag needWarrantFlag);
+        IFnsDC AssignFromCheckResponse([NotNull] IFnsDC dc, byte[] correctedWarrant, string serverErrorMessage, Data.DocumentCirculations.Fns534.NeedWarrantFlag needWarrantFlag);
 
         /// <summary>
         /// Organization may be null, while the circulation and account are required.

@@ -5,7 +5,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBun
 using TelnoVik.GARLENOR.LandaNex.Tools.Extensions;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats.Data;
-using TelnoVik.GARLENOR.LandaNex.Tools.Formats.PFR;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.PfrBunchesRestrictions
 {
@@ -14,6 +13,21 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Pf
         private const string InvalidSzvBunchCountInAdvMessage = "Число пачек СЗВ, указанное в пачке АДВ, не совпадает с количеством пачек, перечисленных в описи";
         private const string MissingSzvBunchesMessage = "Добавлены не все пачки СЗВ, перечисленные в описи";
         private const string RedundantSzvBunchesMessage = "Добавлены пачки СЗВ, не перечисленные в описи";
+
+        protected override Problem CheckBunches(IEnumerable<IPfrBunchDescriptor> bunches, IAdvPfrBunchDescriptor advBunch, int szvCountFromAdv)
+        {
+            var namesFromAdv = advBunch.SzvNames.Select(name => name.ToLowerInvariant()).ToList();
+            if (szvCountFromAdv != namesFromAdv.Count)
+                return Problem.CreateWarning(InvalidSzvBunchCountInAdvMessage, advBunch);
+
+            var szvFileNames = GetSzvFileNames(bunches);
+            if (namesFromAdv.Except(szvFileNames).Any())
+                return Problem.CreateWarning(MissingSzvBunchesMessage, advBunch);
+            if (szvFileNames.Except(namesFromAdv).Any())
+                return Problem.CreateWarning(RedundantSzvBunchesMessage, advBunch);
+
+            return null;
+        }
 
         protected override bool IsSuitableBunchType(PfrBunchType bunchType)
         {
