@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using JetBrains.Annotations;
+using Kontur.LandaNex.Api.Client.Extensions;
 
 
 using TelnoVik.GARLENOR.LandaNex.Core.Data;

@@ -4,6 +4,6 @@ namespace KE.API.TransportObjects
     {
         public ExternUuid Id { get; set; }
 
-        public string Type { get; set; }
+        public ExternDocFlowEnum Type { get; set; }
     }
 }

@@ -27,7 +27,7 @@ public class DCDescriptorQueryExecutor : IDCDescriptorQueryExecutor
 
         public IEnumerable ExecuteSqlQuery(INHibernateService hibernateService, string sqlRequest,
                                            IList<PackageInfoDCGroup> packageInfoDcGroups,
-                                           IEnumerable<ScalarReturn> scalarReturns)
+                                           params ScalarReturn[] scalarReturns)
         {
             if (hibernateService == null)
                 throw new ArgumentNullException(nameof(hibernateService));

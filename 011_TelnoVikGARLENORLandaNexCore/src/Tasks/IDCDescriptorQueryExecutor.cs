@@ -25,6 +25,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
             [NotNull] INHibernateService hibernateService,
             [NotNull] string sqlRequest,
             [NotNull] IList<PackageInfoDCGroup> packageInfoDcGroups,
-            [NotNull] IEnumerable<ScalarReturn> scalarReturns);
+            [NotNull] params ScalarReturn[] scalarReturns);
     }
 }

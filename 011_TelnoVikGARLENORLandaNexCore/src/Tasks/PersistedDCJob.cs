@@ -31,7 +31,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
         /// <summary>Конструктор для persisted-задач, которые после окончания своей работы удаляются из очереди (персистятся)</summary>
         /// <param name="jobType">Тип задачи. Задачи типа jtStandard являются персистентыми.</param>
         /// <param name="dc">ДО-т, для которого было создано задание</param>
-        protected PersistedDCJob(JobType jobType, [NotNull] IDC dc, Guid documentId, [CanBeNull] IJobManager jobManager)
+        protected PersistedDCJob(JobType jobType, [NotNull] IDC dc, Guid documentId, [CanBeNull] IJobManager jobManager = null)
             : this(jobType, dc, documentId, null, jobManager)
         {
         }

@@ -18,7 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
         {
         }
 
-        protected SendDCJob(IDC dc, IDocument document, IJobManager jobManager)
+        protected SendDCJob(IDC dc, IDocument document, IJobManager jobManager = null)
             : this(dc, document.Id, jobManager)
         {
         }

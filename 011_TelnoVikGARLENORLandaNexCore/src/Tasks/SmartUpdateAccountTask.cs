@@ -23,7 +23,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 
             // A draft report's stored account is ignored, so drafts always go through
             // reassignment.
-            if (report.Fns534Status > Fns534Status.Draft)
+            if (report.Fns534Status > Fns534ReportDCStatus.New)
                 account = report.Account;
 
             // Also reached for a non-draft report whose account is null.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using KE.API.Tools.Http.Xml;
+using KE.API.TransportObjects;
 
 namespace KE.API.ExternDocflowServiceV2.TransportObjects
 {
@@ -15,6 +16,8 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
         public string Type { get; set; }
 
         public string Filename { get; set; }
+
+        public ExternCompressionEnum CompressionType { get; set; }
 
         public Link ContentLink { get; set; }
 

@@ -15,7 +15,7 @@ namespace KE.API.TransportObjects.DocflowDescriptions
 
         public DateTime PeriodEnd { get; set; }
 
-        public string PeriodCode { get; set; }
+        public int PeriodCode { get; set; }
 
         public string OKPO { get; set; }
     }

@@ -41,7 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             fromClause.AddJoinedTable(badDCsIdField, badTransactionsBadDCInfoIdField);
             var countQuery = new SelectFieldsQuery(fromClause, badTransactionsIdField);
             var where = DbExpression.FieldExpression(badDCsPackageInfoTypeMarkField, SqlOperator.Equal, packageInfoTypeMark.Mark);
-            return queryManager.SelectCount(countQuery, where);
+            return queryManager.SelectCount(countQuery, where, false);
         }
 
         public void SaveOrUpdate(BadTransactionInfo badTransactionInfo)

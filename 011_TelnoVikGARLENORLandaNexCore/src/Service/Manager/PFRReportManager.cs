@@ -150,7 +150,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
                 {
                     var protocolContent = protocolProxy.Content;
                     var parser = new CheckXMLProtocolParser(protocolContent);
-                    checkProtocolSaver.CreateAndSaveCheckProtocol(pfrReportDC, bunch, "checkXml", protocolContent, parser.Errors, parser.Warnings);
+                    checkProtocolSaver.CreateAndSaveCheckProtocol(pfrReportDC, bunch, "checkXml", protocolContent, parser.Errors, parser.Warnings, null, null);
                 }
             }
             foreach (var attachmentProxy in attachments)

@@ -104,7 +104,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
                 confirmationPackage,
                 reportDateConfirmation,
                 (content, type) => new FssReportConfirmationDocument(dc, content, creationTime),
-                account.Certificate);
+                account.Certificate,
+                true);
         }
 
         private Transaction GetDateConfirmationTransaction(Docflow docflow)

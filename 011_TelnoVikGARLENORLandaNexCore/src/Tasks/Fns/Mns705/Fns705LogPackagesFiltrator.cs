@@ -138,5 +138,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Mns705
         }
 
         #endregion Nested type: Fns705Existence
+
+        private readonly IFns705MetricsSender fns705MetricsSender;
     }
 }

@@ -26,7 +26,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission.Sending
             // The job must implement ISendDeliveryNotificationJob for submissions; any other job
             // type fails this cast.
             var deliveryNotificationJob = (ISendDeliveryNotificationJob<IFns534SubmissionDC>)job;
-            var dc = deliveryNotificationJob.GetDC(dcManager);
+            var dc = deliveryNotificationJob.GetDC<IFns534SubmissionDC>(dcManager);
 
             var deliveryNotification = deliveryNotificationJob.FindDeliveryNotification(dc, deliveryNotificationJob.DocumentId);
             var externPackage = externPackageFactory.CreateDeliveryNotificationPackage(dc.Id,

@@ -96,7 +96,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns534Submission.Sending
             const ExternCompressionEnum compressionType = ExternCompressionEnum.Deflate;
             // Receipts are compressed but sent without encryption, unlike the submission itself.
             const ExternEncryptionEnum encryptionType = ExternEncryptionEnum.None;
-            const string documentType = DocumentType.Fns534Submission.Receipt;
+            var documentType = DocumentType.Fns534Submission.Receipt;
 
             var package = new ExternPackage(ExternDocFlowEnum.EdokFNS534SVPr, dcId, transactionName);
             package.AddDocument(CreatePackageDocument(deliveryNotificationDocument, encryptionType, documentType, compressionType));
