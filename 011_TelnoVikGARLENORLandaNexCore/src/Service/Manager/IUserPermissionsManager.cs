@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
@@ -10,5 +11,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
         bool Get([NotNull] IAccount account, [NotNull] string permissionName);
         void Set([NotNull] IAccount account, [NotNull] string permissionName);
         void Remove([NotNull] IAccount account, [NotNull] string permissionName);
+        HashSet<string> GetAllPermissions();
+        HashSet<string> GetPermissions([NotNull] IAccount account);
+        void SetPermissions([NotNull] IAccount account, [NotNull] HashSet<string> permissionNames);
     }
 }

@@ -64,6 +64,38 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
                 hibernateService.Remove(permission);
         }
 
+        public HashSet<string> GetAllPermissions()
+        {
+            return GetPermissionNames(hibernateService.ExecuteQuery<UserPermission>(new SelectObjectListQuery(typeof(UserPermission))));
+        }
+
+        public HashSet<string> GetPermissions(IAccount account)
+        {
+            if (account == null)
+                throw new ArgumentNullException("account");
+
+            return GetPermissionNames(GetUserPermissions(account));
+        }
+
+        /// <summary>
+        /// Makes the stored names of the account equal to the given set: rows of other names are
+        /// removed, missing names are added.
+        /// </summary>
+        public void SetPermissions(IAccount account, HashSet<string> permissionNames)
+        {
+            if (account == null)
+                throw new ArgumentNullException("account");
+
+            if (permissionNames == null)
+                throw new ArgumentNullException("permissionNames");
+
+            var userPermissions = GetUserPermissions(account);
+            foreach (var permission in userPermissions.Where(x => !permissionNames.Contains(x.Name)))
+                hibernateService.Remove(permission);
+            foreach (var permissionName in permissionNames.Except(GetPermissionNames(userPermissions)))
+                hibernateService.Save(new UserPermission(account.Id, permissionName));
+        }
+
         private List<UserPermission> GetUserPermissions(IAccount account)
         {
             var query = new SelectObjectListQuery(typeof(UserPermission))
