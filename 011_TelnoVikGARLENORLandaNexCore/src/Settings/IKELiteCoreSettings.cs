@@ -10,6 +10,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         AutoUpdateSettings AutoUpdateSettings { get; }
         AutoIonSettings AutoIon { get; }
         AutoFnsSettings AutoFns { get; }
+        NewsLetterSettings NewsLetter { get; }
         FbDbSetting DbSetting { get; }
         MsSqlDbSetting MsSqlDbSetting { get; }
         BackupSetting BackupSetting { get; }

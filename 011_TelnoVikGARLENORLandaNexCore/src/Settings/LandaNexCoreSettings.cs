@@ -41,6 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
             Advanced = new AdvancedSetting();
             AutoIon = new AutoIonSettings();
             AutoFns = new AutoFnsSettings();
+            NewsLetter = new NewsLetterSettings();
             DbSetting = new FbDbSetting();
             MsSqlDbSetting = new MsSqlDbSetting();
             BackupSetting = new BackupSetting();
@@ -92,6 +93,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         [UsedImplicitly]
         [XmlElement("AutoFns")]
         public AutoFnsSettings AutoFns { get; set; }
+
+        [UsedImplicitly]
+        [XmlElement("NewsLetter")]
+        public NewsLetterSettings NewsLetter { get; set; }
 
         [UsedImplicitly]
         [XmlElement("DbSetting")]

@@ -104,8 +104,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
                 confirmationPackage,
                 reportDateConfirmation,
                 (content, type) => new FssReportConfirmationDocument(dc, content, creationTime),
-                account.Certificate,
-                true);
+                account.Certificate);
         }
 
         private Transaction GetDateConfirmationTransaction(Docflow docflow)
