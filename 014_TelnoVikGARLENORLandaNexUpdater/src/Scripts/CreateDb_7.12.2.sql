@@ -387,8 +387,7 @@ CREATE TABLE JobBases (
 	PersistedDCJob_CreateTime datetime NULL,
 	PersistedDCJob_DcId uniqueidentifier NULL,
 	PersistedDCJob_DocumentId uniqueidentifier NULL,
-	FnsReportDCJob_FormNameText nvarchar(4000) NULL,
-	FnsReportDCJob_Hint nvarchar(4000) NULL
+	RequestPrintedFormJob_PrintedFormName nvarchar(4000) NULL
 )
 GO
 
@@ -498,23 +497,6 @@ GO
 CREATE TABLE ReportContentPreviews (
 	Id uniqueidentifier NOT NULL PRIMARY KEY,
 	Preview nvarchar(4000) NULL
-)
-GO
-
-CREATE TABLE RequestPrintedFormJobBases (
-	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	RequestPrintedFormJobBaseType nvarchar(255) NULL,
-	RequestPrintedFormJob_PrintedFormName nvarchar(4000) NULL
-)
-GO
-
-CREATE TABLE SendPfrLetterAcknowledgementJobs (
-	Id uniqueidentifier NOT NULL PRIMARY KEY
-)
-GO
-
-CREATE TABLE SendPfrLetterJobs (
-	Id uniqueidentifier NOT NULL PRIMARY KEY
 )
 GO
 
