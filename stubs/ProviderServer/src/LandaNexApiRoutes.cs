@@ -31,7 +31,7 @@ namespace ProviderServer
             case "accounts":
                 if(x.Is("GET", 3))
                     lock(store.Sync)
-                        x.ReplyJson(new JObject {["accounts"] = new JArray(AccountsOfSession(x))});
+                        x.ReplyJson(new JObject {["accounts"] = new JArray(store.AccountsOfSession(x))});
                 else if(x.Is("POST", 3))
                     x.ReplyJson(store.AddAccount((JObject)x.Json()));
                 else
@@ -85,17 +85,6 @@ namespace ProviderServer
                     x.ReplyJson(new JObject {["id"] = store.Accounts.Select(a => Store.Id(a, "portalUserId")).FirstOrDefault()});
                 break;
             }
-        }
-
-        // With "Authorization: auth.sid {sid}" of a sign-in, the accounts whose organizations name its certificate (all when
-        // none does); without one, all accounts.
-        private IEnumerable<JObject> AccountsOfSession(Exchange x)
-        {
-            var authorization = x.Request.Headers["Authorization"] ?? "";
-            if(!authorization.StartsWith("auth.sid ") || !store.Sessions.TryGetValue(authorization.Substring("auth.sid ".Length).Trim(), out var certificate))
-                return store.Accounts;
-            var own = store.Accounts.Where(a => a["organizations"].Any(o => (string)o["certificate"]?["rawData"] == certificate)).ToList();
-            return own.Count > 0 ? own : store.Accounts;
         }
 
         private string ExternalService(string name)

@@ -2,6 +2,7 @@
 // each request to the part that serves its path.
 //   /keservice/                service discovery (XML root description)
 //   /abonents/actual-host?abonId=&userId=&host=   abonents service: {"Host": the server name of the account}
+//   /abonents/...              abonents service: users, organizations, permissions, administrators' certificates (AbonentsRoutes)
 //   /landanex.api/...          LandaNex API             (LandaNexApiRoutes)
 //   /extern/v1/..., /extern/v2/...   Extern API v1 and v2 (ExternApiRoutes)
 //   /print/tasks...            print service v3         (ContentRoutes)
@@ -9,7 +10,7 @@
 //   /reporting/...             reporting API            (ReportingRoutes)
 //   /lite/...                  update server            (UpdateRoutes)
 //   /soap/KEWebService.asmx    KEWebService SOAP        (SoapRoutes)
-//   /auth/...                  certificate sign-in      (SidAuthRoutes)
+//   /auth/...                  certificate sign-in and token by abonent and user (SidAuthRoutes)
 //   /diadoc/...                e-document service API   (DiadocRoutes)
 using System;
 using System.IO;
@@ -40,6 +41,7 @@ namespace ProviderServer
             soap = new SoapRoutes(Store, options);
             auth = new SidAuthRoutes(Store, BaseUri);
             diadoc = new DiadocRoutes(Store);
+            abonents = new AbonentsRoutes(Store, BaseUri);
             listener.Prefixes.Add(BaseUri + "/");
             // The TLS relay's clients name the host "localhost" (Mono checks no IP address against the certificate).
             listener.Prefixes.Add("http://localhost:" + options.Port + "/");
@@ -118,6 +120,8 @@ namespace ProviderServer
             case "abonents":
                 if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")
                     ActualHost(exchange);
+                else
+                    abonents.Serve(exchange);
                 break;
             case "landanex.api":
                 landaNexApi.Serve(exchange);
@@ -156,6 +160,9 @@ namespace ProviderServer
             Link("landanex-api", BaseUri + "/landanex.api/");
             Link("actual-abonent-host", BaseUri + "/abonents/actual-host?abonId={abonId}&userId={userId}&host=" + Uri.EscapeDataString(serverName));
             Link("drive", BaseUri + "/drive/");
+            Link("/rels/auth/obtain-token-by-au", BaseUri + "/auth/token-by-au?abonent={abonId}&user={userId}");
+            Link("kewebservice", BaseUri + "/soap/KEWebService.asmx");
+            Link("abonents", BaseUri + "/abonents/");
             return $"<?xml version=\"1.0\" encoding=\"utf-8\"?><service version=\"{options.ServiceVersion}\">{links}</service>";
         }
 
@@ -181,6 +188,7 @@ namespace ProviderServer
         private readonly SoapRoutes soap;
         private readonly SidAuthRoutes auth;
         private readonly DiadocRoutes diadoc;
+        private readonly AbonentsRoutes abonents;
         private TlsRelay tlsRelay;
     }
 }

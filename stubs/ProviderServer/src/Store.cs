@@ -60,6 +60,25 @@ namespace ProviderServer
                 return Accounts.FirstOrDefault(a => Id(a, "abonentId") == abonentId && Id(a, "userId") == userId);
         }
 
+        // The certificate (base64) of the sign-in whose session the request names ("Authorization: auth.sid {sid}"), or null.
+        public string SessionCertificate(Exchange x)
+        {
+            var authorization = x.Request.Headers["Authorization"] ?? "";
+            lock(Sync)
+                return authorization.StartsWith("auth.sid ") && Sessions.TryGetValue(authorization.Substring("auth.sid ".Length).Trim(), out var certificate) ? certificate : null;
+        }
+
+        // The accounts whose organizations name the certificate of the request's sign-in (all when none does or it names none).
+        public List<JObject> AccountsOfSession(Exchange x)
+        {
+            var certificate = SessionCertificate(x);
+            lock(Sync)
+            {
+                var own = Accounts.Where(a => certificate != null && a["organizations"].Any(o => (string)o["certificate"]?["rawData"] == certificate)).ToList();
+                return own.Count > 0 ? own : Accounts.ToList();
+            }
+        }
+
         public static Guid Id(JToken item, string name) => Guid.TryParse((string)item[name], out var id) ? id : Guid.Empty;
 
         public static JObject FindOrganization(JObject account, Guid organizationId)
