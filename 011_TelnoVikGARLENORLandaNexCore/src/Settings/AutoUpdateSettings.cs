@@ -23,6 +23,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         }
 
         /// <summary>
+        /// The address of the versions list; null (no element) leaves the fetcher's own address.
+        /// </summary>
+        [XmlElement("VersionsLink")]
+        public string VersionsLink { get; set; }
+
+        /// <summary>
         /// This class has no constructor, so the field initializers are the defaults. Updates stay
         /// on unless the "enabled" attribute is false.
         /// </summary>

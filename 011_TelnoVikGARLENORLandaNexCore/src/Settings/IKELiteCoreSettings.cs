@@ -38,6 +38,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         /// </summary>
         long FnsReportMaxPackageSize { get; set; }
         string ClassificationResourcesUpdateLink { get; set; }
+        string DiadocApiUrl { get; set; }
         long ForcedEmbargoSize { get; set; }
         /// <summary>
         /// Timeout for print form orders, given in seconds.

@@ -173,6 +173,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
         [DefaultValue(ClassificationResourcesUpdateLinkDefault)]
         public string ClassificationResourcesUpdateLink { get; set; }
 
+        /// <summary>
+        /// The e-document service's API address for auto-export; null (no element) leaves the client's own address.
+        /// </summary>
+        [XmlElement("DiadocApiUrl")]
+        public string DiadocApiUrl { get; set; }
+
         public long ForcedEmbargoSize { get; set; }
 
         public int PrintFormOrderTimeOutInSeconds { get; set; }
@@ -221,7 +227,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
                 return false;
             if (ReferenceEquals(this, other))
                 return true;
-            return Equals(AutoUpdateSettings, other.AutoUpdateSettings) && Equals(Proxy, other.Proxy) && Equals(Advanced, other.Advanced) && Equals(AutoIon, other.AutoIon) && Equals(AutoFns, other.AutoFns) && Equals(DbSetting, other.DbSetting) && Equals(MsSqlDbSetting, other.MsSqlDbSetting) && Equals(BackupSetting, other.BackupSetting) && Equals(FileStorageSettings, other.FileStorageSettings) && string.Equals(GzipImplementation, other.GzipImplementation) && string.Equals(PackageLogger, other.PackageLogger) && CheckLimit == other.CheckLimit && Equals(CheckEnabled, other.CheckEnabled) && PrivateKeyCacheEnabled == other.PrivateKeyCacheEnabled && CertificatesAutoUpdateEnabled == other.CertificatesAutoUpdateEnabled && FssCertificatesAutoAssignEnabled == other.FssCertificatesAutoAssignEnabled && PfrOrgsPerLogRequest == other.PfrOrgsPerLogRequest && MaxNumberOfNewsInResponse == other.MaxNumberOfNewsInResponse && FnsReportMaxPackageSize == other.FnsReportMaxPackageSize && string.Equals(ClassificationResourcesUpdateLink, other.ClassificationResourcesUpdateLink) && ForcedEmbargoSize == other.ForcedEmbargoSize && PrintFormOrderTimeOutInSeconds == other.PrintFormOrderTimeOutInSeconds && MaximumDisplayableSize == other.MaximumDisplayableSize && string.Equals(AutoExportFolder, other.AutoExportFolder) && Equals(DriveContentsTtlSettings, other.DriveContentsTtlSettings) && FnsOrganizationSignatureCertificateForIONEnabled == other.FnsOrganizationSignatureCertificateForIONEnabled && DeleteFilesAfterAddingInLandaNex == other.DeleteFilesAfterAddingInLandaNex && IgnoreMriCodeCheck == other.IgnoreMriCodeCheck && MaxRowsCountInDBQueryResult == other.MaxRowsCountInDBQueryResult && CheckAddedStatReportHash == other.CheckAddedStatReportHash && CertificatesForEncryptCacheTimeInMinutes == other.CertificatesForEncryptCacheTimeInMinutes && Equals(FnsBatchHandlingSettings, other.FnsBatchHandlingSettings) && Equals(FnsSubmissionBatchHandlingSettings, other.FnsSubmissionBatchHandlingSettings);
+            return Equals(AutoUpdateSettings, other.AutoUpdateSettings) && Equals(Proxy, other.Proxy) && Equals(Advanced, other.Advanced) && Equals(AutoIon, other.AutoIon) && Equals(AutoFns, other.AutoFns) && Equals(DbSetting, other.DbSetting) && Equals(MsSqlDbSetting, other.MsSqlDbSetting) && Equals(BackupSetting, other.BackupSetting) && Equals(FileStorageSettings, other.FileStorageSettings) && string.Equals(GzipImplementation, other.GzipImplementation) && string.Equals(PackageLogger, other.PackageLogger) && CheckLimit == other.CheckLimit && Equals(CheckEnabled, other.CheckEnabled) && PrivateKeyCacheEnabled == other.PrivateKeyCacheEnabled && CertificatesAutoUpdateEnabled == other.CertificatesAutoUpdateEnabled && FssCertificatesAutoAssignEnabled == other.FssCertificatesAutoAssignEnabled && PfrOrgsPerLogRequest == other.PfrOrgsPerLogRequest && MaxNumberOfNewsInResponse == other.MaxNumberOfNewsInResponse && FnsReportMaxPackageSize == other.FnsReportMaxPackageSize && string.Equals(ClassificationResourcesUpdateLink, other.ClassificationResourcesUpdateLink) && string.Equals(DiadocApiUrl, other.DiadocApiUrl) && ForcedEmbargoSize == other.ForcedEmbargoSize && PrintFormOrderTimeOutInSeconds == other.PrintFormOrderTimeOutInSeconds && MaximumDisplayableSize == other.MaximumDisplayableSize && string.Equals(AutoExportFolder, other.AutoExportFolder) && Equals(DriveContentsTtlSettings, other.DriveContentsTtlSettings) && FnsOrganizationSignatureCertificateForIONEnabled == other.FnsOrganizationSignatureCertificateForIONEnabled && DeleteFilesAfterAddingInLandaNex == other.DeleteFilesAfterAddingInLandaNex && IgnoreMriCodeCheck == other.IgnoreMriCodeCheck && MaxRowsCountInDBQueryResult == other.MaxRowsCountInDBQueryResult && CheckAddedStatReportHash == other.CheckAddedStatReportHash && CertificatesForEncryptCacheTimeInMinutes == other.CertificatesForEncryptCacheTimeInMinutes && Equals(FnsBatchHandlingSettings, other.FnsBatchHandlingSettings) && Equals(FnsSubmissionBatchHandlingSettings, other.FnsSubmissionBatchHandlingSettings);
         }
 
         public override bool Equals(object obj)
@@ -267,6 +273,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Settings
                 hashCode = (hashCode * 397) ^ (int)MaxNumberOfNewsInResponse;
                 hashCode = (hashCode * 397) ^ FnsReportMaxPackageSize.GetHashCode();
                 hashCode = (hashCode * 397) ^ (ClassificationResourcesUpdateLink != null ? ClassificationResourcesUpdateLink.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (DiadocApiUrl != null ? DiadocApiUrl.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ ForcedEmbargoSize.GetHashCode();
                 hashCode = (hashCode * 397) ^ PrintFormOrderTimeOutInSeconds;
                 hashCode = (hashCode * 397) ^ MaximumDisplayableSize.GetHashCode();

@@ -6,6 +6,7 @@ using JetBrains.Annotations;
 using log4net;
 
 using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http;
+using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tool;
 using TelnoVik.GARLENOR.LandaNex.Tools.Data;
 
@@ -77,7 +78,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate
 
         private const string errorHeaderFormat = "Ошибка при загрузке информации об обновлениях с сервера {0}.";
 
-        private static readonly Uri defaultVersionsDataFileUri = new Uri("https://update.example/lite/autoupdate/v1/versions.xml");
+        private static Uri defaultVersionsDataFileUri => new Uri(LandaNexCoreSettingsProvider.Instance.Settings.AutoUpdateSettings.VersionsLink ?? "https://update.example/lite/autoupdate/v1/versions.xml");
 
         private static readonly ILog log = LogManager.GetLogger("");
         private readonly IHttpConnector httpConnector;

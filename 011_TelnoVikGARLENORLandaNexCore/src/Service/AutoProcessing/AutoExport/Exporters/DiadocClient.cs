@@ -144,7 +144,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport.Expo
 		private readonly string certThumbprint;
 		private static ProxyAuthenticatedInvoker invoker;
 		private const string apiClientId = "YOUR_DIADOC_API_CLIENT_ID";
-		private const string defaultApiUrl = "https://diadoc-api.kontur.ru";
+		private static string defaultApiUrl => Settings.LandaNexCoreSettingsProvider.Instance.Settings.DiadocApiUrl ?? "https://diadoc-api.kontur.ru";
 
 	}
 }
