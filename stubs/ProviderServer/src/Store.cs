@@ -13,7 +13,8 @@ namespace ProviderServer
     public class Store
     {
         // The accounts file: {"accounts": [{"portalUserId", "abonentId", "userId", "groupName", "organizations": [OrganizationDto],
-        // "serverName" (optional: the server the abonents service names)}],
+        // "serverName" (optional: the server the abonents service names), "permissions": [name], "adminCertificates": [base64]
+        // (optional, of the abonents service)}],
         // "controllingUnits": [ControllingUnitDTO], "opportunities": {name: value}, "encryptionCertificates": [{"type", "rawData"}],
         // "boxes": [{"boxId", "title"}] (of the e-document service)}
         public void Load(string accountsFile)
