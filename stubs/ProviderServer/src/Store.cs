@@ -13,7 +13,8 @@ namespace ProviderServer
     public class Store
     {
         // The accounts file: {"accounts": [{"portalUserId", "abonentId", "userId", "groupName", "organizations": [OrganizationDto],
-        // "serverName" (optional: the server the abonents service names)}],
+        // "serverName" (optional: the server the abonents service names), "permissions": [name], "adminCertificates": [base64]
+        // (optional, of the abonents service)}],
         // "controllingUnits": [ControllingUnitDTO], "opportunities": {name: value}, "encryptionCertificates": [{"type", "rawData"}],
         // "boxes": [{"boxId", "title"}] (of the e-document service)}
         public void Load(string accountsFile)
@@ -58,6 +59,25 @@ namespace ProviderServer
         {
             lock(Sync)
                 return Accounts.FirstOrDefault(a => Id(a, "abonentId") == abonentId && Id(a, "userId") == userId);
+        }
+
+        // The certificate (base64) of the sign-in whose session the request names ("Authorization: auth.sid {sid}"), or null.
+        public string SessionCertificate(Exchange x)
+        {
+            var authorization = x.Request.Headers["Authorization"] ?? "";
+            lock(Sync)
+                return authorization.StartsWith("auth.sid ") && Sessions.TryGetValue(authorization.Substring("auth.sid ".Length).Trim(), out var certificate) ? certificate : null;
+        }
+
+        // The accounts whose organizations name the certificate of the request's sign-in (all when none does or it names none).
+        public List<JObject> AccountsOfSession(Exchange x)
+        {
+            var certificate = SessionCertificate(x);
+            lock(Sync)
+            {
+                var own = Accounts.Where(a => certificate != null && a["organizations"].Any(o => (string)o["certificate"]?["rawData"] == certificate)).ToList();
+                return own.Count > 0 ? own : Accounts.ToList();
+            }
         }
 
         public static Guid Id(JToken item, string name) => Guid.TryParse((string)item[name], out var id) ? id : Guid.Empty;
