@@ -4,8 +4,9 @@
 --  * A persisted class is stored in the table named after it plus "s" (Account -> Accounts), as UpdateQuery does.
 --    A class hierarchy shares the table of its topmost class (table per hierarchy): Documents, DCs, JobBases, ...
 --    The class name is kept in the discriminator column <TopClass>Type (DocumentType, DCType, JobBaseType, ...).
---    Organizations, Providers and the inspections (subjects) have a table each, as the code's SQL shows; a subclass
---    of Organization (PFROrganization) has its own table holding the Id of its Organizations row and its own fields.
+--    Subjects holds every subject's Id and SubjectId; Providers and the inspections keep their own fields in a table
+--    each, joined to it on Id, as the code's SQL shows. Organizations has its own; a subclass of Organization
+--    (PFROrganization) has its own table holding the Id of its Organizations row and its own fields.
 --    Tables named otherwise by the code's own SQL keep that name: WarrantsDBCache, DocumentContentsFileInfos,
 --    DocumentContents, Parameters.
 --  * A column is named after the persisted field (NHibernate field access) with its first letter in upper case
@@ -16,7 +17,7 @@
 --    the code's SQL reads them. Columns that the code's SQL names otherwise follow, at the end of each table: they
 --    carry the short family prefix that SQL uses (Fns_, Ion_, Fss_, Sfr_, Pfr_, Stat_, Letter_, PfrLetter_,
 --    FnsProtocol_ ...) or none (Documents.FormName, BeginPeriod ...); mappings point the fields they hold at them.
---  * Every table but Parameters and DCMetaInfos has Id uniqueidentifier as its primary key; all other columns allow NULL.
+--  * Every table but Parameters has Id uniqueidentifier as its primary key; all other columns allow NULL.
 --  * Types: string nvarchar(4000), byte[] image, Guid uniqueidentifier, bool bit, int and enums int, long bigint,
 --    DateTime datetime, decimal numeric(19,5), double float.
 --  * The version mark is the DbVersion row of Parameters.
@@ -147,34 +148,19 @@ CREATE TABLE DCs (
 	LastChangeDateTimeUTC datetime NULL,
 	IsRead bit NULL,
 	IsArchived bit NULL,
-	BadDCInfoId uniqueidentifier NULL,
 	OrganizationId uniqueidentifier NULL,
 	ProviderId uniqueidentifier NULL,
 	InspectionId uniqueidentifier NULL,
-	Fns534Status int NULL,
 	TerritorialInspectionId uniqueidentifier NULL,
 	Status int NULL,
-	FssId nvarchar(4000) NULL,
-	ReceiveTime datetime NULL,
-	SenderId uniqueidentifier NULL,
-	RecipientId uniqueidentifier NULL,
 	CryptographyType nvarchar(4000) NULL,
-	PfrInspectionId uniqueidentifier NULL,
-	OrganizationInnerId uniqueidentifier NULL,
-	PfrOrganizationId uniqueidentifier NULL,
-	PfrRegistrationNumber nvarchar(4000) NULL,
-	PeriodOtchStart datetime NULL,
-	PeriodOtchFinish datetime NULL,
-	LetterDirectionId uniqueidentifier NULL,
-	LetterStatus int NULL,
-	SfrInspectionId uniqueidentifier NULL,
 	Letter_Recipientid uniqueidentifier NULL,
 	Letter_Senderid uniqueidentifier NULL,
 	Pfr_PeriodOtchFinish datetime NULL,
 	Pfr_PeriodOtchStart datetime NULL,
 	Fss_FssId nvarchar(4000) NULL,
 	Letter_ReceiveTime datetime NULL,
-	PfrLetter_Direction int NULL,
+	PfrLetter_Direction nvarchar(4000) NULL,
 	Pfr_RegNumber nvarchar(4000) NULL
 )
 GO
@@ -368,8 +354,7 @@ CREATE TABLE FnsDocumentFilenames (
 GO
 
 CREATE TABLE Inspections (
-	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	SubjectId nvarchar(4000) NULL
+	Id uniqueidentifier NOT NULL PRIMARY KEY
 )
 GO
 
@@ -443,7 +428,6 @@ GO
 
 CREATE TABLE PFRInspections (
 	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	SubjectId nvarchar(4000) NULL,
 	Title nvarchar(4000) NULL
 )
 GO
@@ -466,12 +450,6 @@ CREATE TABLE Parameters (
 )
 GO
 
-CREATE TABLE PfrLetterDirections (
-	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	Direction nvarchar(4000) NULL
-)
-GO
-
 CREATE TABLE PrintedFormOrders (
 	Id uniqueidentifier NOT NULL PRIMARY KEY,
 	Status int NULL,
@@ -484,8 +462,7 @@ CREATE TABLE PrintedFormOrders (
 GO
 
 CREATE TABLE Providers (
-	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	SubjectId nvarchar(4000) NULL
+	Id uniqueidentifier NOT NULL PRIMARY KEY
 )
 GO
 
@@ -520,7 +497,6 @@ GO
 
 CREATE TABLE SfrInspections (
 	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	SubjectId nvarchar(4000) NULL,
 	Title nvarchar(4000) NULL
 )
 GO
@@ -554,8 +530,7 @@ CREATE TABLE Signatures (
 GO
 
 CREATE TABLE StatInspections (
-	Id uniqueidentifier NOT NULL PRIMARY KEY,
-	SubjectId nvarchar(4000) NULL
+	Id uniqueidentifier NOT NULL PRIMARY KEY
 )
 GO
 
@@ -578,7 +553,8 @@ CREATE TABLE WarrantsDBCache (
 	WarrantContent image NULL,
 	AccountId uniqueidentifier NULL,
 	Inn nvarchar(4000) NULL,
-	Kpp nvarchar(4000) NULL
+	Kpp nvarchar(4000) NULL,
+	NeedWarrantFlag bit NULL
 )
 GO
 
