@@ -1,4 +1,28 @@
+using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
+using RoboContainer.Core;
+using TelnoVik.GARLENOR.LandaNex.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.JobCreation;
+using TelnoVik.GARLENOR.LandaNex.Core.Metrics.DCs.Receiving;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Metrics.Fns705;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
+using TelnoVik.GARLENOR.LandaNex.Core.Settings;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.ErrorPresentations;
+using TelnoVik.GARLENOR.LandaNex.Core.Utility;
+using TelnoVik.GARLENOR.LandaNex.Tools;
+using TelnoVik.GARLENOR.ReportsSender.AutoUpdate;
+using TelnoVik.GARLENOR.ReportsSender.Data;
+using TelnoVik.GARLENOR.ReportsSender.Gui.Questionnaires;
+using TelnoVik.GARLENOR.ReportsSender.Jobs;
+using TelnoVik.GARLENOR.ReportsSender.Presentation;
+using TelnoVik.GARLENOR.ReportsSender.Print;
+using TelnoVik.GARLENOR.ReportsSender.Settings.CommonSettings;
+using TelnoVik.GARLENOR.ReportsSender.Views;
+using TelnoVik.GARLENOR.ReportsSender.Views.DCList;
 
 namespace TelnoVik.GARLENOR.ReportsSender
 {
@@ -11,6 +35,52 @@ namespace TelnoVik.GARLENOR.ReportsSender
         {
             Text = "Отправка отчетности";
             StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new Size(960, 600);
         }
+
+        /// <summary>
+        /// Builds the window from the core's services: the list of docflows not in the archive with the
+        /// selected one's documents beside it, the archive page, and the jobs window with its controller.
+        /// Called once, on the UI thread, after the core has started.
+        /// </summary>
+        internal void Initialize([NotNull] IContainer container)
+        {
+            var dcCommonCore = container.Get<IDCCommonCore>();
+            var rootDataProvider = new RootDataProvider();
+            var settingsProvider = new ReportsSenderSettingsProvider();
+            var autoUpdateController = new AutoUpdateController(LandaNexCoreSettingsProvider.Instance, settingsProvider, container.Get<IAutoUpdateService>(), this);
+            jobs = JobExecutionStuffInitializer.Setup(container.Get<IDCUtility>(), container.Get<IJobQueueManager>(), container.Get<IJobBackgroundWorker>(),
+                                                      container.Get<IRetrieveLogAllJobDetector>(), rootDataProvider, this,
+                                                      new SynchronizationContextWrapper(SynchronizationContext.Current), container.Get<INotificationBus>(),
+                                                      autoUpdateController, container.Get<IJobErrorPresentationFactory>(), settingsProvider,
+                                                      container.Get<IFns705MetricsSender>(), new QuestionnaireFormDisplayDetector(), new QuestionnaireFormSingleton(),
+                                                      container.Get<IRequestDocflowsMetricsSender>(), container.Get<IRequestLandaNexDocflowJobFactory>(),
+                                                      container.Get<IAccountPackageMarkService>());
+
+            var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 420};
+            var dcListView = new DCListView {Dock = DockStyle.Fill};
+            leftPanel.Controls.Add(dcListView);
+            var dcViewPanel = new DCViewPanel {Dock = DockStyle.Fill};
+            dcViewPanel.Initialize(dcListView, leftPanel, new DCPresentationFactory(), new ReportSenderCore(), dcCommonCore, container.Get<IBadDCCore>(), null,
+                                   new DocumentsPrinter(), container.Get<IBadDCsMetricsSender>());
+            dcViewPanel.ParentDataProvider = dcListView;
+            dcListView.Initialize(rootDataProvider, dcCommonCore.GetDCPortion(0, dcCommonCore.GetTotalCount()));
+
+            var docflowsPage = new TabPage("Документооборот");
+            docflowsPage.Controls.Add(dcViewPanel);
+            docflowsPage.Controls.Add(leftPanel);
+            var archivePage = new TabPage("Архив");
+            archivePage.Controls.Add(new ArchivePanel {Dock = DockStyle.Fill});
+            var tabControl = new TabControl {Dock = DockStyle.Fill};
+            tabControl.TabPages.Add(docflowsPage);
+            tabControl.TabPages.Add(archivePage);
+            var menu = new MenuStrip();
+            menu.Items.Add("Задания", null, (sender, e) => jobs.JobForm.Show(JobFormTab.Job));
+            Controls.Add(tabControl);
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+        }
+
+        private JobsExecutionStuff jobs;
     }
 }
