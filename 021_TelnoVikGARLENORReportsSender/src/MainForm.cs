@@ -57,7 +57,7 @@ namespace TelnoVik.GARLENOR.ReportsSender
                                                       container.Get<IRequestDocflowsMetricsSender>(), container.Get<IRequestLandaNexDocflowJobFactory>(),
                                                       container.Get<IAccountPackageMarkService>());
 
-            var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 420};
+            var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 440};
             var dcListView = new DCListView {Dock = DockStyle.Fill};
             leftPanel.Controls.Add(dcListView);
             var dcViewPanel = new DCViewPanel {Dock = DockStyle.Fill};
