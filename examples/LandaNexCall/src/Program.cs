@@ -127,7 +127,7 @@ namespace LandaNexCall
                 return Guid.Parse(text);
             if (type == typeof(DateTime))
                 return DateTime.Parse(text, CultureInfo.InvariantCulture);
-            var itemType = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
+            var itemType = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : type == typeof(IEnumerable) ? typeof(string) : null;
             if (itemType != null && typeof(IEnumerable).IsAssignableFrom(type))
             {
                 var items = text.Length == 0 ? new string[0] : text.Split(',');
