@@ -61,7 +61,7 @@ namespace LandaNexCall
                 try
                 {
                     var shutdown = comType == null ? null : comType.GetMethod("Shutdown", Type.EmptyTypes);
-                    if (shutdown != null)
+                    if (shutdown != null && target != null)
                         shutdown.Invoke(target, null);
                     else if (comType == null)
                         app.Shutdown();
