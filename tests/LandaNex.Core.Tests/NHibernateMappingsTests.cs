@@ -2,16 +2,29 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using KE.API.AbonentsService.OrganizationStatInfo;
+using KE.API.AbonentsService.Organizatons;
+using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DB;
+using TelnoVik.GARLENOR.LandaNex.Core.Data;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Registration;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Base;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Accounts;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.DatabaseService;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Pagination;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
 using TelnoVik.GARLENOR.LandaNex.Tools.DBSettings;
 using TelnoVik.GARLENOR.LandaNex.Updater;
 using Xunit;
+using Certificate = TelnoVik.GARLENOR.LandaNex.Core.Data.Certificate;
 
 namespace LandaNex.Core.Tests
 {
@@ -28,25 +41,56 @@ namespace LandaNex.Core.Tests
         {
             var dbService = new DbServiceFactory().CreateSqlService(new MsSqlDbSetting {ServerType = ServerTypes.MSSqlCE, DataSource = Path.Combine(directory, "RSBase_test.sdf")});
             new DbUpdatesLogic(dbService).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            var certificateContent = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "c1.der"));
+            var orgId = Guid.NewGuid();
             using(var factory = new NHibernateServiceFactory(new NotificationBus(), dbService, new SQLQueryPagerFactory()))
             {
                 var task = new BackgroundTask(typeof(NHibernateMappingsTests), 3);
                 task.SetParameters(new Dictionary<string, string> {{"name", "value"}});
+                IAccount account;
+                Fns534ReportDC dc;
+                Signature signature;
                 using(var service = factory.Create())
                 {
+                    var session = KEContainer.Instance.With(cfg => cfg.ForPlugin<INHibernateService>().UseInstance(service));
                     service.StartTransaction();
                     new BackgroundTaskManager(service, new QueryManager(service)).SaveOrUpdate(task);
+                    account = session.Get<IAccountManager>().Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), orgId, "server", "group", new TelnoVik.GARLENOR.Cryptography.Certificate(certificateContent),
+                                                                     new[] {new OrganizationInfo(orgId, "7701000000770101001", "7701000000", "770101001", "Организация")}, new OrganizationStatInfo[0],
+                                                                     new PFROrganizationList(), new Dictionary<Guid, OrganizationFssRequisites>(), new Dictionary<Guid, OrganizationSfrRequisites>(), false);
+                    dc = new Fns534ReportDC(Guid.NewGuid(), DateTime.Now) {Organization = account.FnsOrganizations.GetAll().Single()};
+                    var document = new DateConfirmationDocument(dc, new DocumentContent(Guid.NewGuid(), new byte[] {1, 2, 3}), DateTime.Now);
+                    service.Save(dc);
+                    signature = new Signature(document, session.Get<ICertificateManager>().FindCertificateBySerialNumber(account.Certificate.SerialNumber), LandaNexSignatureType.NonPfrSignatureType.Organization, new DocumentContent(Guid.NewGuid(), new byte[] {4}));
+                    service.Save(signature);
+                    new JobManager(service, new QueryManager(service)).Add(new CheckAutoFnsReportJob(dc), new Dictionary<string, string> {{"name", "value"}});
                     service.CommitTransaction();
                 }
 
                 using(var service = factory.Create())
                 {
                     var tasks = new BackgroundTaskManager(service, new QueryManager(service));
-                    var loaded = tasks.GetNextTasksBatch(10).Single();
-                    Assert.Equal(task.Id, loaded.Id);
-                    Assert.Equal(3, loaded.Priority);
-                    Assert.Equal("value", loaded.Parameters.Single().ParameterValue);
+                    var loadedTask = tasks.GetNextTasksBatch(10).Single();
+                    Assert.Equal(task.Id, loadedTask.Id);
+                    Assert.Equal(3, loadedTask.Priority);
+                    Assert.Equal("value", loadedTask.Parameters.Single().ParameterValue);
                     Assert.Equal(1, tasks.Count(typeof(NHibernateMappingsTests)));
+
+                    var session = KEContainer.Instance.With(cfg => cfg.ForPlugin<INHibernateService>().UseInstance(service));
+                    var loadedAccount = session.Get<IAccountManager>().FindAccount(account.Id);
+                    Assert.Equal("server", loadedAccount.ServerName);
+                    Assert.Equal("7701000000", loadedAccount.FindHeadOrganization().Inn);
+
+                    var loadedDC = service.Get<Fns534ReportDC>(dc.Id);
+                    Assert.Equal("770101001", loadedDC.Organization.Kpp);
+                    var loadedDocument = loadedDC.GetDocuments().Single();
+                    Assert.IsType<DateConfirmationDocument>(loadedDocument);
+                    Assert.Equal(signature.Id, loadedDocument.Signatures.Single().Id);
+                    Assert.Equal(account.Certificate.SerialNumber, loadedDocument.Signatures.Single().Certificate.SerialNumber);
+
+                    var job = (CheckAutoFnsReportJob)new JobManager(service, new QueryManager(service)).GetJobs().Single();
+                    Assert.Equal(dc.Id, job.DCId);
+                    Assert.Equal("value", new JobManager(service, new QueryManager(service)).GetJobParam(job.Id, "name").Value);
                 }
             }
         }
