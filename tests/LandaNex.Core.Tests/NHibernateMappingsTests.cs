@@ -19,7 +19,6 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.NH;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Pagination;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Notification;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
-using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
 using TelnoVik.GARLENOR.LandaNex.Tools.DBSettings;
 using TelnoVik.GARLENOR.LandaNex.Updater;
@@ -50,6 +49,7 @@ namespace LandaNex.Core.Tests
                 IAccount account;
                 Fns534ReportDC dc;
                 Signature signature;
+                PersistedDCJob job;
                 using(var service = factory.Create())
                 {
                     var session = KEContainer.Instance.With(cfg => cfg.ForPlugin<INHibernateService>().UseInstance(service));
@@ -63,7 +63,7 @@ namespace LandaNex.Core.Tests
                     service.Save(dc);
                     signature = new Signature(document, session.Get<ICertificateManager>().FindCertificateBySerialNumber(account.Certificate.SerialNumber), LandaNexSignatureType.NonPfrSignatureType.Organization, new DocumentContent(Guid.NewGuid(), new byte[] {4}));
                     service.Save(signature);
-                    new JobManager(service, new QueryManager(service)).Add(new CheckAutoFnsReportJob(dc), new Dictionary<string, string> {{"name", "value"}});
+                    job = new RequestPrintedFormJob(dc, document.Id, "form", session.Get<IJobManager>());
                     service.CommitTransaction();
                 }
 
@@ -88,9 +88,10 @@ namespace LandaNex.Core.Tests
                     Assert.Equal(signature.Id, loadedDocument.Signatures.Single().Id);
                     Assert.Equal(account.Certificate.SerialNumber, loadedDocument.Signatures.Single().Certificate.SerialNumber);
 
-                    var job = (CheckAutoFnsReportJob)new JobManager(service, new QueryManager(service)).GetJobs().Single();
-                    Assert.Equal(dc.Id, job.DCId);
-                    Assert.Equal("value", new JobManager(service, new QueryManager(service)).GetJobParam(job.Id, "name").Value);
+                    var loadedJob = service.Get<PersistedDCJob>(job.Id);
+                    Assert.IsType<RequestPrintedFormJob>(loadedJob);
+                    Assert.Equal(dc.Id, loadedJob.DCId);
+                    Assert.Equal(loadedDocument.Id, loadedJob.DocumentId);
                 }
             }
         }
