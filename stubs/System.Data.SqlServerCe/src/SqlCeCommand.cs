@@ -1,6 +1,7 @@
 // Stand-in for System.Data.SqlServerCe.SqlCeCommand (SQL Server Compact 4.0 is Windows-only native code):
 // runs the compact edition's T-SQL on SQLite, after SqlCeSqlRewriter has turned it into SQLite's SQL.
 // Parameters are named with "@"; a command with no transaction of its own runs in its connection's one.
+// A uniqueidentifier is stored as text.
 using System.Data.Common;
 using System.Linq;
 using Microsoft.Data.Sqlite;
@@ -149,8 +150,10 @@ namespace System.Data.SqlServerCe
         {
             var value = parameter.Value ?? DBNull.Value;
             if(parameter.SqlDbType == SqlDbType.UniqueIdentifier && value is string text)
-                return Guid.Parse(text);
-            return value;
+                value = Guid.Parse(text);
+            // A uniqueidentifier is kept as its text (lower case, as Guid.ToString gives it), so that the
+            // program's SQL comparing it with a string, as the compact edition allows, finds it.
+            return value is Guid guid ? guid.ToString() : value;
         }
     }
 }
