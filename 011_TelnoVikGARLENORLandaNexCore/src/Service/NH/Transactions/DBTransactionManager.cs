@@ -58,6 +58,22 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions
 
         #endregion
 
+        /// <summary>
+        /// Mono has no Marshal.GetExceptionCode (PlatformNotSupportedException): there the commit goes ahead,
+        /// and an exception of the work still reaches the caller.
+        /// </summary>
+        private static bool ExceptionIsPropagating()
+        {
+            try
+            {
+                return Marshal.GetExceptionCode() != 0;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return false;
+            }
+        }
+
         private void CommitOrRollback()
         {
             var commited = false;
@@ -65,7 +81,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions
             {
                 // A nonzero code means an exception is propagating through this call, so commit is
                 // skipped and the finally block rolls back.
-                if (Marshal.GetExceptionCode() != 0)
+                if (ExceptionIsPropagating())
                     return;
 
                 hibernateService.CommitTransaction();
