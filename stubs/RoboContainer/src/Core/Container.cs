@@ -259,7 +259,10 @@ namespace RoboContainer.Core
         {
             var constructor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                                   .FirstOrDefault(c => c.IsDefined(typeof(ContainerConstructorAttribute), false))
-                              ?? type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
+                              ?? type.GetConstructors()
+                                     // A copy constructor (Newtonsoft's JsonSerializerSettings has one) needs an instance first.
+                                     .Where(c => c.GetParameters().All(p => p.ParameterType != type))
+                                     .OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
             if(constructor == null)
                 throw new ContainerException($"{type} has no public constructor");
             var arguments = constructor.GetParameters()
