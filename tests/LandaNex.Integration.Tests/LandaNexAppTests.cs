@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using ProviderServer.Tests;
+using TelnoVik.GARLENOR.LandaNex.Core.Settings;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// The integration library started as an accounting program starts it, on a new installation folder (the test's
+    /// output folder) against the provider servers' stand-in. The library's state is process-wide, so the tests share
+    /// one stand-in and each ends with the library shut down.
+    /// </summary>
+    public class LandaNexAppTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public LandaNexAppTests(Installation installation)
+        {
+            this.installation = installation;
+        }
+
+        [Fact]
+        public void InitializeCreatesTheDatabaseAndListsEveryServiceAndShutdownLetsItStartAgain()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize(ClientId, ClientVersion);
+            Assert.Equal(ExpectedServices.OrderBy(x => x), app.GetAvailableServices().OrderBy(x => x));
+            Assert.Equal("AccountService", app.GetService("AccountService").ServiceName);
+            Assert.Null(app.GetService("NoSuchService"));
+            Assert.NotEmpty(Directory.GetFiles(Path.Combine(installation.Folder, "settings", "Data"), "RSBase_*.sdf"));
+            app.Shutdown();
+
+            var again = LandaNexApp.GetLandaNexApp();
+            Assert.NotSame(app, again);
+            again.Initialize(ClientId, ClientVersion);
+            Assert.Equal(ExpectedServices.Length, again.GetAvailableServices().Count);
+            again.Shutdown();
+        }
+
+        [Fact]
+        public void InitializeAsyncCallsItsCallbackWithSuccess()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            var callback = new Callback();
+            app.InitializeAsync(ClientId, ClientVersion, callback);
+            Assert.True(callback.Called.Wait(TimeSpan.FromMinutes(3)), "the callback was not called");
+            Assert.True(callback.Success, callback.Message);
+            Assert.Equal("", callback.Message);
+            Assert.Equal(ExpectedServices.Length, app.GetAvailableServices().Count);
+            app.Shutdown();
+        }
+
+        [Fact]
+        public void ServicesUsedBeforeInitializeFail()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            Assert.Throws<IntegrationApplicationException>(() => app.GetService("AccountService"));
+            Assert.Throws<IntegrationApplicationException>(() => app.GetAvailableServices());
+        }
+
+        [Fact]
+        public void ASecondCreateCoreOfOneInitializerFails()
+        {
+            var legacyCore = new LandaNexCoreCOMAdapter();
+            legacyCore.Initialize(ClientId, ClientVersion);
+            var second = Assert.Throws<CoreInitializationException>(() => legacyCore.Initialize(ClientId, ClientVersion));
+            Assert.Equal("LandaNex.Core уже инициализировано.", second.Message);
+        }
+
+        /// <summary>The late-bound callback of InitializeAsync: called through its default member with (success, message).</summary>
+        [DefaultMember(nameof(Call))]
+        public class Callback
+        {
+            public void Call(bool success, string message)
+            {
+                Success = success;
+                Message = message;
+                Called.Set();
+            }
+
+            public bool Success { get; private set; }
+            public string Message { get; private set; }
+            public ManualResetEventSlim Called { get; } = new ManualResetEventSlim();
+        }
+
+        /// <summary>
+        /// The installation folder as a new machine has it, with the server name (LocalInformation.xml) and the update
+        /// links of the core's settings pointing at the stand-in, and the CryptoAPI stand-in's stores in a folder of
+        /// their own.
+        /// </summary>
+        public sealed class Installation : IDisposable
+        {
+            public Installation()
+            {
+                Folder = AppDomain.CurrentDomain.BaseDirectory;
+                foreach(var previous in new[] {"settings", "LocalInformation.xml"}.Select(name => Path.Combine(Folder, name)))
+                {
+                    if(Directory.Exists(previous))
+                        Directory.Delete(previous, true);
+                    File.Delete(previous);
+                }
+                Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid()));
+                // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
+                // only checks that it is there.
+                var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
+                if(!File.Exists(reportsSender))
+                    File.WriteAllBytes(reportsSender, new byte[0]);
+                host = ProviderServerHost.Start();
+                File.WriteAllText(Path.Combine(Folder, "LocalInformation.xml"), "<setting><ServerAddresses>" + host.ServerName + "</ServerAddresses></setting>");
+                PointCoreSettingsAt(host.ServerName);
+            }
+
+            /// <summary>
+            /// A method of its own: Mono builds the settings provider (and with it the locations) when it compiles a
+            /// method that uses it, and that must come after the old settings folder is gone.
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private static void PointCoreSettingsAt(string serverName)
+            {
+                var settings = (LandaNexCoreSettings)LandaNexCoreSettingsProvider.Instance.Settings;
+                settings.AutoUpdateSettings.VersionsLink = "https://" + serverName + "/lite/autoupdate/v1/versions.xml";
+                settings.ClassificationResourcesUpdateLink = "https://" + serverName + "/lite/classificationresources/updates.xml";
+                settings.DiadocApiUrl = "https://" + serverName + "/diadoc";
+                LandaNexCoreSettingsProvider.Instance.Save();
+            }
+
+            public string Folder { get; }
+
+            public void Dispose()
+            {
+                host.Dispose();
+            }
+
+            private readonly ProviderServerHost host;
+        }
+
+        private const string ClientId = "LandaNex.Integration.Tests";
+        private const string ClientVersion = "1.0";
+
+        private static readonly string[] ExpectedServices =
+            {
+                "AccountService", "BadDCService", "ConnectionConfigurationService", "DCManageService", "DCProviderService",
+                "DocumentContentService", "DocumentUserRepresentationService", "JobQueueService", "LatestVersionService",
+                "LetterContactService", "WarrantLocalInfoService", "FnsDCService", "FnsIonDCService", "PfrDCService",
+                "SfrReportDCService", "LetterDCService", "ReportSenderService", "FnsReportSenderService",
+                "PfrReportSenderService", "LetterReportSenderService"
+            };
+
+        private readonly Installation installation;
+    }
+}
