@@ -89,20 +89,17 @@ namespace LandaNex.Integration.Tests
 
         /// <summary>
         /// The installation folder as a new machine has it, with the server name (LocalInformation.xml) and the update
-        /// links of the core's settings pointing at the stand-in, and the CryptoAPI stand-in's stores in a folder of
-        /// their own.
+        /// links of the core's settings pointing at the stand-in on the port it got, and the CryptoAPI stand-in's stores
+        /// in a folder of their own.
         /// </summary>
         public sealed class Installation : IDisposable
         {
             public Installation()
             {
                 Folder = AppDomain.CurrentDomain.BaseDirectory;
-                foreach(var previous in new[] {"settings", "LocalInformation.xml"}.Select(name => Path.Combine(Folder, name)))
-                {
-                    if(Directory.Exists(previous))
-                        Directory.Delete(previous, true);
-                    File.Delete(previous);
-                }
+                // What an earlier run left (the database, the logs) goes; the settings as shipped stay.
+                foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
+                    Directory.Delete(previous, true);
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid()));
                 // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
                 // only checks that it is there.
@@ -116,7 +113,7 @@ namespace LandaNex.Integration.Tests
 
             /// <summary>
             /// A method of its own: Mono builds the settings provider (and with it the locations) when it compiles a
-            /// method that uses it, and that must come after the old settings folder is gone.
+            /// method that uses it, and that must come after the old database is gone.
             /// </summary>
             [MethodImpl(MethodImplOptions.NoInlining)]
             private static void PointCoreSettingsAt(string serverName)
