@@ -100,7 +100,7 @@ namespace LandaNex.Integration.Tests
                 // What an earlier run left (the database, the logs) goes; the settings as shipped stay.
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
-                Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid()));
+                Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
                 // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
                 // only checks that it is there.
                 var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
@@ -130,9 +130,12 @@ namespace LandaNex.Integration.Tests
             public void Dispose()
             {
                 host.Dispose();
+                if(Directory.Exists(cryptoApiStores))
+                    Directory.Delete(cryptoApiStores, true);
             }
 
             private readonly ProviderServerHost host;
+            private readonly string cryptoApiStores = Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid());
         }
 
         private const string ClientId = "LandaNex.Integration.Tests";
