@@ -64,9 +64,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions
             try
             {
                 // A nonzero code means an exception is propagating through this call, so commit is
-                // skipped and the finally block rolls back. Mono can't tell (it throws
-                // PlatformNotSupportedException), and there the work is committed.
-                if (ExceptionIsPropagating())
+                // skipped and the finally block rolls back.
+                if (Marshal.GetExceptionCode() != 0)
                     return;
 
                 hibernateService.CommitTransaction();
@@ -82,18 +81,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH.Transactions
                 // Covers both the skipped commit and a failed commit.
                 if(!commited)
                     Rollback();
-            }
-        }
-
-        private static bool ExceptionIsPropagating()
-        {
-            try
-            {
-                return Marshal.GetExceptionCode() != 0;
-            }
-            catch (PlatformNotSupportedException)
-            {
-                return false;
             }
         }
 
