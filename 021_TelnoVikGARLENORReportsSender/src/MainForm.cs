@@ -79,7 +79,24 @@ namespace TelnoVik.GARLENOR.ReportsSender
             Controls.Add(tabControl);
             Controls.Add(menu);
             MainMenuStrip = menu;
+            Controls.Add(status);
         }
+
+        /// <summary>
+        /// Shows what the switches did; jobs they queued are run in the jobs window once the window is shown.
+        /// </summary>
+        internal void ShowDone([NotNull] string done)
+        {
+            status.Text = done;
+            if(jobs.JobController.HaveNotFinishedJobs)
+                Shown += (sender, e) =>
+                    {
+                        jobs.JobForm.Show(JobFormTab.Job);
+                        jobs.JobController.StartWork();
+                    };
+        }
+
+        private readonly Label status = new Label {Dock = DockStyle.Bottom, AutoSize = true};
 
         private JobsExecutionStuff jobs;
     }

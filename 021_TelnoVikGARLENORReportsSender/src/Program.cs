@@ -8,14 +8,15 @@ namespace TelnoVik.GARLENOR.ReportsSender
 {
     /// <summary>
     /// Starts the core as the integration library does (logging, reporting client, database updates,
-    /// certificates and active accounts), then runs the main window; the core is disposed when the window
-    /// closes.
+    /// certificates and active accounts), carries out the switches (see CommandLine), then runs the main
+    /// window, which shows what was done and runs the queued jobs; the core is disposed when the window closes.
     /// </summary>
     public static class Program
     {
         [STAThread]
-        public static void Main(string[] args)
+        public static int Main(string[] args)
         {
+            var commandLine = new CommandLine(args);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             new Log4netInitializer(typeof(LandaNexCore).Assembly);
@@ -25,11 +26,41 @@ namespace TelnoVik.GARLENOR.ReportsSender
             {
                 core.UpdateCertificates();
                 core.UpdateActiveAccounts();
+                // The account that /CreateAccount names is created with no window: the caller waits for the exit code.
+                if(commandLine.Has("CreateAccount") && commandLine.Has("serverName"))
+                    return CreateAccount(commandLine);
+                string done;
+                try
+                {
+                    done = commandLine.Has("Configurator") || commandLine.Has("CreateAccount")
+                               ? commandLine.DescribeAccounts(KEContainer.Instance)
+                               : commandLine.Execute(KEContainer.Instance);
+                }
+                catch(Exception e)
+                {
+                    done = "Ошибка: " + e.Message;
+                }
                 using(var mainForm = new MainForm())
                 {
                     mainForm.Initialize(KEContainer.Instance);
+                    mainForm.ShowDone(done);
                     Application.Run(mainForm);
                 }
+            }
+            return 0;
+        }
+
+        private static int CreateAccount(CommandLine commandLine)
+        {
+            try
+            {
+                Console.WriteLine("Создана учетная запись " + commandLine.CreateAccount(KEContainer.Instance).Id);
+                return 0;
+            }
+            catch(Exception e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 1;
             }
         }
     }
