@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Management;
 using System.Text;
@@ -71,10 +72,25 @@ public class SystemInformation
 	public struct MemoryUsage
 	{
 		public MemoryUsage([NotNull] Process process)
-			: this(process.MaxWorkingSet.ToInt64(), process.MinWorkingSet.ToInt64(), process.NonpagedSystemMemorySize64, process.PagedMemorySize64,
+			: this(WorkingSetLimit(() => process.MaxWorkingSet), WorkingSetLimit(() => process.MinWorkingSet), process.NonpagedSystemMemorySize64, process.PagedMemorySize64,
 				process.PagedSystemMemorySize64, process.PeakPagedMemorySize64, process.PeakVirtualMemorySize64, process.PeakWorkingSet64,
 				process.PrivateMemorySize64, process.VirtualMemorySize64, process.WorkingSet64)
 		{
+		}
+
+		/// <summary>
+		/// Mono on Linux has no working-set limits (Win32Exception); there they read as 0.
+		/// </summary>
+		private static long WorkingSetLimit(Func<IntPtr> limit)
+		{
+			try
+			{
+				return limit().ToInt64();
+			}
+			catch(Win32Exception)
+			{
+				return 0;
+			}
 		}
 
 		private MemoryUsage(long maxWorkingSet, long minWorkingSet, long nonpagedSystemMemorySize64, long pagedMemorySize64, long pagedSystemMemorySize64,
