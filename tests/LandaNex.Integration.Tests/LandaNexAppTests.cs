@@ -101,11 +101,6 @@ namespace LandaNex.Integration.Tests
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
-                // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
-                // only checks that it is there.
-                var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
-                if(!File.Exists(reportsSender))
-                    File.WriteAllBytes(reportsSender, new byte[0]);
                 host = ProviderServerHost.Start();
                 File.WriteAllText(Path.Combine(Folder, "LocalInformation.xml"), "<setting><ServerAddresses>" + host.ServerName + "</ServerAddresses></setting>");
                 PointCoreSettingsAt(host.ServerName);
