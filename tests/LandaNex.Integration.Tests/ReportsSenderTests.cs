@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using TelnoVik.GARLENOR.LandaNex.Core;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.ReportSenderServices;
+using TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ReportSenderServices;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// ReportsSender.exe started as the integration library starts it (its wrappers write the switches), on the
+    /// installation of the library's tests; what it did is read from the database the two share. The program stays
+    /// open with its window, so each test ends the processes it started (children of the test process).
+    /// </summary>
+    public class ReportsSenderTests : IClassFixture<LandaNexAppTests.Installation>, IDisposable
+    {
+        public ReportsSenderTests(LandaNexAppTests.Installation installation)
+        {
+            app = LandaNexApp.GetLandaNexApp();
+            app.Initialize("LandaNex.Integration.Tests", "1.0");
+            dcCommonCore = KEContainer.Instance.Get<IDCCommonCore>();
+            folder = installation.Folder;
+        }
+
+        [Fact]
+        public void RunShowsTheWindowAndAddPfrBunchesCreatesTheDocflow()
+        {
+            ((IReportSenderService)app.GetService("ReportSenderService")).Run();
+            Thread.Sleep(TimeSpan.FromSeconds(20));
+            Assert.NotEmpty(StartedPrograms());
+
+            var protocol = Path.Combine(folder, "checkxml.html");
+            File.WriteAllText(protocol, "<html><table><tr><td id=\"errors\">0</td><td id=\"warnings\">1</td></tr></table></html>", Encoding.GetEncoding(1251));
+            var before = dcCommonCore.GetTotalCount();
+            new ReportsSenderWrapper().RunAndAddPfrBunches(new[] {Path.Combine(folder, "Data", "szv-m.xml")}, new string[0], new[] {protocol}, "2.0");
+            Assert.True(WaitFor(() => dcCommonCore.GetTotalCount() == before + 1), "no docflow was created");
+        }
+
+        [Fact]
+        public void CreateAccountWithAnUnknownCertificateFailsAndCreatesNone()
+        {
+            var configurator = new ConfiguratorManager();
+            Assert.False(configurator.GoCreateAccount("localhost:1", "login", "password", "0000000000000000000000000000000000000000"));
+            Assert.Empty(KEContainer.Instance.Get<IAccountCore>().GetAllAccounts());
+        }
+
+        public void Dispose()
+        {
+            foreach(var program in StartedPrograms())
+                program.Kill();
+            app.Shutdown();
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for(var i = 0; i < 120 && !condition(); i++)
+                Thread.Sleep(500);
+            return condition();
+        }
+
+        /// <summary>The ReportsSender processes the test process started.</summary>
+        private static List<Process> StartedPrograms()
+        {
+            var self = Process.GetCurrentProcess().Id.ToString();
+            return Directory.GetDirectories("/proc")
+                            .Where(dir => Path.GetFileName(dir).All(char.IsDigit))
+                            .Where(dir => ReadOrEmpty(Path.Combine(dir, "stat")).Split(')').Last().Split(' ').ElementAtOrDefault(2) == self &&
+                                          ReadOrEmpty(Path.Combine(dir, "cmdline")).Contains("ReportsSender.exe"))
+                            .Select(dir => Process.GetProcessById(int.Parse(Path.GetFileName(dir))))
+                            .ToList();
+        }
+
+        private static string ReadOrEmpty(string file)
+        {
+            try
+            {
+                return File.ReadAllText(file);
+            }
+            catch(IOException)
+            {
+                return "";
+            }
+        }
+
+        private readonly IKELiteApp app;
+        private readonly IDCCommonCore dcCommonCore;
+        private readonly string folder;
+    }
+}
