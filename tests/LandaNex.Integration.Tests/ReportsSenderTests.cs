@@ -6,6 +6,11 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using TelnoVik.GARLENOR.LandaNex.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
+using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.ReportSenderServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ReportSenderServices;
@@ -40,6 +45,10 @@ namespace LandaNex.Integration.Tests
             var before = dcCommonCore.GetTotalCount();
             new ReportsSenderWrapper().RunAndAddPfrBunches(new[] {Path.Combine(folder, "Data", "szv-m.xml")}, new string[0], new[] {protocol}, "2.0");
             Assert.True(WaitFor(() => dcCommonCore.GetTotalCount() == before + 1), "no docflow was created");
+            var dc = dcCommonCore.GetDCPortion(0, before + 1).Single(x => x.DCType == DCType.Pfr);
+
+            ((IFnsReportSenderService)app.GetService("FnsReportSenderService")).RunAndCheck(new[] {dc.Id.ToString()});
+            Assert.True(WaitFor(() => PersistedJobs().Any(job => job is CheckPfrDCJob && job.DCId == dc.Id)), "no check job was queued");
         }
 
         [Fact]
@@ -55,6 +64,12 @@ namespace LandaNex.Integration.Tests
             foreach(var program in StartedPrograms())
                 program.Kill();
             app.Shutdown();
+        }
+
+        private static List<PersistedDCJob> PersistedJobs()
+        {
+            using(var container = KEContainer.Instance.Get<ISessionContainerFactory>().GetSessionCommitedContainer())
+                return container.Get<IJobManager>().GetJobs().ToList();
         }
 
         private static bool WaitFor(Func<bool> condition)
