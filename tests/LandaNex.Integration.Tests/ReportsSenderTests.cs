@@ -49,6 +49,8 @@ namespace LandaNex.Integration.Tests
 
             ((IFnsReportSenderService)app.GetService("FnsReportSenderService")).RunAndCheck(new[] {dc.Id.ToString()});
             Assert.True(WaitFor(() => PersistedJobs().Any(job => job is CheckPfrDCJob && job.DCId == dc.Id)), "no check job was queued");
+            ((IFnsReportSenderService)app.GetService("FnsReportSenderService")).RunAndSend(new[] {dc.Id.ToString()});
+            Assert.True(WaitFor(() => PersistedJobs().Any(job => job is ISendDCJob && job.DCId == dc.Id)), "no send job was queued");
         }
 
         [Fact]
