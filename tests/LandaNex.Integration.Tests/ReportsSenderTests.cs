@@ -34,11 +34,13 @@ namespace LandaNex.Integration.Tests
         }
 
         [Fact]
-        public void RunShowsTheWindowAndAddPfrBunchesCreatesTheDocflow()
+        public void RunAndConfiguratorShowTheWindowAddPfrBunchesCreatesTheDocflowCheckAndSendQueueItsJobs()
         {
-            ((IReportSenderService)app.GetService("ReportSenderService")).Run();
+            var reportSenderService = (IReportSenderService)app.GetService("ReportSenderService");
+            reportSenderService.Run();
+            reportSenderService.RunConfigurator();
             Thread.Sleep(TimeSpan.FromSeconds(20));
-            Assert.NotEmpty(StartedPrograms());
+            Assert.Equal(2, StartedPrograms().Count);
 
             var protocol = Path.Combine(folder, "checkxml.html");
             File.WriteAllText(protocol, "<html><table><tr><td id=\"errors\">0</td><td id=\"warnings\">1</td></tr></table></html>", Encoding.GetEncoding(1251));
