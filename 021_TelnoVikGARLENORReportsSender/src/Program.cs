@@ -59,7 +59,7 @@ namespace TelnoVik.GARLENOR.ReportsSender
             }
             catch(Exception e)
             {
-                Console.Error.WriteLine(e.Message);
+                Console.Error.WriteLine(e);
                 return 1;
             }
         }

@@ -122,6 +122,8 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
+            public ProviderServerHost Host => host;
+
             public void Dispose()
             {
                 host.Dispose();

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
+using ProviderServer.Tests;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
@@ -31,6 +34,7 @@ namespace LandaNex.Integration.Tests
             app.Initialize("LandaNex.Integration.Tests", "1.0");
             dcCommonCore = KEContainer.Instance.Get<IDCCommonCore>();
             folder = installation.Folder;
+            host = installation.Host;
         }
 
         [Fact]
@@ -56,11 +60,25 @@ namespace LandaNex.Integration.Tests
         }
 
         [Fact]
-        public void CreateAccountWithAnUnknownCertificateFailsAndCreatesNone()
+        public void CreateAccountFailsForAnUnknownCertificateAndCreatesTheAccountOfAKnownOne()
         {
             var configurator = new ConfiguratorManager();
-            Assert.False(configurator.GoCreateAccount("localhost:1", "login", "password", "0000000000000000000000000000000000000000"));
+            Assert.False(configurator.GoCreateAccount(host.ServerName, "login", "password", "0000000000000000000000000000000000000000"));
             Assert.Empty(KEContainer.Instance.Get<IAccountCore>().GetAllAccounts());
+
+            // The CryptoAPI stand-in's user store gets the GOST certificate of its tests with its key; the server knows it.
+            var my = Path.Combine(Environment.GetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR"), "user", "my");
+            Directory.CreateDirectory(my);
+            foreach(var file in new[] {"signer.cer", "signer.key"})
+                File.Copy(Path.Combine(folder, "Data", file), Path.Combine(my, file), true);
+            var certificate = new X509Certificate2(Path.Combine(my, "signer.cer"));
+            host.Store.AddAccount(JObject.FromObject(new
+                {
+                    serverName = host.ServerName,
+                    organizations = new[] {new {inn = "6601234567", kpp = "660101001", name = "ООО Тест", isMainOrg = true, certificate = new {rawData = Convert.ToBase64String(certificate.RawData)}}}
+                }));
+            Assert.True(configurator.GoCreateAccount(host.ServerName, "login", "password", certificate.Thumbprint));
+            Assert.Single(KEContainer.Instance.Get<IAccountCore>().GetAllAccounts());
         }
 
         public void Dispose()
@@ -110,5 +128,6 @@ namespace LandaNex.Integration.Tests
         private readonly IKELiteApp app;
         private readonly IDCCommonCore dcCommonCore;
         private readonly string folder;
+        private readonly ProviderServerHost host;
     }
 }
