@@ -90,10 +90,15 @@ namespace LandaNex.Integration.Tests
         /// <summary>
         /// The installation folder as a new machine has it, with the server name (LocalInformation.xml) and the update
         /// links of the core's settings pointing at the stand-in on the port it got, and the CryptoAPI stand-in's stores
-        /// in a folder of their own.
+        /// in a folder of their own, holding the user's certificate (TestAccount).
         /// </summary>
         public sealed class Installation : IDisposable
         {
+            static Installation()
+            {
+                AppDomain.CurrentDomain.ProcessExit += (sender, args) => Directory.Delete(cryptoApiStores, true);
+            }
+
             public Installation()
             {
                 Folder = AppDomain.CurrentDomain.BaseDirectory;
@@ -101,12 +106,15 @@ namespace LandaNex.Integration.Tests
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
+                TestAccount.PutCertificateIntoStore();
                 // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
                 // only checks that it is there.
                 var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
                 if(!File.Exists(reportsSender))
                     File.WriteAllBytes(reportsSender, new byte[0]);
-                host = ProviderServerHost.Start();
+                // The update server's versions list: none released until a test writes one.
+                File.WriteAllText(VersionsFile, "<landaNexVersions/>");
+                host = ProviderServerHost.Start(versionsFile: VersionsFile);
                 File.WriteAllText(Path.Combine(Folder, "LocalInformation.xml"), "<setting><ServerAddresses>" + host.ServerName + "</ServerAddresses></setting>");
                 PointCoreSettingsAt(host.ServerName);
             }
@@ -127,15 +135,19 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
+            public ProviderServerHost Host => host;
+
+            public string VersionsFile => Path.Combine(Folder, "versions.xml");
+
             public void Dispose()
             {
                 host.Dispose();
-                if(Directory.Exists(cryptoApiStores))
-                    Directory.Delete(cryptoApiStores, true);
             }
 
             private readonly ProviderServerHost host;
-            private readonly string cryptoApiStores = Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid());
+            // One a test process: the core opens the certificate stores once (CryptFactory) and keeps them while the
+            // process lives, so the user's certificate is put there before the library starts.
+            private static readonly string cryptoApiStores = Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid());
         }
 
         private const string ClientId = "LandaNex.Integration.Tests";

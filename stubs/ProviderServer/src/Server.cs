@@ -114,8 +114,9 @@ namespace ProviderServer
             switch(exchange.Segment(0))
             {
             case "keservice":
+                // By the Host header: under Mono the request's Url names the listener's port, not the TLS port asked.
                 if(exchange.Is("GET", 1))
-                    exchange.ReplyText(RootDescription(exchange.Request.Url.Authority), "application/xml; charset=utf-8");
+                    exchange.ReplyText(RootDescription(exchange.Request.UserHostName), "application/xml; charset=utf-8");
                 break;
             case "abonents":
                 if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
+using Newtonsoft.Json.Linq;
+using ProviderServer.Tests;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// An account for the tests, made as a user makes one: the user's certificate (Data/account/signer.cer, a self-signed
+    /// GOST R 34.10-2012 certificate "CN=Тест Подписант, O=Test" with its key signer.key, linked from the CryptoAPI
+    /// tests) is in the user's MY store, the server stand-in knows an account whose main organization has that
+    /// certificate, and AccountService creates it by the certificate's thumbprint. The store also holds a second
+    /// certificate with its key (second.cer, "CN=Тест Второй, O=Test"), which the server knows nothing of.
+    /// </summary>
+    public static class TestAccount
+    {
+        public const string Thumbprint = "a120080e8190118e66e40c9fd2b9d0ef03c16369";
+        public const string SecondThumbprint = "a647b774f1d5f6c7d136e21f48c7eba3743dc022";
+        public const string Inn = "7701234560";
+        public const string Kpp = "770101001";
+        public const string OrganizationName = "ООО \"Тест\"";
+
+        /// <summary>
+        /// The certificates with their keys go into the CryptoAPI stand-in's MY store ($CRYPTOAPI_STANDIN_DIR/user/my)
+        /// and, as the core finds certificates by thumbprint through X509Store, which under Mono is a store of its own,
+        /// into that one too (on Windows both are one store). The core opens the stores once, so this comes before the
+        /// library starts (LandaNexAppTests.Installation does it).
+        /// </summary>
+        public static void PutCertificateIntoStore()
+        {
+            var my = Path.Combine(Environment.GetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR"), "user", "my");
+            Directory.CreateDirectory(my);
+            using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+            {
+                store.Open(OpenFlags.ReadWrite);
+                foreach(var name in new[] {"signer", "second"})
+                {
+                    File.Copy(Path.Combine(DataFolder, name + ".cer"), Path.Combine(my, name + ".cer"), true);
+                    File.Copy(Path.Combine(DataFolder, name + ".key"), Path.Combine(my, name + ".key"), true);
+                    store.Add(new X509Certificate2(Path.Combine(DataFolder, name + ".cer")));
+                }
+            }
+        }
+
+        /// <summary>The account the server stand-in gives for the certificate: one main organization with it.</summary>
+        public static JObject AddToServer(ProviderServerHost host)
+        {
+            return host.Store.AddAccount(new JObject
+                {
+                    ["groupName"] = OrganizationName,
+                    ["organizations"] = new JArray(new JObject
+                        {
+                            ["inn"] = Inn,
+                            ["kpp"] = Kpp,
+                            ["fullName"] = OrganizationName,
+                            ["isMainOrg"] = true,
+                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)}
+                        })
+                });
+        }
+
+        /// <summary>The account on the server and the account made from it by AccountService of the started app.</summary>
+        public static IAccountDescriptor Create(IKELiteApp app, ProviderServerHost host)
+        {
+            AddToServer(host);
+            return Service(app).CreateAccount(host.ServerName, "", "", Thumbprint);
+        }
+
+        public static IAccountService Service(IKELiteApp app) => (IAccountService)app.GetService("AccountService");
+
+        public static byte[] Certificate => File.ReadAllBytes(Path.Combine(DataFolder, "signer.cer"));
+
+        private static string DataFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "account");
+    }
+}
