@@ -107,11 +107,6 @@ namespace LandaNex.Integration.Tests
                     Directory.Delete(previous, true);
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
                 TestAccount.PutCertificateIntoStore();
-                // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
-                // only checks that it is there.
-                var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
-                if(!File.Exists(reportsSender))
-                    File.WriteAllBytes(reportsSender, new byte[0]);
                 // The update server's versions list: none released until a test writes one.
                 File.WriteAllText(VersionsFile, "<landaNexVersions/>");
                 host = ProviderServerHost.Start(versionsFile: VersionsFile);
