@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using TelnoVik.GARLENOR.LandaNex.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.SimpleCore;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// Version and the latest-version check (job 16): LatestVersionService against the update server stand-in's versions
+    /// list, the versions LandaNexApp and the legacy info classes give, the legacy core's update info.
+    /// </summary>
+    public class VersionTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public VersionTests(LandaNexAppTests.Installation installation)
+        {
+            this.installation = installation;
+        }
+
+        [Fact]
+        public void TheLatestVersionIsTheUpdateServersNewestReleaseAboveTheInstalledOne()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize(ClientId, ClientVersion);
+            try
+            {
+                var installed = new Version(app.ApplicationVersion);
+                Assert.Equal(LandaNexCore.CoreVersion, installed);
+                var newer = new Version(installed.Major, installed.Minor + 1, 0, 0);
+                var service = (ILatestVersionService)app.GetService("LatestVersionService");
+                WriteVersions(Release(installed), Release(newer, "<feature>Новая форма</feature><feature>Исправления</feature>"));
+                var latest = service.GetLatestVersion();
+                Assert.Equal(newer.ToString(), latest.Version);
+                Assert.Equal("Новая форма\nИсправления", latest.Description);
+                Assert.Equal(Url(newer, "setup.exe"), latest.DownloadUrl);
+                Assert.Equal(Url(newer, "notes.html"), latest.FullDescriptionUrl);
+                Assert.Equal("1024", latest.DownloadSize);
+                WriteVersions(Release(installed));
+                Assert.Null(service.GetLatestVersion());
+
+#pragma warning disable 618
+                Assert.Equal(app.ApplicationVersion, new LandaNexCoreInfo().ApplicationVersion);
+                Assert.Equal("1.2.4." + installed.Revision, new LandaNexCoreInfo().Version);
+                Assert.Equal("1.2.4." + installed.Revision, new LandaNexSimpleCoreInfo().Version);
+#pragma warning restore 618
+                var updateInfo = new LandaNexCoreCOMAdapter().GetUpdateVersionInfo();
+                Assert.Equal(UpdateVersionInfo.VersionStatusType.Actual, updateInfo.VersionStatus);
+                Assert.Equal("", updateInfo.UpdateUrl);
+            }
+            finally
+            {
+                WriteVersions();
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void AMissingOrBrokenVersionsListFailsTheCheck()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize(ClientId, ClientVersion);
+            try
+            {
+                var service = (ILatestVersionService)app.GetService("LatestVersionService");
+                File.Delete(installation.VersionsFile);
+                Assert.Throws<AutoUpdateException>(() => service.GetLatestVersion());
+                File.WriteAllText(installation.VersionsFile, "<versions/>");
+                Assert.Throws<AutoUpdateException>(() => service.GetLatestVersion());
+                WriteVersions("<release version=\"99.0\"/>");
+                Assert.Throws<AutoUpdateException>(() => service.GetLatestVersion());
+            }
+            finally
+            {
+                WriteVersions();
+                app.Shutdown();
+            }
+        }
+
+        private void WriteVersions(params string[] releases)
+        {
+            File.WriteAllText(installation.VersionsFile, "<landaNexVersions>" + string.Concat(releases) + "</landaNexVersions>");
+        }
+
+        private string Release(Version version, string features = "")
+        {
+            return $"<release version=\"{version}\" minProviderVersion=\"1.0\" fullDescriptionUrl=\"{Url(version, "notes.html")}\" downloadUrl=\"{Url(version, "setup.exe")}\" downloadSize=\"1024\">{features}</release>";
+        }
+
+        private string Url(Version version, string file) => "https://" + installation.Host.ServerName + "/lite/" + version + "/" + file;
+
+        private const string ClientId = "LandaNex.Integration.Tests";
+        private const string ClientVersion = "1.0";
+
+        private readonly LandaNexAppTests.Installation installation;
+    }
+}
