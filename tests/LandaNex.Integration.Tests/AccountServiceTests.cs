@@ -15,7 +15,7 @@ namespace LandaNex.Integration.Tests
         }
 
         [Fact]
-        public void CreateByCertificateListFindDisableEnableSetTaxOfficeSyncAndChangeCertificate()
+        public void CreateByCertificateListFindDisableEnableSetTaxOfficeSyncChangeCertificateAndCreateTheRest()
         {
             var app = LandaNexApp.GetLandaNexApp();
             app.Initialize(ClientId, ClientVersion);
@@ -49,6 +49,11 @@ namespace LandaNex.Integration.Tests
 
                 service.SetAccountCertificate(created.Id, TestAccount.SecondThumbprint);
                 Assert.Equal(TestAccount.SecondThumbprint, service.FindAccountById(created.Id).Certificate.Thumbprint);
+
+                // Another user of the certificate on the server: CreateAccounts makes only the account not made yet.
+                TestAccount.AddToServer(installation.Host);
+                Assert.NotEqual(created.Id, service.CreateAccounts(installation.Host.ServerName, TestAccount.Thumbprint).Single().Id);
+                Assert.Equal(2, service.GetAllAccounts().Count);
             }
             finally
             {
