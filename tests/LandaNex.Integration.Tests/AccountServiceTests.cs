@@ -24,6 +24,7 @@ namespace LandaNex.Integration.Tests
                 var service = TestAccount.Service(app);
                 var created = TestAccount.Create(app, installation.Host);
                 Assert.True(created.Enabled);
+                Assert.Equal(TestAccount.Inn, created.Login);
                 Assert.Equal(installation.Host.ServerName, created.ServerName);
                 Assert.Equal(TestAccount.Thumbprint, created.Certificate.Thumbprint);
                 var organization = created.GetOrganizations().Single();

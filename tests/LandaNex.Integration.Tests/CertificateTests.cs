@@ -68,18 +68,18 @@ namespace LandaNex.Integration.Tests
                 Assert.Throws<CoreInitializationException>(() => legacyCore.ValidateOwnCertificate());
                 legacyCore.Initialize(ClientId, ClientVersion);
 
-                File.Move(Path.Combine(my, "signer.cer"), Path.Combine(my, "signer.cer.aside"));
+                File.Move(Path.Combine(my, "account.cer"), Path.Combine(my, "account.cer.aside"));
                 Assert.Contains("не найден среди личных сертификатов", Assert.Throws<Exception>(() => legacyCore.ValidateOwnCertificate()).Message);
-                File.Move(Path.Combine(my, "signer.cer.aside"), Path.Combine(my, "signer.cer"));
+                File.Move(Path.Combine(my, "account.cer.aside"), Path.Combine(my, "account.cer"));
 
-                File.Copy(Path.Combine(my, "signer.cer"), Path.Combine(my, "signer-copy.cer"));
+                File.Copy(Path.Combine(my, "account.cer"), Path.Combine(my, "account-copy.cer"));
                 Assert.Contains("неоднозначно", Assert.Throws<Exception>(() => legacyCore.ValidateOwnCertificate()).Message);
             }
             finally
             {
-                if(File.Exists(Path.Combine(my, "signer.cer.aside")))
-                    File.Move(Path.Combine(my, "signer.cer.aside"), Path.Combine(my, "signer.cer"));
-                File.Delete(Path.Combine(my, "signer-copy.cer"));
+                if(File.Exists(Path.Combine(my, "account.cer.aside")))
+                    File.Move(Path.Combine(my, "account.cer.aside"), Path.Combine(my, "account.cer"));
+                File.Delete(Path.Combine(my, "account-copy.cer"));
                 app.Shutdown();
             }
         }

@@ -10,15 +10,16 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// An account for the tests, made as a user makes one: the user's certificate (Data/account/signer.cer, a self-signed
-    /// GOST R 34.10-2012 certificate "CN=Тест Подписант, O=Test" with its key signer.key, linked from the CryptoAPI
-    /// tests) is in the user's MY store, the server stand-in knows an account whose main organization has that
-    /// certificate, and AccountService creates it by the certificate's thumbprint. The store also holds a second
-    /// certificate with its key (second.cer, "CN=Тест Второй, O=Test"), which the server knows nothing of.
+    /// An account for the tests, made as a user makes one: the user's certificate (Data/account/account.cer with its key
+    /// account.key, a self-signed GOST R 34.10-2012 (256) certificate "CN=Тест Подписант, O=ООО Тест" with the
+    /// organization's INN (1.2.643.100.4), made once with openssl, engine gost) is in the user's MY store, the server
+    /// stand-in knows an account whose main organization has that certificate, and AccountService creates it by the
+    /// certificate's thumbprint. The store also holds a second certificate with its key (second.cer, "CN=Тест Второй,
+    /// O=Test"), which the server knows nothing of.
     /// </summary>
     public static class TestAccount
     {
-        public const string Thumbprint = "a120080e8190118e66e40c9fd2b9d0ef03c16369";
+        public const string Thumbprint = "c13d64c253f6c2313070110bfb29bf996aea04be";
         public const string SecondThumbprint = "a647b774f1d5f6c7d136e21f48c7eba3743dc022";
         public const string Inn = "7701234560";
         public const string Kpp = "770101001";
@@ -37,7 +38,7 @@ namespace LandaNex.Integration.Tests
             using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
-                foreach(var name in new[] {"signer", "second"})
+                foreach(var name in new[] {"account", "second"})
                 {
                     File.Copy(Path.Combine(DataFolder, name + ".cer"), Path.Combine(my, name + ".cer"), true);
                     File.Copy(Path.Combine(DataFolder, name + ".key"), Path.Combine(my, name + ".key"), true);
@@ -72,7 +73,7 @@ namespace LandaNex.Integration.Tests
 
         public static IAccountService Service(IKELiteApp app) => (IAccountService)app.GetService("AccountService");
 
-        public static byte[] Certificate => File.ReadAllBytes(Path.Combine(DataFolder, "signer.cer"));
+        public static byte[] Certificate => File.ReadAllBytes(Path.Combine(DataFolder, "account.cer"));
 
         private static string DataFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "account");
     }
