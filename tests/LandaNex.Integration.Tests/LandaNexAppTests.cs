@@ -101,6 +101,10 @@ namespace LandaNex.Integration.Tests
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
+                // The user's MY store holds the certificate of TestAccount from the start.
+                var my = Directory.CreateDirectory(Path.Combine(cryptoApiStores, "user", "my")).FullName;
+                foreach(var signer in Directory.GetFiles(Path.Combine(Folder, "Data"), "signer.*"))
+                    File.Copy(signer, Path.Combine(my, Path.GetFileName(signer)), true);
                 // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
                 // only checks that it is there.
                 var reportsSender = Path.Combine(Folder, "ReportsSender.exe");
@@ -127,6 +131,8 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
+            public ProviderServerHost Host => host;
+
             public void Dispose()
             {
                 host.Dispose();
@@ -135,7 +141,8 @@ namespace LandaNex.Integration.Tests
             }
 
             private readonly ProviderServerHost host;
-            private readonly string cryptoApiStores = Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid());
+            // One a process: the core opens the CryptoAPI stores once (CryptFactory) and keeps them.
+            private static readonly string cryptoApiStores = Path.Combine(Path.GetTempPath(), "LandaNex.Integration.Tests-" + Guid.NewGuid());
         }
 
         private const string ClientId = "LandaNex.Integration.Tests";

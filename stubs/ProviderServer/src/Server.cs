@@ -115,7 +115,7 @@ namespace ProviderServer
             {
             case "keservice":
                 if(exchange.Is("GET", 1))
-                    exchange.ReplyText(RootDescription(exchange.Request.Url.Authority), "application/xml; charset=utf-8");
+                    exchange.ReplyText(RootDescription(exchange.Request.Headers["Host"] ?? exchange.Request.Url.Authority), "application/xml; charset=utf-8");
                 break;
             case "abonents":
                 if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")
