@@ -103,8 +103,8 @@ namespace LandaNex.Integration.Tests
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
                 // The user's MY store holds the certificate of TestAccount from the start.
                 var my = Directory.CreateDirectory(Path.Combine(cryptoApiStores, "user", "my")).FullName;
-                foreach(var signer in Directory.GetFiles(Path.Combine(Folder, "Data"), "signer.*"))
-                    File.Copy(signer, Path.Combine(my, Path.GetFileName(signer)), true);
+                foreach(var file in Directory.GetFiles(Path.Combine(Folder, "Data"), "organization.*"))
+                    File.Copy(file, Path.Combine(my, Path.GetFileName(file)), true);
                 // Until ReportsSender (021) builds as ReportsSender.exe, its place is held by an empty file: the library
                 // only checks that it is there.
                 var reportsSender = Path.Combine(Folder, "ReportsSender.exe");

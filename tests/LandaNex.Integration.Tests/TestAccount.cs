@@ -11,7 +11,8 @@ namespace LandaNex.Integration.Tests
 {
     /// <summary>
     /// An account of one organization (INN 6663003127, KPP 666301001) made as the integrator makes one: the server stand-in
-    /// knows it, its certificate (the CryptoAPI tests' signer, "CN=Тест Подписант") is in the user's MY store of the
+    /// knows it, its certificate (Data/organization.cer, a legal entity's GOST R 34.10-2012 certificate made with openssl: OGRN
+    /// 1026605606620, INN 6663003127, "CN=ООО Тест", its key organization.key) is in the user's MY store of the
     /// CryptoAPI stand-in (put there by the installation, for the sign-in) and of Mono (where the core looks it up by
     /// thumbprint), and AccountService.CreateAccount takes it from the server. Dispose takes the certificate out of Mono's
     /// store again.
@@ -20,7 +21,7 @@ namespace LandaNex.Integration.Tests
     {
         public TestAccount(IKELiteApp app, ProviderServerHost host)
         {
-            certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "signer.cer"));
+            certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "organization.cer"));
             using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
