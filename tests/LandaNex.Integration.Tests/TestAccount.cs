@@ -36,7 +36,15 @@ namespace LandaNex.Integration.Tests
                             ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(certificate.RawData)}
                         })
                 });
-            Descriptor = ((IAccountService)app.GetService("AccountService")).CreateAccount(host.ServerName, "login", "password", certificate.Thumbprint);
+            try
+            {
+                Descriptor = ((IAccountService)app.GetService("AccountService")).CreateAccount(host.ServerName, "login", "password", certificate.Thumbprint);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         public IAccountDescriptor Descriptor { get; }
