@@ -79,7 +79,9 @@ namespace LandaNex.Integration.Tests
             Assert.Throws<CoreInitializationException>(() => legacyCore.CoreSetting);
             legacyCore.Initialize(ClientId, "1.0");
             var connectionSettings = legacyCore.CoreSetting.ConnectionSettings;
-            Assert.Equal((120000, ""), (connectionSettings.ConnectionTimeout, connectionSettings.ProxyAddress));
+            Assert.Equal(120000, connectionSettings.ConnectionTimeout);
+            // The system's proxy for a sample address, empty where none is set (the mode as shipped reads the system's).
+            Assert.NotNull(connectionSettings.ProxyAddress);
             Assert.Throws<Exception>(() => connectionSettings.ConnectionTimeout = 1000);
         }
 
