@@ -22,23 +22,21 @@ namespace LandaNex.Integration.Tests
             try
             {
                 installation.Host.Store.ControllingUnits.Add(new JObject {["code"] = "066-001", ["name"] = "УПФР в г. Екатеринбурге", ["type"] = "Pfr", ["isActive"] = true});
-                using(var account = new TestAccount(app, installation.Host))
-                {
-                    var service = (ILetterContactService)app.GetService("LetterContactService");
-                    var found = Assert.Single(service.FindContactsByStringOnServer(account.Descriptor.Id, " Екатеринбург "));
-                    Assert.Equal(("066-001", "УПФР в г. Екатеринбурге", false), (found.ContactId, found.Title, found.InAddressBook));
-                    service.SaveContact(found);
-                    Assert.Equal("066-001", Assert.Single(service.FindContactsByStringLocally("екатеринбург")).ContactId);
-                    service.MoveToAddressBook("066-001");
-                    Assert.True(service.FindContactByIdLocally("066-001").InAddressBook);
-                    service.MoveFromAddressBook("066-001");
-                    Assert.False(service.FindContactByIdLocally("066-001").InAddressBook);
+                var accountId = TestAccount.Create(app, installation.Host).Id;
+                var service = (ILetterContactService)app.GetService("LetterContactService");
+                var found = Assert.Single(service.FindContactsByStringOnServer(accountId, " Екатеринбург "));
+                Assert.Equal(("066-001", "УПФР в г. Екатеринбурге", false), (found.ContactId, found.Title, found.InAddressBook));
+                service.SaveContact(found);
+                Assert.Equal("066-001", Assert.Single(service.FindContactsByStringLocally("екатеринбург")).ContactId);
+                service.MoveToAddressBook("066-001");
+                Assert.True(service.FindContactByIdLocally("066-001").InAddressBook);
+                service.MoveFromAddressBook("066-001");
+                Assert.False(service.FindContactByIdLocally("066-001").InAddressBook);
 
-                    // More than a hundred matches on the server are refused, so the user narrows the search.
-                    for(var i = 0; i <= 100; i++)
-                        installation.Host.Store.ControllingUnits.Add(new JObject {["code"] = "077-" + i, ["name"] = "УПФР в Москве", ["type"] = "Pfr", ["isActive"] = true});
-                    Assert.Contains("слишком много", Assert.Throws<IntegrationApplicationException>(() => service.FindContactsByStringOnServer(account.Descriptor.Id, "Москв")).Message);
-                }
+                // More than a hundred matches on the server are refused, so the user narrows the search.
+                for(var i = 0; i <= 100; i++)
+                    installation.Host.Store.ControllingUnits.Add(new JObject {["code"] = "077-" + i, ["name"] = "УПФР в Москве", ["type"] = "Pfr", ["isActive"] = true});
+                Assert.Contains("слишком много", Assert.Throws<IntegrationApplicationException>(() => service.FindContactsByStringOnServer(accountId, "Москв")).Message);
             }
             finally
             {

@@ -10,56 +10,92 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// An account of one organization (INN 6663003127, KPP 666301001) made as the integrator makes one: the server stand-in
-    /// knows it, its certificate (Data/organization.cer, a legal entity's GOST R 34.10-2012 certificate made with openssl: OGRN
-    /// 1026605606620, INN 6663003127, "CN=ООО Тест", its key organization.key) is in the user's MY store of the
-    /// CryptoAPI stand-in (put there by the installation, for the sign-in) and of Mono (where the core looks it up by
-    /// thumbprint), and AccountService.CreateAccount takes it from the server. Dispose takes the certificate out of Mono's
-    /// store again.
+    /// An account for the tests, made as a user makes one: the user's certificate (Data/account/signer.cer, a self-signed
+    /// GOST R 34.10-2012 certificate "CN=Тест Подписант, O=Test" with its key signer.key, linked from the CryptoAPI
+    /// tests) is in the user's MY store, the server stand-in knows an account whose main organization has that
+    /// certificate, and AccountService creates it by the certificate's thumbprint. The store also holds a second
+    /// certificate with its key (second.cer, "CN=Тест Второй, O=Test"), which the server knows nothing of, and a legal
+    /// entity's (organization.cer, made with openssl: OGRN 1026605606620, INN 6663003127, "CN=ООО Тест", with a subject key
+    /// identifier, which Mono's X509Store needs of a GOST certificate), for what only a legal entity may do (warrants).
     /// </summary>
-    public sealed class TestAccount : IDisposable
+    public static class TestAccount
     {
-        public TestAccount(IKELiteApp app, ProviderServerHost host)
+        public const string Thumbprint = "a120080e8190118e66e40c9fd2b9d0ef03c16369";
+        public const string SecondThumbprint = "a647b774f1d5f6c7d136e21f48c7eba3743dc022";
+        public const string Inn = "7701234560";
+        public const string Kpp = "770101001";
+        public const string OrganizationName = "ООО \"Тест\"";
+
+        /// <summary>
+        /// The certificates with their keys go into the CryptoAPI stand-in's MY store ($CRYPTOAPI_STANDIN_DIR/user/my)
+        /// and, as the core finds certificates by thumbprint through X509Store, which under Mono is a store of its own,
+        /// into that one too (on Windows both are one store). The core opens the stores once, so this comes before the
+        /// library starts (LandaNexAppTests.Installation does it).
+        /// </summary>
+        public static void PutCertificateIntoStore()
         {
-            certificate = new X509Certificate2(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "organization.cer"));
+            var my = Path.Combine(Environment.GetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR"), "user", "my");
+            Directory.CreateDirectory(my);
             using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
-                store.Add(certificate);
-            }
-            host.Store.AddAccount(new JObject
+                foreach(var name in new[] {"signer", "second", "organization"})
                 {
-                    ["groupName"] = "Тест",
+                    File.Copy(Path.Combine(DataFolder, name + ".cer"), Path.Combine(my, name + ".cer"), true);
+                    File.Copy(Path.Combine(DataFolder, name + ".key"), Path.Combine(my, name + ".key"), true);
+                    store.Add(new X509Certificate2(Path.Combine(DataFolder, name + ".cer")));
+                }
+            }
+        }
+
+        /// <summary>The account the server stand-in gives for the certificate: one main organization with it.</summary>
+        public static JObject AddToServer(ProviderServerHost host)
+        {
+            return host.Store.AddAccount(new JObject
+                {
+                    ["groupName"] = OrganizationName,
                     ["organizations"] = new JArray(new JObject
                         {
-                            ["inn"] = Inn, ["kpp"] = Kpp, ["fullName"] = "ООО \"Тест\"", ["isMainOrg"] = true,
-                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(certificate.RawData)}
+                            ["inn"] = Inn,
+                            ["kpp"] = Kpp,
+                            ["fullName"] = OrganizationName,
+                            ["isMainOrg"] = true,
+                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)}
                         })
                 });
-            try
-            {
-                Descriptor = ((IAccountService)app.GetService("AccountService")).CreateAccount(host.ServerName, "login", "password", certificate.Thumbprint);
-            }
-            catch
-            {
-                Dispose();
-                throw;
-            }
         }
 
-        public IAccountDescriptor Descriptor { get; }
-
-        public void Dispose()
+        /// <summary>The account on the server and the account made from it by AccountService of the started app.</summary>
+        public static IAccountDescriptor Create(IKELiteApp app, ProviderServerHost host)
         {
-            using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
-            {
-                store.Open(OpenFlags.ReadWrite);
-                store.Remove(certificate);
-            }
+            AddToServer(host);
+            return Service(app).CreateAccount(host.ServerName, "", "", Thumbprint);
         }
 
-        public const string Inn = "6663003127";
-        public const string Kpp = "666301001";
-        private readonly X509Certificate2 certificate;
+        /// <summary>An account of the legal entity's certificate: one main organization (INN 6663003127, KPP 666301001) with it.</summary>
+        public static IAccountDescriptor CreateOfLegalEntity(IKELiteApp app, ProviderServerHost host)
+        {
+            var certificate = File.ReadAllBytes(Path.Combine(DataFolder, "organization.cer"));
+            host.Store.AddAccount(new JObject
+                {
+                    ["groupName"] = "ООО \"Тест\"",
+                    ["organizations"] = new JArray(new JObject
+                        {
+                            ["inn"] = LegalEntityInn, ["kpp"] = LegalEntityKpp, ["fullName"] = "ООО \"Тест\"", ["isMainOrg"] = true,
+                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(certificate)}
+                        })
+                });
+            return Service(app).CreateAccount(host.ServerName, "", "", LegalEntityThumbprint);
+        }
+
+        public const string LegalEntityThumbprint = "796c987c9e1bd129728d76e2032ebd764d698414";
+        public const string LegalEntityInn = "6663003127";
+        public const string LegalEntityKpp = "666301001";
+
+        public static IAccountService Service(IKELiteApp app) => (IAccountService)app.GetService("AccountService");
+
+        public static byte[] Certificate => File.ReadAllBytes(Path.Combine(DataFolder, "signer.cer"));
+
+        private static string DataFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "account");
     }
 }

@@ -22,38 +22,35 @@ namespace LandaNex.Integration.Tests
             app.Initialize(ClientId, "1.0");
             try
             {
-                using(var account = new TestAccount(app, installation.Host))
+                var accountId = TestAccount.CreateOfLegalEntity(app, installation.Host).Id;
+                var service = (IWarrantLocalInfoService)app.GetService("WarrantLocalInfoService");
+                service.Set(accountId, Inn, Kpp, true, Warrant("1167005"));
+                var found = service.Find(accountId, Inn, Kpp);
+                Assert.Equal((accountId, Inn, Kpp, true), (found.AccountId, found.Inn, found.Kpp, found.NeedWarrantFlag));
+                Assert.Equal(Warrant("1167005"), found.WarrantContent);
+                Assert.Equal(Inn, Assert.Single(service.GetAll()).Inn);
+
+                var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+                File.WriteAllBytes(file, Warrant("1167005"));
+                try
                 {
-                    var service = (IWarrantLocalInfoService)app.GetService("WarrantLocalInfoService");
-                    var accountId = account.Descriptor.Id;
-                    service.Set(accountId, Inn, Kpp, true, Warrant("1167005"));
-                    var found = service.Find(accountId, Inn, Kpp);
-                    Assert.Equal((accountId, Inn, Kpp, true), (found.AccountId, found.Inn, found.Kpp, found.NeedWarrantFlag));
-                    Assert.Equal(Warrant("1167005"), found.WarrantContent);
-                    Assert.Equal(Inn, Assert.Single(service.GetAll()).Inn);
-
-                    var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
-                    File.WriteAllBytes(file, Warrant("1167005"));
-                    try
-                    {
-                        service.SetFromFile(accountId, Inn, Kpp, false, file);
-                    }
-                    finally
-                    {
-                        File.Delete(file);
-                    }
-                    found = service.Find(accountId, Inn, Kpp);
-                    Assert.False(found.NeedWarrantFlag);
-                    Assert.Null(found.WarrantContent);
-
-                    // An organization the account lacks, and a warrant of the other kind, are refused.
-                    Assert.Contains("Организация не найдена", Assert.Throws<IntegrationApplicationException>(() => service.Set(accountId, Inn, "666302002", false, null)).Message);
-                    Assert.IsType<ArgumentException>(Assert.Throws<IntegrationApplicationException>(() => service.Set(accountId, Inn, Kpp, true, Warrant("1166005"))).InnerException);
-
-                    service.Remove(accountId, Inn, Kpp);
-                    Assert.Null(service.Find(accountId, Inn, Kpp));
-                    Assert.Empty(service.GetAll());
+                    service.SetFromFile(accountId, Inn, Kpp, false, file);
                 }
+                finally
+                {
+                    File.Delete(file);
+                }
+                found = service.Find(accountId, Inn, Kpp);
+                Assert.False(found.NeedWarrantFlag);
+                Assert.Null(found.WarrantContent);
+
+                // An organization the account lacks, and a warrant of the other kind, are refused.
+                Assert.Contains("Организация не найдена", Assert.Throws<IntegrationApplicationException>(() => service.Set(accountId, Inn, "666302002", false, null)).Message);
+                Assert.IsType<ArgumentException>(Assert.Throws<IntegrationApplicationException>(() => service.Set(accountId, Inn, Kpp, true, Warrant("1166005"))).InnerException);
+
+                service.Remove(accountId, Inn, Kpp);
+                Assert.Null(service.Find(accountId, Inn, Kpp));
+                Assert.Empty(service.GetAll());
             }
             finally
             {
@@ -91,8 +88,8 @@ namespace LandaNex.Integration.Tests
         }
 
         private const string ClientId = "LandaNex.Integration.Tests";
-        private const string Inn = TestAccount.Inn;
-        private const string Kpp = TestAccount.Kpp;
+        private const string Inn = TestAccount.LegalEntityInn;
+        private const string Kpp = TestAccount.LegalEntityKpp;
         private readonly LandaNexAppTests.Installation installation;
     }
 }
