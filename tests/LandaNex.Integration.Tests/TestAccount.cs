@@ -15,7 +15,9 @@ namespace LandaNex.Integration.Tests
     /// organization's INN (1.2.643.100.4), made once with openssl, engine gost) is in the user's MY store, the server
     /// stand-in knows an account whose main organization has that certificate, and AccountService creates it by the
     /// certificate's thumbprint. The store also holds a second certificate with its key (second.cer, "CN=Тест Второй,
-    /// O=Test"), which the server knows nothing of.
+    /// O=Test"), which the server knows nothing of, and a legal entity's (organization.cer, made with openssl: OGRN
+    /// 1026605606620, INN 6663003127, "CN=ООО Тест", with a subject key identifier, which Mono's X509Store needs of a GOST
+    /// certificate), for what only a legal entity (INN and OGRN) may do: warrants.
     /// </summary>
     public static class TestAccount
     {
@@ -38,7 +40,7 @@ namespace LandaNex.Integration.Tests
             using(var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
-                foreach(var name in new[] {"account", "second"})
+                foreach(var name in new[] {"account", "second", "organization"})
                 {
                     File.Copy(Path.Combine(DataFolder, name + ".cer"), Path.Combine(my, name + ".cer"), true);
                     File.Copy(Path.Combine(DataFolder, name + ".key"), Path.Combine(my, name + ".key"), true);
@@ -70,6 +72,26 @@ namespace LandaNex.Integration.Tests
             AddToServer(host);
             return Service(app).CreateAccount(host.ServerName, "", "", Thumbprint);
         }
+
+        /// <summary>An account of the legal entity's certificate: one main organization (INN 6663003127, KPP 666301001) with it.</summary>
+        public static IAccountDescriptor CreateOfLegalEntity(IKELiteApp app, ProviderServerHost host)
+        {
+            var certificate = File.ReadAllBytes(Path.Combine(DataFolder, "organization.cer"));
+            host.Store.AddAccount(new JObject
+                {
+                    ["groupName"] = "ООО \"Тест\"",
+                    ["organizations"] = new JArray(new JObject
+                        {
+                            ["inn"] = LegalEntityInn, ["kpp"] = LegalEntityKpp, ["fullName"] = "ООО \"Тест\"", ["isMainOrg"] = true,
+                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(certificate)}
+                        })
+                });
+            return Service(app).CreateAccount(host.ServerName, "", "", LegalEntityThumbprint);
+        }
+
+        public const string LegalEntityThumbprint = "796c987c9e1bd129728d76e2032ebd764d698414";
+        public const string LegalEntityInn = "6663003127";
+        public const string LegalEntityKpp = "666301001";
 
         public static IAccountService Service(IKELiteApp app) => (IAccountService)app.GetService("AccountService");
 
