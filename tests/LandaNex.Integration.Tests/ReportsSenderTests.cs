@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using ProviderServer.Tests;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
@@ -13,6 +14,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR;
 using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.ReportSenderServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ReportSenderServices;
 using Xunit;
@@ -58,7 +60,7 @@ namespace LandaNex.Integration.Tests
         }
 
         [Fact]
-        public void CreateAccountFailsForACertificateOfNoAccountAndCreatesTheAccountOfAKnownOne()
+        public void CreateAccountFailsForACertificateOfNoAccountCreatesTheAccountOfAKnownOneAndCreateLetterMakesItsLetter()
         {
             var configurator = new ConfiguratorManager();
             Assert.False(configurator.GoCreateAccount(host.ServerName, "login", "password", TestAccount.SecondThumbprint));
@@ -66,7 +68,19 @@ namespace LandaNex.Integration.Tests
 
             TestAccount.AddToServer(host);
             Assert.True(configurator.GoCreateAccount(host.ServerName, "login", "password", TestAccount.Thumbprint));
-            Assert.Single(KEContainer.Instance.Get<IAccountCore>().GetAllAccounts());
+            var account = Assert.Single(KEContainer.Instance.Get<IAccountCore>().GetAllAccounts());
+
+            // A letter of the account's organization to a contact saved from the server.
+            host.Store.ControllingUnits.Add(new JObject {["code"] = "6601", ["name"] = "ИФНС по г. Екатеринбургу", ["type"] = "Fns", ["isActive"] = true});
+            var contacts = (ILetterContactService)app.GetService("LetterContactService");
+            contacts.SaveContact(Assert.Single(contacts.FindContactsByStringOnServer(account.Id.ToString("N"), "Екатеринбург")));
+            var attachment = Path.Combine(folder, "letter-attachment.txt");
+            File.WriteAllText(attachment, "Приложение");
+            var before = dcCommonCore.GetTotalCount();
+            ((ILetterReportSenderService)app.GetService("LetterReportSenderService"))
+                .RunAndCreateLetter(account.FnsOrganizations.Single().Id.ToString(), "6601", "Тема письма", "Текст письма", new[] {attachment});
+            Assert.True(WaitFor(() => dcCommonCore.GetTotalCount() == before + 1), "no letter was made");
+            Assert.Single(dcCommonCore.GetDCPortion(0, before + 1), dc => dc.DCType == DCType.Letter);
         }
 
         public void Dispose()
