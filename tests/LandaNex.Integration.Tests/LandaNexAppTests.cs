@@ -127,6 +127,9 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
+            /// <summary>The provider servers' stand-in the installation points at.</summary>
+            public ProviderServerHost Host => host;
+
             public void Dispose()
             {
                 host.Dispose();

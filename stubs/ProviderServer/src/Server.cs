@@ -115,7 +115,8 @@ namespace ProviderServer
             {
             case "keservice":
                 if(exchange.Is("GET", 1))
-                    exchange.ReplyText(RootDescription(exchange.Request.Url.Authority), "application/xml; charset=utf-8");
+                    // The name asked by is the Host header's: Mono's Request.Url carries the port the relay reached, not the TLS port.
+                    exchange.ReplyText(RootDescription(exchange.Request.UserHostName), "application/xml; charset=utf-8");
                 break;
             case "abonents":
                 if(exchange.Is("GET", 2) && exchange.Segment(1) == "actual-host")
