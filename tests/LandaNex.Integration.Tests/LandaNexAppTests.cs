@@ -122,6 +122,10 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
+            public ProviderServerHost Host => host;
+
+            public string CryptoApiStores => cryptoApiStores;
+
             public void Dispose()
             {
                 host.Dispose();
