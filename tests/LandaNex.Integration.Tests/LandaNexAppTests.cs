@@ -122,8 +122,9 @@ namespace LandaNex.Integration.Tests
 
             public string Folder { get; }
 
-            /// <summary>The provider servers' stand-in the installation points at.</summary>
             public ProviderServerHost Host => host;
+
+            public string CryptoApiStores => cryptoApiStores;
 
             public void Dispose()
             {
