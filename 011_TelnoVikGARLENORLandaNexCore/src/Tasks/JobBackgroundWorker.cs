@@ -135,16 +135,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
         public event Action<IJob, Exception, JobProcessDecision> JobFailedAndUserMadeDecision = (arg1, arg2, arg3) => { };
 
         /// <summary>
-        /// Blocks while holding the lock, so Run, Cancel, IsBusy and CancellationPending also block
-        /// until the current run ends. If OnDoWork throws before reaching its final Set, this wait
-        /// never returns.
+        /// Blocks until the current run ends; the lock is not held while waiting, as the run itself
+        /// takes it (Cancel on a failed job's Stop). If OnDoWork throws before reaching its final
+        /// Set, this wait never returns.
         /// </summary>
         public void WaitForCompletion()
         {
-            lock (locker)
-            {
-                workerIsFreeEvent.WaitOne();
-            }
+            workerIsFreeEvent.WaitOne();
         }
 
         public bool IsBusy
