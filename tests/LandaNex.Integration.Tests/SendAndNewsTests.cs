@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using Xunit;
@@ -30,20 +32,21 @@ namespace LandaNex.Integration.Tests
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
                 var dc = fns.CreateDC(Report());
+                fns.CreateCheckJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
                 Assert.True(fns.CanSend(dc.Id));
                 var send = fns.CreateSendJob(dc.Id);
                 Assert.Equal(dc.Id, send.DCDescriptor.Id);
                 var before = 0;
                 queue.BeforeJobExecution += (job, index, count) => before++;
                 queue.Execute(null);
-                var results = queue.WaitForResults();
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
                 Assert.True(before > 0);
-                Assert.All(results, job => Assert.Null(job.Exception));
-                Assert.Single(installation.Host.Store.Docflows);
+                Assert.Contains(installation.Host.Store.Docflows, d => d.Id == new Guid(dc.Id));
                 Assert.False(fns.CanSend(dc.Id));
 
-                var news = fns.CreateRequestNewsJobsForAccounts(new[] {accountId});
-                Assert.NotEmpty(news);
+                Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
             }
@@ -51,6 +54,75 @@ namespace LandaNex.Integration.Tests
             {
                 app.Shutdown();
             }
+        }
+
+        [Fact]
+        public void ADocflowNotCheckedOrUnknownIsNotSent()
+        {
+            var app = Start(out _);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var dc = fns.CreateDC(Report());
+                Assert.False(fns.CanSend(dc.Id));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateSendJob(dc.Id));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CanSend("not an id"));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateSendJob(Guid.NewGuid().ToString()));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>News of an account the server no longer knows: the job fails, and the decision maker's answer ends it.</summary>
+        [Fact]
+        public void AFailedJobIsReportedAndEndedAsTheDecisionMakerAnswers()
+        {
+            var app = Start(out var accountId);
+            var known = installation.Host.Store.Accounts.ToList();
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                installation.Host.Store.Accounts.Clear();
+                var news = fns.CreateRequestNewsJobsForAccounts(new[] {accountId});
+                Assert.NotEmpty(news);
+                Exception reported = null;
+                var completed = new System.Threading.ManualResetEventSlim();
+                queue.AfterJobExecution += (job, index, count, exception) => reported = reported ?? exception;
+                queue.ExecutionCompleted += () => completed.Set();
+                var maker = new DecisionMaker("Cancel");
+                queue.Execute(maker);
+                Assert.Contains(queue.WaitForResults(), job => job.Id == news.First().Id && job.Exception != null);
+                Assert.NotNull(reported);
+                Assert.NotEmpty(maker.Failed);
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
+                Assert.True(queue.IsEmpty);
+                Assert.Empty(fns.CreateRequestNewsJobsForAccounts(new[] {Guid.NewGuid().ToString()}));
+            }
+            finally
+            {
+                installation.Host.Store.Accounts.AddRange(known.Except(installation.Host.Store.Accounts));
+                app.Shutdown();
+            }
+        }
+
+        private class DecisionMaker : IJobDecisionMaker
+        {
+            public DecisionMaker(string decision)
+            {
+                this.decision = decision;
+            }
+
+            public string MakeDecision(IJobDescriptor failedJob, Exception error)
+            {
+                Failed.Add(failedJob);
+                return decision;
+            }
+
+            public List<IJobDescriptor> Failed { get; } = new List<IJobDescriptor>();
+            private readonly string decision;
         }
 
         private IKELiteApp Start(out string accountId)
@@ -74,7 +146,7 @@ namespace LandaNex.Integration.Tests
             var app = LandaNexApp.GetLandaNexApp();
             app.Initialize("LandaNex.Integration.Tests", "1.0");
             var accounts = (IAccountService)app.GetService("AccountService");
-            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? accounts.CreateAccount(installation.Host.ServerName, "", "", new X509Certificate2(certificate).Thumbprint)).AccountId;
+            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? accounts.CreateAccount(installation.Host.ServerName, "", "", new X509Certificate2(certificate).Thumbprint)).Id;
             return app;
         }
 
