@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
@@ -150,10 +151,13 @@ namespace LandaNex.Integration.Tests
             return app;
         }
 
-        /// <summary>The VAT declaration of the organization the docflow tests read.</summary>
+        /// <summary>The VAT declaration of the organization the docflow tests read, under a file id of its own (a docflow each).</summary>
         private byte[] Report()
         {
-            return File.ReadAllBytes(Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single());
+            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single();
+            var encoding = Encoding.GetEncoding(1251);
+            var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()));
         }
 
         private readonly LandaNexAppTests.Installation installation;
