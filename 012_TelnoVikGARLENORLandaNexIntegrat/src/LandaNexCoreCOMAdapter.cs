@@ -189,7 +189,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
         public void RequestLog()
         {
             // Requests logs for the accounts active at the moment of the call.
-            RequestLogForAccounts(ci.Core.AccountCore.GetActiveAccounts());
+            RequestLogForAccounts(GetActiveAccounts());
         }
 
         public void RequestLogForAccounts(System.Collections.IEnumerable accounts)
@@ -201,7 +201,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
 
         public void RequestLogForPeriod(System.DateTime from, System.DateTime to)
         {
-            RequestLogForPeriodForAccounts(from, to, ci.Core.AccountCore.GetActiveAccounts());
+            RequestLogForPeriodForAccounts(from, to, GetActiveAccounts());
         }
 
         public void RequestLogForPeriodForAccounts(System.DateTime from, System.DateTime to, System.Collections.IEnumerable accounts)

@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using Xunit;
 
@@ -105,6 +106,49 @@ namespace LandaNex.Integration.Tests
             finally
             {
                 installation.Host.Store.Accounts.AddRange(known.Except(installation.Host.Store.Accounts));
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>The legacy core's news jobs driven by its job executer a step at a time, as an integrator's loop does.</summary>
+        [Fact]
+        public void TheLegacyJobExecuterRunsAndCancelsNewsJobsStepByStep()
+        {
+            var app = Start(out _);
+            try
+            {
+                var legacy = new LandaNexCoreCOMAdapter();
+                legacy.Initialize("LandaNex.Integration.Tests", "1.0");
+                var executer = legacy.JobExecuter;
+                legacy.RequestLog();
+                executer.PrepareStart();
+                Assert.True(executer.HasUnexecutedJob());
+                var job = executer.Jobs.Cast<_Job>().First();
+                Assert.True(executer.CanCancelJob(job));
+                executer.CancelJob(job, true);
+                Assert.False(executer.HasUnexecutedJob());
+
+                legacy.RequestLog();
+                executer.PrepareStart();
+                while(executer.HasUnexecutedJob())
+                {
+                    Assert.NotNull(executer.ActiveJob);
+                    try
+                    {
+                        executer.ExecuteActiveJob();
+                    }
+                    catch(Exception)
+                    {
+                        if(executer.CanSkipActiveJob())
+                            executer.SkipActiveJob();
+                        else
+                            executer.CancelActiveJob();
+                    }
+                }
+                executer.PrepareFinish();
+            }
+            finally
+            {
                 app.Shutdown();
             }
         }
