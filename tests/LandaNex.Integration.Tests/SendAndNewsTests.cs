@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Security.Cryptography.X509Certificates;
-using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
@@ -172,36 +170,20 @@ namespace LandaNex.Integration.Tests
 
         private IKELiteApp Start(out string accountId)
         {
-            var my = Path.Combine(installation.CryptoApiStores, "user", "my");
-            Directory.CreateDirectory(my);
-            foreach(var file in Directory.GetFiles(Path.Combine(installation.Folder, "Data", "stores", "user", "my")))
-                File.Copy(file, Path.Combine(my, Path.GetFileName(file)), true);
-            var certificate = File.ReadAllBytes(Path.Combine(my, "signer.cer"));
-            // The CryptoAPI's store and .NET's are one on Windows; under Mono the certificate goes into each.
-            using(var dotNetStore = new X509Store(StoreName.My, StoreLocation.CurrentUser))
-            {
-                dotNetStore.Open(OpenFlags.ReadWrite);
-                dotNetStore.Add(new X509Certificate2(certificate));
-            }
-            if(installation.Host.Store.Accounts.Count == 0)
-                installation.Host.Store.AddAccount(JObject.FromObject(new
-                    {
-                        organizations = new[] {new {inn = "7701234567", kpp = "770101001", fullName = "ООО Тест", isMainOrg = true, certificate = new {rawData = Convert.ToBase64String(certificate)}}}
-                    }));
             var app = LandaNexApp.GetLandaNexApp();
             app.Initialize("LandaNex.Integration.Tests", "1.0");
             var accounts = (IAccountService)app.GetService("AccountService");
-            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? accounts.CreateAccount(installation.Host.ServerName, "", "", new X509Certificate2(certificate).Thumbprint)).Id;
+            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? TestAccount.Create(app, installation.Host)).Id;
             return app;
         }
 
-        /// <summary>The VAT declaration of the organization the docflow tests read, under a file id of its own (a docflow each).</summary>
+        /// <summary>The VAT declaration the docflow tests read, of the test account's organization, under a file id of its own (a docflow each).</summary>
         private byte[] Report()
         {
             var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single();
             var encoding = Encoding.GetEncoding(1251);
             var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
-            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()));
+            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
         }
 
         private readonly LandaNexAppTests.Installation installation;

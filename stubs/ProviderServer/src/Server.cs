@@ -114,8 +114,8 @@ namespace ProviderServer
             switch(exchange.Segment(0))
             {
             case "keservice":
+                // By the Host header: under Mono the request's Url names the listener's port, not the TLS port asked.
                 if(exchange.Is("GET", 1))
-                    // The name asked by is the Host header's: Mono's Request.Url carries the port the relay reached, not the TLS port.
                     exchange.ReplyText(RootDescription(exchange.Request.UserHostName), "application/xml; charset=utf-8");
                 break;
             case "abonents":
