@@ -132,6 +132,7 @@ namespace LandaNex.Integration.Tests
 
             public ProviderServerHost Host => host;
 
+            public string CryptoApiStores => cryptoApiStores;
             public string VersionsFile => Path.Combine(Folder, "versions.xml");
 
             public void Dispose()

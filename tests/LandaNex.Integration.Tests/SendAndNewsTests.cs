@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Tasks;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// An FNS report docflow sent through the job queue, and the news of its account fetched (jobs 6-8), on an account
+    /// whose organization the report names and whose certificate the CryptoAPI stand-in's store holds.
+    /// </summary>
+    public class SendAndNewsTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public SendAndNewsTests(LandaNexAppTests.Installation installation)
+        {
+            this.installation = installation;
+        }
+
+        [Fact]
+        public void AReportDocflowIsSentThroughTheQueueAndItsNewsFetched()
+        {
+            var app = Start(out var accountId);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dc = fns.CreateDC(Report());
+                fns.CreateCheckJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.True(fns.CanSend(dc.Id));
+                var send = fns.CreateSendJob(dc.Id);
+                Assert.Equal(dc.Id, send.DCDescriptor.Id);
+                var before = 0;
+                queue.BeforeJobExecution += (job, index, count) => before++;
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.True(before > 0);
+                Assert.Contains(installation.Host.Store.Docflows, d => d.Id == new Guid(dc.Id));
+                Assert.False(fns.CanSend(dc.Id));
+
+                Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void ADocflowNotCheckedOrUnknownIsNotSent()
+        {
+            var app = Start(out _);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var dc = fns.CreateDC(Report());
+                Assert.False(fns.CanSend(dc.Id));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateSendJob(dc.Id));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CanSend("not an id"));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateSendJob(Guid.NewGuid().ToString()));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>News of an account the server no longer knows: the job fails, and the decision maker's answer ends it.</summary>
+        [Fact]
+        public void AFailedJobIsReportedAndEndedAsTheDecisionMakerAnswers()
+        {
+            var app = Start(out var accountId);
+            var known = installation.Host.Store.Accounts.ToList();
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                installation.Host.Store.Accounts.Clear();
+                var news = fns.CreateRequestNewsJobsForAccounts(new[] {accountId});
+                Assert.NotEmpty(news);
+                Exception reported = null;
+                var completed = new System.Threading.ManualResetEventSlim();
+                queue.AfterJobExecution += (job, index, count, exception) => reported = reported ?? exception;
+                queue.ExecutionCompleted += () => completed.Set();
+                var maker = new DecisionMaker("Cancel");
+                queue.Execute(maker);
+                Assert.Contains(queue.WaitForResults(), job => job.Id == news.First().Id && job.Exception != null);
+                Assert.NotNull(reported);
+                Assert.NotEmpty(maker.Failed);
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
+                Assert.True(queue.IsEmpty);
+                Assert.Empty(fns.CreateRequestNewsJobsForAccounts(new[] {Guid.NewGuid().ToString()}));
+            }
+            finally
+            {
+                installation.Host.Store.Accounts.AddRange(known.Except(installation.Host.Store.Accounts));
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>The legacy core's news jobs driven by its job executer a step at a time, as an integrator's loop does.</summary>
+        [Fact]
+        public void TheLegacyJobExecuterRunsAndCancelsNewsJobsStepByStep()
+        {
+            var app = Start(out _);
+            try
+            {
+                var legacy = new LandaNexCoreCOMAdapter();
+                legacy.Initialize("LandaNex.Integration.Tests", "1.0");
+                var executer = legacy.JobExecuter;
+                legacy.RequestLog();
+                executer.PrepareStart();
+                Assert.True(executer.HasUnexecutedJob());
+                var job = executer.Jobs.Cast<_Job>().First();
+                Assert.True(executer.CanCancelJob(job));
+                executer.CancelJob(job, true);
+                Assert.False(executer.HasUnexecutedJob());
+
+                legacy.RequestLog();
+                executer.PrepareStart();
+                while(executer.HasUnexecutedJob())
+                {
+                    Assert.NotNull(executer.ActiveJob);
+                    try
+                    {
+                        executer.ExecuteActiveJob();
+                    }
+                    catch(Exception)
+                    {
+                        if(executer.CanSkipActiveJob())
+                            executer.SkipActiveJob();
+                        else
+                            executer.CancelActiveJob();
+                    }
+                }
+                executer.PrepareFinish();
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        private class DecisionMaker : IJobDecisionMaker
+        {
+            public DecisionMaker(string decision)
+            {
+                this.decision = decision;
+            }
+
+            public string MakeDecision(IJobDescriptor failedJob, Exception error)
+            {
+                Failed.Add(failedJob);
+                return decision;
+            }
+
+            public List<IJobDescriptor> Failed { get; } = new List<IJobDescriptor>();
+            private readonly string decision;
+        }
+
+        private IKELiteApp Start(out string accountId)
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize("LandaNex.Integration.Tests", "1.0");
+            var accounts = (IAccountService)app.GetService("AccountService");
+            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? TestAccount.Create(app, installation.Host)).Id;
+            return app;
+        }
+
+        /// <summary>The VAT declaration the docflow tests read, of the test account's organization, under a file id of its own (a docflow each).</summary>
+        private byte[] Report()
+        {
+            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single();
+            var encoding = Encoding.GetEncoding(1251);
+            var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
+        }
+
+        private readonly LandaNexAppTests.Installation installation;
+    }
+}
