@@ -31,6 +31,7 @@ using TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.UriProviders;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion;
+using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations.Settings;
 using TelnoVik.GARLENOR.LandaNex.Tools.Classification;
 using TelnoVik.GARLENOR.LandaNex.Tools.Formats;
@@ -100,6 +101,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Container
                                       new OpportunitiesProvider(new MemoryCache<OpportunitiesCacheKey, Service.LandaNexApi.Opportunities.Opportunities>("Opportunities", TimeSpan.FromMinutes(30)),
                                                                 container.Get<IKELiteApiClientFactory>(),
                                                                 container.Get<IOpportunitiesConverter>()))
+                .ReusePluggable(ReusePolicy.SingletonForContainer);
+
+            configurator
+                .ForPlugin<Tool.CertificatesInquiring.CertificatesCache>()
+                .UseInstanceCreatedBy((container, type, contracts) =>
+                                      new Tool.CertificatesInquiring.CertificatesCache(new CachedDataRetriever<string, Cryptography.Certificate[]>(new CallTimeDetector(TimeSpan.FromMinutes(30).Ticks).Tick)))
                 .ReusePluggable(ReusePolicy.SingletonForContainer);
 
             configurator

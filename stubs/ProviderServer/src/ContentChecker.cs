@@ -17,6 +17,8 @@ namespace ProviderServer
             public List<string> Errors { get; } = new List<string>();
             public List<string> Warnings { get; } = new List<string>();
             public string FileId { get; set; }
+            // A report signed by a representative (Подписант ПрПодп="2") needs a warrant.
+            public bool NeedWarrant { get; set; }
         }
 
         // Encrypted content is read when it is encrypted to the server's certificate (options).
@@ -48,6 +50,7 @@ namespace ProviderServer
                 return result;
             }
             result.FileId = document.DocumentElement?.GetAttribute("ИдФайл");
+            result.NeedWarrant = document.SelectSingleNode("//Подписант[@ПрПодп='2']") != null;
             var name = Path.GetFileNameWithoutExtension(filename ?? "");
             if(string.IsNullOrEmpty(result.FileId))
                 result.Warnings.Add("В файле нет идентификатора файла (ИдФайл).");

@@ -286,12 +286,14 @@ namespace ProviderServer
         {
             var id = Guid.NewGuid();
             var protocols = new JObject();
+            var needWarrant = false;
             foreach(var document in request["documents"] ?? new JArray())
             {
                 var content = store.GetContent(DocflowFactory.ContentIdOf((string)document["contentUri"] ?? ""));
                 var check = ContentChecker.Check(content, (string)document["filename"], options);
                 if(content == null)
                     check.Errors.Insert(0, "Содержимое " + document["contentUri"] + " не найдено на сервере.");
+                needWarrant |= check.NeedWarrant;
                 protocols[(string)document["id"]] = new JObject
                     {
                         ["warnings"] = new JArray(check.Warnings.Select(w => new JObject {["message"] = w, ["source"] = document["filename"]})),
@@ -302,11 +304,18 @@ namespace ProviderServer
                 {
                     ["taskId"] = id,
                     ["status"] = "Completed",
-                    ["result"] = new JObject {["documents"] = request["documents"], ["checkProtocols"] = protocols, ["metaInfo"] = request["metaInfo"]}
+                    ["result"] = new JObject {["documents"] = request["documents"], ["checkProtocols"] = protocols, ["metaInfo"] = MetaInfo(request["metaInfo"], needWarrant)}
                 };
             lock(store.Sync)
                 store.CheckTasks[id] = task;
             return task;
+        }
+
+        private static JObject MetaInfo(JToken requested, bool needWarrant)
+        {
+            var metaInfo = requested as JObject ?? new JObject();
+            metaInfo["NeedWarrantFlag"] = needWarrant.ToString();
+            return metaInfo;
         }
 
         private JObject Print(JToken request)

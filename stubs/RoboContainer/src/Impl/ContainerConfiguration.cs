@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 
 using RoboContainer.Core;
+using RoboContainer.Infection;
 
 namespace RoboContainer.Impl
 {
@@ -122,7 +123,10 @@ namespace RoboContainer.Impl
             {
                 assemblyTypes = e.Types.Where(t => t != null).ToArray();
             }
-            types.AddRange(assemblyTypes.Where(t => t.IsClass && !t.IsAbstract && !t.Name.Contains("<") && !typeof(Delegate).IsAssignableFrom(t)));
+            // A type only non-public constructors of which are unmarked is made by its own code, not found for a plugin.
+            types.AddRange(assemblyTypes.Where(t => t.IsClass && !t.IsAbstract && !t.Name.Contains("<") && !typeof(Delegate).IsAssignableFrom(t)
+                                                    && t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                                                        .Any(c => c.IsPublic || c.IsDefined(typeof(ContainerConstructorAttribute), false))));
         }
 
         private readonly ContainerConfiguration parent;
