@@ -35,7 +35,7 @@ namespace Kontur.FormsClassification.Tests
                 stream.Seek(0, SeekOrigin.Begin);
                 var title = classification.TitleResolver.ResolveTitleInstance(form.Id, stream);
 
-                Assert.Equal(115101, form.Id);
+                Assert.Equal(101012, form.Id);
                 Assert.Equal("1151001", form.FormatProperties["КНД"]);
                 Assert.Equal("Налоговая декларация по налогу на добавленную стоимость", classification.Classification.GetFormat(form.Id.GetGF()).Name);
                 Assert.Equal(new TitleInstance(PeriodsEnum.Quarter, PeriodModifiersEnum.NullPeriodModifier, FormModifiersEnum.NullFormModifier, 3, 2024, 0, default), title);

@@ -37,7 +37,7 @@ namespace TelnoVik.Formats.Tests
         {
             var document = Assert.IsType<FnsDocument>(Create("NO_NDS.xml"));
 
-            Assert.Equal(115101, document.Gfv);
+            Assert.Equal(101012, document.Gfv);
             Assert.Equal("1151001", document.Knd);
             Assert.Equal(new TaxPayer("ООО \"Ромашка\"", "7701234567", "770101001", null), document.TaxPayer);
             Assert.Equal(new DatePeriod(new DateTime(2024, 7, 1), new DateTime(2024, 9, 30)), document.ReportingPeriod);
@@ -102,7 +102,7 @@ namespace TelnoVik.Formats.Tests
         {
             var idFile = new IdFileGenerator(provider.Value).GenerateIdFile(new IdFileData
                 {
-                    Gfv = 115101,
+                    Gfv = 101012,
                     Idpol = "7701",
                     SenderInn = "7701234567",
                     SenderKpp = "770101001",

@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Fns;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// FNS docflows created through the services (job 4): a VAT declaration from bytes and from a file, with the purchase
+    /// book it names (Data/attachments) from bytes and from files, and an ION request; each under file ids of its own.
+    /// </summary>
+    public class FnsDCCreationTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public FnsDCCreationTests(LandaNexAppTests.Installation installation)
+        {
+            this.installation = installation;
+        }
+
+        [Fact]
+        public void AReportDocflowIsCreatedFromBytesFilesAndWithItsAttachments()
+        {
+            var app = Start();
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var (report, book) = Files();
+                var fromBytes = fns.CreateDC(File.ReadAllBytes(report));
+                Assert.Equal(TestAccount.Inn, fromBytes.Organization.Inn);
+                Assert.Single(fromBytes.GetDocuments().OfType<IFnsReportDescriptor>());
+                Assert.True(fns.CanCheck(fromBytes.Id));
+
+                (report, book) = Files();
+                var fromFile = fns.CreateDCFromFile(report);
+                Assert.Equal(TestAccount.Kpp, fromFile.GetDocuments().OfType<IFnsReportDescriptor>().Single().Kpp);
+
+                (report, book) = Files();
+                var withAttachment = fns.CreateDCWithAttachments(File.ReadAllBytes(report), new[] {File.ReadAllBytes(book)}, new[] {Path.GetFileName(book).ToUpper()});
+                Assert.Equal(Path.GetFileName(book).ToUpper(), withAttachment.GetDocuments().OfType<IFnsReportAttachmentDescriptor>().Single().FileName);
+
+                (report, book) = Files();
+                var fromFiles = fns.CreateDCFromFiles(report, new[] {book});
+                Assert.Equal(Path.GetFileName(book), fromFiles.GetDocuments().OfType<IFnsReportAttachmentDescriptor>().Single().FileName);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void AttachmentsOtherThanTheReportNamesAreRefused()
+        {
+            var app = Start();
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var (report, book) = Files();
+                var content = File.ReadAllBytes(report);
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCWithAttachments(content, new byte[0][], new string[0]));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCWithAttachments(content, new[] {File.ReadAllBytes(book)}, new[] {"other.xml"}));
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCFromFiles(report, new[] {book, report}));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void AnIonRequestDocflowIsCreatedFromBytesAndFromAFile()
+        {
+            var app = Start();
+            try
+            {
+                var ion = (IFnsIonDCService)app.GetService("FnsIonDCService");
+                var path = IonRequest();
+                var fromFile = ion.CreateDCFromFile(path);
+                Assert.Equal(File.ReadAllBytes(path), fromFile.FindDocumentsByType("request").Single().Content);
+                Assert.Equal(TestAccount.Inn, fromFile.Organization.Inn);
+
+                path = IonRequest();
+                var fromBytes = ion.CreateDC(File.ReadAllBytes(path), Path.GetFileName(path));
+                Assert.Equal(File.ReadAllBytes(path), fromBytes.FindDocumentsByType("request").Single().Content);
+                Assert.NotEqual(fromFile.Id, fromBytes.Id);
+
+                var (report, _) = Files();
+                Assert.Throws<IntegrationApplicationException>(() => ion.CreateDCFromFile(report));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        private IKELiteApp Start()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize("LandaNex.Integration.Tests", "1.0");
+            var accounts = (IAccountService)app.GetService("AccountService");
+            if(!accounts.GetAllAccounts().Any())
+                TestAccount.Create(app, installation.Host);
+            return app;
+        }
+
+        /// <summary>The ION request of Data under a new file id.</summary>
+        private string IonRequest()
+        {
+            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "ZAPROS_ION_*.xml").Single();
+            var oldGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+            var fileGuid = Guid.NewGuid().ToString().ToUpper();
+            var target = Path.Combine(Folder(), Path.GetFileName(path).Replace(oldGuid, fileGuid));
+            var encoding = Encoding.GetEncoding(1251);
+            File.WriteAllBytes(target, encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(oldGuid, fileGuid)));
+            return target;
+        }
+
+        /// <summary>The declaration and its purchase book of Data/attachments under a new file id, in a folder of their own.</summary>
+        private (string Report, string Book) Files()
+        {
+            var folder = Folder();
+            var fileGuid = Guid.NewGuid().ToString().ToUpper();
+            var encoding = Encoding.GetEncoding(1251);
+            string[] written = Directory.GetFiles(Path.Combine(installation.Folder, "Data", "attachments")).Select(path =>
+                {
+                    var oldGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+                    var target = Path.Combine(folder, Path.GetFileName(path).Replace(oldGuid, fileGuid));
+                    File.WriteAllBytes(target, encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(oldGuid, fileGuid)));
+                    return target;
+                }).ToArray();
+            var report = written.Single(path => Path.GetFileName(path).StartsWith("NO_NDS_"));
+            return (report, written.Single(path => path != report));
+        }
+
+        private static string Folder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "FnsDCCreationTests-" + Guid.NewGuid())).FullName;
+        }
+
+        private readonly LandaNexAppTests.Installation installation;
+    }
+}
