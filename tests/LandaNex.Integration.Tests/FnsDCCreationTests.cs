@@ -62,9 +62,35 @@ namespace LandaNex.Integration.Tests
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
                 var (report, book) = Files();
                 var content = File.ReadAllBytes(report);
-                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCWithAttachments(content, new byte[0][], new string[0]));
-                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCWithAttachments(content, new[] {File.ReadAllBytes(book)}, new[] {"other.xml"}));
-                Assert.Throws<IntegrationApplicationException>(() => fns.CreateDCFromFiles(report, new[] {book, report}));
+                foreach(var create in new Action[]
+                    {
+                        () => fns.CreateDCWithAttachments(content, new byte[0][], new string[0]),
+                        () => fns.CreateDCWithAttachments(content, new[] {File.ReadAllBytes(book)}, new[] {"other.xml"}),
+                        () => fns.CreateDCFromFiles(report, new[] {book, report})
+                    })
+                    Assert.Contains("не совпадает со списком приложений", Assert.Throws<IntegrationApplicationException>(create).Message);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>The account's job that fetches what asynchronous checks left on the server; none for an unknown account.</summary>
+        [Fact]
+        public void TheAccountsCheckResultsAreRetrievedThroughTheQueue()
+        {
+            var app = Start();
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var accountId = ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
+                var retrieve = fns.CreateRetrieveCheckResultsJob(accountId);
+                queue.Execute(null);
+                var results = queue.WaitForResults();
+                Assert.Contains(results, job => job.Id == retrieve.Id && job.Exception == null);
+                Assert.Throws<IntegrationApplicationException>(() => fns.CreateRetrieveCheckResultsJob(Guid.NewGuid().ToString()));
             }
             finally
             {
