@@ -129,9 +129,10 @@ namespace ProviderServer
             {
                 var request = x.Json();
                 var id = (string)request["contentDriveId"] ?? Guid.NewGuid().ToString();
+                // The content's address only once it is uploaded: the client then uploads nothing.
                 x.ReplyJson(new JObject
                     {
-                        ["uploadedContentUri"] = baseUri + "/contents/" + id,
+                        ["uploadedContentUri"] = store.GetContent(id) == null ? null : baseUri + "/contents/" + id,
                         ["uploadInformation"] = new JObject {["partsUploadUri"] = baseUri + "/drive/upload/" + id, ["alreadyUploadedBytes"] = store.GetContent(id)?.Length ?? 0}
                     });
             }
@@ -304,11 +305,21 @@ namespace ProviderServer
                 {
                     ["taskId"] = id,
                     ["status"] = "Completed",
-                    ["result"] = new JObject {["documents"] = request["documents"], ["checkProtocols"] = protocols, ["metaInfo"] = MetaInfo(request["metaInfo"], needWarrant)}
+                    ["result"] = new JObject {["documents"] = Classified(request["documents"]), ["checkProtocols"] = protocols, ["metaInfo"] = MetaInfo(request["metaInfo"], needWarrant)}
                 };
             lock(store.Sync)
                 store.CheckTasks[id] = task;
             return task;
+        }
+
+        // The checked documents as the server classifies them: the main document of a report (an SFR report's) is its report.
+        private static JToken Classified(JToken documents)
+        {
+            var classified = documents?.DeepClone();
+            foreach(var document in classified ?? new JArray())
+                if((string)document["documentType"] == "Main")
+                    document["documentType"] = "Report";
+            return classified;
         }
 
         private static JObject MetaInfo(JToken requested, bool needWarrant)

@@ -12,6 +12,7 @@
 //   /soap/KEWebService.asmx    KEWebService SOAP        (SoapRoutes)
 //   /auth/...                  certificate sign-in and token by abonent and user (SidAuthRoutes)
 //   /diadoc/...                e-document service API   (DiadocRoutes)
+//   /pfr-checker/...           PFR report checker       (PfrCheckerRoutes)
 using System;
 using System.IO;
 using System.Net;
@@ -150,6 +151,9 @@ namespace ProviderServer
             case "diadoc":
                 diadoc.Serve(exchange);
                 break;
+            case "pfr-checker":
+                pfrChecker.Serve(exchange);
+                break;
             }
         }
 
@@ -190,6 +194,7 @@ namespace ProviderServer
         private readonly SidAuthRoutes auth;
         private readonly DiadocRoutes diadoc;
         private readonly AbonentsRoutes abonents;
+        private readonly PfrCheckerRoutes pfrChecker = new PfrCheckerRoutes();
         private TlsRelay tlsRelay;
     }
 }
