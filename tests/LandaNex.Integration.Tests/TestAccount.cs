@@ -26,6 +26,8 @@ namespace LandaNex.Integration.Tests
         public const string Inn = "7701234560";
         public const string Kpp = "770101001";
         public const string OrganizationName = "ООО \"Тест\"";
+        /// <summary>The organization's registration number in PFR and SFR (its PFR office 087-001).</summary>
+        public const string PfrRegNumber = "087-001-123456";
 
         /// <summary>
         /// The certificates with their keys go into the CryptoAPI stand-in's MY store ($CRYPTOAPI_STANDIN_DIR/user/my)
@@ -61,7 +63,13 @@ namespace LandaNex.Integration.Tests
                             ["kpp"] = Kpp,
                             ["fullName"] = OrganizationName,
                             ["isMainOrg"] = true,
-                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)}
+                            ["certificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)},
+                            ["pfrRequisites"] = new JObject
+                                {
+                                    ["regNumbers"] = new JArray(PfrRegNumber), ["upfrCode"] = "087-001",
+                                    ["chiefCertificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)}
+                                },
+                            ["sfrRequisites"] = new JObject {["signCertificate"] = new JObject {["rawData"] = Convert.ToBase64String(Certificate)}}
                         })
                 });
         }

@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// PFR and SFR report docflows made and checked through their services (jobs 4-5): an SZV-M bunch (Data/pfr/szv-m.xml)
+    /// with a letter as its attachment, and an EFS-1 report (Data/sfr/efs-1.xml), both of the test account's organization
+    /// under its PFR registration number.
+    /// </summary>
+    public class PfrSfrDCTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public PfrSfrDCTests(LandaNexAppTests.Installation installation)
+        {
+            this.installation = installation;
+            // The provider keeps its PFR report check open.
+            installation.Host.Store.Opportunities["LandaNexPFRCanCheck"] = "true";
+        }
+
+        [Fact]
+        public void PfrDocflowsAreCreatedFromFilesContentsAndBase64()
+        {
+            var app = Start();
+            try
+            {
+                var pfr = (IPfrDCService)app.GetService("PfrDCService");
+                var fromFiles = pfr.CreateDCFromFiles(new[] {Bunch}, new[] {Attachment});
+                Assert.Equal(TestAccount.Inn, fromFiles.Organization.Inn);
+                Assert.Equal(2, fromFiles.GetDocuments().Count);
+
+                var fromContents = pfr.CreateDCFromContents(new[] {File.ReadAllBytes(Bunch)}, new[] {Bunch}, new[] {File.ReadAllBytes(Attachment)}, new[] {Attachment});
+                Assert.Equal(TestAccount.Inn, fromContents.Organization.Inn);
+                var withAttachmentFiles = pfr.CreateDC(new[] {File.ReadAllBytes(Bunch)}, new[] {Bunch}, new[] {Attachment});
+                Assert.Equal(2, withAttachmentFiles.GetDocuments().Count);
+
+                var fromBase64 = pfr.CreateDCFromBase64Contents(new[] {Convert.ToBase64String(File.ReadAllBytes(Bunch))}, new[] {Bunch}, new string[0], new string[0], false);
+                Assert.Single(fromBase64.GetDocuments());
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void APfrDocflowIsCheckedThroughTheQueue()
+        {
+            var app = Start();
+            try
+            {
+                var pfr = (IPfrDCService)app.GetService("PfrDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dc = pfr.CreateDCFromFiles(new[] {Bunch}, new[] {Attachment});
+                Assert.True(pfr.CanCheck(dc.Id));
+                var check = Assert.Single(pfr.CreateCheckJobs(dc.Id));
+                Assert.Equal(dc.Id, check.DCDescriptor.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                // The server's protocol joins the docflow; a checked docflow is not checked again.
+                Assert.Single(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(dc.Id).FindDocumentsByType("checkDocument"));
+                Assert.False(pfr.CanCheck(dc.Id));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateCheckJobs(dc.Id));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void AnSfrDocflowIsCreatedAndChecked()
+        {
+            var app = Start();
+            try
+            {
+                var sfr = (ISfrReportDCService)app.GetService("SfrReportDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var fromFile = sfr.CreateDCFromFile(Report);
+                Assert.Equal(TestAccount.Inn, fromFile.Organization.Inn);
+                var dc = sfr.CreateDCFromContent(File.ReadAllBytes(Report));
+                Assert.True(sfr.CanCheck(dc.Id));
+                Assert.Equal(dc.Id, sfr.CreateCheckJob(dc.Id).DCDescriptor.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// What creation refuses: a bunch that is none, two bunches of a form sent alone, a bunch of a registration number
+        /// no organization of the accounts has (the docflow made is removed again), a bunch and an attachment file names
+        /// count that differ, contents that are no Base64; an SFR report of an organization no account has.
+        /// </summary>
+        [Fact]
+        public void DocflowsOfNoBunchNoReportOrNoOrganizationOfTheAccountsAreNotCreated()
+        {
+            var app = Start();
+            try
+            {
+                var pfr = (IPfrDCService)app.GetService("PfrDCService");
+                var sfr = (ISfrReportDCService)app.GetService("SfrReportDCService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var before = dcs.GetAllDCsCount();
+                var bunch = File.ReadAllBytes(Bunch);
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromFiles(new[] {Attachment}, new string[0]));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromContents(new[] {bunch, bunch}, new[] {"a.xml", "b.xml"}, new byte[0][], new string[0]));
+                var otherNumber = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(bunch).Replace(TestAccount.PfrRegNumber, "087-001-999999"));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromContents(new[] {otherNumber}, new[] {Bunch}, new byte[0][], new string[0]));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromContents(new[] {bunch}, new[] {Bunch, Attachment}, new byte[0][], new string[0]));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromBase64Contents(new[] {"не Base64"}, new[] {Bunch}, new string[0], new string[0], false));
+                Assert.Equal(before, dcs.GetAllDCsCount());
+                var otherOrganization = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(File.ReadAllBytes(Report)).Replace(TestAccount.Inn, "7702345678"));
+                Assert.Throws<IntegrationApplicationException>(() => sfr.CreateDCFromContent(otherOrganization));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        private IKELiteApp Start()
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize("LandaNex.Integration.Tests", "1.0");
+            var accounts = (IAccountService)app.GetService("AccountService");
+            if(!accounts.GetAllAccounts().Any())
+                TestAccount.Create(app, installation.Host);
+            return app;
+        }
+
+        private string Bunch => Path.Combine(installation.Folder, "Data", "pfr", "szv-m.xml");
+        private string Report => Path.Combine(installation.Folder, "Data", "sfr", "efs-1.xml");
+        private string Attachment => Path.Combine(installation.Folder, "Data", "pfr", "letter.txt");
+
+        private readonly LandaNexAppTests.Installation installation;
+    }
+}
