@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
@@ -41,6 +42,8 @@ namespace LandaNex.Integration.Tests
 
                 var fromBase64 = pfr.CreateDCFromBase64Contents(new[] {Convert.ToBase64String(File.ReadAllBytes(Bunch))}, new[] {Bunch}, new string[0], new string[0], false);
                 Assert.Single(fromBase64.GetDocuments());
+                var fromZipped = pfr.CreateDCFromBase64Contents(new[] {Zipped(Bunch)}, new[] {Bunch}, new[] {Zipped(Attachment)}, new[] {Attachment}, true);
+                Assert.Equal(File.ReadAllBytes(Attachment), fromZipped.FindDocumentsByType("attachment").Single().Content);
             }
             finally
             {
@@ -98,7 +101,7 @@ namespace LandaNex.Integration.Tests
         /// <summary>
         /// What creation refuses: a bunch that is none, two bunches of a form sent alone, a bunch of a registration number
         /// no organization of the accounts has (the docflow made is removed again), a bunch and an attachment file names
-        /// count that differ, contents that are no Base64; an SFR report of an organization no account has.
+        /// count that differ, contents that are no Base64 or no zip archive when said to be one; an SFR report of an organization no account has.
         /// </summary>
         [Fact]
         public void DocflowsOfNoBunchNoReportOrNoOrganizationOfTheAccountsAreNotCreated()
@@ -117,6 +120,7 @@ namespace LandaNex.Integration.Tests
                 Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromContents(new[] {otherNumber}, new[] {Bunch}, new byte[0][], new string[0]));
                 Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromContents(new[] {bunch}, new[] {Bunch, Attachment}, new byte[0][], new string[0]));
                 Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromBase64Contents(new[] {"не Base64"}, new[] {Bunch}, new string[0], new string[0], false));
+                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateDCFromBase64Contents(new[] {Convert.ToBase64String(bunch)}, new[] {Bunch}, new string[0], new string[0], true));
                 Assert.Equal(before, dcs.GetAllDCsCount());
                 var otherOrganization = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(File.ReadAllBytes(Report)).Replace(TestAccount.Inn, "7702345678"));
                 Assert.Throws<IntegrationApplicationException>(() => sfr.CreateDCFromContent(otherOrganization));
@@ -135,6 +139,19 @@ namespace LandaNex.Integration.Tests
             if(!accounts.GetAllAccounts().Any())
                 TestAccount.Create(app, installation.Host);
             return app;
+        }
+
+        /// <summary>The file's content as Base64 of a zip archive holding it.</summary>
+        private static string Zipped(string path)
+        {
+            var result = new MemoryStream();
+            using(var zip = new ZipOutputStream(result))
+            {
+                var content = File.ReadAllBytes(path);
+                zip.PutNextEntry(new ZipEntry(Path.GetFileName(path)));
+                zip.Write(content, 0, content.Length);
+            }
+            return Convert.ToBase64String(result.ToArray());
         }
 
         private string Bunch => Path.Combine(installation.Folder, "Data", "pfr", "szv-m.xml");
