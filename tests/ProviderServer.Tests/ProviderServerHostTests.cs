@@ -17,6 +17,7 @@ namespace ProviderServer.Tests
             {
                 serverName = host.ServerName;
                 var request = WebRequest.CreateHttp("https://" + serverName + "/keservice/");
+                request.KeepAlive = false;
                 using(var response = request.GetResponse())
                 using(var reader = new StreamReader(response.GetResponseStream()))
                     Assert.Contains("rel=\"landanex-api\" href=\"" + host.BaseUri + "/landanex.api/\"", reader.ReadToEnd());
