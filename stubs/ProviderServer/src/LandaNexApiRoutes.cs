@@ -131,7 +131,7 @@ namespace ProviderServer
                 var id = (string)request["contentDriveId"] ?? Guid.NewGuid().ToString();
                 x.ReplyJson(new JObject
                     {
-                        ["uploadedContentUri"] = baseUri + "/contents/" + id,
+                        ["uploadedContentUri"] = store.GetContent(id) == null ? null : baseUri + "/contents/" + id,
                         ["uploadInformation"] = new JObject {["partsUploadUri"] = baseUri + "/drive/upload/" + id, ["alreadyUploadedBytes"] = store.GetContent(id)?.Length ?? 0}
                     });
             }

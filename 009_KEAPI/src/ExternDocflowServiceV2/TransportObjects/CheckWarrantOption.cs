@@ -2,7 +2,7 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
 {
     /// <summary>
     /// Asking for a check: whether a warrant is to be checked (NoCheck, Need, NoNeed, NotNeedVerify). In a check's
-    /// result: whether the documents need one (Yes, No, or AutoNo when the service decided so itself).
+    /// result: whether the documents need one (Yes, the same as Need; No, the same as NoNeed; or AutoNo when the service decided so itself).
     /// </summary>
     public enum CheckWarrantOption
     {
@@ -10,8 +10,8 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
         Need,
         NoNeed,
         NotNeedVerify,
-        Yes,
-        No,
+        Yes = Need,
+        No = NoNeed,
         AutoNo
     }
 }
