@@ -109,7 +109,7 @@ namespace LandaNex.Integration.Tests
                 TestAccount.PutCertificateIntoStore();
                 // The update server's versions list: none released until a test writes one.
                 File.WriteAllText(VersionsFile, "<landaNexVersions/>");
-                host = ProviderServerHost.Start(versionsFile: VersionsFile);
+                host = ProviderServerHost.Start(versionsFile: VersionsFile, serverCertificateFile: ServerCertificateFile, serverKeyFile: Path.Combine(Folder, "Data", "server", "server.key"));
                 File.WriteAllText(Path.Combine(Folder, "LocalInformation.xml"), "<setting><ServerAddresses>" + host.ServerName + "</ServerAddresses></setting>");
                 PointCoreSettingsAt(host.ServerName);
             }
@@ -134,6 +134,9 @@ namespace LandaNex.Integration.Tests
 
             public string CryptoApiStores => cryptoApiStores;
             public string VersionsFile => Path.Combine(Folder, "versions.xml");
+
+            /// <summary>The server's certificate (Data/server, GOST R 34.10-2012 (256), "CN=Тест Сервер", made with openssl, engine gost): it signs the server's replies, and contents encrypted to it are read.</summary>
+            public string ServerCertificateFile => Path.Combine(Folder, "Data", "server", "server.cer");
 
             public void Dispose()
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
@@ -174,6 +175,13 @@ namespace LandaNex.Integration.Tests
             app.Initialize("LandaNex.Integration.Tests", "1.0");
             var accounts = (IAccountService)app.GetService("AccountService");
             accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? TestAccount.Create(app, installation.Host)).Id;
+            // The report's inspection, whose certificate (the server's) the report is encrypted to.
+            if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == "7702"))
+                installation.Host.Store.ControllingUnits.Add(new JObject
+                    {
+                        ["code"] = "7702", ["name"] = "ИФНС России № 2 по г. Москве", ["type"] = "Fns", ["isActive"] = true,
+                        ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
+                    });
             return app;
         }
 

@@ -26,7 +26,8 @@ namespace ProviderServer
             var names = NamesOf(kind);
             var docflow = new DocflowRecord
                 {
-                    Id = Guid.NewGuid(),
+                    // The id the client gave its docflow (the package's DcId), else a new one.
+                    Id = Guid.TryParse((string)package?["dcId"], out var dcId) && dcId != Guid.Empty ? dcId : Guid.NewGuid(),
                     Kind = kind,
                     LandaNexType = names.LandaNexType,
                     PortalUserId = portalUserId,

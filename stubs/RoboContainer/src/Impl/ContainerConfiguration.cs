@@ -123,10 +123,12 @@ namespace RoboContainer.Impl
             {
                 assemblyTypes = e.Types.Where(t => t != null).ToArray();
             }
-            // A type only non-public constructors of which are unmarked is made by its own code, not found for a plugin.
+            // A type only non-public constructors of which are unmarked, or whose constructors all ask for a value (a value type
+            // with no default) the container has none of, is made by its own code (or a derived type's), not found for a plugin.
             types.AddRange(assemblyTypes.Where(t => t.IsClass && !t.IsAbstract && !t.Name.Contains("<") && !typeof(Delegate).IsAssignableFrom(t)
                                                     && t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                                                        .Any(c => c.IsPublic || c.IsDefined(typeof(ContainerConstructorAttribute), false))));
+                                                        .Any(c => (c.IsPublic || c.IsDefined(typeof(ContainerConstructorAttribute), false))
+                                                                  && c.GetParameters().All(p => !p.ParameterType.IsValueType || p.HasDefaultValue))));
         }
 
         private readonly ContainerConfiguration parent;
