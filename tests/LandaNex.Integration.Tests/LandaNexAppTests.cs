@@ -105,6 +105,8 @@ namespace LandaNex.Integration.Tests
                 // What an earlier run left (the database, the logs) goes; the settings as shipped stay.
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
+                // So do the certificates the core keeps for this process, rows of that database.
+                TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.CertificatesCache.Clear();
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
                 TestAccount.PutCertificateIntoStore();
                 // The update server's versions list: none released until a test writes one.

@@ -246,7 +246,8 @@ namespace ProviderServer
                         ["abonentId"] = docflow.AbonentId,
                         ["userId"] = docflow.UserId,
                         ["organizationId"] = docflow.OrganizationId,
-                        ["type"] = docflow.LandaNexType,
+                        // The type as the core names it: urn:docflow:fns534-report for Fns534Report.
+                        ["type"] = "urn:docflow:" + System.Text.RegularExpressions.Regex.Replace(docflow.LandaNexType ?? "", "(?<=.)([A-Z])", "-$1").ToLowerInvariant(),
                         ["id"] = docflow.Id,
                         ["stateDescription"] = new JObject {["transactionTypes"] = new JArray(docflow.Transactions.Select(t => t.Type))},
                         ["description"] = new JObject(),

@@ -50,6 +50,10 @@ namespace RoboContainer.Core
             }
             if(pluggables.Length > 1 && pluggables.Contains(pluginType))
                 pluggables = new[] {pluginType};
+            // Of several, the only one with a constructor marked for the container is the one meant for it.
+            var marked = pluggables.Where(t => t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(c => c.IsDefined(typeof(ContainerConstructorAttribute), false))).ToArray();
+            if(pluggables.Length > 1 && marked.Length == 1)
+                pluggables = marked;
             if(pluggables.Length != 1)
             {
                 throw new ContainerException(pluggables.Length == 0
