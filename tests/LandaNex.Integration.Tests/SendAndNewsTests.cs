@@ -47,9 +47,13 @@ namespace LandaNex.Integration.Tests
                 Assert.Contains(installation.Host.Store.Docflows, d => d.Id == new Guid(dc.Id));
                 Assert.False(fns.CanSend(dc.Id));
 
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var sentStatus = dcs.FindDCById(dc.Id).Status;
                 Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                // The server's receipt and positive acceptance result, received, make the docflow delivered (Fns534ReportDCStatus.Accepted).
+                Assert.Equal("sent->delivered", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
             }
             finally
             {

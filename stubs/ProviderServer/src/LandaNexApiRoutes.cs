@@ -249,7 +249,7 @@ namespace ProviderServer
                         // The type as the core names it: urn:docflow:fns534-report for Fns534Report.
                         ["type"] = "urn:docflow:" + System.Text.RegularExpressions.Regex.Replace(docflow.LandaNexType ?? "", "(?<=.)([A-Z])", "-$1").ToLowerInvariant(),
                         ["id"] = docflow.Id,
-                        ["stateDescription"] = new JObject {["transactionTypes"] = new JArray(docflow.Transactions.Select(t => t.Type))},
+                        ["stateDescription"] = new JObject {["transactionTypes"] = new JArray(docflow.Transactions.Select(t => CoreName(t.Type)))},
                         ["description"] = new JObject(),
                         ["transactions"] = new JArray(docflow.Transactions.Select(TransactionDto)),
                         ["sendDateTime"] = docflow.SendDateTime,
@@ -263,16 +263,16 @@ namespace ProviderServer
             var dto = new JObject
                 {
                     ["id"] = transaction.Id,
-                    ["type"] = transaction.Type,
+                    ["type"] = CoreName(transaction.Type),
                     ["creationDate"] = transaction.Date,
                     ["documents"] = new JArray(transaction.Documents.Select(d => new JObject
                         {
                             ["id"] = d.Id,
-                            ["type"] = d.Type,
+                            ["type"] = CoreName(d.Type),
                             ["filename"] = d.Filename,
                             ["contentType"] = d.ContentType,
-                            ["encryptionType"] = d.Encryption,
-                            ["compressionType"] = d.Compression,
+                            ["encryptionType"] = d.Encryption == "GostCipher" ? "urn:encryption:crypto-api" : "urn:encryption:" + d.Encryption.ToLowerInvariant(),
+                            ["compressionType"] = "urn:compression:" + d.Compression.ToLowerInvariant(),
                             ["contentUri"] = d.ContentId == null ? null : baseUri + "/contents/" + d.ContentId,
                             ["decryptedContentUri"] = decryptedContents.TryGetValue(d.Id, out var decrypted) ? decrypted["decryptedContentUri"] : null,
                             ["signatures"] = new JArray(d.Signatures.Select(s => new JObject {["id"] = Guid.NewGuid(), ["type"] = s.Key, ["contentUri"] = baseUri + "/contents/" + s.Value}))
@@ -282,6 +282,9 @@ namespace ProviderServer
                 dto.Merge(patch);
             return dto;
         }
+
+        // The Extern API v1 names (urn:transaction:report534-receipt-report-cu) as the LandaNex API gives them (urn:transaction:fns534-report-receipt-report-cu).
+        private static string CoreName(string urn) => System.Text.RegularExpressions.Regex.Replace(urn ?? "", ":report534-report$", ":fns534-report").Replace(":report534-", ":fns534-report-").Replace(":ion534-", ":fns534-ion-");
 
         private JObject Check(JObject request)
         {
