@@ -113,6 +113,36 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>A run cancelled while its first job starts ends after that job, and the queue runs again afterwards.</summary>
+        [Fact]
+        public void CancelExecuteStopsTheRunBeforeTheNextJob()
+        {
+            var app = Start(out var accountId);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                fns.CreateCheckJob(fns.CreateDC(Report()).Id);
+                Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
+                var started = 0;
+                var completed = new System.Threading.ManualResetEventSlim();
+                queue.BeforeJobExecution += (job, index, count) =>
+                    {
+                        if(started++ == 0)
+                            queue.CancelExecute();
+                    };
+                queue.ExecutionCompleted += () => completed.Set();
+                queue.Execute(null);
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(60)));
+                Assert.Equal(1, started);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         /// <summary>The legacy core's news jobs driven by its job executer a step at a time, as an integrator's loop does.</summary>
         [Fact]
         public void TheLegacyJobExecuterRunsAndCancelsNewsJobsStepByStep()
