@@ -105,11 +105,13 @@ namespace LandaNex.Integration.Tests
                 // What an earlier run left (the database, the logs) goes; the settings as shipped stay.
                 foreach(var previous in new[] {"Data", "Logs"}.Select(name => Path.Combine(Folder, "settings", name)).Where(Directory.Exists))
                     Directory.Delete(previous, true);
+                // So do the certificates the core keeps for this process, rows of that database.
+                TelnoVik.GARLENOR.LandaNex.Core.Service.Manager.CertificatesCache.Clear();
                 Environment.SetEnvironmentVariable("CRYPTOAPI_STANDIN_DIR", cryptoApiStores);
                 TestAccount.PutCertificateIntoStore();
                 // The update server's versions list: none released until a test writes one.
                 File.WriteAllText(VersionsFile, "<landaNexVersions/>");
-                host = ProviderServerHost.Start(versionsFile: VersionsFile);
+                host = ProviderServerHost.Start(versionsFile: VersionsFile, serverCertificateFile: ServerCertificateFile, serverKeyFile: Path.Combine(Folder, "Data", "server", "server.key"));
                 File.WriteAllText(Path.Combine(Folder, "LocalInformation.xml"), "<setting><ServerAddresses>" + host.ServerName + "</ServerAddresses></setting>");
                 PointCoreSettingsAt(host.ServerName);
             }
@@ -134,6 +136,9 @@ namespace LandaNex.Integration.Tests
 
             public string CryptoApiStores => cryptoApiStores;
             public string VersionsFile => Path.Combine(Folder, "versions.xml");
+
+            /// <summary>The server's certificate (Data/server, GOST R 34.10-2012 (256), "CN=Тест Сервер", made with openssl, engine gost): it signs the server's replies, and contents encrypted to it are read.</summary>
+            public string ServerCertificateFile => Path.Combine(Folder, "Data", "server", "server.cer");
 
             public void Dispose()
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
@@ -46,9 +47,13 @@ namespace LandaNex.Integration.Tests
                 Assert.Contains(installation.Host.Store.Docflows, d => d.Id == new Guid(dc.Id));
                 Assert.False(fns.CanSend(dc.Id));
 
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var sentStatus = dcs.FindDCById(dc.Id).Status;
                 Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                // The server's receipt and positive acceptance result, received, make the docflow delivered (Fns534ReportDCStatus.Accepted).
+                Assert.Equal("sent->delivered", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
             }
             finally
             {
@@ -104,6 +109,36 @@ namespace LandaNex.Integration.Tests
             finally
             {
                 installation.Host.Store.Accounts.AddRange(known.Except(installation.Host.Store.Accounts));
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>A run cancelled while its first job starts ends after that job, and the queue runs again afterwards.</summary>
+        [Fact]
+        public void CancelExecuteStopsTheRunBeforeTheNextJob()
+        {
+            var app = Start(out var accountId);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                fns.CreateCheckJob(fns.CreateDC(Report()).Id);
+                Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
+                var started = 0;
+                var completed = new System.Threading.ManualResetEventSlim();
+                queue.BeforeJobExecution += (job, index, count) =>
+                    {
+                        if(started++ == 0)
+                            queue.CancelExecute();
+                    };
+                queue.ExecutionCompleted += () => completed.Set();
+                queue.Execute(null);
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(60)));
+                Assert.Equal(1, started);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            }
+            finally
+            {
                 app.Shutdown();
             }
         }
@@ -174,6 +209,13 @@ namespace LandaNex.Integration.Tests
             app.Initialize("LandaNex.Integration.Tests", "1.0");
             var accounts = (IAccountService)app.GetService("AccountService");
             accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? TestAccount.Create(app, installation.Host)).Id;
+            // The report's inspection, whose certificate (the server's) the report is encrypted to.
+            if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == "7702"))
+                installation.Host.Store.ControllingUnits.Add(new JObject
+                    {
+                        ["code"] = "7702", ["name"] = "ИФНС России № 2 по г. Москве", ["type"] = "Fns", ["isActive"] = true,
+                        ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
+                    });
             return app;
         }
 
