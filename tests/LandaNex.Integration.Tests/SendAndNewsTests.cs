@@ -54,6 +54,15 @@ namespace LandaNex.Integration.Tests
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
                 // The server's receipt and positive acceptance result, received, make the docflow delivered (Fns534ReportDCStatus.Accepted).
                 Assert.Equal("sent->delivered", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
+                // The replies come encrypted to the account's certificate and signed by the server's: stored decrypted, with
+                // their signatures, and the date confirmation's send time (the server's time of arrival) set on the docflow.
+                var received = dcs.FindDCById(dc.Id);
+                var replies = received.GetDocuments().Where(d => new[] {"reportDateConfirmation", "deliveryNotification", "acceptanceResultPositive"}.Contains(d.DocumentType)).ToList();
+                Assert.Equal(3, replies.Count);
+                Assert.All(replies, d => Assert.StartsWith("<?xml", Encoding.UTF8.GetString(d.Content)));
+                Assert.All(replies, d => Assert.NotEmpty(d.GetSignatures()));
+                var arrival = installation.Host.Store.Docflows.Single(d => d.Id == new Guid(dc.Id)).SendDateTime.ToLocalTime();
+                Assert.Equal(arrival.ToString("dd.MM.yyyy HH:mm:ss"), received.SendTime?.ToString("dd.MM.yyyy HH:mm:ss"));
             }
             finally
             {

@@ -1,6 +1,6 @@
-// Stands in for the provider's CMS work: encryption to a client's certificate (sign-in keys and tokens) and decryption
-// of the contents sent encrypted to the server's own certificate (--server-cert, --server-key), both by `openssl cms` —
-// GOST 28147 through the gost engine for GOST keys, AES otherwise.
+// Stands in for the provider's CMS work: encryption to a client's certificate (sign-in keys and tokens, replies), detached
+// signatures by the server's own certificate (--server-cert, --server-key) and decryption of the contents sent encrypted
+// to it, all by `openssl cms` — GOST 28147 through the gost engine for GOST keys, AES otherwise.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -30,6 +30,15 @@ namespace ProviderServer
             {
                 return null;
             }
+        }
+
+        // The server's detached signature of the content; null when no server key is given.
+        public static byte[] Sign(byte[] content, ServerOptions options)
+        {
+            if(options.ServerCertificateFile == null || options.ServerKeyFile == null)
+                return null;
+            return Run(content, "-sign -binary -outform DER -engine gost -in content -out result -signer recipient.pem -inkey key.pem",
+                       Pem(new X509Certificate2(options.ServerCertificateFile)), File.ReadAllText(options.ServerKeyFile));
         }
 
         private static string Pem(X509Certificate2 certificate)

@@ -1,10 +1,11 @@
 // Stands in for the provider's docflow processing: a sent report (an ExternPackage of either Extern API) becomes a
 // docflow whose replies — date confirmation, receipt and acceptance protocol — are made from the report it got and its
-// time of arrival.
+// time of arrival, signed by the server's certificate and encrypted to the certificate of the docflow's organization.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
 using Newtonsoft.Json.Linq;
@@ -43,9 +44,16 @@ namespace ProviderServer
             var check = ContentChecker.Check(report == null ? null : store.GetContent(report.ContentId), report?.Filename, options, report?.Compression, report?.Encryption);
             var reportName = report?.Filename ?? "";
             var arrivalText = arrival.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
-            sent.Documents.Add(Generated(names.Prefix + "-date-confirmation", "ПодтверждениеДаты",
-                                         $"<ПодтверждениеДаты ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" ИдДокументооборота=\"{docflow.Id}\"/>"));
-            docflow.Transactions.Add(Reply(names.ReceiptTransaction, names.Prefix + "-receipt", arrival.AddSeconds(1),
+            var recipient = RecipientOf(abonentId, userId, organizationId);
+            // The date confirmation (КНД 1166002): the local time the report came, the inspection its file id names as the
+            // recipient (NO_NDS_7702_7701_...: 7702) and the report's file name without extension.
+            var local = arrival.ToLocalTime();
+            var fileName = check.FileId ?? System.IO.Path.GetFileNameWithoutExtension(reportName);
+            var inspection = System.Text.RegularExpressions.Regex.Match(fileName, @"_(\d{4})_\d{4}_").Groups[1].Value;
+            sent.Documents.Add(Generated(names.Prefix + "-date-confirmation", "ПодтверждениеДаты", recipient,
+                                         $"<Файл ИдФайл=\"{docflow.Id}\"><Документ КНД=\"1166002\"><СвПолДок><ОтпрНО КодНО=\"{inspection}\"/></СвПолДок>"
+                                         + $"<СведПодтв ДатаОтпр=\"{local:dd.MM.yyyy}\" ВремяОтпр=\"{local:HH.mm.ss}\"><СведОтпрФайл ИмяПостФайла=\"{Esc(fileName)}\"/></СведПодтв></Документ></Файл>"));
+            docflow.Transactions.Add(Reply(names.ReceiptTransaction, names.Prefix + "-receipt", arrival.AddSeconds(1), recipient,
                                            $"<Квитанция ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(check.Errors.Count == 0 ? "принят" : "не принят")}\"/>"));
             var positive = check.Errors.Count == 0;
             var protocol = new StringBuilder($"<Протокол ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(positive ? "положительный" : "отрицательный")}\">");
@@ -55,7 +63,7 @@ namespace ProviderServer
                 protocol.Append("<Предупреждение>").Append(Esc(warning)).Append("</Предупреждение>");
             protocol.Append("</Протокол>");
             var suffix = positive ? "positive" : "negative";
-            docflow.Transactions.Add(Reply(names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix, arrival.AddSeconds(2), protocol.ToString()));
+            docflow.Transactions.Add(Reply(names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix, arrival.AddSeconds(2), recipient, protocol.ToString()));
             return store.AddDocflow(docflow);
         }
 
@@ -112,23 +120,40 @@ namespace ProviderServer
             return i < 0 ? null : uri.Substring(i + "/contents/".Length).Trim();
         }
 
-        private TransactionRecord Reply(string transactionType, string documentSuffix, DateTime date, string xml)
+        private TransactionRecord Reply(string transactionType, string documentSuffix, DateTime date, X509Certificate2 recipient, string xml)
         {
             var transaction = new TransactionRecord {Type = transactionType, Date = date, FromServer = true};
-            transaction.Documents.Add(Generated(documentSuffix, documentSuffix, xml));
+            transaction.Documents.Add(Generated(documentSuffix, documentSuffix, recipient, xml));
             return transaction;
         }
 
-        private DocumentRecord Generated(string documentSuffix, string filename, string xml)
+        private DocumentRecord Generated(string documentSuffix, string filename, X509Certificate2 recipient, string xml)
         {
-            return new DocumentRecord
+            var content = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + xml);
+            var document = new DocumentRecord
                 {
                     Type = "urn:document:" + documentSuffix,
                     Filename = filename + ".xml",
                     ContentType = "application/xml",
-                    ContentId = store.PutContent(Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + xml))
+                    Encryption = recipient == null ? "None" : "GostCipher",
+                    ContentId = store.PutContent(recipient == null ? content : Cms.Encrypt(content, recipient))
                 };
+            var signature = Cms.Sign(content, options);
+            if(signature != null)
+                document.Signatures.Add(new KeyValuePair<string, string>(ServerSigner, store.PutContent(signature)));
+            return document;
         }
+
+        // The certificate of the docflow's organization, which its replies are encrypted to; null when none is known.
+        private X509Certificate2 RecipientOf(Guid abonentId, Guid userId, Guid organizationId)
+        {
+            var account = store.FindAccount(abonentId, userId);
+            var rawData = account == null ? null : (string)Store.FindOrganization(account, organizationId)?["certificate"]?["rawData"];
+            return rawData == null ? null : new X509Certificate2(Convert.FromBase64String(rawData));
+        }
+
+        // The server's signer as the Extern API names it (ExternSignerEnum): the provider, a party to the docflow.
+        private const string ServerSigner = "CounterParty";
 
         private static string Esc(string text) => SecurityElement.Escape(text ?? "");
 

@@ -276,7 +276,7 @@ namespace ProviderServer
                             ["compressionType"] = "urn:compression:" + d.Compression.ToLowerInvariant(),
                             ["contentUri"] = d.ContentId == null ? null : baseUri + "/contents/" + d.ContentId,
                             ["decryptedContentUri"] = decryptedContents.TryGetValue(d.Id, out var decrypted) ? decrypted["decryptedContentUri"] : null,
-                            ["signatures"] = new JArray(d.Signatures.Select(s => new JObject {["id"] = Guid.NewGuid(), ["type"] = s.Key, ["contentUri"] = baseUri + "/contents/" + s.Value}))
+                            ["signatures"] = new JArray(d.Signatures.Select(s => new JObject {["id"] = Guid.NewGuid(), ["type"] = SignerName(s.Key), ["contentUri"] = baseUri + "/contents/" + s.Value}))
                         }))
                 };
             if(transactionPatches.TryGetValue(transaction.Id.ToString(), out var patch))
@@ -286,6 +286,17 @@ namespace ProviderServer
 
         // The Extern API v1 names (urn:transaction:report534-receipt-report-cu) as the LandaNex API gives them (urn:transaction:fns534-report-receipt-report-cu).
         private static string CoreName(string urn) => System.Text.RegularExpressions.Regex.Replace(urn ?? "", ":report534-report$", ":fns534-report").Replace(":report534-", ":fns534-report-").Replace(":ion534-", ":fns534-ion-");
+
+        // The Extern API's signer (ExternSignerEnum) as the LandaNex API names it (urn:signature:...).
+        private static string SignerName(string signer)
+        {
+            switch(signer)
+            {
+            case "CounterParty": return "urn:signature:provider-representative";
+            case "PFR": case "ZPI": return "urn:signature:cu-representative";
+            default: return "urn:signature:organization-representative";
+            }
+        }
 
         private JObject Check(JObject request)
         {
