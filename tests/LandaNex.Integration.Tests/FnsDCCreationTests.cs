@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -76,7 +76,10 @@ namespace LandaNex.Integration.Tests
             }
         }
 
-        /// <summary>The account's job that fetches what asynchronous checks left on the server; none for an unknown account.</summary>
+        /// <summary>
+        /// A report checked asynchronously: the account's job that fetches what such checks left on the server makes it
+        /// checked; none for an unknown account.
+        /// </summary>
         [Fact]
         public void TheAccountsCheckResultsAreRetrievedThroughTheQueue()
         {
@@ -86,10 +89,17 @@ namespace LandaNex.Integration.Tests
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
                 var accountId = ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
+                var dc = fns.CreateDC(File.ReadAllBytes(Files().Report));
+                fns.CreateAsyncCheckJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.False(fns.CanSend(dc.Id));
                 var retrieve = fns.CreateRetrieveCheckResultsJob(accountId);
                 queue.Execute(null);
                 var results = queue.WaitForResults();
                 Assert.Contains(results, job => job.Id == retrieve.Id && job.Exception == null);
+                Assert.All(results, job => Assert.Null(job.Exception));
+                Assert.True(fns.CanSend(dc.Id));
                 Assert.Throws<IntegrationApplicationException>(() => fns.CreateRetrieveCheckResultsJob(Guid.NewGuid().ToString()));
             }
             finally

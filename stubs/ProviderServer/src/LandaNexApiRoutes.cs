@@ -120,7 +120,7 @@ namespace ProviderServer
             else if(part == "certificates" && x.Is("GET", 5))
                 x.ReplyJson(new JObject {["certificates"] = store.EncryptionCertificates});
             else if((part == "check-tasks" || part == "warrant-check-tasks") && x.Is("POST", 5))
-                x.ReplyJson(Check((JObject)x.Json()));
+                x.ReplyJson(Check((JObject)x.Json(), part == "check-tasks"));
             else if(part == "check-tasks" && x.Is("GET", 6))
                 ReplyTask(x, store.CheckTasks);
             else if(part == "docflows" && x.Is("GET", 5))
@@ -287,7 +287,8 @@ namespace ProviderServer
         // The Extern API v1 names (urn:transaction:report534-receipt-report-cu) as the LandaNex API gives them (urn:transaction:fns534-report-receipt-report-cu).
         private static string CoreName(string urn) => System.Text.RegularExpressions.Regex.Replace(urn ?? "", ":report534-report$", ":fns534-report").Replace(":report534-", ":fns534-report-").Replace(":ion534-", ":fns534-ion-");
 
-        private JObject Check(JObject request)
+        // A report's check goes on after its start: the start is answered as executing, its result when the task is asked for.
+        private JObject Check(JObject request, bool running)
         {
             var id = Guid.NewGuid();
             var protocols = new JObject();
@@ -313,7 +314,7 @@ namespace ProviderServer
                 };
             lock(store.Sync)
                 store.CheckTasks[id] = task;
-            return task;
+            return running ? new JObject {["taskId"] = id, ["status"] = "Executing"} : task;
         }
 
         // The checked documents as the server classifies them: the main document of a report (an SFR report's) is its report.

@@ -30,7 +30,7 @@ namespace System.Data.SqlServerCe
                 {
                     connection.Open();
                     // Writes the file header, so the new file is a database and not an empty file.
-                    command.CommandText = "pragma user_version = 0; vacuum";
+                    command.CommandText = "pragma user_version = 0; vacuum; pragma journal_mode = wal";
                     command.ExecuteNonQuery();
                 }
             }
