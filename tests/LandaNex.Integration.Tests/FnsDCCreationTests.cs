@@ -2,6 +2,8 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using Newtonsoft.Json.Linq;
+using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Fns;
@@ -130,6 +132,50 @@ namespace LandaNex.Integration.Tests
             }
             finally
             {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// An ION request sent through the queue to its inspection (the services check none: with the ION check off in the
+        /// settings a new request is sendable), and its docflows listed by period (the only news the ION core makes; the list
+        /// is received by the program's result processor, not through the services).
+        /// </summary>
+        [Fact]
+        public void AnIonRequestIsSentThroughTheQueueAndListedByPeriod()
+        {
+            var app = Start();
+            var checkEnabled = LandaNexCoreSettingsProvider.Instance.Settings.CheckEnabled;
+            try
+            {
+                var ion = (IFnsIonDCService)app.GetService("FnsIonDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var accountId = ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
+                if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == "7701"))
+                    installation.Host.Store.ControllingUnits.Add(new JObject
+                        {
+                            ["code"] = "7701", ["name"] = "ИФНС России № 1 по г. Москве", ["type"] = "Fns", ["isActive"] = true,
+                            ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
+                        });
+                var dc = ion.CreateDCFromFile(IonRequest());
+                Assert.False(ion.CanSend(dc.Id));
+                checkEnabled.Ion = false;
+                Assert.True(ion.CanSend(dc.Id));
+                ion.CreateSendJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.False(ion.CanSend(dc.Id));
+                Assert.Equal("send", dcs.FindDCById(dc.Id).Status);
+
+                Assert.Throws<IntegrationApplicationException>(() => ion.CreateRequestNewsJobsForAccounts(new[] {accountId}));
+                Assert.NotEmpty(ion.CreateRequestNewsJobsForPeriodForAccounts(DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), new[] {accountId}));
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            }
+            finally
+            {
+                checkEnabled.Ion = true;
                 app.Shutdown();
             }
         }

@@ -42,7 +42,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.Fns534
                 throw new ArgumentNullException(nameof(dc));
             var checkTask = warrantCheckTaskFacade.GetFor(dc);
             var checkResultInfo = checkResultValidator.Validate(checkTask, dc);
-            if (needWarrantFlagExtractor.ExtractFrom(checkResultInfo.MetaInfo) == CheckWarrantOption.Need)
+            if (needWarrantFlagExtractor.ExtractFrom(checkResultInfo.MetaInfo) == CheckWarrantOption.NoNeed)
                 return new WarrantInfoData(NeedWarrantFlag.NotNeed);
             // Any flag other than the one tested above goes on to request the warrant data.
             return warrantInfoDataRequester.RequestWarrantFor(dc, checkResultInfo);
