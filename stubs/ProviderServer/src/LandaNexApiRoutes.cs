@@ -120,7 +120,7 @@ namespace ProviderServer
             else if(part == "certificates" && x.Is("GET", 5))
                 x.ReplyJson(new JObject {["certificates"] = store.EncryptionCertificates});
             else if((part == "check-tasks" || part == "warrant-check-tasks") && x.Is("POST", 5))
-                x.ReplyJson(Check((JObject)x.Json()));
+                x.ReplyJson(Check((JObject)x.Json(), part == "check-tasks"));
             else if(part == "check-tasks" && x.Is("GET", 6))
                 ReplyTask(x, store.CheckTasks);
             else if(part == "docflows" && x.Is("GET", 5))
@@ -298,7 +298,8 @@ namespace ProviderServer
             }
         }
 
-        private JObject Check(JObject request)
+        // A report's check goes on after its start: the start is answered as executing, its result when the task is asked for.
+        private JObject Check(JObject request, bool running)
         {
             var id = Guid.NewGuid();
             var protocols = new JObject();
@@ -324,7 +325,7 @@ namespace ProviderServer
                 };
             lock(store.Sync)
                 store.CheckTasks[id] = task;
-            return task;
+            return running ? new JObject {["taskId"] = id, ["status"] = "Executing"} : task;
         }
 
         // The checked documents as the server classifies them: the main document of a report (an SFR report's) is its report.
