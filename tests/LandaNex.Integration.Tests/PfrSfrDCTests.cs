@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
+using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
@@ -98,6 +99,34 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>A new PFR docflow sent through the queue; the news of its account bring the server's replies and move its status on.</summary>
+        [Fact]
+        public void APfrDocflowIsSentAndItsNewsFetched()
+        {
+            var app = Start();
+            try
+            {
+                var pfr = (IPfrDCService)app.GetService("PfrDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var dc = pfr.CreateDCFromFiles(new[] {Bunch}, new[] {Attachment});
+                Assert.True(pfr.CanSend(dc.Id));
+                Assert.Equal(dc.Id, pfr.CreateSendJob(dc.Id).DCDescriptor.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                var sentStatus = dcs.FindDCById(dc.Id).Status;
+                Assert.NotEmpty(pfr.CreateRequestNewsJobsForAccounts(new[] {AccountId(app)}));
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                // The office's acknowledgement and positive protocol, received, give the docflow its protocol (PFRReportDCStatus.ProtocolPositive).
+                Assert.Equal("sending->protocol", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         /// <summary>
         /// What creation refuses: a bunch that is none, two bunches of a form sent alone, a bunch of a registration number
         /// no organization of the accounts has (the docflow made is removed again), a bunch and an attachment file names
@@ -138,8 +167,18 @@ namespace LandaNex.Integration.Tests
             var accounts = (IAccountService)app.GetService("AccountService");
             if(!accounts.GetAllAccounts().Any())
                 TestAccount.Create(app, installation.Host);
+            // The organization's PFR office and SFR's EDOK, whose certificate (the server's) the docflows are encrypted to.
+            foreach(var unit in new[] {new[] {"087-001", "Pfr"}, new[] {"EDOK", "Sfr"}})
+                if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == unit[0]))
+                    installation.Host.Store.ControllingUnits.Add(new JObject
+                        {
+                            ["code"] = unit[0], ["name"] = unit[0], ["type"] = unit[1], ["isActive"] = true,
+                            ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
+                        });
             return app;
         }
+
+        private static string AccountId(IKELiteApp app) => ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
 
         /// <summary>The file's content as Base64 of a zip archive holding it.</summary>
         private static string Zipped(string path)

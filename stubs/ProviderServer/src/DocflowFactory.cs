@@ -45,7 +45,7 @@ namespace ProviderServer
             var arrivalText = arrival.ToString("yyyy-MM-ddTHH:mm:ss") + "Z";
             sent.Documents.Add(Generated(names.Prefix + "-date-confirmation", "ПодтверждениеДаты",
                                          $"<ПодтверждениеДаты ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" ИдДокументооборота=\"{docflow.Id}\"/>"));
-            docflow.Transactions.Add(Reply(names.ReceiptTransaction, names.Prefix + "-receipt", arrival.AddSeconds(1),
+            docflow.Transactions.Add(Reply(names.ReceiptTransaction, names.ReceiptDocument ?? names.Prefix + "-receipt", arrival.AddSeconds(1),
                                            $"<Квитанция ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(check.Errors.Count == 0 ? "принят" : "не принят")}\"/>"));
             var positive = check.Errors.Count == 0;
             var protocol = new StringBuilder($"<Протокол ИмяФайла=\"{Esc(reportName)}\" ДатаПолучения=\"{arrivalText}\" Результат=\"{(positive ? "положительный" : "отрицательный")}\">");
@@ -55,7 +55,8 @@ namespace ProviderServer
                 protocol.Append("<Предупреждение>").Append(Esc(warning)).Append("</Предупреждение>");
             protocol.Append("</Протокол>");
             var suffix = positive ? "positive" : "negative";
-            docflow.Transactions.Add(Reply(names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix, arrival.AddSeconds(2), protocol.ToString()));
+            var protocolNames = (positive ? names.PositiveProtocol : names.NegativeProtocol) ?? new[] {names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix};
+            docflow.Transactions.Add(Reply(protocolNames[0], protocolNames[1], arrival.AddSeconds(2), protocol.ToString()));
             return store.AddDocflow(docflow);
         }
 
@@ -140,6 +141,8 @@ namespace ProviderServer
             public string ReceiptTransaction;
             public string ProtocolTransaction;
             public string ProtocolDocument;
+            public string ReceiptDocument;                        // else Prefix + "-receipt"
+            public string[] PositiveProtocol, NegativeProtocol;   // transaction and document type, else ProtocolTransaction/ProtocolDocument + positive/negative
         }
 
         public static Names NamesOf(string kind)
@@ -158,6 +161,16 @@ namespace ProviderServer
             case "fns-ion-report":
                 return new Names {LandaNexType = "Fns534Ion", Prefix = "ion534", SentTransaction = "urn:transaction:ion534-request", ReceiptTransaction = "urn:transaction:ion534-receipt-request-cu",
                                   ProtocolTransaction = "urn:transaction:ion534-acceptance-result-", ProtocolDocument = "ion534-acceptance-result-"};
+            case "pfr-report":
+            case "PFRReport":
+                return new Names {LandaNexType = "PfrReport", Prefix = "pfr-report", SentTransaction = "urn:transaction:pfr-report", ReceiptTransaction = "urn:transaction:pfr-report-report-acknowledgement",
+                                  ReceiptDocument = "pfr-report-acknowledgement-v2", PositiveProtocol = new[] {"urn:transaction:pfr-report-protocol-positive", "pfr-report-protocol-check"},
+                                  NegativeProtocol = new[] {"urn:transaction:pfr-report-decline-notice", "pfr-report-decline-notice"}};
+            case "sfr-report":
+            case "Sfr":
+                return new Names {LandaNexType = "SfrReport", Prefix = "sfr-report", SentTransaction = "urn:transaction:sfr-report", ReceiptTransaction = "urn:transaction:sfr-report-report-acknowledgement",
+                                  ReceiptDocument = "sfr-report-acknowledgement", PositiveProtocol = new[] {"urn:transaction:sfr-report-protocol-positive", "sfr-report-protocol-check"},
+                                  NegativeProtocol = new[] {"urn:transaction:sfr-report-decline-notice", "sfr-report-decline-notice"}};
             default:
                 var prefix = kind.ToLowerInvariant();
                 return new Names {LandaNexType = LandaNexTypeOf(kind), Prefix = prefix, SentTransaction = "urn:transaction:" + prefix, ReceiptTransaction = "urn:transaction:" + prefix + "-receipt",

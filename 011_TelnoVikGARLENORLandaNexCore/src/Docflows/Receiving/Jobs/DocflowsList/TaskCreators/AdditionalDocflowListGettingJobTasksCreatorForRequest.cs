@@ -16,6 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.T
             switch(dcType)
             {
             case DCType.Fns:
+            case DCType.Pfr:
             case DCType.Sfr:
                 yield return typeof(CreateRequestDocflowJobsTask);
                 break;
