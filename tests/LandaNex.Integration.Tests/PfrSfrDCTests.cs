@@ -127,6 +127,34 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>An SFR report sent through the queue; the news of its account bring the server's replies and move its status on.</summary>
+        [Fact]
+        public void AnSfrDocflowIsSentAndItsNewsFetched()
+        {
+            var app = Start();
+            try
+            {
+                var sfr = (ISfrReportDCService)app.GetService("SfrReportDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var dc = sfr.CreateDCFromContent(File.ReadAllBytes(Report));
+                Assert.True(sfr.CanSend(dc.Id));
+                Assert.Equal(dc.Id, sfr.CreateSendJob(dc.Id).DCDescriptor.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                var sentStatus = dcs.FindDCById(dc.Id).Status;
+                Assert.NotEmpty(sfr.CreateRequestNewsJobsForAccounts(new[] {AccountId(app)}));
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                // The fund's acknowledgement and positive protocol, received, make the report processed (SfrReportDCStatus.ProtocolPositive).
+                Assert.Equal("sent->processed", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         /// <summary>
         /// What creation refuses: a bunch that is none, two bunches of a form sent alone, a bunch of a registration number
         /// no organization of the accounts has (the docflow made is removed again), a bunch and an attachment file names
