@@ -10,8 +10,8 @@ namespace KE.API.ExternDocflowServiceV2.TransportObjects
         Need,
         NoNeed,
         NotNeedVerify,
+        AutoNo,
         Yes = Need,
-        No = NoNeed,
-        AutoNo
+        No = NoNeed
     }
 }
