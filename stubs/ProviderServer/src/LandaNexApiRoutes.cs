@@ -129,11 +129,12 @@ namespace ProviderServer
             {
                 var request = x.Json();
                 var id = (string)request["contentDriveId"] ?? Guid.NewGuid().ToString();
+                var uploaded = store.GetContent(id);
                 // The content's address only once it is uploaded: the client then uploads nothing.
                 x.ReplyJson(new JObject
                     {
-                        ["uploadedContentUri"] = store.GetContent(id) == null ? null : baseUri + "/contents/" + id,
-                        ["uploadInformation"] = new JObject {["partsUploadUri"] = baseUri + "/drive/upload/" + id, ["alreadyUploadedBytes"] = store.GetContent(id)?.Length ?? 0}
+                        ["uploadedContentUri"] = uploaded == null ? null : baseUri + "/contents/" + id,
+                        ["uploadInformation"] = new JObject {["partsUploadUri"] = baseUri + "/drive/upload/" + id, ["alreadyUploadedBytes"] = uploaded?.Length ?? 0}
                     });
             }
             else if(part == "opportunities" && x.Is("GET", 5))

@@ -51,7 +51,7 @@ namespace ProviderServer
                 x.Reply(200, Encoding.ASCII.GetBytes(found.Status), "text/plain");
             else if(x.Segment(1) == "StartCheckPack" && x.Is("POST", 2))
             {
-                found.Protocols = Check(XDocument.Parse(Encoding.UTF8.GetString(Gunzip(x.Body))));
+                found.Protocols = Check(XDocument.Parse(Encoding.UTF8.GetString(ContentChecker.Unpack(x.Body, "GZip"))));
                 found.Status = "Checked";
                 x.Reply(200, new byte[0], null);
             }
@@ -88,16 +88,6 @@ namespace ProviderServer
                                             new XElement("ProtocolContentType", "html")));
             }
             return collection;
-        }
-
-        private static byte[] Gunzip(byte[] data)
-        {
-            using(var result = new MemoryStream())
-            {
-                using(var gzip = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))
-                    gzip.CopyTo(result);
-                return result.ToArray();
-            }
         }
 
         private static byte[] Gzip(byte[] data)

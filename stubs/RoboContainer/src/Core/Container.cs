@@ -51,9 +51,12 @@ namespace RoboContainer.Core
             if(pluggables.Length > 1 && pluggables.Contains(pluginType))
                 pluggables = new[] {pluginType};
             // Of several, the only one with a constructor marked for the container is the one meant for it.
-            var marked = pluggables.Where(t => t.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(c => c.IsDefined(typeof(ContainerConstructorAttribute), false))).ToArray();
-            if(pluggables.Length > 1 && marked.Length == 1)
-                pluggables = marked;
+            if(pluggables.Length > 1)
+            {
+                var marked = pluggables.Where(t => MarkedConstructor(t) != null).ToArray();
+                if(marked.Length == 1)
+                    pluggables = marked;
+            }
             if(pluggables.Length != 1)
             {
                 throw new ContainerException(pluggables.Length == 0
@@ -261,8 +264,7 @@ namespace RoboContainer.Core
 
         private object Construct(Type type)
         {
-            var constructor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                                  .FirstOrDefault(c => c.IsDefined(typeof(ContainerConstructorAttribute), false))
+            var constructor = MarkedConstructor(type)
                               ?? type.GetConstructors()
                                      // A copy constructor (Newtonsoft's JsonSerializerSettings has one) needs an instance first.
                                      .Where(c => c.GetParameters().All(p => p.ParameterType != type))
@@ -275,6 +277,12 @@ namespace RoboContainer.Core
                                                         : Get(p.ParameterType))
                                        .ToArray();
             return constructor.Invoke(arguments);
+        }
+
+        private static ConstructorInfo MarkedConstructor(Type type)
+        {
+            return type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                       .FirstOrDefault(c => c.IsDefined(typeof(ContainerConstructorAttribute), false));
         }
 
         private static void Note(Type type)
