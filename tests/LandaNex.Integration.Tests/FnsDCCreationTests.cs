@@ -2,7 +2,6 @@
 using System.IO;
 using System.Linq;
 using System.Text;
-using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
@@ -27,7 +26,7 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void AReportDocflowIsCreatedFromBytesFilesAndWithItsAttachments()
         {
-            var app = Start();
+            var app = TestAccount.Start(installation.Host);
             try
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
@@ -58,7 +57,7 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void AttachmentsOtherThanTheReportNamesAreRefused()
         {
-            var app = Start();
+            var app = TestAccount.Start(installation.Host);
             try
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
@@ -85,7 +84,7 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void TheAccountsCheckResultsAreRetrievedThroughTheQueue()
         {
-            var app = Start();
+            var app = TestAccount.Start(installation.Host);
             try
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
@@ -113,7 +112,7 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void AnIonRequestDocflowIsCreatedFromBytesAndFromAFile()
         {
-            var app = Start();
+            var app = TestAccount.Start(installation.Host);
             try
             {
                 var ion = (IFnsIonDCService)app.GetService("FnsIonDCService");
@@ -144,7 +143,7 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void AnIonRequestIsSentThroughTheQueueAndListedByPeriod()
         {
-            var app = Start();
+            var app = TestAccount.Start(installation.Host);
             var checkEnabled = LandaNexCoreSettingsProvider.Instance.Settings.CheckEnabled;
             try
             {
@@ -152,12 +151,7 @@ namespace LandaNex.Integration.Tests
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
                 var dcs = (IDCProviderService)app.GetService("DCProviderService");
                 var accountId = ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
-                if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == "7701"))
-                    installation.Host.Store.ControllingUnits.Add(new JObject
-                        {
-                            ["code"] = "7701", ["name"] = "ИФНС России № 1 по г. Москве", ["type"] = "Fns", ["isActive"] = true,
-                            ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
-                        });
+                installation.AddControllingUnit("7701", "Fns", "ИФНС России № 1 по г. Москве");
                 var dc = ion.CreateDCFromFile(IonRequest());
                 Assert.False(ion.CanSend(dc.Id));
                 checkEnabled.Ion = false;
@@ -178,16 +172,6 @@ namespace LandaNex.Integration.Tests
                 checkEnabled.Ion = true;
                 app.Shutdown();
             }
-        }
-
-        private IKELiteApp Start()
-        {
-            var app = LandaNexApp.GetLandaNexApp();
-            app.Initialize("LandaNex.Integration.Tests", "1.0");
-            var accounts = (IAccountService)app.GetService("AccountService");
-            if(!accounts.GetAllAccounts().Any())
-                TestAccount.Create(app, installation.Host);
-            return app;
         }
 
         /// <summary>The ION request of Data under a new file id.</summary>

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using ProviderServer.Tests;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Integration;
@@ -139,6 +141,26 @@ namespace LandaNex.Integration.Tests
 
             /// <summary>The server's certificate (Data/server, GOST R 34.10-2012 (256), "CN=Тест Сервер", made with openssl, engine gost): it signs the server's replies, and contents encrypted to it are read.</summary>
             public string ServerCertificateFile => Path.Combine(Folder, "Data", "server", "server.cer");
+
+            /// <summary>A controlling unit on the server, once, with the server's certificate, which docflows to it are encrypted to.</summary>
+            public void AddControllingUnit(string code, string type, string name)
+            {
+                if(!host.Store.ControllingUnits.Any(u => (string)u["code"] == code))
+                    host.Store.ControllingUnits.Add(new JObject
+                        {
+                            ["code"] = code, ["name"] = name, ["type"] = type, ["isActive"] = true,
+                            ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(ServerCertificateFile))})
+                        });
+            }
+
+            /// <summary>The VAT declaration of Data, of the test account's organization, under a file id of its own (a docflow each).</summary>
+            public byte[] VatReport()
+            {
+                var path = Directory.GetFiles(Path.Combine(Folder, "Data"), "NO_NDS_*.xml").Single();
+                var encoding = Encoding.GetEncoding(1251);
+                var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+                return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
+            }
 
             public void Dispose()
             {

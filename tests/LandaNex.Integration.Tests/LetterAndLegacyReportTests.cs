@@ -79,16 +79,16 @@ namespace LandaNex.Integration.Tests
                 legacy.Initialize("LandaNex.Integration.Tests", "1.0");
                 var encoding = Encoding.GetEncoding(1251);
                 var path = Path.Combine(installation.Folder, "legacy-report.xml");
-                File.WriteAllBytes(path, Report());
-                var fromBytes = legacy.CreateReportDC(Report());
+                File.WriteAllBytes(path, installation.VatReport());
+                var fromBytes = legacy.CreateReportDC(installation.VatReport());
                 var fromFile = legacy.CreateReportDCFromFile(path);
-                var fromString = legacy.CreateReportDCString(encoding.GetString(Report()));
+                var fromString = legacy.CreateReportDCString(encoding.GetString(installation.VatReport()));
                 Assert.Equal(3, new[] {fromBytes.Id, fromFile.Id, fromString.Id}.Distinct().Count());
                 Assert.NotNull(legacy.FindMNSReportDC(fromString.Id));
 
                 var simple = new LandaNexSimpleCore();
                 simple.Initialize("LandaNex.Integration.Tests", "1.0");
-                var simpleDC = simple.CreateReportDC(Report());
+                var simpleDC = simple.CreateReportDC(installation.VatReport());
                 Assert.NotNull(simple.FindMNSReportDC(simpleDC.Id));
                 Assert.Throws<DuplicateDocumentException>(() => simple.CreateReportDCFromFile(path));
                 Assert.False(simple.CanCheckReport(simpleDC));
@@ -113,13 +113,13 @@ namespace LandaNex.Integration.Tests
             {
                 var legacy = new LandaNexCoreCOMAdapter();
                 legacy.Initialize("LandaNex.Integration.Tests", "1.0");
-                var dc = legacy.CreateReportDC(Report());
+                var dc = legacy.CreateReportDC(installation.VatReport());
                 Assert.True(legacy.CanCheckReport(dc));
                 Assert.False(legacy.CanSendReport(dc));
                 Assert.Throws<DCCore.DCActionImpossibleException>(() => legacy.SendReport(dc));
                 Assert.Throws<DCCore.DCActionImpossibleException>(() => legacy.SendReportImmediate(dc));
                 Assert.NotNull(legacy.CheckReport(dc));
-                Assert.True(legacy.CheckReportImmediate(legacy.CreateReportDC(Report())));
+                Assert.True(legacy.CheckReportImmediate(legacy.CreateReportDC(installation.VatReport())));
                 var executer = legacy.JobExecuter;
                 executer.PrepareStart();
                 Assert.Equal("Отправка на проверку отчета (НДС)", executer.ActiveJob.Text());
@@ -160,15 +160,6 @@ namespace LandaNex.Integration.Tests
                     contacts.SaveContact(contact);
             }
             return app;
-        }
-
-        /// <summary>The VAT declaration of the test account's organization, under a file id of its own (a docflow each).</summary>
-        private byte[] Report()
-        {
-            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single();
-            var encoding = Encoding.GetEncoding(1251);
-            var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
-            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
         }
 
         private const string Upfr = "066-001";

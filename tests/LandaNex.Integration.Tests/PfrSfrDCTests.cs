@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
-using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
@@ -190,19 +189,10 @@ namespace LandaNex.Integration.Tests
 
         private IKELiteApp Start()
         {
-            var app = LandaNexApp.GetLandaNexApp();
-            app.Initialize("LandaNex.Integration.Tests", "1.0");
-            var accounts = (IAccountService)app.GetService("AccountService");
-            if(!accounts.GetAllAccounts().Any())
-                TestAccount.Create(app, installation.Host);
+            var app = TestAccount.Start(installation.Host);
             // The organization's PFR office and SFR's EDOK, whose certificate (the server's) the docflows are encrypted to.
-            foreach(var unit in new[] {new[] {"087-001", "Pfr"}, new[] {"EDOK", "Sfr"}})
-                if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == unit[0]))
-                    installation.Host.Store.ControllingUnits.Add(new JObject
-                        {
-                            ["code"] = unit[0], ["name"] = unit[0], ["type"] = unit[1], ["isActive"] = true,
-                            ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
-                        });
+            installation.AddControllingUnit("087-001", "Pfr", "087-001");
+            installation.AddControllingUnit("EDOK", "Sfr", "EDOK");
             return app;
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Newtonsoft.Json.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
@@ -32,7 +31,7 @@ namespace LandaNex.Integration.Tests
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
-                var dc = fns.CreateDC(Report());
+                var dc = fns.CreateDC(installation.VatReport());
                 fns.CreateCheckJob(dc.Id);
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
@@ -77,7 +76,7 @@ namespace LandaNex.Integration.Tests
             try
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
-                var dc = fns.CreateDC(Report());
+                var dc = fns.CreateDC(installation.VatReport());
                 Assert.False(fns.CanSend(dc.Id));
                 Assert.Throws<IntegrationApplicationException>(() => fns.CreateSendJob(dc.Id));
                 Assert.Throws<IntegrationApplicationException>(() => fns.CanSend("not an id"));
@@ -131,7 +130,7 @@ namespace LandaNex.Integration.Tests
             {
                 var fns = (IFnsDCService)app.GetService("FnsDCService");
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
-                fns.CreateCheckJob(fns.CreateDC(Report()).Id);
+                fns.CreateCheckJob(fns.CreateDC(installation.VatReport()).Id);
                 Assert.NotEmpty(fns.CreateRequestNewsJobsForAccounts(new[] {accountId}));
                 var started = 0;
                 var completed = new System.Threading.ManualResetEventSlim();
@@ -214,27 +213,11 @@ namespace LandaNex.Integration.Tests
 
         private IKELiteApp Start(out string accountId)
         {
-            var app = LandaNexApp.GetLandaNexApp();
-            app.Initialize("LandaNex.Integration.Tests", "1.0");
-            var accounts = (IAccountService)app.GetService("AccountService");
-            accountId = (accounts.GetAllAccounts().FirstOrDefault() ?? TestAccount.Create(app, installation.Host)).Id;
+            var app = TestAccount.Start(installation.Host);
+            accountId = TestAccount.Service(app).GetAllAccounts().First().Id;
             // The report's inspection, whose certificate (the server's) the report is encrypted to.
-            if(!installation.Host.Store.ControllingUnits.Any(u => (string)u["code"] == "7702"))
-                installation.Host.Store.ControllingUnits.Add(new JObject
-                    {
-                        ["code"] = "7702", ["name"] = "ИФНС России № 2 по г. Москве", ["type"] = "Fns", ["isActive"] = true,
-                        ["certificates"] = new JArray(new JObject {["rawData"] = Convert.ToBase64String(File.ReadAllBytes(installation.ServerCertificateFile))})
-                    });
+            installation.AddControllingUnit("7702", "Fns", "ИФНС России № 2 по г. Москве");
             return app;
-        }
-
-        /// <summary>The VAT declaration the docflow tests read, of the test account's organization, under a file id of its own (a docflow each).</summary>
-        private byte[] Report()
-        {
-            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "NO_NDS_*.xml").Single();
-            var encoding = Encoding.GetEncoding(1251);
-            var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
-            return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
         }
 
         private readonly LandaNexAppTests.Installation installation;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json.Linq;
 using ProviderServer.Tests;
@@ -79,6 +80,16 @@ namespace LandaNex.Integration.Tests
         {
             AddToServer(host);
             return Service(app).CreateAccount(host.ServerName, "", "", Thumbprint);
+        }
+
+        /// <summary>The library started, with the test account made when it has none.</summary>
+        public static IKELiteApp Start(ProviderServerHost host)
+        {
+            var app = LandaNexApp.GetLandaNexApp();
+            app.Initialize("LandaNex.Integration.Tests", "1.0");
+            if(!Service(app).GetAllAccounts().Any())
+                Create(app, host);
+            return app;
         }
 
         /// <summary>An account of the legal entity's certificate: one main organization (INN 6663003127, KPP 666301001) with it.</summary>
