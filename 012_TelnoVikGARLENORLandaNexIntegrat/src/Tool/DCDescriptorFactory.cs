@@ -3,6 +3,8 @@ using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Letter.PfrLetter;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.Subjects;
@@ -16,6 +18,7 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Sfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Fns;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.FnsIon;
+using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Pfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.DescriptorsImpl.Sfr;
 
@@ -74,6 +77,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Tool
             var sfrReportDc = dc as ISfrReportDC;
             if (sfrReportDc != null)
                 return CreateSfrDCDescriptor(sfrReportDc);
+            var pfrLetterDC = dc as IPfrLetterDC;
+            if (pfrLetterDC != null)
+                return LetterDCDescriptor.Create(pfrLetterDC, CreateOrganization(pfrLetterDC.PfrOrganization), letterContactUtility.GetOrCreateContactFor(pfrLetterDC.PfrInspection));
+            var letterDC = dc as ILetterDC;
+            if (letterDC != null)
+                return LetterDCDescriptor.Create(letterDC, CreateOrganization(letterDC.Organization), letterDC.Sender ?? letterDC.Recipient);
             return null;
         }
 

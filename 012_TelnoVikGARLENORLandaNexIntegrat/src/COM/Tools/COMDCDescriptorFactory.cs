@@ -5,11 +5,13 @@ using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl.Fns;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl.FnsIon;
+using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl.Pfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.DescriptorsImpl.Sfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Fns;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.FnsIon;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Letter;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Pfr;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Sfr;
 
@@ -17,7 +19,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Tools
 {
     /// <summary>
     /// Maps each COM-visible document circulation type to a factory that wraps the core descriptor
-    /// in its COM-visible form. Only the four types listed here are supported.
+    /// in its COM-visible form. Only the types listed here are supported.
     /// </summary>
     internal class COMDCDescriptorFactory : ICOMDCDescriptorFactory
     {
@@ -61,6 +63,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Tools
                     {
                         DCType.Sfr.ToString(),
                         descriptor => SfrReportDCDescriptor.Create((ISfrReportDCDescriptor)descriptor)
+                    },
+                    {
+                        DCType.Letter.ToString(),
+                        descriptor => LetterDCDescriptor.Create((ILetterDCDescriptor)descriptor)
                     }
                 };
     }
