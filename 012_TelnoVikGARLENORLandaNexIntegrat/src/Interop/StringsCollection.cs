@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
@@ -14,7 +15,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Interop
     [RegisteredComType]
     [Obsolete("Этот класс предназначен только для использования интеграторами.")]
     [OldCOMType]
-    public class StringsCollection : _StringsCollection
+    public class StringsCollection : _StringsCollection, IEnumerable
     {
         /// <summary>
         /// Lets COM callers, which cannot build a List&lt;string&gt; themselves, fill the
@@ -30,6 +31,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Interop
             // Returns the live list rather than a copy, so changes made through it show up in
             // later reads.
             get { return items; }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return Items.GetEnumerator();
         }
 
         /// <summary>
