@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
+using Xunit;
+
+namespace LandaNex.Integration.Tests
+{
+    /// <summary>
+    /// Docflows archived, restored and removed through DCManageService (job 10), and the failed incoming docflows of
+    /// BadDCService listed, requested again through the queue and removed (job 12).
+    /// </summary>
+    public class DCManageAndBadDCTests : IClassFixture<LandaNexAppTests.Installation>
+    {
+        public DCManageAndBadDCTests(LandaNexAppTests.Installation installation)
+        {
+            this.installation = installation;
+        }
+
+        [Fact]
+        public void ADocflowIsArchivedRestoredAndRemoved()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var manage = (IDCManageService)app.GetService("DCManageService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var dc = fns.CreateDC(installation.VatReport());
+                manage.MoveToArchive(dc.Id);
+                Assert.True(dcs.FindDCById(dc.Id).IsArchived);
+                manage.MoveFromArchive(dc.Id);
+                Assert.False(dcs.FindDCById(dc.Id).IsArchived);
+                Assert.True(manage.CanRemove(dc.Id));
+                var count = dcs.GetAllDCsCount();
+                manage.Remove(dc.Id);
+                Assert.Null(dcs.FindDCById(dc.Id));
+                Assert.Equal(count - 1, dcs.GetAllDCsCount());
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// Replies the client can't decrypt (their contents broken on the server) make a failed incoming docflow; requested
+        /// again once the receipt is mended, the receipt arrives and only the protocol stays failed.
+        /// </summary>
+        [Fact]
+        public void FailedRepliesAreListedRequestedAgainAndRemoved()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var bad = (IBadDCService)app.GetService("BadDCService");
+                var dc = Send(app);
+                var replies = installation.Host.Store.Docflows.Single(d => d.Id == new Guid(dc.Id)).Transactions.Skip(1).Select(t => t.Documents[0].ContentId).ToList();
+                var receipt = installation.Host.Store.Contents[replies[0]];
+                replies.ForEach(id => installation.Host.Store.Contents[id] = new byte[] {1, 2, 3});
+                Assert.NotEmpty(fns.CreateRequestNewsJobs());
+                queue.Execute(null);
+                queue.WaitForResults();
+                Assert.Equal(2, Find(bad, dc).BadPackageInfos.Count);
+
+                installation.Host.Store.Contents[replies[0]] = receipt;
+                var jobs = bad.CreateRequestBadDocumentsJobs(Find(bad, dc).Id, Guid.NewGuid());
+                Assert.Equal(new Guid(dc.Id), new Guid(jobs.Single().DCDescriptor.Id));
+                queue.Execute(null);
+                queue.WaitForResults();
+                Assert.Single(Find(bad, dc).BadPackageInfos);
+                Assert.Contains(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(dc.Id).GetDocuments(), d => d.DocumentType == "deliveryNotification");
+
+                bad.RemoveBadDCInfo(Find(bad, dc).Id);
+                Assert.Null(Find(bad, dc));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        private static IBadDCInfoDescriptor Find(IBadDCService bad, IDCDescriptor dc)
+        {
+            return bad.GetAllBadDCInfos().SingleOrDefault(i => new Guid(i.DCId) == new Guid(dc.Id));
+        }
+
+        private IDCDescriptor Send(IKELiteApp app)
+        {
+            installation.AddControllingUnit("7702", "Fns", "ИФНС России № 2 по г. Москве");
+            var fns = (IFnsDCService)app.GetService("FnsDCService");
+            var queue = (IJobQueueService)app.GetService("JobQueueService");
+            var dc = fns.CreateDC(installation.VatReport());
+            fns.CreateCheckJob(dc.Id);
+            queue.Execute(null);
+            queue.WaitForResults();
+            fns.CreateSendJob(dc.Id);
+            queue.Execute(null);
+            Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            return dc;
+        }
+
+        private readonly LandaNexAppTests.Installation installation;
+    }
+}
