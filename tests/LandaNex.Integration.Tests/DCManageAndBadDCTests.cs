@@ -84,6 +84,36 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>A sent docflow can't be removed; unknown or malformed ids are refused, an unknown failed docflow's removal does nothing.</summary>
+        [Fact]
+        public void ASentDocflowAndUnknownIdsAreRefused()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var manage = (IDCManageService)app.GetService("DCManageService");
+                var bad = (IBadDCService)app.GetService("BadDCService");
+                var sent = Send(app);
+                Assert.False(manage.CanRemove(sent.Id));
+                Assert.Throws<IntegrationApplicationException>(() => manage.Remove(sent.Id));
+                Assert.NotNull(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(sent.Id));
+
+                var unknown = Guid.NewGuid().ToString();
+                Assert.Throws<IntegrationApplicationException>(() => manage.CanRemove(unknown));
+                Assert.Throws<IntegrationApplicationException>(() => manage.Remove(unknown));
+                Assert.Throws<IntegrationApplicationException>(() => manage.MoveToArchive("not an id"));
+                Assert.Throws<IntegrationApplicationException>(() => bad.CreateRequestBadDocumentsJobs(unknown, Guid.NewGuid()));
+                Assert.Throws<IntegrationApplicationException>(() => bad.RemoveBadDCInfo("not an id"));
+                var count = bad.GetAllBadDCInfos().Count;
+                bad.RemoveBadDCInfo(unknown);
+                Assert.Equal(count, bad.GetAllBadDCInfos().Count);
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         private static IBadDCInfoDescriptor Find(IBadDCService bad, IDCDescriptor dc)
         {
             return bad.GetAllBadDCInfos().SingleOrDefault(i => new Guid(i.DCId) == new Guid(dc.Id));
