@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Data;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
@@ -10,7 +11,7 @@ namespace LandaNex.Integration.Tests
 {
     /// <summary>
     /// Docflows archived, restored and removed through DCManageService (job 10), and the failed incoming docflows of
-    /// BadDCService listed, requested again through the queue and removed (job 12).
+    /// BadDCService and the legacy core listed, requested again through the queue and removed (job 12).
     /// </summary>
     public class DCManageAndBadDCTests : IClassFixture<LandaNexAppTests.Installation>
     {
@@ -47,7 +48,8 @@ namespace LandaNex.Integration.Tests
 
         /// <summary>
         /// Replies the client can't decrypt (their contents broken on the server) make a failed incoming docflow; requested
-        /// again once the receipt is mended, the receipt arrives and only the protocol stays failed.
+        /// again once the receipt is mended, the receipt arrives and only the protocol stays failed, until the legacy core
+        /// requests it again.
         /// </summary>
         [Fact]
         public void FailedRepliesAreListedRequestedAgainAndRemoved()
@@ -61,6 +63,7 @@ namespace LandaNex.Integration.Tests
                 var dc = Send(app);
                 var replies = installation.Host.Store.Docflows.Single(d => d.Id == new Guid(dc.Id)).Transactions.Skip(1).Select(t => t.Documents[0].ContentId).ToList();
                 var receipt = installation.Host.Store.Contents[replies[0]];
+                var protocol = installation.Host.Store.Contents[replies[1]];
                 replies.ForEach(id => installation.Host.Store.Contents[id] = new byte[] {1, 2, 3});
                 Assert.NotEmpty(fns.CreateRequestNewsJobs());
                 queue.Execute(null);
@@ -75,7 +78,14 @@ namespace LandaNex.Integration.Tests
                 Assert.Single(Find(bad, dc).BadPackageInfos);
                 Assert.Contains(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(dc.Id).GetDocuments(), d => d.DocumentType == "deliveryNotification");
 
-                bad.RemoveBadDCInfo(Find(bad, dc).Id);
+                // The legacy core lists it too and requests it again: the protocol, mended, arrives and nothing stays failed.
+                var legacy = new LandaNexCoreCOMAdapter();
+                legacy.Initialize("LandaNex.Integration.Tests", "1.0");
+                installation.Host.Store.Contents[replies[1]] = protocol;
+                legacy.RetryRequestPackage(legacy.GetAllBadDCInfos().Cast<_BadDCInfo>().Single(i => i.DocumentCirculationId == new Guid(dc.Id)));
+                queue.Execute(null);
+                queue.WaitForResults();
+                Assert.Contains(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(dc.Id).GetDocuments(), d => d.DocumentType == "acceptanceResultPositive");
                 Assert.Null(Find(bad, dc));
             }
             finally
@@ -84,7 +94,7 @@ namespace LandaNex.Integration.Tests
             }
         }
 
-        /// <summary>A sent docflow can't be removed; unknown or malformed ids are refused, an unknown failed docflow's removal does nothing.</summary>
+        /// <summary>A sent docflow can't be removed, its failed replies' entry can; unknown or malformed ids are refused, an unknown failed docflow's removal does nothing.</summary>
         [Fact]
         public void ASentDocflowAndUnknownIdsAreRefused()
         {
@@ -97,6 +107,14 @@ namespace LandaNex.Integration.Tests
                 Assert.False(manage.CanRemove(sent.Id));
                 Assert.Throws<IntegrationApplicationException>(() => manage.Remove(sent.Id));
                 Assert.NotNull(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(sent.Id));
+                // Its failed replies' entry can be removed.
+                installation.Host.Store.Docflows.Single(d => d.Id == new Guid(sent.Id)).Transactions.Skip(1).ToList().ForEach(t => installation.Host.Store.Contents[t.Documents[0].ContentId] = new byte[] {1});
+                ((IFnsDCService)app.GetService("FnsDCService")).CreateRequestNewsJobs();
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                queue.Execute(null);
+                queue.WaitForResults();
+                bad.RemoveBadDCInfo(Find(bad, sent).Id);
+                Assert.Null(Find(bad, sent));
 
                 var unknown = Guid.NewGuid().ToString();
                 Assert.Throws<IntegrationApplicationException>(() => manage.CanRemove(unknown));

@@ -10,7 +10,8 @@ namespace LandaNex.Integration.Tests
 {
     /// <summary>
     /// Legacy MNS report docflows through the legacy COM cores (_LandaNexCore, LandaNexSimpleCore): listed with their
-    /// status (job 9), removed (job 10), their report read (job 11), and the failed incoming docflows (job 12).
+    /// status (job 9), removed (job 10) and their report read (job 11); the legacy core's failed incoming docflows are in
+    /// DCManageAndBadDCTests.
     /// </summary>
     public class LegacyDCTests : IClassFixture<LandaNexAppTests.Installation>
     {
@@ -88,20 +89,6 @@ namespace LandaNex.Integration.Tests
                 Assert.Null(dc.ProviderProtocol);
                 Assert.Null(dc.Confirmation);
                 Assert.Null(dc.Protocol);
-            }
-            finally
-            {
-                app.Shutdown();
-            }
-        }
-
-        [Fact]
-        public void TheLegacyCoreListsNoBadDCInfosWhenAllDocflowsWereReceived()
-        {
-            var app = TestAccount.Start(installation.Host);
-            try
-            {
-                Assert.Empty(Legacy().GetAllBadDCInfos());
             }
             finally
             {
