@@ -140,7 +140,7 @@ namespace System.Data.SqlServerCe
                 return null;
             var command = Connection.Inner.CreateCommand();
             command.CommandText = sql;
-            command.Transaction = (Transaction ?? Connection.ActiveTransaction)?.Inner;
+            command.Transaction = (Transaction ?? Connection.ActiveTransaction)?.For(sql);
             foreach(var parameter in Parameters.Items.Where(p => p.Direction != ParameterDirection.ReturnValue))
                 command.Parameters.AddWithValue("@" + SqlCeParameterCollection.Bare(parameter.ParameterName), ToSqlite(parameter));
             return command;

@@ -87,12 +87,7 @@ namespace System.Data.SqlServerCe
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            // SQLite knows Serializable and ReadUncommitted; the compact edition's default ReadCommitted is served as
-            // Serializable, which is stricter. Begun deferred on the write-ahead journal (SqlCeEngine sets it), a transaction
-            // takes the write lock only when it writes, so one opened within another (a job's) writes beside it, as the compact
-            // edition's row locks allow.
-            var level = isolationLevel == IsolationLevel.ReadUncommitted ? isolationLevel : IsolationLevel.Serializable;
-            return ActiveTransaction = new SqlCeTransaction(this, inner.BeginTransaction(level, true), isolationLevel);
+            return ActiveTransaction = new SqlCeTransaction(this, isolationLevel);
         }
 
         protected override DbCommand CreateDbCommand()

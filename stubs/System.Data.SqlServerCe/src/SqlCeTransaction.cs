@@ -7,10 +7,9 @@ namespace System.Data.SqlServerCe
 {
     public sealed class SqlCeTransaction : DbTransaction
     {
-        internal SqlCeTransaction(SqlCeConnection connection, SqliteTransaction inner, IsolationLevel isolationLevel)
+        internal SqlCeTransaction(SqlCeConnection connection, IsolationLevel isolationLevel)
         {
             this.connection = connection;
-            this.inner = inner;
             this.isolationLevel = isolationLevel;
         }
 
@@ -22,7 +21,7 @@ namespace System.Data.SqlServerCe
         {
             try
             {
-                inner.Commit();
+                inner?.Commit();
             }
             catch(SqliteException exception)
             {
@@ -33,7 +32,7 @@ namespace System.Data.SqlServerCe
 
         public override void Rollback()
         {
-            inner.Rollback();
+            inner?.Rollback();
             Finish();
         }
 
@@ -41,13 +40,25 @@ namespace System.Data.SqlServerCe
         {
             if(disposing)
             {
-                inner.Dispose();
+                inner?.Dispose();
                 Finish();
             }
             base.Dispose(disposing);
         }
 
-        internal SqliteTransaction Inner => inner;
+        /// <summary>
+        /// The SQLite transaction a statement runs in. The compact edition reads committed rows and locks only the rows it
+        /// writes, so transactions of several threads (a job's sub-jobs, the background tasks) write beside each other.
+        /// SQLite has one writer, and a transaction that read before another's commit may not write after it. So reads run
+        /// on their own, each seeing what is committed, until the transaction first writes; then it begins, taking the write
+        /// lock at once (others wait their turn) and keeping it until it ends.
+        /// </summary>
+        internal SqliteTransaction For(string sql)
+        {
+            if(inner == null && !sql.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
+                inner = connection.Inner.BeginTransaction(isolationLevel == IsolationLevel.ReadUncommitted ? isolationLevel : IsolationLevel.Serializable, false);
+            return inner;
+        }
 
         private void Finish()
         {
@@ -56,7 +67,7 @@ namespace System.Data.SqlServerCe
         }
 
         private readonly SqlCeConnection connection;
-        private readonly SqliteTransaction inner;
+        private SqliteTransaction inner;
         private readonly IsolationLevel isolationLevel;
     }
 }
