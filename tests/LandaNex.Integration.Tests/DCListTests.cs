@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.Letter;
@@ -33,7 +32,7 @@ namespace LandaNex.Integration.Tests
                 var made = new IDCDescriptor[]
                     {
                         ((IFnsDCService)app.GetService("FnsDCService")).CreateDC(installation.VatReport()),
-                        IonRequest((IFnsIonDCService)app.GetService("FnsIonDCService")),
+                        ((IFnsIonDCService)app.GetService("FnsIonDCService")).CreateDCFromFile(installation.IonRequest()),
                         ((IPfrDCService)app.GetService("PfrDCService")).CreateDCFromFiles(new[] {Path.Combine(installation.Folder, "Data", "pfr", "szv-m.xml")}, new string[0]),
                         ((ISfrReportDCService)app.GetService("SfrReportDCService")).CreateDCFromFile(Path.Combine(installation.Folder, "Data", "sfr", "efs-1.xml")),
                         Letter(app)
@@ -80,16 +79,6 @@ namespace LandaNex.Integration.Tests
             {
                 app.Shutdown();
             }
-        }
-
-        /// <summary>The ION request of Data under a new file id.</summary>
-        private IDCDescriptor IonRequest(IFnsIonDCService ion)
-        {
-            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "ZAPROS_ION_*.xml").Single();
-            var oldGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
-            var fileGuid = Guid.NewGuid().ToString().ToUpper();
-            var encoding = Encoding.GetEncoding(1251);
-            return ion.CreateDC(encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(oldGuid, fileGuid)), Path.GetFileName(path).Replace(oldGuid, fileGuid));
         }
 
         /// <summary>A letter to the organization's PFR office, whose contact is taken from the server once.</summary>

@@ -139,16 +139,8 @@ namespace LandaNex.Integration.Tests
 
         private IDCDescriptor Send(IKELiteApp app)
         {
-            installation.AddControllingUnit("7702", "Fns", "ИФНС России № 2 по г. Москве");
-            var fns = (IFnsDCService)app.GetService("FnsDCService");
-            var queue = (IJobQueueService)app.GetService("JobQueueService");
-            var dc = fns.CreateDC(installation.VatReport());
-            fns.CreateCheckJob(dc.Id);
-            queue.Execute(null);
-            queue.WaitForResults();
-            fns.CreateSendJob(dc.Id);
-            queue.Execute(null);
-            Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+            var dc = ((IFnsDCService)app.GetService("FnsDCService")).CreateDC(installation.VatReport());
+            installation.Send(app, dc);
             return dc;
         }
 

@@ -47,12 +47,7 @@ namespace LandaNex.Integration.Tests
                 Assert.True(text.CanGetUserRepresentation(report.Id));
                 Assert.Contains("ИННЮЛ=\"7701234560\"", text.GetUserRepresentation(report.Id));
 
-                fns.CreateCheckJob(dc.Id);
-                queue.Execute(null);
-                queue.WaitForResults();
-                fns.CreateSendJob(dc.Id);
-                queue.Execute(null);
-                queue.WaitForResults();
+                installation.Send(app, dc);
                 fns.CreateRequestNewsJobsForAccounts(new[] {accountId});
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
@@ -111,9 +106,7 @@ namespace LandaNex.Integration.Tests
 
         private IKELiteApp Start(out string accountId)
         {
-            // The report's inspection, whose certificate the report is encrypted to, and the organization's UPFR (of its PFR
-            // requisites), known before the account is made, for a letter to it.
-            installation.AddControllingUnit("7702", "Fns", "ИФНС России № 2 по г. Москве");
+            // The organization's UPFR (of its PFR requisites), known before the account is made, for a letter to it.
             installation.AddControllingUnit("087-001", "Pfr", "УПФР в г. Москве");
             var app = TestAccount.Start(installation.Host);
             accountId = TestAccount.Service(app).GetAllAccounts().First().Id;

@@ -116,12 +116,12 @@ namespace LandaNex.Integration.Tests
             try
             {
                 var ion = (IFnsIonDCService)app.GetService("FnsIonDCService");
-                var path = IonRequest();
+                var path = installation.IonRequest();
                 var fromFile = ion.CreateDCFromFile(path);
                 Assert.Equal(File.ReadAllBytes(path), fromFile.FindDocumentsByType("request").Single().Content);
                 Assert.Equal(TestAccount.Inn, fromFile.Organization.Inn);
 
-                path = IonRequest();
+                path = installation.IonRequest();
                 var fromBytes = ion.CreateDC(File.ReadAllBytes(path), Path.GetFileName(path));
                 Assert.Equal(File.ReadAllBytes(path), fromBytes.FindDocumentsByType("request").Single().Content);
                 Assert.NotEqual(fromFile.Id, fromBytes.Id);
@@ -152,7 +152,7 @@ namespace LandaNex.Integration.Tests
                 var dcs = (IDCProviderService)app.GetService("DCProviderService");
                 var accountId = ((IAccountService)app.GetService("AccountService")).GetAllAccounts().First().Id;
                 installation.AddControllingUnit("7701", "Fns", "ИФНС России № 1 по г. Москве");
-                var dc = ion.CreateDCFromFile(IonRequest());
+                var dc = ion.CreateDCFromFile(installation.IonRequest());
                 Assert.False(ion.CanSend(dc.Id));
                 checkEnabled.Ion = false;
                 Assert.True(ion.CanSend(dc.Id));
@@ -172,18 +172,6 @@ namespace LandaNex.Integration.Tests
                 checkEnabled.Ion = true;
                 app.Shutdown();
             }
-        }
-
-        /// <summary>The ION request of Data under a new file id.</summary>
-        private string IonRequest()
-        {
-            var path = Directory.GetFiles(Path.Combine(installation.Folder, "Data"), "ZAPROS_ION_*.xml").Single();
-            var oldGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
-            var fileGuid = Guid.NewGuid().ToString().ToUpper();
-            var target = Path.Combine(Folder(), Path.GetFileName(path).Replace(oldGuid, fileGuid));
-            var encoding = Encoding.GetEncoding(1251);
-            File.WriteAllBytes(target, encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(oldGuid, fileGuid)));
-            return target;
         }
 
         /// <summary>The declaration and its purchase book of Data/attachments under a new file id, in a folder of their own.</summary>

@@ -9,6 +9,9 @@ using Newtonsoft.Json.Linq;
 using ProviderServer.Tests;
 using TelnoVik.GARLENOR.LandaNex.Core.Settings;
 using TelnoVik.GARLENOR.LandaNex.Integration;
+using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using Xunit;
 
 namespace LandaNex.Integration.Tests
@@ -160,6 +163,32 @@ namespace LandaNex.Integration.Tests
                 var encoding = Encoding.GetEncoding(1251);
                 var fileGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
                 return encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(fileGuid, Guid.NewGuid().ToString().ToUpper()).Replace("7701234567", TestAccount.Inn));
+            }
+
+            /// <summary>The ION request of Data under a new file id, written beside it.</summary>
+            public string IonRequest()
+            {
+                var path = Directory.GetFiles(Path.Combine(Folder, "Data"), "ZAPROS_ION_*.xml").Single();
+                var oldGuid = Path.GetFileNameWithoutExtension(path).Split('_').Last();
+                var fileGuid = Guid.NewGuid().ToString().ToUpper();
+                var target = Path.Combine(Folder, Path.GetFileName(path).Replace(oldGuid, fileGuid));
+                var encoding = Encoding.GetEncoding(1251);
+                File.WriteAllBytes(target, encoding.GetBytes(encoding.GetString(File.ReadAllBytes(path)).Replace(oldGuid, fileGuid)));
+                return target;
+            }
+
+            /// <summary>An FNS docflow checked and sent through the queue, to its inspection (7702) on the server.</summary>
+            public void Send(IKELiteApp app, IDCDescriptor dc)
+            {
+                AddControllingUnit("7702", "Fns", "ИФНС России № 2 по г. Москве");
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                fns.CreateCheckJob(dc.Id);
+                queue.Execute(null);
+                queue.WaitForResults();
+                fns.CreateSendJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
             }
 
             public void Dispose()
