@@ -35,7 +35,7 @@ namespace LandaNex.Integration.Tests
                         ((IFnsIonDCService)app.GetService("FnsIonDCService")).CreateDCFromFile(installation.IonRequest()),
                         ((IPfrDCService)app.GetService("PfrDCService")).CreateDCFromFiles(new[] {Path.Combine(installation.Folder, "Data", "pfr", "szv-m.xml")}, new string[0]),
                         ((ISfrReportDCService)app.GetService("SfrReportDCService")).CreateDCFromFile(Path.Combine(installation.Folder, "Data", "sfr", "efs-1.xml")),
-                        Letter(app)
+                        installation.Letter(app)
                     };
                 Assert.Equal(before + made.Length, dcs.GetAllDCsCount());
                 var all = dcs.GetDCs(0, before + made.Length).Select(dc => dc.Id).ToList();
@@ -79,17 +79,6 @@ namespace LandaNex.Integration.Tests
             {
                 app.Shutdown();
             }
-        }
-
-        /// <summary>A letter to the organization's PFR office, whose contact is taken from the server once.</summary>
-        private IDCDescriptor Letter(IKELiteApp app)
-        {
-            installation.AddControllingUnit("087-001", "Pfr", "087-001");
-            var account = TestAccount.Service(app).GetAllAccounts().First();
-            var contacts = (ILetterContactService)app.GetService("LetterContactService");
-            if(contacts.FindContactByIdLocally("087-001") == null)
-                contacts.SaveContact(contacts.FindContactsByStringOnServer(account.Id, "087-001").Single());
-            return ((ILetterDCService)app.GetService("LetterDCService")).CreateDC(account.GetOrganizations().Single().Id, "087-001", null, "Тема", "Текст", new string[0]);
         }
 
         private readonly LandaNexAppTests.Installation installation;

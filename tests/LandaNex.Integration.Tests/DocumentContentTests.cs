@@ -70,19 +70,14 @@ namespace LandaNex.Integration.Tests
         [Fact]
         public void UnknownDocumentsAndOnesWithNoTextAreRefused()
         {
-            var app = Start(out var accountId);
+            var app = Start(out _);
             try
             {
                 var content = (IDocumentContentService)app.GetService("DocumentContentService");
                 var text = (IDocumentUserRepresentationService)app.GetService("DocumentUserRepresentationService");
-                var letters = (ILetterDCService)app.GetService("LetterDCService");
-                var contacts = (ILetterContactService)app.GetService("LetterContactService");
-                foreach(var contact in contacts.FindContactsByStringOnServer(accountId, "УПФР"))
-                    contacts.SaveContact(contact);
                 var scan = Path.Combine(installation.Folder, "scan.pdf");
                 File.WriteAllBytes(scan, new byte[] {0x25, 0x50, 0x44, 0x46, 0x2D});
-                var orgId = TestAccount.Service(app).FindAccountById(accountId).GetOrganizations().Single().Id;
-                var attachment = letters.CreateDC(orgId, "087-001", null, "Тема", "Текст", new[] {scan}).GetDocuments().Single(d => d.DocumentType == "attachment");
+                var attachment = installation.Letter(app, scan).GetDocuments().Single(d => d.DocumentType == "attachment");
                 Assert.False(text.CanGetUserRepresentation(attachment.Id));
                 Assert.Throws<IntegrationApplicationException>(() => text.GetUserRepresentation(attachment.Id));
 

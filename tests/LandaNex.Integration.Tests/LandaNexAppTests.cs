@@ -191,6 +191,20 @@ namespace LandaNex.Integration.Tests
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
             }
 
+            /// <summary>
+            /// A letter to the organization's PFR office (087-001), whose contact is taken from the server once. The core must
+            /// know that office: its unit added before the account is made, or a PFR docflow made.
+            /// </summary>
+            public IDCDescriptor Letter(IKELiteApp app, params string[] attachments)
+            {
+                AddControllingUnit("087-001", "Pfr", "087-001");
+                var account = TestAccount.Service(app).GetAllAccounts().First();
+                var contacts = (ILetterContactService)app.GetService("LetterContactService");
+                if(contacts.FindContactByIdLocally("087-001") == null)
+                    contacts.SaveContact(contacts.FindContactsByStringOnServer(account.Id, "087-001").Single());
+                return ((ILetterDCService)app.GetService("LetterDCService")).CreateDC(account.GetOrganizations().Single().Id, "087-001", null, "Тема", "Текст", attachments);
+            }
+
             public void Dispose()
             {
                 host.Dispose();
