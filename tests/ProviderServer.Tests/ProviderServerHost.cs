@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -29,7 +30,15 @@ namespace ProviderServer.Tests
                 certSync.WaitForExit();
             }
             server = new Server(options);
-            server.Start();
+            try
+            {
+                server.Start();
+            }
+            catch(Exception)
+            {
+                server.Dispose();
+                throw;
+            }
             TlsPort = options.TlsPort;
         }
 
@@ -39,17 +48,26 @@ namespace ProviderServer.Tests
         public static ProviderServerHost Start(string accountsFile = null, string versionsFile = null, string updateDirectory = null,
                                                string serverCertificateFile = null, string serverKeyFile = null)
         {
-            return new ProviderServerHost(new ServerOptions
+            // A probed port may be taken before the stand-in binds it (by a client connection's local end, say): then
+            // the start is tried again on new ports.
+            for(var attempt = 1;; attempt++)
+                try
                 {
-                    Port = FreePort(),
-                    TlsPort = FreePort(),
-                    AccountsFile = accountsFile,
-                    VersionsFile = versionsFile,
-                    UpdateDirectory = updateDirectory,
-                    ServerCertificateFile = serverCertificateFile,
-                    ServerKeyFile = serverKeyFile,
-                    CertificateFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localhost.pfx")
-                });
+                    return new ProviderServerHost(new ServerOptions
+                        {
+                            Port = FreePort(),
+                            TlsPort = FreePort(),
+                            AccountsFile = accountsFile,
+                            VersionsFile = versionsFile,
+                            UpdateDirectory = updateDirectory,
+                            ServerCertificateFile = serverCertificateFile,
+                            ServerKeyFile = serverKeyFile,
+                            CertificateFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "localhost.pfx")
+                        });
+                }
+                catch(Win32Exception) when(attempt < 5)
+                {
+                }
         }
 
         /// <summary>http://127.0.0.1:{port}, the root of the plain HTTP services.</summary>
