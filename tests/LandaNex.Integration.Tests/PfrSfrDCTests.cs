@@ -52,7 +52,7 @@ namespace LandaNex.Integration.Tests
         }
 
         [Fact]
-        public void APfrDocflowIsCheckedThroughTheQueue()
+        public void APfrDocflowIsCheckedAndThenSentThroughTheQueue()
         {
             var app = Start();
             try
@@ -65,10 +65,14 @@ namespace LandaNex.Integration.Tests
                 Assert.Equal(dc.Id, check.DCDescriptor.Id);
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
-                // The server's protocol joins the docflow; a checked docflow is not checked again.
-                Assert.Single(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(dc.Id).FindDocumentsByType("checkDocument"));
-                Assert.False(pfr.CanCheck(dc.Id));
-                Assert.Throws<IntegrationApplicationException>(() => pfr.CreateCheckJobs(dc.Id));
+                // The server's protocol joins the docflow, which, checked, can be checked again, removed and sent.
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                Assert.Single(dcs.FindDCById(dc.Id).FindDocumentsByType("checkDocument"));
+                Assert.True(pfr.CanCheck(dc.Id) && ((IDCManageService)app.GetService("DCManageService")).CanRemove(dc.Id) && pfr.CanSend(dc.Id));
+                pfr.CreateSendJob(dc.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.Equal("sending", dcs.FindDCById(dc.Id).Status);
             }
             finally
             {
