@@ -44,6 +44,9 @@ namespace LandaNex.Integration.Tests
                 Assert.Single(fromBase64.GetDocuments());
                 var fromZipped = pfr.CreateDCFromBase64Contents(new[] {Zipped(Bunch)}, new[] {Bunch}, new[] {Zipped(Attachment)}, new[] {Attachment}, true);
                 Assert.Equal(File.ReadAllBytes(Attachment), fromZipped.FindDocumentsByType("attachment").Single().Content);
+                // An SZV-M's form type is its ТипФормы: ДОП makes a supplementing docflow.
+                var additional = Encoding.UTF8.GetBytes(File.ReadAllText(Bunch).Replace(">ИСХД<", ">ДОП<"));
+                Assert.Equal("Дополняющая", pfr.CreateDCFromContents(new[] {additional}, new[] {Bunch}, new byte[0][], new string[0]).FormType);
             }
             finally
             {

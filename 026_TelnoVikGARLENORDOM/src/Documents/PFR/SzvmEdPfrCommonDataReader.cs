@@ -1,10 +1,12 @@
+using System;
 using System.Xml;
 
 namespace TelnoVik.GARLENOR.DOM.Documents.PFR
 {
     /// <summary>
     /// СЗВ-М: the insurer's short name and a one-month period (ОтчетныйПериод/Месяц and
-    /// КалендарныйГод); the form type is text (ТипФормы), so no type number is read.
+    /// КалендарныйГод); the form type is text (ТипФормы: ИСХД, ДОП or ОТМН, in any case), so no type number
+    /// is read and the text is mapped instead.
     /// </summary>
     internal class SzvmEdPfrCommonDataReader : OdvEdPfrCommonDataReaderBase
     {
@@ -25,7 +27,18 @@ namespace TelnoVik.GARLENOR.DOM.Documents.PFR
 
         protected override PFRDocument.AbbreviatedValue GetFormType(int formTypeNumber)
         {
-            return SzvFormTypes.Get(formTypeNumber);
+            var formType = xPathValueGetter.SafeGetString(elementBunch, xpath.New().AppendLocalName("ТипФормы"));
+            switch(formType == null ? null : formType.ToUpperInvariant())
+            {
+                case "ИСХД":
+                    return new PFRDocument.AbbreviatedValue("ИСХД", "Исходная");
+                case "ДОП":
+                    return new PFRDocument.AbbreviatedValue("ДОП", "Дополняющая");
+                case "ОТМН":
+                    return new PFRDocument.AbbreviatedValue("ОТМН", "Отменяющая");
+                default:
+                    throw new ArgumentException(string.Format("Неизвестный тип формы: {0}", formType), "formType");
+            }
         }
     }
 }
