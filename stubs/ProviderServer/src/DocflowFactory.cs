@@ -35,8 +35,7 @@ namespace ProviderServer
                     AbonentId = abonentId,
                     UserId = userId,
                     OrganizationId = organizationId,
-                    SendDateTime = arrival,
-                    LastChange = arrival
+                    SendDateTime = arrival
                 };
             var sent = ReadTransaction(package, names.SentTransaction, arrival);
             docflow.Transactions.Add(sent);
@@ -65,6 +64,8 @@ namespace ProviderServer
             var suffix = positive ? "positive" : "negative";
             var protocolNames = (positive ? names.PositiveProtocol : names.NegativeProtocol) ?? new[] {names.ProtocolTransaction + suffix, names.ProtocolDocument + suffix};
             docflow.Transactions.Add(Reply(protocolNames[0], protocolNames[1], arrival.AddSeconds(2), recipient, protocol.ToString()));
+            // The replies come after the send, as on the real server: the docflow changed with its last one.
+            docflow.LastChange = docflow.Transactions.Last().Date;
             return store.AddDocflow(docflow);
         }
 
