@@ -29,6 +29,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
                        [NotNull] IAccountPackageMarkService accountPackageMarkService,
                        [NotNull] IAdditionalDocflowListGettingJobTasksCreator additionalDocflowListGettingJobTasksCreator,
                        [NotNull] IEmptyDocflowListGettingJobTasksCreator emptyDocflowListGettingJobTasksCreator, 
+                       [NotNull] IAdditionalDocflowListGettingJobTasksCreatorForRequest additionalDocflowListGettingJobTasksCreatorForRequest,
                        [NotNull] IAccountPackageMarkDateTimeConverter accountPackageMarkDateTimeConverter)
             : base(jobQueueEditor, DCType.Ion)
         {
@@ -37,6 +38,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
             this.accountPackageMarkService = accountPackageMarkService ?? throw new ArgumentNullException(nameof(accountPackageMarkService));
             this.additionalDocflowListGettingJobTasksCreator = additionalDocflowListGettingJobTasksCreator ?? throw new ArgumentNullException(nameof(additionalDocflowListGettingJobTasksCreator));
             this.emptyDocflowListGettingJobTasksCreator = emptyDocflowListGettingJobTasksCreator ?? throw new ArgumentNullException(nameof(emptyDocflowListGettingJobTasksCreator));
+            this.additionalDocflowListGettingJobTasksCreatorForRequest = additionalDocflowListGettingJobTasksCreatorForRequest ?? throw new ArgumentNullException(nameof(additionalDocflowListGettingJobTasksCreatorForRequest));
             this.accountPackageMarkDateTimeConverter = accountPackageMarkDateTimeConverter ?? throw new ArgumentNullException(nameof(accountPackageMarkDateTimeConverter));
         }
 
@@ -104,7 +106,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         protected override IJob CreateRequestLogJobForPeriod(IAccount account, DateTime @from, DateTime to)
         {
             // The from and to bounds are passed through unchanged to the change-date period job.
-            return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, from, to, emptyDocflowListGettingJobTasksCreator);
+            return new RequestDocflowsListUsingLastChangeDateTimePeriodJob(account, metricsSender, DCType, from, to, additionalDocflowListGettingJobTasksCreatorForRequest);
         }
 
         private readonly IDCCreator dcCreator;
@@ -112,6 +114,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         private readonly IAccountPackageMarkService accountPackageMarkService;
         private readonly IAdditionalDocflowListGettingJobTasksCreator additionalDocflowListGettingJobTasksCreator;
         private readonly IEmptyDocflowListGettingJobTasksCreator emptyDocflowListGettingJobTasksCreator;
+        private readonly IAdditionalDocflowListGettingJobTasksCreatorForRequest additionalDocflowListGettingJobTasksCreatorForRequest;
         private readonly IAccountPackageMarkDateTimeConverter accountPackageMarkDateTimeConverter;
     }
 }

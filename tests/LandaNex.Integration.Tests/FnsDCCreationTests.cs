@@ -137,8 +137,8 @@ namespace LandaNex.Integration.Tests
 
         /// <summary>
         /// An ION request sent through the queue to its inspection (the services check none: with the ION check off in the
-        /// settings a new request is sendable), and its docflows listed by period (the only news the ION core makes; the list
-        /// is received by the program's result processor, not through the services).
+        /// settings a new request is sendable), and its news fetched by period (the only news the ION core makes): the list
+        /// job queues the download of the listed docflows, whose receipt and acceptance result make the request delivered.
         /// </summary>
         [Fact]
         public void AnIonRequestIsSentThroughTheQueueAndListedByPeriod()
@@ -166,6 +166,8 @@ namespace LandaNex.Integration.Tests
                 Assert.NotEmpty(ion.CreateRequestNewsJobsForPeriodForAccounts(DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), new[] {accountId}));
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.Equal("delivered", dcs.FindDCById(dc.Id).Status);
+                Assert.Equal(4, dcs.FindDCById(dc.Id).GetDocuments().Count);
             }
             finally
             {

@@ -18,6 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.DocflowsList.T
             case DCType.Fns:
             case DCType.Pfr:
             case DCType.Sfr:
+            case DCType.Ion:
                 yield return typeof(CreateRequestDocflowJobsTask);
                 break;
             // Any other type gets an empty sequence, not null.
