@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.DatabaseService;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.SimpleCore;
@@ -38,7 +39,8 @@ namespace LandaNex.Integration.Tests
                 Assert.Equal(Url(newer, "setup.exe"), latest.DownloadUrl);
                 Assert.Equal(Url(newer, "notes.html"), latest.FullDescriptionUrl);
                 Assert.Equal("1024", latest.DownloadSize);
-                WriteVersions(Release(installed));
+                // The installed release is the one whose database the installation created: offered alone, it is not newer.
+                WriteVersions(Release(KEContainer.Instance.Get<IDbServiceFactory>().CreateSqlService().GetDbVersion()));
                 Assert.Null(service.GetLatestVersion());
 
 #pragma warning disable 618
