@@ -57,6 +57,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
                     cfg.ForPlugin<IConnectionSetting>().UseInstance(LandaNexCoreSettingsProvider.Instance.Settings);
                     cfg.ForPlugin<IKELiteCoreSettings>().UseInstance(LandaNexCoreSettingsProvider.Instance.Settings);
                     cfg.ForPlugin<IKELiteCoreSettingsProvider>().UseInstance(LandaNexCoreSettingsProvider.Instance);
+                    // The one worker is the core's, whose update check stops the run when an update is required.
+                    cfg.ForPlugin<IJobBackgroundWorker>().UseInstanceCreatedBy((container, type, contracts) => container.Get<IKELiteCore>().JobBackgroundWorker);
                     cfg.ConfigureNotSingletonTypes();
                     cfg.ConfigureBackgroundTaskHandlers();
                     cfg.ConfigureTypesToIgnore();

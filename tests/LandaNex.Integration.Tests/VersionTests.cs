@@ -1,10 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.AutoUpdate;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.DatabaseService;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
+using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
 using TelnoVik.GARLENOR.LandaNex.SimpleCore;
 using Xunit;
 
@@ -79,6 +83,49 @@ namespace LandaNex.Integration.Tests
                 WriteVersions();
                 app.Shutdown();
             }
+        }
+
+        /// <summary>
+        /// A newer release required (job 8): the core's update check before a job of an account vetoes the job and stops
+        /// the run of the library's queue, which ends with the job left unrun; once no update is required the job runs.
+        /// </summary>
+        [Fact]
+        public void ARequiredUpdateStopsTheQueueBeforeAJobOfAnAccount()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var dc = fns.CreateDC(installation.VatReport());
+                var check = fns.CreateCheckJob(dc.Id);
+                var installed = LandaNexCore.CoreVersion;
+                WriteVersions(Release(installed), Release(new Version(installed.Major, installed.Minor + 1, 0, 0)));
+                ForgetNeedUpdateFlag();
+                var completed = new ManualResetEventSlim();
+                queue.ExecutionCompleted += () => completed.Set();
+                queue.Execute(null);
+                Assert.True(completed.Wait(TimeSpan.FromMinutes(1)), "the run did not end");
+                Assert.Equal("Unprocessed", queue.WaitForResults().Single(job => job.Id == check.Id).Status);
+                Assert.False(fns.CanSend(dc.Id));
+
+                WriteVersions(Release(installed));
+                ForgetNeedUpdateFlag();
+                queue.Execute(null);
+                Assert.Equal("Successful", queue.WaitForResults().Single(job => job.Id == check.Id).Status);
+            }
+            finally
+            {
+                WriteVersions();
+                ForgetNeedUpdateFlag();
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>The core asks the server whether an update is required once a process (AutoUpdateService); a new process asks again.</summary>
+        private static void ForgetNeedUpdateFlag()
+        {
+            typeof(AutoUpdateService).GetField("needUpdateCheckResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AutoUpdateService.Instance, null);
         }
 
         private void WriteVersions(params string[] releases)
