@@ -48,7 +48,8 @@ namespace TelnoVik.GARLENOR.ReportsSender
             var dcCommonCore = container.Get<IDCCommonCore>();
             var rootDataProvider = new RootDataProvider();
             var settingsProvider = new ReportsSenderSettingsProvider();
-            var autoUpdateController = new AutoUpdateController(LandaNexCoreSettingsProvider.Instance, settingsProvider, container.Get<IAutoUpdateService>(), this);
+            autoUpdateService = container.Get<IAutoUpdateService>();
+            autoUpdateController = new AutoUpdateController(LandaNexCoreSettingsProvider.Instance, settingsProvider, autoUpdateService, this);
             jobs = JobExecutionStuffInitializer.Setup(container.Get<IDCUtility>(), container.Get<IJobQueueManager>(), container.Get<IJobBackgroundWorker>(),
                                                       container.Get<IRetrieveLogAllJobDetector>(), rootDataProvider, this,
                                                       new SynchronizationContextWrapper(SynchronizationContext.Current), container.Get<INotificationBus>(),
@@ -56,6 +57,9 @@ namespace TelnoVik.GARLENOR.ReportsSender
                                                       container.Get<IFns705MetricsSender>(), new QuestionnaireFormDisplayDetector(), new QuestionnaireFormSingleton(),
                                                       container.Get<IRequestDocflowsMetricsSender>(), container.Get<IRequestLandaNexDocflowJobFactory>(),
                                                       container.Get<IAccountPackageMarkService>());
+            // The core's check before a job raises this on the worker's thread when an update is required; the run stops.
+            container.Get<IAutoUpdatesChecker>().LandaNexUpdateRequired += (info, error) => Invoke(new MethodInvoker(() => autoUpdateController.ShowMustUpdateForm(info, error)));
+            FormClosing += (sender, e) => autoUpdateController.SuggestUpdateOnProgramShutdown();
 
             var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 440};
             var dcListView = new DCListView {Dock = DockStyle.Fill};
@@ -96,8 +100,35 @@ namespace TelnoVik.GARLENOR.ReportsSender
                     };
         }
 
+        /// <summary>
+        /// Fetches what the update server offers and offers the update before the window is shown, when auto-update is
+        /// on; true when the user chose to download it, and the window is closed then.
+        /// </summary>
+        internal bool SuggestUpdateOnProgramStartup()
+        {
+            if(!LandaNexCoreSettingsProvider.Instance.Settings.AutoUpdateSettings.AutoUpdateEnabled)
+                return false;
+            try
+            {
+                autoUpdateService.CheckForUpdatesUsingDefaultServer();
+            }
+            catch(AutoUpdateException)
+            {
+                // The fetcher has logged it; the program works on.
+                return false;
+            }
+            return autoUpdateController.SuggestUpdateOnProgramStartup(dialogParams =>
+                {
+                    var result = dialogParams.CreateForm().ShowDialog();
+                    dialogParams.ProcessAfterShow();
+                    return result;
+                });
+        }
+
         private readonly Label status = new Label {Dock = DockStyle.Bottom, AutoSize = true};
 
         private JobsExecutionStuff jobs;
+        private IAutoUpdateService autoUpdateService;
+        private AutoUpdateController autoUpdateController;
     }
 }

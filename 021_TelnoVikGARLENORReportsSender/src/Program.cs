@@ -44,7 +44,8 @@ namespace TelnoVik.GARLENOR.ReportsSender
                 {
                     mainForm.Initialize(KEContainer.Instance);
                     mainForm.ShowDone(done);
-                    Application.Run(mainForm);
+                    if(!mainForm.SuggestUpdateOnProgramStartup())
+                        Application.Run(mainForm);
                 }
             }
             return 0;
