@@ -99,9 +99,7 @@ namespace LandaNex.Integration.Tests
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
                 var dc = fns.CreateDC(installation.VatReport());
                 var check = fns.CreateCheckJob(dc.Id);
-                var installed = LandaNexCore.CoreVersion;
-                WriteVersions(Release(installed), Release(new Version(installed.Major, installed.Minor + 1, 0, 0)));
-                ForgetNeedUpdateFlag();
+                SetNeedUpdateFlag(true);
                 var completed = new ManualResetEventSlim();
                 queue.ExecutionCompleted += () => completed.Set();
                 queue.Execute(null);
@@ -109,23 +107,24 @@ namespace LandaNex.Integration.Tests
                 Assert.Equal("Unprocessed", queue.WaitForResults().Single(job => job.Id == check.Id).Status);
                 Assert.False(fns.CanSend(dc.Id));
 
-                WriteVersions(Release(installed));
-                ForgetNeedUpdateFlag();
+                SetNeedUpdateFlag(false);
                 queue.Execute(null);
                 Assert.Equal("Successful", queue.WaitForResults().Single(job => job.Id == check.Id).Status);
             }
             finally
             {
-                WriteVersions();
-                ForgetNeedUpdateFlag();
+                SetNeedUpdateFlag(null);
                 app.Shutdown();
             }
         }
 
-        /// <summary>The core asks the server whether an update is required once a process (AutoUpdateService); a new process asks again.</summary>
-        private static void ForgetNeedUpdateFlag()
+        /// <summary>
+        /// The server's answer whether an update is required, as the core keeps it for the process (AutoUpdateService); null
+        /// asks again. Set here, since the core asks through a client bound to the server of the first test class that ran.
+        /// </summary>
+        private static void SetNeedUpdateFlag(bool? required)
         {
-            typeof(AutoUpdateService).GetField("needUpdateCheckResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AutoUpdateService.Instance, null);
+            typeof(AutoUpdateService).GetField("needUpdateCheckResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(AutoUpdateService.Instance, required);
         }
 
         private void WriteVersions(params string[] releases)
