@@ -7,6 +7,7 @@ using ICollectionWrapper = TelnoVik.GARLENOR.LandaNex.Integration.COM.Collection
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Descriptors;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.COM.Services.DCServices;
+using TelnoVik.GARLENOR.LandaNex.Integration.COM.Services.ReportSenderServices;
 using TelnoVik.GARLENOR.LandaNex.Integration.Data;
 using TelnoVik.GARLENOR.LandaNex.Integration.Interop;
 using TelnoVik.GARLENOR.LandaNex.Integration.Tool;
@@ -26,6 +27,8 @@ namespace LandaNex.Integration.Tests
         public ComHelperTests(LandaNexAppTests.Installation installation)
         {
             this.installation = installation;
+            // The organization's PFR office, known to the server before any test makes the account (the letter's receiver).
+            installation.AddControllingUnit("087-001", "Pfr", "087-001");
         }
 
         [Fact]
@@ -56,6 +59,28 @@ namespace LandaNex.Integration.Tests
                 var buffer = stream.CreateBuffer(content.Length + 10);
                 Assert.Equal(content.Length, stream.Read(buffer, 0, content.Length + 10));
                 Assert.Equal(content, Items(buffer).Cast<byte>().Take(content.Length));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>The letter services by name: a contact of the organization's PFR office saved from the server, a letter to it.</summary>
+        [Fact]
+        public void TheLetterServicesComeThroughCOMAndMakeALetter()
+        {
+            TestAccount.Start(installation.Host);
+            var app = new ComApp();
+            try
+            {
+                Assert.IsAssignableFrom<ILetterReportSenderService>(app.GetService("LetterReportSenderService"));
+                var account = (IAccountDescriptor)Items(((IAccountService)app.GetService("AccountService")).GetAllAccounts()).Single();
+                var contacts = (ILetterContactService)app.GetService("LetterContactService");
+                contacts.SaveContact((ILetterContactDescriptor)Items(contacts.FindContactsByStringOnServer(account.Id, "087-001")).Single());
+                var organizationId = ((IOrganizationDescriptor)Items(account.GetOrganizations()).Single()).Id;
+                var letter = ((ILetterDCService)app.GetService("LetterDCService")).CreateDC(organizationId, "087-001", null, "Тема", "Текст", new string[0]);
+                Assert.Equal("Letter", letter.DCType);
             }
             finally
             {

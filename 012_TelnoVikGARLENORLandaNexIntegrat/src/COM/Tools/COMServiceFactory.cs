@@ -30,10 +30,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Tools
         }
 
         /// <summary>
-        /// Keep more specific interfaces above broader ones. IFnsReportSenderService and
-        /// IPfrReportSenderService sit before IReportSenderService so their own wrappers win if
-        /// they derive from it. A new service needs an entry here, or GetService returns null for
-        /// it.
+        /// Keep more specific interfaces above broader ones. IFnsReportSenderService,
+        /// IPfrReportSenderService and ILetterReportSenderService sit before IReportSenderService,
+        /// which they derive from, so their own wrappers win. A new service needs an entry here, or
+        /// GetService returns null for it.
         /// </summary>
         private static readonly IList<LandaNexTuple<Type, Func<IService, object>>> serviceFactories =
             new List<LandaNexTuple<Type, Func<IService, object>>>
@@ -45,12 +45,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Tools
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IDCProviderService), DCProviderService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IDocumentUserRepresentationService), DocumentUserRepresentationService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IJobQueueService), JobQueueService.Create),
+                new LandaNexTuple<Type, Func<IService, object>>(typeof(ILetterContactService), LetterContactService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IFnsDCService), FnsDCService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IFnsIonDCService), FnsIonDCService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IPfrDCService), PfrDCService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(ISfrReportDCService), SfrReportDCService.Create),
+                new LandaNexTuple<Type, Func<IService, object>>(typeof(ILetterDCService), LetterDCService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IFnsReportSenderService), FnsReportSenderService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IPfrReportSenderService), PfrReportSenderService.Create),
+                new LandaNexTuple<Type, Func<IService, object>>(typeof(ILetterReportSenderService), LetterReportSenderService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IReportSenderService), ReportSenderService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IDocumentContentService), DocumentContentService.Create),
                 new LandaNexTuple<Type, Func<IService, object>>(typeof(IWarrantLocalInfoService), WarrantLocalInfoService.Create),
