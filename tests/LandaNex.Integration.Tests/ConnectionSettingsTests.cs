@@ -7,6 +7,8 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl;
 using TelnoVik.GARLENOR.LandaNex.Integration.Settings;
 using Xunit;
+using ComApp = TelnoVik.GARLENOR.LandaNex.Integration.COM.LandaNexApp;
+using ComConnectionConfigurationService = TelnoVik.GARLENOR.LandaNex.Integration.COM.Services.IConnectionConfigurationService;
 
 namespace LandaNex.Integration.Tests
 {
@@ -49,6 +51,29 @@ namespace LandaNex.Integration.Tests
             finally
             {
                 service.SetConnectionSettings(original);
+                app.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void TheTimeoutGoesThroughCOMBothWays()
+        {
+            var app = new ComApp();
+            app.Initialize(ClientId, "1.0");
+            var service = (ComConnectionConfigurationService)app.GetService("ConnectionConfigurationService");
+            var settings = service.GetConnectionSettings();
+            var original = settings.Timeout;
+            try
+            {
+                Assert.Equal(new ConnectionSettingCOMAdapter().Advanced.Timeout, original);
+                settings.Timeout = original + 1000;
+                service.SetConnectionSettings(settings);
+                Assert.Contains($"<Timeout>{original + 1000}</Timeout>", File.ReadAllText(Path.Combine(installation.Folder, "settings", "Configuration", "LandaNex.Core.dll.setting")));
+            }
+            finally
+            {
+                settings.Timeout = original;
+                service.SetConnectionSettings(settings);
                 app.Shutdown();
             }
         }

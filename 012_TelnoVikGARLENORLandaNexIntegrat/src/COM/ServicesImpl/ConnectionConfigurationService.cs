@@ -7,8 +7,8 @@ using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.ServicesImpl
 {
     /// <summary>
-    /// COM facade that copies proxy settings between the COM and core settings types field by
-    /// field.
+    /// COM facade that copies the timeout and proxy settings between the COM and core settings
+    /// types field by field.
     /// </summary>
     [ComVisible(true), Guid("D52563E5-0FC1-4202-9C7E-C62BA398BA46"), ClassInterface(ClassInterfaceType.None)]
     public class ConnectionConfigurationService : TelnoVik.GARLENOR.LandaNex.Integration.COM.Services.IConnectionConfigurationService
@@ -31,9 +31,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.ServicesImpl
             // The core settings are read once per call. The COM client gets a new, detached copy
             // it may modify freely.
             var sourceConnectionSettings = sourceService.GetConnectionSettings();
-            // Only proxy fields are copied here. A property added to the settings must also be
-            // added to this list and to the list in SetConnectionSettings.
+            // The timeout and the proxy fields are copied here. A property added to the settings must
+            // also be added to this list and to the list in SetConnectionSettings.
             return new ConnectionSettings{
+                Timeout = sourceConnectionSettings.Timeout,
                 ProxyAddress = sourceConnectionSettings.ProxyAddress,
                 ProxyPassword = sourceConnectionSettings.ProxyPassword,
                 ProxyPort = sourceConnectionSettings.ProxyPort,
@@ -46,6 +47,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.ServicesImpl
             // Builds a new core settings object from the COM values rather than passing the COM
             // object through.
             sourceService.SetConnectionSettings(new TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ConnectionSettings{
+                Timeout = connectionSettings.Timeout,
                 ProxyAddress = connectionSettings.ProxyAddress,
                 ProxyPassword = connectionSettings.ProxyPassword,
                 ProxyPort = connectionSettings.ProxyPort,
