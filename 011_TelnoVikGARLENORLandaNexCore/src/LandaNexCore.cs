@@ -232,6 +232,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
 
         public void Dispose()
         {
+            backgroundTasksQueueScheduler.Stop();
         }
 
         public static Version CoreVersion { get; }
