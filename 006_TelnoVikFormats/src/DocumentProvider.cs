@@ -34,7 +34,7 @@ namespace TelnoVik.Formats
             var nameValueCollection = properties.ToNameValueCollection();
             return TryGetStatDocument(gfv, form?.Name, form?.ShortName, nameValueCollection)
                    ?? TryGetFssDocument(gfv, form?.Name, form?.ShortName, nameValueCollection)
-                   ?? TryGetFnsDocument(gfv, form?.Name, form?.ShortName, form?.FormatProperties["КНД"], nameValueCollection) as IDocument
+                   ?? TryGetFnsDocument(gfv, form?.Name, form?.ShortName, form?.Properties["КНД"], nameValueCollection) as IDocument
                    ?? TryGetSfrDocument(gfv, nameValueCollection);
         }
 

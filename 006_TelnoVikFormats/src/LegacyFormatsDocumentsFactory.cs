@@ -310,7 +310,7 @@ namespace TelnoVik.Formats
 					new PropEntry("Filename", filename),
 				};
 			var isActualForm = classificationTrash.GetContentType(form.Id) == ContentType.Parametrised;
-			return new FnsDocument(classificationTrash, form.Name, form.ShortName, form.FormatProperties["КНД"],
+			return new FnsDocument(classificationTrash, form.Name, form.ShortName, form.Properties["КНД"],
 				document.Form.PrizVidDoc,
 				new DatePeriod(document.Form.ReportingPeriodBegin, document.Form.ReportingPeriodEnd),
 				innSender, kppSender, taxpayer,

@@ -78,6 +78,32 @@ namespace LandaNex.Integration.Tests
         }
 
         /// <summary>
+        /// 2-НДФЛ files of the 2005 and 2006 layouts (Data/ndfl2), the older variants that 027 reads, each become a docflow
+        /// whose report carries the form's KND and the certificates' year.
+        /// </summary>
+        [Fact]
+        public void OlderLayout2NdflFilesBecomeDocflows()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var fns = (IFnsDCService)app.GetService("FnsDCService");
+                foreach(var year in new[] {2005, 2006})
+                {
+                    var dc = fns.CreateDC(File.ReadAllBytes(Path.Combine(installation.Folder, "Data", "ndfl2", year + ".xml")));
+                    var report = dc.GetDocuments().OfType<IFnsReportDescriptor>().Single();
+                    Assert.Equal("1151078", report.Knd);
+                    Assert.Equal(TestAccount.Inn, report.Inn);
+                    Assert.Equal(new DateTime(year, 12, 31), report.ReportingPeriodFinish);
+                }
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
+        /// <summary>
         /// A report checked asynchronously: the account's job that fetches what such checks left on the server makes it
         /// checked; none for an unknown account.
         /// </summary>

@@ -62,6 +62,16 @@ namespace TelnoVik.Formats.Tests
         }
 
         [Fact]
+        public void Ndfl2FileOfAnOlderLayoutBecomesFnsDocumentThrough027()
+        {
+            var document = Assert.IsType<FnsDocument>(Create("NDFL2-2006.xml"));
+
+            Assert.Equal(105702, document.Gfv);
+            Assert.Equal("1151078", document.Knd);
+            Assert.Equal("7701234560", document.TaxPayer.Inn);
+        }
+
+        [Fact]
         public void PfrFileBecomesPfrDocument()
         {
             var document = Assert.IsType<PfrDocument>(Create("SZV-M.xml"));
