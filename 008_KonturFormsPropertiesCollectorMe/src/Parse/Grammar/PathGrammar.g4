@@ -4,7 +4,7 @@
 // or Index.
 grammar PathGrammar;
 
-path : '/' token ('/'? endToken | path)? ;
+path : '/' token ('/'? endToken | path | EOF)? ;
 token : multipleElement | element ;
 star : '*' ;
 multipleElement : element filter? collation? '/' star ;
