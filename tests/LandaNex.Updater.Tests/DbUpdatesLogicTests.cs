@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
 using TelnoVik.GARLENOR.LandaNex.Tools.DbService;
 using TelnoVik.GARLENOR.LandaNex.Tools.DBSettings;
 using TelnoVik.GARLENOR.LandaNex.Updater;
@@ -53,6 +54,19 @@ namespace LandaNex.Updater.Tests
             Assert.Equal(new Version(7, 12, 2), updates.Last().TargetVersion);
             Assert.All(updates.Zip(updates.Skip(1), (a, b) => a.TargetVersion <= b.TargetVersion), Assert.True);
             Assert.Equal("UpdateSfrSubsectionsTable.sql", ((ScriptUpdate)updates.First()).ScriptName);
+        }
+
+        [Fact]
+        public void BackupIsMadeIntoAFolderThatDoesNotExistYet()
+        {
+            // The installation's settings folder, whose files the backup copies too.
+            ApplicationLocation.ConfigurationLocation.RootDirectory.Create();
+            var backupManager = new DbUpdatesLogic(service).InitDbAndGetUpdates(new BackupSetting {BackupsLocation = Path.Combine(directory, "copies")},
+                                                                                 new FileStorageSettings {Location = Path.Combine(directory, "files")}).BackupManager;
+
+            backupManager.Backup();
+
+            Assert.True(File.Exists(Path.Combine(backupManager.BackupDirectory.FullPath, "RSBase_test.sdf")));
         }
 
         [Fact]

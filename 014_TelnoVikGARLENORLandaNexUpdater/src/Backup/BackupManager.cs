@@ -28,6 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Updater.Backup
         public void Backup()
         {
             var directory = backupDirectoryProvider.Get(backupSetting);
+            directory.Create();
             var backupers = backupersProvider.Get(directory, backupSetting, fileStorageSettings);
             foreach(var backuper in backupers)
                 backuper.Backup();
