@@ -180,8 +180,9 @@ namespace RoboContainer.Core
         private object Resolve(Type pluginType, Type pluggableType, PluginConfiguration plugin)
         {
             Note(pluggableType);
-            var key = Tuple.Create(pluginType, pluggableType);
             var policy = PolicyFor(pluginType, pluggableType, plugin);
+            // A pluggable configured for reuse (ReuseIt) is one instance whichever of its plugins asks for it.
+            var key = Tuple.Create(pluggableType != null && policy == configuration.FindPluggable(pluggableType)?.Reuse ? pluggableType : pluginType, pluggableType);
             var defining = this;
             while(defining.parent != null && !defining.configuration.Configures(pluginType) && !defining.configuration.Configures(pluggableType))
                 defining = defining.parent;
