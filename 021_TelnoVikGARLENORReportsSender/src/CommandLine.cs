@@ -133,7 +133,7 @@ namespace TelnoVik.GARLENOR.ReportsSender
 
         private string[] Files(string name)
         {
-            return Has(name) ? Get(name).Split(new[] {'|'}, StringSplitOptions.RemoveEmptyEntries).Select(Unquote).ToArray() : new string[0];
+            return Has(name) ? switches[name].Split(new[] {'|'}, StringSplitOptions.RemoveEmptyEntries).Select(Unquote).ToArray() : new string[0];
         }
 
         private string Get(string name)

@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using ProviderServer.Tests;
 using TelnoVik.GARLENOR.LandaNex.Core;
 using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations;
+using TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Container;
 using TelnoVik.GARLENOR.LandaNex.Core.Service.Manager;
 using TelnoVik.GARLENOR.LandaNex.Core.Tasks;
@@ -83,11 +84,43 @@ namespace LandaNex.Integration.Tests
             Assert.Single(dcCommonCore.GetDCPortion(0, before + 1), dc => dc.DCType == DCType.Letter);
         }
 
+        [Fact]
+        public void AddPfrBunchesTakesEveryFileOfAQuotedListWithItsContent()
+        {
+            var attachments = new[] {"first", "second"}.Select(name => Path.Combine(folder, name + ".txt")).ToArray();
+            foreach(var attachment in attachments)
+                File.WriteAllText(attachment, "Приложение " + Path.GetFileName(attachment));
+            var protocol = Path.Combine(folder, "checkxml-quoted.html");
+            File.WriteAllText(protocol, "<html><table><tr><td id=\"errors\">0</td><td id=\"warnings\">0</td></tr></table></html>", Encoding.GetEncoding(1251));
+            var before = dcCommonCore.GetTotalCount();
+            // The switches as the README writes them: each file in quotes, which the program gets as they are.
+            Process.Start(new ProcessStartInfo(Path.Combine(folder, "ReportsSender.exe"),
+                                               string.Join(" ", Quoted("addPfrBunches", Path.Combine(folder, "Data", "pfr", "szv-m.xml")), Quoted("checkXmlProtocols", protocol),
+                                                           Quoted("pfrAttachments", attachments))) {UseShellExecute = false});
+            Assert.True(WaitFor(() => dcCommonCore.GetTotalCount() == before + 1), "no docflow was created");
+            var dc = dcCommonCore.GetDCPortion(0, before + 1).Single(x => x.DCType == DCType.Pfr);
+            try
+            {
+                Assert.Equal(attachments.Select(File.ReadAllText),
+                             attachments.Select(file => Encoding.UTF8.GetString(dc.GetDocuments<IPFRAttachmentDocument>().Single(document => document.FileName == Path.GetFileName(file)).GetDocumentContent().GetContent())));
+            }
+            finally
+            {
+                dcCommonCore.RemoveDC(dc);
+            }
+        }
+
         public void Dispose()
         {
             foreach(var program in StartedPrograms())
                 program.Kill();
             app.Shutdown();
+        }
+
+        /// <summary>A switch whose files are each in quotes, escaped so that the started program gets them.</summary>
+        private static string Quoted(string name, params string[] files)
+        {
+            return "\"--" + name + ":" + string.Join("|", files.Select(file => "\\\"" + file + "\\\"")) + "\"";
         }
 
         private static List<PersistedDCJob> PersistedJobs()
