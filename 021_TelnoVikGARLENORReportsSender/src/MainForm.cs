@@ -41,7 +41,7 @@ namespace TelnoVik.GARLENOR.ReportsSender
         /// <summary>
         /// Builds the window from the core's services: the list of docflows not in the archive with the
         /// selected one's documents beside it, the archive page, and the jobs window with its controller.
-        /// Called once, on the UI thread, after the core has started.
+        /// Called once, on the UI thread, after the core has started and before the switches are carried out.
         /// </summary>
         internal void Initialize([NotNull] IContainer container)
         {

@@ -29,6 +29,9 @@ namespace TelnoVik.GARLENOR.ReportsSender
                 // The account that /CreateAccount names is created with no window: the caller waits for the exit code.
                 if(commandLine.Has("CreateAccount") && commandLine.Has("serverName"))
                     return CreateAccount(commandLine);
+                // The window subscribes to the core's jobs and docflows before the switches queue or create them.
+                var mainForm = new MainForm();
+                mainForm.Initialize(KEContainer.Instance);
                 string done;
                 try
                 {
@@ -40,9 +43,8 @@ namespace TelnoVik.GARLENOR.ReportsSender
                 {
                     done = "Ошибка: " + e.Message;
                 }
-                using(var mainForm = new MainForm())
+                using(mainForm)
                 {
-                    mainForm.Initialize(KEContainer.Instance);
                     mainForm.ShowDone(done);
                     Application.Run(mainForm);
                 }
