@@ -46,7 +46,7 @@ namespace TelnoVik.GARLENOR.ReportsSender
         internal void Initialize([NotNull] IContainer container)
         {
             var dcCommonCore = container.Get<IDCCommonCore>();
-            var rootDataProvider = new RootDataProvider();
+            var rootDataProvider = new RootDataProvider(container.Get<IKELiteCore>().DCsStorage);
             var settingsProvider = new ReportsSenderSettingsProvider();
             var autoUpdateController = new AutoUpdateController(LandaNexCoreSettingsProvider.Instance, settingsProvider, container.Get<IAutoUpdateService>(), this);
             jobs = JobExecutionStuffInitializer.Setup(container.Get<IDCUtility>(), container.Get<IJobQueueManager>(), container.Get<IJobBackgroundWorker>(),
@@ -57,6 +57,8 @@ namespace TelnoVik.GARLENOR.ReportsSender
                                                       container.Get<IRequestDocflowsMetricsSender>(), container.Get<IRequestLandaNexDocflowJobFactory>(),
                                                       container.Get<IAccountPackageMarkService>());
 
+            // The lists take the core's changes through BeginInvoke, which needs the window's handle.
+            CreateHandle();
             var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 440};
             var dcListView = new DCListView {Dock = DockStyle.Fill};
             leftPanel.Controls.Add(dcListView);

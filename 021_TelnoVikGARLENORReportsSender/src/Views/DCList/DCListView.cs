@@ -18,10 +18,10 @@ namespace TelnoVik.GARLENOR.ReportsSender.Views.DCList
         public DCListView()
         {
             listView = new ListView {Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false};
-            listView.Columns.Add("Организация", 150);
-            listView.Columns.Add("Тип", 80);
+            listView.Columns.Add("Организация", 130);
+            listView.Columns.Add("Тип", 60);
             listView.Columns.Add("Создан", 110);
-            listView.Columns.Add("Состояние", 80);
+            listView.Columns.Add("Состояние", 120);
             listView.SelectedIndexChanged += (sender, e) => Rebuilded?.Invoke(listView.SelectedItems.Cast<ListViewItem>().Select(item => (IDCViewDescriptor)item.Tag).ToList());
             Controls.Add(listView);
         }
