@@ -59,20 +59,17 @@ namespace TelnoVik.GARLENOR.ReportsSender
 
             // The lists take the core's changes through BeginInvoke, which needs the window's handle.
             CreateHandle();
-            var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 440};
-            var dcListView = new DCListView {Dock = DockStyle.Fill};
-            leftPanel.Controls.Add(dcListView);
-            var dcViewPanel = new DCViewPanel {Dock = DockStyle.Fill};
-            dcViewPanel.Initialize(dcListView, leftPanel, new DCPresentationFactory(), new ReportSenderCore(), dcCommonCore, container.Get<IBadDCCore>(), null,
-                                   new DocumentsPrinter(), container.Get<IBadDCsMetricsSender>());
-            dcViewPanel.ParentDataProvider = dcListView;
-            dcListView.Initialize(rootDataProvider, dcCommonCore.GetDCPortion(0, dcCommonCore.GetTotalCount()));
-
             var docflowsPage = new TabPage("Документооборот");
-            docflowsPage.Controls.Add(dcViewPanel);
-            docflowsPage.Controls.Add(leftPanel);
+            AddDCList(docflowsPage, false, container, rootDataProvider);
             var archivePage = new TabPage("Архив");
-            archivePage.Controls.Add(new ArchivePanel {Dock = DockStyle.Fill});
+            var archivePanel = new ArchivePanel {Dock = DockStyle.Fill};
+            // The search the archive page offers: the page then lists the archived docflows and shows the one selected.
+            archivePanel.ButtonSearch.LinkClicked += (sender, e) =>
+                {
+                    archivePage.Controls.Remove(archivePanel);
+                    AddDCList(archivePage, true, container, rootDataProvider);
+                };
+            archivePage.Controls.Add(archivePanel);
             var tabControl = new TabControl {Dock = DockStyle.Fill};
             tabControl.TabPages.Add(docflowsPage);
             tabControl.TabPages.Add(archivePage);
@@ -96,6 +93,24 @@ namespace TelnoVik.GARLENOR.ReportsSender
                         jobs.JobForm.Show(JobFormTab.Job);
                         jobs.JobController.StartWork();
                     };
+        }
+
+        /// <summary>
+        /// Puts on the page a list of the docflows in the archive or not, with the selected one's documents beside it.
+        /// </summary>
+        private static void AddDCList([NotNull] TabPage page, bool archived, [NotNull] IContainer container, [NotNull] RootDataProvider rootDataProvider)
+        {
+            var dcCommonCore = container.Get<IDCCommonCore>();
+            var leftPanel = new LeftPanelControl {Dock = DockStyle.Left, Width = 440};
+            var dcListView = new DCListView {Dock = DockStyle.Fill, Archived = archived};
+            leftPanel.Controls.Add(dcListView);
+            var dcViewPanel = new DCViewPanel {Dock = DockStyle.Fill};
+            dcViewPanel.Initialize(dcListView, leftPanel, new DCPresentationFactory(), new ReportSenderCore(), dcCommonCore, container.Get<IBadDCCore>(), null,
+                                   new DocumentsPrinter(), container.Get<IBadDCsMetricsSender>());
+            dcViewPanel.ParentDataProvider = dcListView;
+            dcListView.Initialize(rootDataProvider, dcCommonCore.GetDCPortion(0, dcCommonCore.GetTotalCount()));
+            page.Controls.Add(dcViewPanel);
+            page.Controls.Add(leftPanel);
         }
 
         private readonly Label status = new Label {Dock = DockStyle.Bottom, AutoSize = true};

@@ -10,8 +10,8 @@ using TelnoVik.GARLENOR.ReportsSender.Data;
 namespace TelnoVik.GARLENOR.ReportsSender.Views.DCList
 {
     /// <summary>
-    /// The list of docflows of the main window, those not in the archive. The views beside it follow its
-    /// selection (Rebuilded) and the changes it takes from the root provider (DCsChanged, DCsRemoved).
+    /// A list of docflows of the main window, those not in the archive or, if Archived, those in it. The views
+    /// beside it follow its selection (Rebuilded) and the changes it takes from the root provider (DCsChanged, DCsRemoved).
     /// </summary>
     public class DCListView : UserControl, IDCDataProvider
     {
@@ -29,6 +29,8 @@ namespace TelnoVik.GARLENOR.ReportsSender.Views.DCList
         public event Action<IList<IDCViewDescriptor>, DCChangeInfo> DCsChanged;
         public event Action<IList<IDCViewDescriptor>> Rebuilded;
         public event Action<IList<IDCViewDescriptor>> DCsRemoved;
+
+        public bool Archived { get; set; }
 
         /// <summary>
         /// The root provider may call from any thread; its changes are shown and handed on on the UI thread.
@@ -54,7 +56,7 @@ namespace TelnoVik.GARLENOR.ReportsSender.Views.DCList
         private void Show([NotNull] IDCViewDescriptor descriptor)
         {
             var key = descriptor.Id.ToString();
-            if(descriptor.IsArchived)
+            if(descriptor.IsArchived != Archived)
             {
                 listView.Items.RemoveByKey(key);
                 return;
