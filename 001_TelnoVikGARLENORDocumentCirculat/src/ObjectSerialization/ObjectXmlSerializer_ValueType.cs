@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 
 namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.ObjectSerialization
 {
@@ -16,14 +17,14 @@ namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.ObjectSerialization
 
         public override void Serialize(XmlElement xmlElement, object obj, ObjectXmlSerializers objectXmlSerializers)
         {
-            xmlElement.InnerText = Convert.ToString(obj);
+            xmlElement.InnerText = Convert.ToString(obj, CultureInfo.InvariantCulture);
         }
 
         public override object Deserialize(XmlElement xmlElement, ObjectXmlSerializers objectXmlSerializers, object parentObject, Type objectType)
         {
-            // Parses with the current culture, as Serialize writes with it, so values round-trip
-            // only under matching culture settings.
-            return Convert.ChangeType(xmlElement.InnerText, type);
+            // Parses with the invariant culture, as Serialize writes with it, so values round-trip
+            // regardless of culture settings.
+            return Convert.ChangeType(xmlElement.InnerText, type, CultureInfo.InvariantCulture);
         }
 
         private Type type;
