@@ -356,11 +356,19 @@ namespace Kontur.Forms.Core.Resources
 
         #pragma warning disable SA1120
         /// <summary>
-        /// Joins CementPath with the parts in order; a null part makes Path.Combine throw
-        /// ArgumentNullException.
+        /// Joins CementPath with the parts in order, unless the first part already lies under
+        /// CementPath; a null part makes Path.Combine throw ArgumentNullException.
         /// </summary>
         private string GetPath(params string[] relativePathParts) =>
-            Path.Combine(new[] { this.CementPath }.Concat(relativePathParts).ToArray());
+            Path.Combine(new[] { this.CementPath }
+                .Skip(relativePathParts.Length > 0 && this.IsUnderCementPath(relativePathParts[0]) ? 1 : 0)
+                .Concat(relativePathParts).ToArray());
         #pragma warning restore SA1120
+
+        private bool IsUnderCementPath(string part)
+        {
+            var marker = Path.Combine(this.CementPath, "x");
+            return part != null && part.StartsWith(marker.Substring(0, marker.Length - 1), StringComparison.Ordinal);
+        }
     }
 }
