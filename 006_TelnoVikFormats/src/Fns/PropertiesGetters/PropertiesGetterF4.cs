@@ -136,7 +136,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
                 GetFio("НПИП/ФИОИП") ?? GetFio("ФИОИП") ?? GetFio("ФИОФЛ")));
             string naimOrgUpPred = reader.Read("СвПред/НаимОргПред");
             if(!String.IsNullOrEmpty(naimOrgUpPred))
-                entries.Add(new PropEntry("NaimOrgUpPred", repOrgName));
+                entries.Add(new PropEntry("NaimOrgUpPred", naimOrgUpPred));
         }
 
         protected virtual HashSet<PropEntry> GetAdditionalProperties()
