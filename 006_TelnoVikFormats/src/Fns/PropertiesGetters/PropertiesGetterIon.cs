@@ -72,7 +72,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
         /// </summary>
         private static string GetServiceDescription(string serviceId)
         {
-            return requestDescription.ContainsKey(serviceId) ? requestDescription[serviceId] : string.Format("Неизвестный вид услуги {0} (элемент 'КодЗапр').", serviceId);
+            return serviceId != null && requestDescription.ContainsKey(serviceId) ? requestDescription[serviceId] : string.Format("Неизвестный вид услуги {0} (элемент 'КодЗапр').", serviceId);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
         /// </summary>
         private static string GetResponseFormat(string responseFormat1)
         {
-            return responseFormat.ContainsKey(responseFormat1) ? responseFormat[responseFormat1] : responseFormat1;
+            return responseFormat1 != null && responseFormat.ContainsKey(responseFormat1) ? responseFormat[responseFormat1] : responseFormat1;
         }
     }
 }
