@@ -22,9 +22,9 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
 
         /// <summary>
         /// Matches a 10-digit INN, one or more asterisks, then a 9-character KPP whose fifth and
-        /// sixth characters may be lowercase hex letters.
+        /// sixth characters may be lowercase hex letters or uppercase Latin letters.
         /// </summary>
-        private static readonly Regex ulIdStart = new Regex(@"^(?<inn>\d{10})\*\**(?<kpp>\d{4}[0-9a-f]{2}\d{3}).*$");
+        private static readonly Regex ulIdStart = new Regex(@"^(?<inn>\d{10})\*\**(?<kpp>\d{4}[0-9a-fA-Z]{2}\d{3}).*$");
 
         /// <summary>
         /// Matches a 12-digit INN followed by exactly nine asterisks, in place of the KPP.
