@@ -45,7 +45,7 @@ namespace TelnoVik.Formats
 			// Reads the rest of the document once; later calls use only the cache.
 			if (!parsed)
 			{
-				while (xmlReader.Read())
+				while (!stop && xmlReader.Read())
 					ParseNode();
 				parsed = true;
 			}
