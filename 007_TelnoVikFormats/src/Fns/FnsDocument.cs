@@ -170,9 +170,8 @@ namespace TelnoVik.Formats.Fns
 
         public override int GetHashCode()
         {
-            // This hashes the list reference, so equal documents with separate property lists
-            // usually hash differently.
-            var hash = AdditionalProperties.GetHashCode();
+            // This hashes the distinct property entries independent of order, matching SetEquals.
+            var hash = AdditionalProperties.Distinct().Aggregate(0, (h, p) => h ^ (p != null ? p.GetHashCode() : 0));
             hash = 29 * hash + (FormName != null ? FormName.GetHashCode() : 0);
             hash = 29 * hash + (ShortFormName != null ? ShortFormName.GetHashCode() : 0);
             hash = 29 * hash + (Knd != null ? Knd.GetHashCode() : 0);
@@ -183,9 +182,7 @@ namespace TelnoVik.Formats.Fns
             hash = 29 * hash + (InfType != null ? InfType.GetHashCode() : 0);
             hash = 29 * hash + Gfv.GetHashCode();
             hash = 29 * hash + DocType.GetHashCode();
-            // KodNo is hashed but not compared in Equals. That is still consistent, because equal
-            // objects always have identical KodNo only when both hash inputs match.
-            hash = 29 * hash + (KodNo != null ? KodNo.GetHashCode() : 0);
+            // KodNo is not compared in Equals, so it is not hashed either.
             return hash;
         }
 
