@@ -103,8 +103,8 @@ namespace TelnoVik.Formats.Fns.Tools
             if (SenderInn.Length == 10 && SenderKpp.Length != 9 || SenderInn.Length == 12 && SenderKpp.Length != 0)
                 throw new InvalidOperationException("Нарушено соотношение длины ИНН и КПП");
 
-            // ToString uses the Cyrillic "О", but fileNameRegex matches the Latin "O", so a
-            // generated name does not parse back.
+            // ToString uses the Cyrillic "О"; fileNameRegex accepts it as well as the Latin "O", so a
+            // generated name parses back.
             return string.Format("О{0}_{1}{2}_{3}_{4}.txt", senderId, ifns, mri, year, numberDoc);
         }
 
@@ -149,7 +149,7 @@ namespace TelnoVik.Formats.Fns.Tools
             return true;
         }
 
-        private static readonly Regex fileNameRegex = new Regex("^O(?<senderId>\\d{10}_\\d{9}|\\d{12})_(?<mri>\\d{4})(?<ifns>\\d{4})_(?<year>\\d{2})_(?<numberDoc>\\d{8})\\.txt$");
+        private static readonly Regex fileNameRegex = new Regex("^[ОO](?<senderId>\\d{10}_\\d{9}|\\d{12})_(?<ifns>\\d{4})(?<mri>\\d{4})_(?<year>\\d{2})_(?<numberDoc>\\d{8})\\.txt$");
 
         private readonly string senderId;
         private string ifns;
