@@ -148,9 +148,11 @@ namespace TelnoVik.Formats.Fss
 
         public override int GetHashCode()
         {
-            // This hashes the list reference, so two equal documents holding different list
-            // instances usually get different hash codes.
-            var hash = AdditionalProperties.GetHashCode();
+            // The additional properties are hashed as an unordered set of distinct entries, so
+            // equal documents holding different list instances get the same hash code.
+            var hash = 0;
+            foreach (var entry in new HashSet<PropEntry>(AdditionalProperties))
+                hash ^= entry != null ? entry.GetHashCode() : 0;
             hash = 29 * hash + (FormName != null ? FormName.GetHashCode() : 0);
             hash = 29 * hash + (ShortFormName != null ? ShortFormName.GetHashCode() : 0);
             hash = 29 * hash + PeriodCode.GetHashCode();
