@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using Kontur.FormsClassification;
 
@@ -42,11 +43,13 @@ namespace TelnoVik.Formats.Sfr
             if (ReferenceEquals(this, other))
                 return true;
 
-            // AdditionalProperties is compared with object.Equals, so two separate lists are equal
-            // only if the list type defines value equality.
+            // AdditionalProperties is compared element by element, so two separate lists with the
+            // same entries in the same order are equal.
             return Gfv == other.Gfv &&
                    DocType == other.DocType &&
-                   Equals(AdditionalProperties, other.AdditionalProperties);
+                   (ReferenceEquals(AdditionalProperties, other.AdditionalProperties) ||
+                    (AdditionalProperties != null && other.AdditionalProperties != null &&
+                     AdditionalProperties.SequenceEqual(other.AdditionalProperties)));
         }
 
         public override bool Equals(object obj)
@@ -69,7 +72,7 @@ namespace TelnoVik.Formats.Sfr
             {
                 int hashCode = Gfv;
                 hashCode = (hashCode * 397) ^ (int)DocType;
-                hashCode = (hashCode * 397) ^ AdditionalProperties.GetHashCode();
+                hashCode = (hashCode * 397) ^ AdditionalProperties.Count;
                 return hashCode;
             }
         }
