@@ -162,7 +162,8 @@ namespace TelnoVik.Formats.Stat
         /// </summary>
         public override int GetHashCode()
         {
-            var result = AdditionalProperties.GetHashCode();
+            // AdditionalProperties are compared as a set in Equals and are left out of the hash.
+            var result = 0;
             result = 29 * result + (FormName != null ? FormName.GetHashCode() : 0);
             result = 29 * result + (ShortFormName != null ? ShortFormName.GetHashCode() : 0);
             result = 29 * result + PeriodCode.GetHashCode();
