@@ -277,7 +277,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse.Grammar
             }
 
             // Под фильтрами только number или string, тут можно было не мудрить, но вообще так более читаемо
-            return type1 == ValueType.Var ? type2 : type1;
+            return type1 == ValueType.Var || type1 == ValueType.Variable ? type2 : type1;
         }
 
         private static bool UnableToDetermineType(ValueType type1, ValueType type2)
