@@ -39,7 +39,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics
                 .ToList();
 
             var result = new List<string> { "" };
-            // Is -1 when no element is multiple, so the loop does not run and the result is "".
+            // Is -1 when no element is multiple, so the loop does not run and the result is the root.
             var lastMultipleIndex = elementTokens.FindLastIndex(t => t.IsMultiple);
 
             for (int i = 0; i <= lastMultipleIndex; i++)
@@ -49,7 +49,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics
                     result.Add("*");
             }
 
-            return string.Join("/", result);
+            return lastMultipleIndex < 0 ? "/" : string.Join("/", result);
         }
     }
 }
