@@ -64,6 +64,7 @@ namespace KE.API.AbonentsService
                     Id = urnDecoder.Decode(source.Id),
                     Abonent = source.Abonent == null ? null : new IdInfo(urnDecoder.Decode(source.Abonent.Id)),
                     User = source.User == null ? null : new IdInfo(urnDecoder.Decode(source.User.Id)),
+                    RegistrationSource = source.RegistrationSource == null ? null : urnDecoder.Decode(source.RegistrationSource),
                     Details = new Organizatons.OrganizationDetailsInfo
                         {
                             Inn = urnDecoder.Decode(details.Inn),
