@@ -19,18 +19,21 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.OfflineDCAddingMetricS
 
         public BackgroundTask GetFor(IAccount account)
         {
-            // The map is filled from the database on first use only; later calls see just what
-            // this class adds or removes in memory.
-            if (backgroundTasksByAccount == null)
+            lock (syncRoot)
             {
-                backgroundTasksByAccount = backgroundTaskGetter.GetFromBase();
+                // The map is filled from the database on first use only; later calls see just what
+                // this class adds or removes in memory.
+                if (backgroundTasksByAccount == null)
+                {
+                    backgroundTasksByAccount = backgroundTaskGetter.GetFromBase();
+                }
+                // A null account maps to Guid.Empty, so documents with no account are counted under a
+                // single shared task.
+                var accountId = account != null ? account.Id : Guid.Empty;
+                return backgroundTasksByAccount.TryGetValue(accountId, out var backgroundTask)
+                           ? backgroundTask
+                           : CreateBackgroundTask(accountId);
             }
-            // A null account maps to Guid.Empty, so documents with no account are counted under a
-            // single shared task.
-            var accountId = account != null ? account.Id : Guid.Empty;
-            return backgroundTasksByAccount.TryGetValue(accountId, out var backgroundTask)
-                       ? backgroundTask
-                       : CreateBackgroundTask(accountId);
         }
 
         /// <summary>
@@ -39,12 +42,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.OfflineDCAddingMetricS
         /// </summary>
         public void RemoveFor(IAccount account)
         {
-            if (backgroundTasksByAccount == null)
+            lock (syncRoot)
             {
-                backgroundTasksByAccount = backgroundTaskGetter.GetFromBase();
+                if (backgroundTasksByAccount == null)
+                {
+                    backgroundTasksByAccount = backgroundTaskGetter.GetFromBase();
+                }
+                var accountId = account != null ? account.Id : Guid.Empty;
+                backgroundTasksByAccount.Remove(accountId);
             }
-            var accountId = account != null ? account.Id : Guid.Empty;
-            backgroundTasksByAccount.Remove(accountId);
         }
 
         /// <summary>
@@ -70,5 +76,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.OfflineDCAddingMetricS
         private readonly IOfflineDCAddingMetricSendingBackgroundTaskParameterConverter backgroundTaskParameterConverter;
         private static readonly Type taskHandlerType = typeof(OfflineDCAddingMetricSendingBackgroundTaskHandler);
         private static IDictionary<Guid, BackgroundTask> backgroundTasksByAccount;
+        private static readonly object syncRoot = new object();
     }
 }
