@@ -77,14 +77,19 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
         }
 
         /// <summary>
-        /// Arrays hash by reference, so equal contents in separate arrays usually hash differently
-        /// despite being equal.
+        /// Hashes the content bytes, so equal contents in separate arrays hash the same.
         /// </summary>
         public override int GetHashCode()
         {
             if (content == null)
                 return 0;
-            return content.GetHashCode();
+            unchecked
+            {
+                int result = 17;
+                foreach (byte b in content)
+                    result = result * 31 + b;
+                return result;
+            }
         }
 
         public static bool operator ==(Certificate left, Certificate right)
