@@ -19,9 +19,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534
         {
             public Fns534ReportStatusMap()
             {
-                // An error message sets Sent, the same as a date confirmation, and both share the
+                // An error message sets DeliveryFailed and a date confirmation sets Sent; both share the
                 // DateConfirmation group.
-                Add<ErrorMessageDocument>(Fns534ReportDCStatus.Sent, DocumentGroups.DateConfirmation);
+                Add<ErrorMessageDocument>(Fns534ReportDCStatus.DeliveryFailed, DocumentGroups.DateConfirmation);
                 Add<DateConfirmationDocument>(Fns534ReportDCStatus.Sent, DocumentGroups.DateConfirmation);
                 AddNotificationFor<Data.MNSReport.Report>(Fns534ReportDCStatus.Delivered, DocumentGroups.MainDocumentDeliveryNotification);
                 Add<AcceptanceResultPositiveDocument>(Fns534ReportDCStatus.Accepted, DocumentGroups.AcceptanceResults);

@@ -21,8 +21,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fns534Submis
             {
                 Add<DateConfirmationDocument>(Fns534SubmissionDCStatus.Sent, DocumentGroups.DateConfirmation);
                 AddNotificationFor<Fns534SubmissionDocument>(Fns534SubmissionDCStatus.Delivered, DocumentGroups.MainDocumentDeliveryNotification);
-                // Here an error message means DeliveryFailed, while the report and ION maps treat
-                // it as Sent.
+                // Here an error message means DeliveryFailed.
                 Add<ErrorMessageDocument>(Fns534SubmissionDCStatus.DeliveryFailed, DocumentGroups.DateConfirmation);
                 // Acceptance documents are filed under ProcessingResults and map to Processed or
                 // ProcessingFailed.
