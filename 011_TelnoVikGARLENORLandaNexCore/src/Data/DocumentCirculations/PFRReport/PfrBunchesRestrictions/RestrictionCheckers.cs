@@ -62,8 +62,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Pf
                 return null;
             var formPeriod = formPeriodProblems[formId];
             // ContainsProblem returns true when the period is allowed, so the problem is reported
-            // when it returns false. ReportingPeriod must not be null for forms listed in the
-            // table.
+            // when it returns false. A null ReportingPeriod passes, as in the other checkers.
             if(!formPeriod.ContainsProblem(bunchDescriptor.ReportingPeriod))
                 return new Problem(formPeriod.ErrorMessage, formPeriod.ProblemType, bunchDescriptor);
             return null;
@@ -109,7 +108,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Pf
                 // The period must lie inside [begin, end] and must not end before MinEndDate.
                 // Example: for 1101805 a first quarter of 2015 (ending 31.03) fails, while the
                 // first half-year (ending 30.06) passes.
-                return begin <= datePeriod.Begin && datePeriod.End <= end && datePeriod.End >= MinEndDate;
+                return datePeriod == null || begin <= datePeriod.Begin && datePeriod.End <= end && datePeriod.End >= MinEndDate;
             }
 
             public string ErrorMessage { get; private set; }
