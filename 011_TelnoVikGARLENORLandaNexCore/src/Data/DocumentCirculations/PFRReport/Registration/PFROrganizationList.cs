@@ -35,9 +35,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
             {
                 return 0;
             }
-            // Reference hash of the array, so equal lists in different arrays usually hash
-            // differently.
-            return organizationsField.GetHashCode();
+            // Hash on the number of organizations, which equal lists always share.
+            return organizationsField.Length;
         }
 
         private Organization[] organizationsField = new Organization[0];
