@@ -58,16 +58,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
         }
 
         /// <summary>
-        /// Hash stays consistent with Equals only for field values used here; RegNumbers
-        /// contributes its reference hash, so two equal requests holding different array instances
-        /// hash differently.
+        /// Hash stays consistent with Equals; RegNumbers contributes a hash of its elements, so
+        /// two equal requests holding different array instances hash alike.
         /// </summary>
         public override int GetHashCode()
         {
             unchecked
             {
                 int hashCode = OrganizationId.GetHashCode();
-                hashCode = 29 * hashCode + RegNumbers.GetHashCode();
+                hashCode = 29 * hashCode + RegNumbers.Aggregate(0, (h, s) => 29 * h + (s != null ? s.GetHashCode() : 0));
                 hashCode = 29 * hashCode + (AgreementNumber != null ? AgreementNumber.GetHashCode() : 0);
                 hashCode = 29 * hashCode + AgreementDate.GetHashCode();
                 hashCode = 29 * hashCode + (UpfrCode != null ? UpfrCode.GetHashCode() : 0);
