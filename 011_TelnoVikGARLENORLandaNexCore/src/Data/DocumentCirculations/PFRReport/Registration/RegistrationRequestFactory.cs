@@ -36,10 +36,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
             var result = new RegistrationRequest();
             DataFromAgreement dataFromAgreement = organization.DataFromAgreement;
             result.OrganizationId = organization.OrganizationId;
-            // Agreement date and number are sent as placeholders instead of DataFromAgreement's
-            // values.
-            result.AgreementDate = DateTime.MinValue;
-            result.AgreementNumber = string.Empty;
+            // Agreement date and number are taken from DataFromAgreement.
+            result.AgreementDate = dataFromAgreement.AgreementDate;
+            result.AgreementNumber = dataFromAgreement.AgreementNumber;
             result.RegNumbers = dataFromAgreement.RegNumbers;
             result.UpfrCode = dataFromAgreement.UpfrCode;
             return result;
