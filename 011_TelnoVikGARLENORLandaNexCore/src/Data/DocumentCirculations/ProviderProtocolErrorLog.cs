@@ -35,6 +35,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations
         public ProviderProtocolErrorLog(IEnumerable<ProviderProtocolError> errorLog)
             : base(errorLog)
         {
+            DocumentTypes = new List<string>();
+            DocumentFilenames = new List<string>();
         }
 
         /// <summary>
