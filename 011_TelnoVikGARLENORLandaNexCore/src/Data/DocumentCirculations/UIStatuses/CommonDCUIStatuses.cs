@@ -198,8 +198,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses
         }
 
         /// <summary>
-        /// Unlike the other converters, a failed delivery here shows as Delivered, and a processing
-        /// failure shows as not accepted.
+        /// A failed delivery here still shows as Sent, and a processing failure shows as not
+        /// accepted.
         /// </summary>
         private static readonly Dictionary<Fns534SubmissionDCStatus, CommonDCUIStatus> dictionary = new Dictionary<Fns534SubmissionDCStatus, CommonDCUIStatus>
             {
@@ -210,7 +210,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UIStatuses
                 {Fns534SubmissionDCStatus.CheckedOK, CommonDCUIStatuses.CheckedOK},
                 {Fns534SubmissionDCStatus.Sent, CommonDCUIStatuses.Sent},
                 {Fns534SubmissionDCStatus.Delivered, CommonDCUIStatuses.Delivered},
-                {Fns534SubmissionDCStatus.DeliveryFailed, CommonDCUIStatuses.Delivered},
+                {Fns534SubmissionDCStatus.DeliveryFailed, CommonDCUIStatuses.Sent},
                 {Fns534SubmissionDCStatus.Processed, CommonDCUIStatuses.Processed},
                 {Fns534SubmissionDCStatus.ProcessingFailed, CommonDCUIStatuses.NotProcessed}
             };
