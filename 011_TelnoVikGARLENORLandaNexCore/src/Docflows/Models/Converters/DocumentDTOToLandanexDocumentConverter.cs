@@ -28,7 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Models.Converters
                 throw new ArgumentNullException(nameof(dto));
             return new LandaNexDocument
                 {
-                    Id = dto.Id != Guid.Empty ? dto.Id : Guid.NewGuid(),
+                    Id = dto.Id,
                     Type = dto.Type ?? DocumentType.Signature,
                     Filename = dto.Filename,
                     ContentType = dto.ContentType,
