@@ -50,13 +50,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.Tasks.
             var account = docflowJob.GetAccount();
             var docflow = docflowJob.DocflowMetaData;
             var orgId = docflow.OrganizationId;
-            // The key is the organization id as text; the shared static cache means one lookup per
-            // id per minute across all jobs and accounts.
-            var cacheKey = new CacheKey { Value = orgId.ToString() };
+            // The key is the organization id and the account key as text; the shared static cache means
+            // one lookup per id per account per minute across all jobs.
+            var cacheKey = new CacheKey { Value = string.Format("{0}:{1}", orgId, account.GetAccountKey()) };
             try
             {
-                // A cached id returns at once, even for an account that has not itself looked up
-                // that organization.
+                // A cached id returns at once for an account that has already looked up that
+                // organization.
                 if(cache.Contains(cacheKey))
                     return null;
 
