@@ -35,8 +35,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Transaction.Ta
 
         private bool IsSendErrorActual(IPFRReportDC pfrReportDc)
         {
-            // Relies on the flow being present: with no stored PFR flow this dereferences null.
-            return !pfrReportDc.FindDocuments<IPFRReportAcknowledgementDocument>().Any()
+            // A flow that is not stored locally holds no documents yet, so the send error is actual.
+            return pfrReportDc == null
+                   || !pfrReportDc.FindDocuments<IPFRReportAcknowledgementDocument>().Any()
                    && !pfrReportDc.FindDocuments<IPFRReportProtocolDocument>().Any()
                    && !pfrReportDc.FindDocuments<IPFRSendErrorDocument>().Any();
         }
