@@ -65,6 +65,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Documents
             // Signatures are checked before saving because the saved content is the
             // ContentWithoutSignature that the check returns, not the raw data that was received.
             var signaturesCheckingResult = CheckSignatures(landaNexDocument, documentDataWithSignature);
+            if (signaturesCheckingResult.Exception != null)
+                throw signaturesCheckingResult.Exception;
 
             // The factory ignores the content type passed to it, and the document's date comes
             // from the transaction's creation date, not from the time of receipt.
