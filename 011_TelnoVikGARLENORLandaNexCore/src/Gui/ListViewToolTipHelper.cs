@@ -38,8 +38,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Gui
             if (item != null)
             {
                 ListViewItem.ListViewSubItem subItem = item.GetSubItemAt(e.X, e.Y);
-                int columnIndex = item.SubItems.IndexOf(subItem);
-                tooltipText = converter(item, listView.Columns[columnIndex]);
+                if (subItem != null)
+                {
+                    int columnIndex = item.SubItems.IndexOf(subItem);
+                    tooltipText = converter(item, listView.Columns[columnIndex]);
+                }
             }
             // Updating only on change avoids resetting the tooltip on every mouse move, which
             // would keep it from showing.
