@@ -11,6 +11,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Gui
         public RichTextBoxCustom()
         {
             HideSelection = false;
+            borderStyle = base.BorderStyle;
         }
 
         /// <summary>
