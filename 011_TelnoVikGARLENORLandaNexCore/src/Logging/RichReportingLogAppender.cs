@@ -15,6 +15,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Logging
     {
         protected override void Append(LoggingEvent loggingEvent)
         {
+            // Events raised on a sending thread come from the reporting client and are dropped.
+            if (isSendingThread)
+                return;
+
             ExecuteAsync(
                 () =>
                     {
@@ -27,8 +31,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Logging
             try
             {
                 // Below Error is ignored; the recursion check drops events raised while this
-                // method is already on the stack, so an error logged by the reporting client
-                // cannot feed back into itself.
+                // method is already on the stack.
                 if (loggingEvent.Level.Value < Level.Error.Value || StackTraceRecursionResolver.IsRecursion())
                     return;
 
@@ -47,6 +50,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Logging
                 ExecuteAsync(
                     () =>
                         {
+                            isSendingThread = true;
                             client.TrySendError(exception);
                         });
             }
@@ -96,6 +100,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Logging
         }
 
         private static readonly object lockObject = new object();
+
+        [ThreadStatic]
+        private static bool isSendingThread;
         private static TelnoVik.GARLENOR.LandaNex.Core.Service.RichReporting.IReportingClient reportingClient;
     }
 }
