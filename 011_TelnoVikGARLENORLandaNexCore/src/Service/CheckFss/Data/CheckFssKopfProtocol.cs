@@ -29,7 +29,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CheckFss.Data
         /// </summary>
         public Message[] GetItems(ErrorLevel errorLevel)
         {
-            var item = MessageGroups.FirstOrDefault(x => x.Level == errorLevel.ToString());
+            var item = (MessageGroups ?? new MessageGroup[0]).FirstOrDefault(x => x.Level == errorLevel.ToString());
             if(item == null)
                 return new Message[0];
             return item.Messages;
