@@ -39,8 +39,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
         }
 
         /// <summary>
-        /// Keeps only certificates of type Group. The cache key is built from the account alone,
-        /// the same way as in GetAdminAndGroupCertificatesFor.
+        /// Keeps only certificates of type Group. They are fetched from the service on each call
+        /// and are not stored in the per-account cache.
         /// </summary>
         [NotNull]
         public IDictionary<string, ICertificate> GetGroupCertificatesFor([NotNull] IDC dc)
@@ -50,9 +50,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.CryptSupport.Modern.Encryption
 
             var account = dc.GetAccount();
 
-            return cache.GetOrAdd(
-                new UserCertificatesCacheKey(account),
-                () => GetCertificates(account, x => x.Type == EncryptionCertificateType.Group));
+            return GetCertificates(account, x => x.Type == EncryptionCertificateType.Group);
         }
 
         [NotNull]
