@@ -57,7 +57,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexApi
             var clientProxy = new ApiClientProxy(connector, jsonSerializer);
             // The default server name is read when the client is created, so a later change of
             // settings reaches only clients built after the cached one expires.
-            Uri landanexApiRootUri = landaNexApiUriProvider.GetUri(serverName ?? serverNameProvider.Get());
+            Uri landanexApiRootUri = landaNexApiUriProvider.GetUri(string.IsNullOrEmpty(serverName) ? serverNameProvider.Get() : serverName);
             CachedServiceDescriptionUriGetter serviceDescriptionUriGetter = CreateServiceDescriptionUriGetter(landanexApiRootUri, clientProxy);
             return new LandaNexApiClient(clientProxy, serviceDescriptionUriGetter);
         }
