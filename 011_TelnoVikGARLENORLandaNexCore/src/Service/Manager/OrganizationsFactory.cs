@@ -118,9 +118,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
 
         /// <summary>
         /// Only records without a service id and with a tax number are keyed by it; two such
-        /// records with the same tax number make ToDictionary throw.
+        /// records with the same tax number keep the first of them.
         /// </summary>
-        private static Dictionary<string, IOrganization> GetSubjectIdToOrg(IEnumerable<IOrganization> organizations) => organizations.NotNulls().Where(organization => organization.OrganizationId == Guid.Empty && !string.IsNullOrEmpty(organization.InnKppInnFl)).ToDictionary(organization => organization.InnKppInnFl);
+        private static Dictionary<string, IOrganization> GetSubjectIdToOrg(IEnumerable<IOrganization> organizations) => organizations.NotNulls().Where(organization => organization.OrganizationId == Guid.Empty && !string.IsNullOrEmpty(organization.InnKppInnFl)).GroupBy(organization => organization.InnKppInnFl).ToDictionary(group => group.Key, group => group.First());
 
         /// <summary>
         /// Id match wins; the tax number is tried only when no id match exists and the tax number
