@@ -112,7 +112,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
                 : null;
             // Calls the three-argument overload, which accepts a null organization; the overload
             // that looks up an inspection would throw on null.
-            AssignSubjects(sfrReportDc, organization);
+            AssignSubjects(sfrReportDc, organization, organization != null ? sfrInspectionSearcher.FindFor(organization) : null);
 
             // Runs after linking, once the circulation has its organization.
             sfrReportDocument.SetCorrectedFilename();
