@@ -55,10 +55,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
                                               if(!disposed)
                                               {
                                                   // If OpenSession was never called, session is null
-                                                  // here and this line throws.
-                                                  session.Close();
-                                                  session.Dispose();
-                                                  session = null;
+                                                  // here and there is nothing to close.
+                                                  if(session != null)
+                                                  {
+                                                      session.Close();
+                                                      session.Dispose();
+                                                      session = null;
+                                                  }
                                                   disposed = true;
                                               }
                                           });
@@ -116,7 +119,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
         }
 
         /// <summary>
-        /// Each saved object is reloaded from the database before the rollback so in-memory state
+        /// Each saved object is reloaded from the database after the rollback so in-memory state
         /// no longer holds the discarded changes.
         /// </summary>
         public void RollbackTransaction()
@@ -125,6 +128,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
                                       () =>
                                           {
                                               EnsureThisObjectIsNotDisposed();
+                                              session.Transaction.Rollback();
                                               foreach(object o in sessionSavedObjects)
                                               {
                                                   try
@@ -139,7 +143,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NH
                                                   }
                                               }
                                               sessionSavedObjects.Clear();
-                                              session.Transaction.Rollback();
                                               eventNotifiers.Clear();
                                               inTransaction = false;
                                           });
