@@ -56,7 +56,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
         {
             int hash = field.GetHashCode() ^ Operator.GetHashCode();
             if(values != null)
-                hash ^= values.GetHashCode();
+                foreach(var value in values)
+                    hash = unchecked(hash * 31 + (value == null ? 0 : value.GetHashCode()));
             return hash;
         }
 
