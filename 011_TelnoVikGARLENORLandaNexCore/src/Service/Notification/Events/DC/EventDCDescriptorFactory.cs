@@ -19,6 +19,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Notification.Events.DC
 		public IList<EventDCDescriptor> Create(INHibernateService nHibernateService, IList<Guid> dcIds)
 		{
 			var eventDCDescriptors = new List<EventDCDescriptor>();
+			if (dcIds.Count == 0)
+				return eventDCDescriptors;
 			var table = new DCTable();
 			var sql = table.GetSqlRequest(dcIds);
 			// Ids with no matching row produce no descriptor, so the result can be shorter than
