@@ -17,7 +17,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Organizations
                 {
                     DataFromAgreement = AreDataFromAgreementFieldsNulls(organizationDto) ? null : new DataFromAgreement
                         {
-                            RegNumbers = organizationDto.PfrRequisites.RegNumbers.ToList(),
+                            RegNumbers = organizationDto.PfrRequisites.RegNumbers?.ToList(),
                             AgreementNumber = organizationDto.PfrRequisites.AgreementNumber,
                             AgreementDate = organizationDto.PfrRequisites.AgreementDate.GetValueOrDefault(),
                             UpfrCode = organizationDto.PfrRequisites.UpfrCode,
