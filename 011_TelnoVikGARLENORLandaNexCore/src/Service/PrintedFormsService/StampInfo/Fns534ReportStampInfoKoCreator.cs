@@ -26,13 +26,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.PrintedFormsService.StampInfo
                                                                    ?? ndfl2Helper.FindResultDocument(dc);
 
         /// <summary>
-        /// An NDFL-2 document gets its status from the helper; otherwise only a negative acceptance
-        /// result is Negative, so a negative processing result falls through to Positive.
+        /// An NDFL-2 document gets its status from the helper; otherwise a negative acceptance
+        /// or processing result is Negative, and any other document is Positive.
         /// </summary>
         protected override ProtocolStatus GetProtocolStatus(IDocument document) =>
             ndfl2Helper.DocumentIsNdfl2ResultDocument(document)
             ? ndfl2Helper.GetProtocolStatus(document)
-            : document is AcceptanceResultNegativeDocument
+            : document is AcceptanceResultNegativeDocument || document is ProcessingResultNegativeDocument
                 ? ProtocolStatus.Negative
                 : ProtocolStatus.Positive;
 
