@@ -65,7 +65,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Fns534Base
         private IDocument FindParentDocumentWithoutNotification(IFns534DC dc)
         {
             IDocument result = null;
-            // Unlike the statistics-report base, only the matching type's document is returned.
+            // As in the statistics-report base, only the matching type's document is returned.
             // Otherwise the result is null.
             var documentType = parentDocumentTypes.FirstOrDefault(type => dc.FindDocument(type) != null && documentProvider.FindDeliveryNotificationDocument(dc, type) == null);
             if (documentType != null)

@@ -70,15 +70,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Stat.DeliveryNotific
         private IDocument FindParentDocumentWithoutNotification(IStatReportDC dc)
         {
             IDocument result = null;
-            // The result is captured inside the predicate, so after the loop it holds the document
-            // of the last type checked. When no type matches, that may be a document that already
-            // has a notification.
-            parentDocumentTypes.FirstOrDefault(type =>
+            // The result is captured inside the predicate and is kept only when some type matches,
+            // so after the loop it holds the document of the matching type, or null.
+            var matchedType = parentDocumentTypes.FirstOrDefault(type =>
             {
                 result = dc.FindDocument(type);
                 return result != null && FindDeliveryNotification(dc, type) == null;
             });
-            return result;
+            return matchedType != null ? result : null;
         }
 
         [CanBeNull]
