@@ -92,7 +92,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.WebTransport.Http
 
             // Stream.Length throws NotSupportedException on non-seekable streams, with the same
             // effect.
-            return sourceStream.Length;
+            return sourceStream.Length - sourceStream.Position;
         }
 
         protected override byte[] GetHeader()
