@@ -25,14 +25,14 @@ public abstract class BatchJobBase : Job, IBatchJob
         }
 
         /// <summary>
-        /// Each failed sub-job handles the exception and has its Exception cleared, so it is not
+        /// Each failed sub-job handles its own exception and has its Exception cleared, so it is not
         /// processed a second time; the batch itself handles it last.
         /// </summary>
         public override void ProcessException(Exception exception)
         {
             foreach (var job in subJobs.Value.Where(x => x.Exception != null).ToList())
             {
-                job.ProcessException(exception);
+                job.ProcessException(job.Exception);
                 job.Exception = null;
             }
 
