@@ -82,8 +82,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
                 if (index < 0)
                     throw new ArgumentException(string.Format("Задача {0} не обнаружена в очереди.", job));
 
-                // New jobs go right after the given job. Inserting at or before the cursor does
-                // not move it, so an insert can land ahead of the current active job.
+                // New jobs go right after the given job. Inserting before the cursor moves it
+                // along, so the current active job stays active.
                 return InsertJobsRange(newJobs, index + 1, job);
             }
         }
@@ -233,6 +233,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
             // stay in step.
             var filteredNewJobs = FilterNewJobs(newJobs);
             jobs.InsertRange(whereIndex, filteredNewJobs);
+            if (whereIndex <= previousJobIndex)
+                previousJobIndex += filteredNewJobs.Count();
             jobsSet.Add(filteredNewJobs);
             return new JobsAddedEventArgs(filteredNewJobs, previousJob);
         }
