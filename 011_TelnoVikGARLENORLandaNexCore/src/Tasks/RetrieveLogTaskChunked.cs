@@ -94,9 +94,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
                 if (response.NoNewsRemained)
                     break;
 
-                // The next page starts at the latest time on this page. An empty page that still
-                // reports more news would restart from DateTime.MinValue.
-                currentDateTime = GetLatestDateTime(dcEvents);
+                // The next page starts at the latest time on this page. A page that does not
+                // advance the time ends the loop.
+                var latestDateTime = GetLatestDateTime(dcEvents);
+                if (latestDateTime <= currentDateTime)
+                    break;
+                currentDateTime = latestDateTime;
             }
 
             return packageTransfers;
