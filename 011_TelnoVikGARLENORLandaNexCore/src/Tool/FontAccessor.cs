@@ -22,7 +22,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool {
             // Create a new font collection from the unmanaged memory    
             var fontCollection = new PrivateFontCollection();
             fontCollection.AddMemoryFont(fontPtr, fontBytes.Length);
-            Marshal.FreeCoTaskMem(fontPtr);
+            // The collection keeps using this memory, so it is freed by the finalizer.
+            _fontPtr = fontPtr;
             // The data must contain at least one family, otherwise indexing Families throws.
             FontFamily = fontCollection.Families[0];
 
@@ -43,6 +44,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool {
         }
 
         public FontFamily FontFamily { get; private set; }
+
+        private IntPtr _fontPtr;
 
         #region ISponsor Members
         public TimeSpan Renewal(ILease lease) {
@@ -69,10 +72,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool {
         }
 
         ~FontAccessor() {
-            var f = (ILease)FontFamily.GetLifetimeService();
+            var f = FontFamily == null ? null : (ILease)FontFamily.GetLifetimeService();
             if(f != null) {
                 f.Unregister(this);
             }
+            Marshal.FreeCoTaskMem(_fontPtr);
         }
     }
 }
