@@ -19,9 +19,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tool
         protected T1 GetT1(T2 t2)
         {
             var t1 = FindT1(t2);
-            // A key equal to the default value counts as not found, so such a key can never be
-            // returned by GetT1.
-            if (Equals(t1, default(T2)))
+            // Not found when no entry holds the value; a key equal to the default value is found.
+            if (!dictionary.Values.Contains(t2))
                 throw new ArgumentOutOfRangeException("t2", t2.ToString(), "Неизвестный параметр");
             return t1;
         }
