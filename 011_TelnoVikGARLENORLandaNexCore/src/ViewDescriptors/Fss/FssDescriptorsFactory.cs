@@ -44,7 +44,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.Fss
         {
             // Read as UInt16, so stored status codes must fit in 0..65535.
             Status = CreateScalarReturn(NHibernate.NHibernateUtil.UInt16, "status");
-            ReportId = CreateScalarReturn(NHibernate.NHibernateUtil.UInt16, "reportId");
+            ReportId = CreateScalarReturn(NHibernate.NHibernateUtil.String, "reportId");
             FssRegistrationNumber = CreateScalarReturn(NHibernate.NHibernateUtil.String, "regNumber");
             FssDopRegistrationNumber = CreateScalarReturn(NHibernate.NHibernateUtil.String, "dopNumber");
             BeginPeriod = CreateScalarReturn(NHibernate.NHibernateUtil.DateTime, "beginPeriod");
