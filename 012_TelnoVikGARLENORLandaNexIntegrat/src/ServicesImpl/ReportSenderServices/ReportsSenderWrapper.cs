@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using JetBrains.Annotations;
 using TelnoVik.GARLENOR.LandaNex.Tools;
 using TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations;
@@ -142,7 +143,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ReportSenderServic
             {
                 cmdsFactory.Add("letterReceiver", receiverId);
             }
-            cmdsFactory.Add("letterTopic", EscapeString(letterTopic));
+            cmdsFactory.Add("letterTopic", EscapeQuotedText(letterTopic));
             // The body switch carries the temporary file path, not the text.
             cmdsFactory.Add("letterBody", EscapeString(letterBodyFilename));
             cmdsFactory.Add("letterAttachments", attachmentsFilenames.Select(EscapeFilename));
@@ -154,6 +155,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.ReportSenderServic
         {
             // Only a leading quote is checked; a name with a quote inside is wrapped again as is.
             return filename.StartsWith("\"") ? filename : EscapeString(filename);
+        }
+
+        private static string EscapeQuotedText(string source)
+        {
+            // Inner quotes are escaped and backslashes before a quote or at the end are doubled,
+            // so the text stays one argument.
+            var escaped = Regex.Replace(source, @"(\\*)""", @"$1$1\""");
+            escaped = Regex.Replace(escaped, @"(\\+)$", @"$1$1");
+            return EscapeString(escaped);
         }
 
         private static string EscapeString(string source)
