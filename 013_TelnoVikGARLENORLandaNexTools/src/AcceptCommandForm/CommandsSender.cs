@@ -11,6 +11,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.AcceptCommandForm
     /// </summary>
     public class CommandsSender
     {
+        private static readonly Random CommandsFileIdRandom = new Random();
+
         public void SendCommandsToMainFormInOtherRSProcesses(string appName, string[] args)
         {
             var otherProcesses = GetOtherRSProcesses();
@@ -42,7 +44,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.AcceptCommandForm
         {
             // A separate file and id are used for each target window, because the receiver deletes
             // the file after reading.
-            var commandsFileId = new Random().Next();
+            var commandsFileId = CommandsFileIdRandom.Next();
             var content = new CommandsSerializer().Serialize(commandsFileId, commandsArguments);
             // The file is written before the message is posted, so it exists when the receiver
             // handles the message.
