@@ -39,7 +39,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.ApplicationLocations.Settings
             try
             {
                 // The instance is discarded; only whether the constructor throws matters.
-                var _ = new Directory(path);
+                var _ = new Directory(Environment.ExpandEnvironmentVariables(path));
                 log.Info(string.Format("Directory '{0}' found", path));
                 return false;
             }
