@@ -4,8 +4,8 @@ using System.IO.Compression;
 namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 {
     /// <summary>
-    /// Each GetStream call opens a new decompressing wrapper; disposing it leaves the inner stream
-    /// open.
+    /// Each GetStream call opens a new decompressing wrapper; disposing it also closes the inner
+    /// stream.
     /// </summary>
     public class FrameworkGZipDecompressedData : IData
     {
@@ -16,7 +16,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 
         public Stream GetStream()
         {
-            return new GZipStream(data.GetStream(), CompressionMode.Decompress, true);
+            return new GZipStream(data.GetStream(), CompressionMode.Decompress, false);
         }
 
         public bool IsAvailable { get { return data.IsAvailable; } }
