@@ -154,6 +154,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
         public static IList<int> AllIndexOf(this string text, string str, StringComparison comparisonType)
         {
             IList<int> indeces = new List<int>();
+            if(str == string.Empty)
+                return indeces;
             for(int index = text.IndexOf(str, comparisonType);
                 index != -1;
                 index = text.IndexOf(str, index + str.Length, comparisonType))
@@ -169,7 +171,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Extensions
         {
             return Regex.Replace(
                 text,
-                "(?:<style.+?>.+?</style>|<script.+?>.+?</script>|<(?:!|/?[a-zA-Z]+).*?/?>)", string.Empty);
+                "(?:<style[^>]*>[\\s\\S]*?</style>|<script[^>]*>[\\s\\S]*?</script>|<(?:!|/?[a-zA-Z]+).*?/?>)", string.Empty);
         }
 
         /// <summary>
