@@ -39,7 +39,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
                 var nameSize = remainSizeForName - nameSuffix.Length;
                 if (nameSize < 0)
                     throw new ApplicationException("Слишком большая длина пути до директории (" + dirFullPath + ").");
-                if (name.Length <= remainSizeForName)
+                if (name.Length <= nameSize)
                     result = name + nameSuffix + ext;
                 else
                     result = name.Substring(0, nameSize) + tilda + nameSuffix + ext;
