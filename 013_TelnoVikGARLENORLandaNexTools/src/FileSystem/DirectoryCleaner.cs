@@ -15,8 +15,17 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.FileSystem
         {
             if(!Directory.Exists(directoryName))
                 return;
-            var files = Directory.GetFiles(directoryName);
-            var directories = Directory.GetDirectories(directoryName);
+            string[] files, directories;
+            try
+            {
+                files = Directory.GetFiles(directoryName);
+                directories = Directory.GetDirectories(directoryName);
+            }
+            catch(Exception exc)
+            {
+                log.Warn(string.Format("Ошибка при попытке прочитать директорию {0}.  {1}", directoryName, exc));
+                return;
+            }
 
             // Contents go first because the final non-recursive Delete fails while anything
             // remains. A file that could not be deleted keeps its parent and all ancestors.
