@@ -24,7 +24,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
                         synchronizationContext = new SynchronizationContextWrapper(SynchronizationContext.Current);
                         Form.Shown += (sender, args) => initializedAutoResetEvent.Set();
                         Form.ShowDialog();
-                    }).Start();
+                    }) { IsBackground = true }.Start();
             initializedAutoResetEvent.WaitOne();
         }
 
