@@ -42,6 +42,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Formats.Converters
                     // The value is expected to be JSON for SfrPeriod; a null value throws in the
                     // parser.
                     SfrPeriod sfrPeriod = sfrPeriodParser.DeserializeFrom(pair.Value);
+                    if(sfrPeriod == null)
+                        continue;
                     // Both periods go through the same converter, so a missing correction period
                     // is handled exactly as a missing accounting period.
                     LandaNexSfrDocumentSubsection landaNexSfrDocumentSubsection = new LandaNexSfrDocumentSubsection

@@ -25,7 +25,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Formats.Converters
     public class SfrPeriodParser : ISfrPeriodParser
     {
         /// <summary>
-        /// Returns null for JSON that is only "null" or empty, which callers dereference.
+        /// Returns null for JSON that is only "null" or empty, which the extractor skips.
         /// </summary>
         public SfrPeriod DeserializeFrom(string periodValue)
         {
