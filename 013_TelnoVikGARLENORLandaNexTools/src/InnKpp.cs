@@ -42,6 +42,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
 
         public override int GetHashCode()
         {
+            if (IsIndividual)
+                return Inn.GetHashCode();
             return base.GetHashCode();
         }
 
