@@ -118,6 +118,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
             sortedList = new List<TValue>(Values);
             if(ItemsComparer != null)
                 sortedList.Sort(ItemsComparer);
+            else
+                sortedList.Sort();
         }
 
         private readonly Func<TValue, TKey> getKey;
