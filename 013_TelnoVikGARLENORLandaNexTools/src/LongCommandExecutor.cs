@@ -34,20 +34,24 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
 
         public void Cancel()
         {
-            if (backgroundWorker.IsBusy && thread != null)
+            lock (threadLock)
             {
-                // Aborts the worker thread. DoWork catches the abort and reports the run as
-                // cancelled.
-                thread.Abort();
+                if (backgroundWorker.IsBusy && thread != null)
+                {
+                    // Aborts the worker thread. DoWork catches the abort and reports the run as
+                    // cancelled.
+                    thread.Abort();
+                }
+                thread = null;
             }
-            thread = null;
         }
 
         public bool IsBusy { get { return backgroundWorker.IsBusy; } }
 
         private void DoWork(object sender, DoWorkEventArgs eventArgs)
         {
-            thread = Thread.CurrentThread;
+            lock (threadLock)
+                thread = Thread.CurrentThread;
             try
             {
                 // The nested try catches an abort that arrives while the inner handlers are
@@ -71,6 +75,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
                     // Command failures travel as the Result and are not rethrown.
                     eventArgs.Result = e;
                 }
+                lock (threadLock)
+                    thread = null;
             }
             catch (ThreadAbortException)
             {
@@ -103,5 +109,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools
 
         private readonly BackgroundWorker backgroundWorker;
         private Thread thread;
+        private readonly object threadLock = new object();
     }
 }
