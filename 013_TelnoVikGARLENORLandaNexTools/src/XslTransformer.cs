@@ -20,7 +20,7 @@ public class XslTransformer : IXslTransformer
 		{
 			return Transform(xmlData, xslt, parameters);
 		}
-		catch(XmlException exc)
+		catch(Exception exc) when (exc is XmlException || exc is XsltException)
 		{
 			logger.Error("Error while trying to perform xslt transformation", exc);
 			return null;
