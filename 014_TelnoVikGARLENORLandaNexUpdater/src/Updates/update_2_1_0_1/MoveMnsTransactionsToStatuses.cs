@@ -40,9 +40,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Updater.Updates.update_2_1_0_1
                         while(reader.Read())
                         {
                             var dcId = reader.GetValue(0).ToString();
-                            // GetInt32 throws if a document has no transactions, because the left
-                            // join then yields null.
-                            var maxTransactionNumber = reader.GetInt32(1);
+                            // A document with no transactions gets null from the left join and is
+                            // treated as having transaction number 0.
+                            var maxTransactionNumber = reader.IsDBNull(1) ? 0 : reader.GetInt32(1);
                             int? protocolResult;
                             if(!reader.IsDBNull(2))
                                 protocolResult = reader.GetInt32(2);
