@@ -91,7 +91,7 @@ namespace Kontur.Api.Formatters.Json.Converters
 
             // Convert.ChangeType throws OverflowException when the value does not fit the
             // underlying type.
-            return Convert.ChangeType(value, contract.UnderlyingType);
+            return Enum.ToObject(contract.ValueType, Convert.ChangeType(value, contract.UnderlyingType));
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
@@ -118,15 +118,16 @@ namespace Kontur.Api.Formatters.Json.Converters
                 break;
             }
 
-            // Each overlapping item is appended and its bits are cleared, so later items covering
-            // only cleared bits are skipped. With Read=1 and Write=2, the value 3 gives "read
-            // write". Leftover undefined bits, or 0 without a zero member, end in FormatException.
+            // Each item whose bits all lie within the value and overlap the remaining bits is
+            // appended and its bits are cleared, so later items covering only cleared bits are
+            // skipped. With Read=1 and Write=2, the value 3 gives "read write". Leftover undefined
+            // bits, or 0 without a zero member, end in FormatException.
             if (name == null && contract.IsFlag)
             {
                 var names = new StringBuilder();
                 foreach (var item in contract.Items)
                 {
-                    if ((item.Value & lValue) == 0)
+                    if ((item.Value & lValue) == 0 || (item.Value & ~Convert.ToInt64(value)) != 0)
                         continue;
 
                     if (names.Length != 0)
