@@ -42,7 +42,8 @@ namespace Kontur.Api.Formatters.Json.Converters
 
 					case "href":
 						// Relative hrefs are allowed. If href is absent it stays null.
-						href = new Uri(reader.ReadAsString(), UriKind.RelativeOrAbsolute);
+						var hrefValue = reader.ReadAsString();
+						href = hrefValue == null ? null : new Uri(hrefValue, UriKind.RelativeOrAbsolute);
 						break;
 
 					case "rel":
