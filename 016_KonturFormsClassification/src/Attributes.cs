@@ -26,12 +26,12 @@ namespace Kontur.FormsClassification
         {
             get
             {
-                if (ContainsKey(key))
-                    return base[key];
                 // Loaders run under the lock so two readers cannot dequeue the same one or run Add
-                // concurrently; the first ContainsKey check is outside the lock.
+                // concurrently; all reads in this getter are inside the lock as well.
                 lock (lockObject)
                 {
+                    if (ContainsKey(key))
+                        return base[key];
                     // Stops as soon as the key appears, leaving later loaders queued for future
                     // misses.
                     while (!ContainsKey(key) && getPropertiesFuncs.Any())
@@ -46,8 +46,8 @@ namespace Kontur.FormsClassification
                         foreach (var pair in temp)
                             Add(pair.Key, pair.Value);
                     }
+                    return ContainsKey(key) ? base[key] : null;
                 }
-                return ContainsKey(key) ? base[key] : null;
             }
             set => base[key] = value;
         }
@@ -63,9 +63,9 @@ namespace Kontur.FormsClassification
                 string result = null;
                 foreach (var exactKey in GetExactKeys(key, version))
                 {
-                    if (!ContainsKey(exactKey))
-                        continue;
                     result = this[exactKey];
+                    if (result == null && !ContainsKey(exactKey))
+                        continue;
                     break;
                 }
                 return result;
