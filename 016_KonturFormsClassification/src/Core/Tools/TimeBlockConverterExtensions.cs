@@ -57,9 +57,8 @@ namespace Kontur.FormsClassification.Core.Tools
                 yield break;
             }
 
-            // Any non-element child, such as a comment or whitespace node, makes this cast throw
-            // InvalidCastException.
-            foreach (XmlElement i in timeBlocksElement.ChildNodes)
+            // Non-element children, such as comment or whitespace nodes, are skipped.
+            foreach (var i in timeBlocksElement.ChildNodes.OfType<XmlElement>())
             {
                 var timeBlock = i.ToTimeBlock();
                 if (timeBlock != null)
