@@ -71,7 +71,7 @@ namespace Kontur.FormsClassification
         public bool MatchWithAllFormatProperties(Dictionary<string, string> p)
         {
             // A form that declares no format properties never matches anything.
-            if (matchableFormatProperties.Count == 0)
+            if (matchableFormatProperties == null || matchableFormatProperties.Count == 0)
                 return false;
 
             foreach (var key in matchableFormatProperties.Keys)
@@ -85,7 +85,7 @@ namespace Kontur.FormsClassification
         {
             // Yields keys that match in the input and applies the same group 4 "version" exclusion
             // as the full match.
-            if (matchableFormatProperties.Count == 0) yield break;
+            if (matchableFormatProperties == null || matchableFormatProperties.Count == 0) yield break;
 
             foreach (var key in matchableFormatProperties.Keys)
                 if (GroupId != 4 || key != "version")
