@@ -47,14 +47,17 @@ namespace Kontur.FormsClassification.FormatsProperties
             // Takes the last entry from Enum.GetValues, which is sorted by unsigned magnitude, so
             // this is the largest defined value.
             int maxValue = (int)values.GetValue(values.Length - 1);
+            int allFlags = 0;
+            foreach (var defined in values)
+                allFlags |= (int)defined;
 
             // Negative codes always fail, and with checkSingle only zero or a single set bit
             // passes, e.g. "100" (4) passes but "110" (6) fails.
             if (!CheckEnumValue(code, checkSingle)) return false;
 
-            // A code above the largest defined value still returns true but leaves the default
-            // value, e.g. 16 for an enum ending at 8.
-            if (code <= maxValue) value = (T)(object)code;
+            // A code above the largest defined value that is not a combination of defined values
+            // still returns true but leaves the default value, e.g. 16 for an enum ending at 8.
+            if (code <= maxValue || (code & ~allFlags) == 0) value = (T)(object)code;
             return true;
         }
 
