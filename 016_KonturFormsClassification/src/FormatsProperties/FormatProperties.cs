@@ -354,11 +354,13 @@ namespace Kontur.FormsClassification.FormatsProperties
         {
             var binding = ResolveBinding(gfv, container);
             var conversionsSet = container.Conversions;
-            // This lookup runs without the conversions lock that every other conversion access
-            // takes.
-            var found = conversionsSet.TryGetUserFriendlyDescriptionForPropertyValue(binding.ConversionsSetName, property,
-                propertyValue, out userFriendlyDescription);
-            return found;
+            // This lookup takes the conversions lock like every other conversion access.
+            lock (conversionsSet)
+            {
+                var found = conversionsSet.TryGetUserFriendlyDescriptionForPropertyValue(binding.ConversionsSetName, property,
+                    propertyValue, out userFriendlyDescription);
+                return found;
+            }
         }
 
         private string ReadFormatNameForProperty(PropertyEnum property, Func<FormatPropertiesContainer, FormatBindingResult> bindingFunc)
