@@ -21,7 +21,7 @@ namespace Kontur.FormsClassification.FormatsProperties
 			var items = GetSetItems(setName);
 			if (items != null)
 				foreach (var p in items)
-					result.Add(p.Name, p.Read(document));
+					result[p.Name] = p.Read(document);
 			return result;
 		}
 
