@@ -35,7 +35,7 @@ namespace Kontur.FormsClassification.FormatsProperties
 			if (maskRegexp.IndexOfAny(regexSpecials) < 0)
 				MaskValue = maskRegexp;
 			else
-				MaskRegexp = new Regex("^" + maskRegexp + "$", RegexOptions.Compiled);
+				MaskRegexp = new Regex("^(?:" + maskRegexp + ")$", RegexOptions.Compiled);
 		}
 
 		public override bool Match(Attributes attributes, int gfv)
