@@ -26,7 +26,7 @@ namespace Kontur.FormsClassification.FormatsProperties
         /// </summary>
         private static readonly List<TitleNormalizeInfo> abuseSetFlags = new List<TitleNormalizeInfo> 
         { 
-            new TitleNormalizeInfo(), 
+            new TitleNormalizeInfo { Period = PeriodsEnum.Year }, 
             new TitleNormalizeInfo(), 
             new TitleNormalizeInfo(),
             new TitleNormalizeInfo(),
