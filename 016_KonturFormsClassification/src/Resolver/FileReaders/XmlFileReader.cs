@@ -128,7 +128,7 @@ namespace Kontur.FormsClassification.Resolver.FileReaders
                     foreach (Match match in Regex.Matches(reader.Value,
                         @"(.*?)\s*?=\s*?""(.*?)"""))
                     {
-                        AddProperty($"{currentElement}_{match.Groups[1].Value}", match.Groups[2].Value);
+                        AddProperty($"{currentElement}_{match.Groups[1].Value.Trim()}", match.Groups[2].Value);
                     }
                 }
 
@@ -182,7 +182,7 @@ namespace Kontur.FormsClassification.Resolver.FileReaders
                     foreach (Match match in Regex.Matches(reader.Value,
                         @"(.*?)\s*?=\s*?""(.*?)"""))
                     {
-                        AddProperty($"{currentElement}_{match.Groups[1].Value}", match.Groups[2].Value);
+                        AddProperty($"{currentElement}_{match.Groups[1].Value.Trim()}", match.Groups[2].Value);
                     }
                 }
 
