@@ -83,9 +83,8 @@ namespace Kontur.FormsClassification
             }
             if( period.Begin == DateTime.MinValue )
             {
-                // An unset begin becomes MaxValue, so only a checked period ending at MaxValue can
-                // pass.
-                period = new DatePeriod(DateTime.MaxValue, period.End);
+                // An unset begin means the form has no lower limit.
+                period = new DatePeriod(DateTime.MinValue, period.End);
             }
 
             return CheckForInclusion(checkingDatePeriod, period, checkYearOnly) ? GetCheckInfo(item, externalErrorMessage) : GetCheckError(item, externalErrorMessage);
