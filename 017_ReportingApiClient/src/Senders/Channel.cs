@@ -225,7 +225,8 @@ namespace Reporting.Api.Client.Senders
             {
                 // A null timeouter makes this comparison true, so the task is dropped and the
                 // GetNextPauseTime call below is never reached with null.
-                if (lastTry || channelErrorTimeouter?.ShouldDequeue(task.TryCount) != false)
+                var timeouter = channelErrorTimeouter;
+                if (lastTry || timeouter?.ShouldDequeue(task.TryCount) != false)
                 {
                     log.Error($"Failed {typeof (TReport)} in {task.TryCount} tries.");
                     return;
@@ -236,7 +237,7 @@ namespace Reporting.Api.Client.Senders
                 task.TryCount++;
 
                 //установка времени когда задача будет повторена
-                task.NextTryTime = DateTime.Now.Add(channelErrorTimeouter.GetNextPauseTime(task.TryCount));
+                task.NextTryTime = DateTime.Now.Add(timeouter.GetNextPauseTime(task.TryCount));
 
                 log.Warn($"Failed {typeof (TReport)} channel task, {task.TryCount} tries, next try - {task.NextTryTime}");
 
