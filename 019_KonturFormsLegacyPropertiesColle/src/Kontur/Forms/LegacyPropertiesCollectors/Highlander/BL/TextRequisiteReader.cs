@@ -8,6 +8,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL
     {
         private readonly RequisiteParser requisiteParser;
         private readonly NameValueCollection requisiteCache = new NameValueCollection();
+        private bool headerEnded;
 
         public TextRequisiteReader(TextReader content)
         {
@@ -24,7 +25,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL
         /// </summary>
         public string Read(string requisiteCode)
         {
-            if (requisiteCache[requisiteCode] == null)
+            if (requisiteCache[requisiteCode] == null && !headerEnded)
             {
                 for (var property = requisiteParser.GetNextRequisite(); property != null; property = requisiteParser.GetNextRequisite())
                 {
@@ -32,6 +33,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL
                     // there; a requisite after it can never be found.
                     if (LooksLikeActivity(property))
                     {
+                        headerEnded = true;
                         break;
                     }
                     var fixedCode = KnownFormatErrors.FixFnsFormat(property.Code);
@@ -43,7 +45,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL
                 }
             }
             // Returns null when the code is absent; every later call for that code retries the
-            // remaining input.
+            // remaining header input.
             return requisiteCache[requisiteCode];
         }
 
