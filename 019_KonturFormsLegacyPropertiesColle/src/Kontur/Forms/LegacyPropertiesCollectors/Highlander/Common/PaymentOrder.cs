@@ -28,9 +28,11 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.Common
 
         public string Year { get; }
 
+        [JsonProperty]
         public string Sum
         {
             get { return sum.ToString(CultureInfo.InvariantCulture); }
+            private set { decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out sum); }
         }
 
         public string Period { get; }
