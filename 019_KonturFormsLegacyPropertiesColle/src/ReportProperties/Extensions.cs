@@ -91,7 +91,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			while(input.MoveNext())
 			{
 				// ReSharper disable once AccessToModifiedClosure
-				if(uniqueNodes.Any(x => x.GetAttribute("name", "").Contains(input.Current.LocalName)))
+				if(uniqueNodes.Any(x => x.GetAttribute("name", "") == input.Current.LocalName))
 					continue;
 
 				var setElem = localDocForCreatingElements.CreateElement("set");
