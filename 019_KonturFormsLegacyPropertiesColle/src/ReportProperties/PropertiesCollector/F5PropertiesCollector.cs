@@ -86,12 +86,11 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
             }
             else if ((inn = reader.Read("СвНП/СведЮЛ@ИННЮЛ")) != null)
             {
-                // Name and KPP are read from the СвПрУчЦБ paths here, not from СведЮЛ, so they
-                // come out null unless that node is also present.
+                // Name and KPP are read from the same СведЮЛ node as the INN.
                 AddUlPayerProperties(
                     inn,
-                    reader.Read("СвПрУчЦБ@КПП"),
-                    reader.Read("СвПрУчЦБ@НаимОрг"));
+                    reader.Read("СвНП/СведЮЛ@КПП"),
+                    reader.Read("СвНП/СведЮЛ@НаимОрг"));
             }
             else if ((inn = reader.Read("СвНП/СведИП@ИННИП")) != null)
             {
