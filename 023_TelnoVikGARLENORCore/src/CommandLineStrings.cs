@@ -8,9 +8,9 @@ namespace TelnoVik.GARLENOR.Core
     {
         public static string EscapeString(string str)
         {
-            // Quoting is added only when the string holds a space or tab; other strings pass
+            // Quoting is added only when the string is empty or holds a space or tab; other strings pass
             // through with just backslash escaping.
-            bool containsBlanks = str.IndexOf(' ') != -1 || str.IndexOf('\t') != -1;
+            bool containsBlanks = str.Length == 0 || str.IndexOf(' ') != -1 || str.IndexOf('\t') != -1;
             var sb = new System.Text.StringBuilder();
 
             if (containsBlanks)
