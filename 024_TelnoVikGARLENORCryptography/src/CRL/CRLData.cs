@@ -29,10 +29,11 @@ namespace TelnoVik.GARLENOR.Cryptography.CRL
 
         public void Dispose()
         {
-            // The handle is not cleared, so a second Dispose frees the context again.
+            // The handle is cleared after freeing, so a second Dispose does nothing.
             if(handle != IntPtr.Zero)
             {
                 CommonApi.CertFreeCRLContext(handle);
+                handle = IntPtr.Zero;
             }
         }
 
@@ -96,6 +97,6 @@ namespace TelnoVik.GARLENOR.Cryptography.CRL
         // CERT_X500_NAME_STR
         private const int x500NameString = 3;
 
-        private readonly IntPtr handle = IntPtr.Zero;
+        private IntPtr handle = IntPtr.Zero;
     }
 }
