@@ -46,15 +46,13 @@ namespace TelnoVik.GARLENOR.Cryptography
 
         private string DecodeAuthorityKey2(CommonApi.CERT_EXTENSION extension)
         {
-            CommonApi.CERT_AUTHORITY_KEY_ID2_INFO info = GetInfo<CommonApi.CERT_AUTHORITY_KEY_ID2_INFO>(extension, szOID_AUTHORITY_KEY_IDENTIFIER2);
-            var keyBytes = info.keyId.ReadBytes();
+            var keyBytes = GetInfo<CommonApi.CERT_AUTHORITY_KEY_ID2_INFO>(extension, szOID_AUTHORITY_KEY_IDENTIFIER2, info => info.keyId.ReadBytes());
             return BytesToString(keyBytes);
         }
 
         private string DecodeAuthorityKey(CommonApi.CERT_EXTENSION extension)
         {
-            CommonApi.CERT_AUTHORITY_KEY_ID_INFO info = GetInfo<CommonApi.CERT_AUTHORITY_KEY_ID_INFO>(extension, szOID_AUTHORITY_KEY_IDENTIFIER);
-            var keyBytes = info.keyId.ReadBytes();
+            var keyBytes = GetInfo<CommonApi.CERT_AUTHORITY_KEY_ID_INFO>(extension, szOID_AUTHORITY_KEY_IDENTIFIER, info => info.keyId.ReadBytes());
             return BytesToString(keyBytes);
         }
 
@@ -98,17 +96,16 @@ namespace TelnoVik.GARLENOR.Cryptography
             return info_blob;
         }
 
-        private T GetInfo<T>(CommonApi.CERT_EXTENSION extension, string structType) where T : struct
+        private byte[] GetInfo<T>(CommonApi.CERT_EXTENSION extension, string structType, Func<T, byte[]> read) where T : struct
         {
             byte[] info_blob = GetObjectBytes(extension, structType);
             // The decoded structure holds pointers into info_blob itself, so the buffer stays
-            // pinned while PtrToStructure copies the struct; once freed, those inner pointers must
-            // only be read before the next GC can move the array.
+            // pinned while the struct is copied and read is run on it.
             var handle = GCHandle.Alloc(info_blob, GCHandleType.Pinned);
             try
             {
                 IntPtr mem_ptr = handle.AddrOfPinnedObject();
-                return (T)Marshal.PtrToStructure(mem_ptr, typeof(T));
+                return read((T)Marshal.PtrToStructure(mem_ptr, typeof(T)));
             }
             finally
             {
