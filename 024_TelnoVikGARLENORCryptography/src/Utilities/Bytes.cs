@@ -40,14 +40,19 @@ namespace TelnoVik.GARLENOR.Cryptography.Utilities
 
         public static byte[] ReadChecked(Stream bytes, int count)
         {
-            // Seekable streams are length-checked before reading; every stream then fails on a
-            // short read, as Read may return fewer bytes.
+            // Seekable streams are length-checked before reading; every stream is then read until
+            // count bytes arrive, as Read may return fewer bytes, and fails if the stream ends first.
             if(bytes.CanSeek && bytes.Length - bytes.Position < count)
                 throw new EndOfStreamException();
             var result = new byte[count];
-            var bytesRead = bytes.Read(result, 0, count);
-            if(bytesRead != count)
-                throw new EndOfStreamException();
+            var bytesRead = 0;
+            while(bytesRead < count)
+            {
+                var n = bytes.Read(result, bytesRead, count - bytesRead);
+                if(n <= 0)
+                    throw new EndOfStreamException();
+                bytesRead += n;
+            }
             return result;
         }
 
