@@ -34,9 +34,9 @@ namespace TelnoVik.GARLENOR.DOM
             StringBuilder message = new StringBuilder();
             foreach (AddressError error in errors)
             {
-                // Only the value is HTML-encoded, because the parts are joined with <br>. A null
+                // The description and the value are HTML-encoded, because the parts are joined with <br>. A null
                 // value prints as empty quotes.
-                message.AppendFormat("{0} (Значение: '{1}')<br><br>", error.Description, WebUtility.HtmlEncode(error.Value));
+                message.AppendFormat("{0} (Значение: '{1}')<br><br>", WebUtility.HtmlEncode(error.Description), WebUtility.HtmlEncode(error.Value));
             }
 
             return new CheckResult(message.ToString(), level);
