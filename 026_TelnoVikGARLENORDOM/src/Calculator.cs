@@ -200,7 +200,8 @@ namespace TelnoVik.GARLENOR.DOM
             result[nodesCount - 1] = "";
             for (int i = nodesCount - 1; i < splittedValues.Length - 1; ++i)
                 result[nodesCount - 1] += splittedValues[i] + ",";
-            result[nodesCount - 1] += splittedValues[splittedValues.Length - 1];
+            if (splittedValues.Length >= nodesCount)
+                result[nodesCount - 1] += splittedValues[splittedValues.Length - 1];
             return result;
         }
 
