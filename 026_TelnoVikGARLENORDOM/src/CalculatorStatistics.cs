@@ -13,13 +13,13 @@ namespace TelnoVik.GARLENOR.DOM
 
             // Finds the highest column that has any node in the row range, so trailing empty
             // columns are dropped. The width never drops below column 1; with col.Begin above 1
-            // and no nodes, colCount can be zero or negative.
+            // and no nodes, colCount is held at zero.
             var maxHasValue = 1;
             for(var r = row.Begin; r <= row.End; r++)
                 for(var c = col.End; c >= col.Begin; c--)
                     if(NodeExist(r, c) && c > maxHasValue)
                         maxHasValue = c;
-            var colCount = maxHasValue - col.Begin + 1;
+            var colCount = Math.Max(0, maxHasValue - col.Begin + 1);
 
             var res = new decimal[row.Length, colCount];
             for(var i = 0; i < row.Length; i++)
