@@ -72,11 +72,14 @@ namespace TelnoVik.GARLENOR.DOM
             var dataXmlDocument = (string)info.GetValue("dataxmldocument", typeof(string));
             Settings = (Settings)info.GetValue("settings", typeof (Settings));
             // Rebuilds the tree through a temporary tree that uses the schema store on disk, and
-            // keeps only its document. Schema, types base and calculator stay null in this
-            // instance, and if the store fails to open it is passed as null.
+            // keeps its document, schema, types base and calculator. If the store fails to open
+            // it is passed as null.
             var tree = new DataTree(GetSchemaStore(), Settings);
             tree.LoadXml(dataXmlDocument);
             this.dataXmlDocument = tree.dataXmlDocument;
+            schema = tree.schema;
+            typesBase = tree.typesBase;
+            calculator = tree.calculator;
         }
 
         public DataTreeNode RootNode
@@ -198,11 +201,17 @@ namespace TelnoVik.GARLENOR.DOM
                         if (lastNode && withSiblingsAndView)
                         {
                             previousNode = node.GetPreviousSibling();
+                            var previousNodes = new Stack<DataTreeNode>();
                             while (previousNode != null && previousNode.Name == name)
                             {
+                                previousNodes.Push(previousNode);
+                                previousNode = previousNode.GetPreviousSibling();
+                            }
+                            while (previousNodes.Count != 0)
+                            {
+                                previousNode = previousNodes.Pop();
                                 parentNode1.ImportAsChildNode(previousNode, false);
                                 importedNodes.Add(previousNode);
-                                previousNode = previousNode.GetPreviousSibling();
                             }
                         }
                         DataTreeNode nodeToImport = stack.Pop();
@@ -225,7 +234,7 @@ namespace TelnoVik.GARLENOR.DOM
             }
             // Copies @schema so the extracted tree names the same form.
             string schemaName = RootNode.GetAttribute("schema");
-            if (schemaName != null)
+            if (schemaName != null && newDataTree.dataXmlDocument.DocumentElement != null)
                 newDataTree.RootNode.PutAttribute("schema", schemaName);
             return newDataTree;
         }
