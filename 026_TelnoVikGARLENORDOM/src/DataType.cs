@@ -81,9 +81,9 @@ namespace TelnoVik.GARLENOR.DOM
         /// </summary>
         public virtual CheckResult Check(string value)
         {
-            // Check does not trim, so a value made only of spaces is passed to EmptylessAllowValue
-            // rather than treated as empty.
-            var trimmedValue = value;
+            // Check trims the same way as Normalize, so a value made only of spaces is treated as
+            // empty when trimming is enabled.
+            var trimmedValue = trimWhenNormalize ? value.Trim() : value;
             if (trimmedValue == "")
                 return CanBeEmpty ? new CheckResult() : new CheckResult("Значение не может быть пустым.", value, ErrorLevel);
             return EmptylessAllowValue(trimmedValue);
