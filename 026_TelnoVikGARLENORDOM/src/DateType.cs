@@ -20,9 +20,8 @@ namespace TelnoVik.GARLENOR.DOM
 
 		public override string Object2String(object value)
 		{
-			// ToShortDateString follows the current culture, so Normalize pads day and month back
-			// to two digits where it can.
-			return Normalize(((DateTime)value).ToShortDateString());
+			// Formatted with the fixed dot-separated pattern, so the current culture plays no part.
+			return Normalize(((DateTime)value).ToString("dd.MM.yyyy", dateTimeFormatInfo));
 		}
 
 		public override object String2Object(string value)
