@@ -87,9 +87,9 @@ namespace TelnoVik.GARLENOR.DOM
 		{
 			if(ReferenceEquals(null, other)) return false;
 			if(ReferenceEquals(this, other)) return true;
-			// The sets are compared by reference, not by content, and GetHashCode likewise uses
-			// the set's reference hash.
-			return Equals(other.Description, Description) && Equals(other.EditorPath, EditorPath) && Equals(other.UsedArguments, UsedArguments);
+			// The sets are compared by content, and GetHashCode uses only the set's element count.
+			return Equals(other.Description, Description) && Equals(other.EditorPath, EditorPath) &&
+				(other.UsedArguments == null ? UsedArguments == null : UsedArguments != null && other.UsedArguments.SetEquals(UsedArguments));
 		}
 
 		public override int GetHashCode()
@@ -98,7 +98,7 @@ namespace TelnoVik.GARLENOR.DOM
 			// hash.
 			return (Description != null ? Description.GetHashCode() : 0) +
 				(EditorPath != null ? EditorPath.GetHashCode() : 0) +
-				(UsedArguments != null ? UsedArguments.GetHashCode() : 0);
+				(UsedArguments != null ? UsedArguments.Count : 0);
 		}
 
 		#endregion
