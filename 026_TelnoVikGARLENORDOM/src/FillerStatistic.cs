@@ -61,7 +61,7 @@ namespace TelnoVik.GARLENOR.DOM
 			    // The form index comes from the eighth character of the name, one-based; an index
 			    // outside 0..5 must not reach this array access.
 			    var formIndex = GetParentFormIndex(nodeName);
-			    if (dataTreeList[formIndex] == null)
+			    if (formIndex >= 0 && formIndex < 6 && dataTreeList[formIndex] == null)
 			    {
 			        node.Value = "";
 			        continue;
