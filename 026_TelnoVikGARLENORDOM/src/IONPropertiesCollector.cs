@@ -30,8 +30,8 @@ namespace TelnoVik.GARLENOR.DOM
             var innul = root.GetSingleNode("СлЧаст/ОтпрФайл/ИдОтпр/ЮЛ/ИННЮЛ");
             if (innul != null)
                 return innul.Value;
-            // The FL branch is also looked up by the ИННЮЛ element name.
-            var innfl = root.GetSingleNode("СлЧаст/ОтпрФайл/ИдОтпр/ФЛ/ИННЮЛ");
+            // The FL branch is looked up by the ИННФЛ element name.
+            var innfl = root.GetSingleNode("СлЧаст/ОтпрФайл/ИдОтпр/ФЛ/ИННФЛ");
             if (innfl != null)
                 return innfl.Value;
             return String.Empty;
