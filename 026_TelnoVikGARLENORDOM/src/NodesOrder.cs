@@ -71,9 +71,10 @@ namespace TelnoVik.GARLENOR.DOM
 				}
 			foreach (var child in treeNode.GetNodeList("node"))
 			{
-				foundedPath.Add(child.GetAttribute("name"));
 				// The Показатели subtree is not descended, so indicator lexemes get no order here.
-				if ("Показатели" != child.GetAttribute("name")) RecursiveBuildTree(child);
+				if ("Показатели" == child.GetAttribute("name")) continue;
+				foundedPath.Add(child.GetAttribute("name"));
+				RecursiveBuildTree(child);
 			}
 			// Each recursion level pops its own name on return; when the path is already empty the
 			// build position moves up instead.
