@@ -39,9 +39,9 @@ namespace TelnoVik.GARLENOR.DOM
 
 		public override void Undo()
 		{
-			// Undo goes through PutAttribute, so it is recorded in the active transaction as a new
-			// operation.
-			DataTreeNode.PutAttribute(AttributeName, oldAttributeValue);
+			// Undo sets the attribute directly on the element, so nothing new is recorded in the
+			// active transaction.
+			DataXmlElement.SetAttribute(AttributeName, oldAttributeValue);
 		}
 
 		protected override void FillXmlDescription(XmlElement xmlElement)
