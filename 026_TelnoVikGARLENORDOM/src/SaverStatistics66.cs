@@ -33,9 +33,9 @@ namespace TelnoVik.GARLENOR.DOM
 			                           GetRequisite(reqisitesTreeNode, "Код_кредитной_организации_по_ОКПО"));
 			foreach (DataTreeNode child in reqisitesTreeNode.GetNodeList("*"))
 			{
-				// Looks up the "o" schema node, not "io". Children without it have an empty
+				// Looks up the "io" schema node. Children without it have an empty
 				// lexeme, and a line that would be just "," is skipped.
-				var ioTreeNode = child.CorrespondingSchemaTreeNode.GetSingleNode("o");
+				var ioTreeNode = child.CorrespondingSchemaTreeNode.GetSingleNode("io");
 				var lexeme = ioTreeNode == null ? "" : ioTreeNode.GetAttribute("lexeme");
 				string saveTextLine = lexeme + "," + child.Value;
 				if (saveTextLine != ",")
