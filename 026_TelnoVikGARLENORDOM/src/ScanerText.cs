@@ -44,8 +44,7 @@ namespace TelnoVik.GARLENOR.DOM
 					return Token.MakeErrorToken(e.Message, new StringErrorSourceBuilder("В конце файла отсутствует символ переноса строки"));
 				}
 
-				// ReadLine returns null both at end of input and for an empty line, which the loop
-				// above tells apart only by reaching the end.
+				// ReadLine returns null only at end of input; empty lines come back as "".
 				if (line == null)
 					return Token.MakeEOFToken(new FileLineErrorSourceBuilder(lineCount));
 
@@ -99,7 +98,7 @@ namespace TelnoVik.GARLENOR.DOM
 			{
 				int symbol = reader.Read();
 				if (-1 == symbol)
-					break;
+					return sb.Length > 0 ? sb.ToString() : null;
 				if ('\n' == symbol)
 					break;
 				if ('\r' == symbol)
@@ -116,7 +115,7 @@ namespace TelnoVik.GARLENOR.DOM
 				CheckEofDelimeter(sb.ToString(), reader);
 			}
 
-			return sb.ToString().Length > 0 ? sb.ToString() : null;
+			return sb.ToString();
 		}
 
 		private static void CheckEofDelimeter(string line, TextReader reader)
