@@ -78,7 +78,7 @@ namespace TelnoVik.GARLENOR.DOM
                 }
                 else
                 {
-                    splittedData = splitFormula.CalculateValues(dataTreeNode);
+                    splittedData = splitFormula.CalculateValues(dataTreeNode) ?? new string[0];
                     for(int i = 0;i < splittedData.Length;i++)
                     {
                         string data = splittedData[i];
