@@ -45,9 +45,10 @@ namespace TelnoVik.GARLENOR.DOM.Storage
         /// </summary>
         public override XmlNode AppendChild(XmlNode newChild)
         {
-            if (NewSchema != null)
-                ((DataXmlElement)newChild).CreateCorrespondence_WalkOverSchema(NewSchema.RootDataNode.Parent);
-            return (DataXmlElement)base.AppendChild(newChild);
+            var dataChild = newChild as DataXmlElement;
+            if (NewSchema != null && dataChild != null)
+                dataChild.CreateCorrespondence_WalkOverSchema(NewSchema.RootDataNode.Parent);
+            return base.AppendChild(newChild);
         }
 
         public XmlNode AppendChild(XmlNode newChild, Schema.SchemaTreeNode schemaTreeNode)
@@ -127,9 +128,9 @@ namespace TelnoVik.GARLENOR.DOM.Storage
 
         private static void CreateCorrespondence_WalkOverData(DataXmlElement treeNode)
         {
-            // The cast assumes every child node is a DataXmlElement, so text or comment children
-            // throw here.
-            foreach (DataXmlElement node in treeNode.ChildNodes)
+            // Only DataXmlElement children are walked; text or comment children are skipped
+            // here.
+            foreach (var node in treeNode.ChildNodes.OfType<DataXmlElement>())
             {
                 // Each child is matched under its parent's schema node, so the parent must be
                 // linked first; a null parent link cannot resolve.
