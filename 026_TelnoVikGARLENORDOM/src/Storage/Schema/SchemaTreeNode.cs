@@ -292,7 +292,7 @@ namespace TelnoVik.GARLENOR.DOM.Storage.Schema
         public List<SchemaTreeNode> GetNonVirtualChildNodeList()
         {
             var list = new List<SchemaTreeNode>();
-            foreach (var kid in GetNodeList("node"))
+            foreach (var kid in ChildDataNodes)
                 kid.RecursiveGetNonVirtualChildNodes(list);
             return list;
         }
@@ -344,7 +344,7 @@ namespace TelnoVik.GARLENOR.DOM.Storage.Schema
         // Реализация:
         private void RecursiveGetNonVirtualChildNodes(List<SchemaTreeNode> childNodes)
         {
-            if (Virtual) GetNodeList("node").ForEach(n => n.RecursiveGetNonVirtualChildNodes(childNodes));
+            if (Virtual) ChildDataNodes.ToList().ForEach(n => n.RecursiveGetNonVirtualChildNodes(childNodes));
             else childNodes.Add(this);
         }
         private int GetIntValueOfAttribute(string name)
