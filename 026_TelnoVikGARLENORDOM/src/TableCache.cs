@@ -319,24 +319,30 @@ namespace TelnoVik.GARLENOR.DOM
         private static bool CheckValuePresenceInternal(string tableName, string columnName, string value, FetchDelegate fetchDelegate)
         {
             value = value.TrimEnd(' ');
-            // The outer lock only guards creating the per-table dictionary. The later read of
-            // referenceTables[tableName] happens outside that lock.
+            // The outer lock guards creating and reading the per-table dictionary.
+            Dictionary<string, HashSet<string>> table;
             lock (referenceTables)
+            {
                 if (!referenceTables.ContainsKey(tableName))
                     referenceTables[tableName] = new Dictionary<string, HashSet<string>>(ciStringComparer);
+                table = referenceTables[tableName];
+            }
             // Locking per table lets different tables load in parallel. Within one table, a second
             // column waits for the first one's database fetch to finish.
-            lock (referenceTables[tableName])
-                if (!referenceTables[tableName].ContainsKey(columnName))
+            HashSet<string> hashset;
+            lock (table)
+            {
+                if (!table.ContainsKey(columnName))
                 {
                     // The key is interned so that repeated column names share one string instance
                     // across the cache.
                     columnName = string.Intern(columnName);
-                    referenceTables[tableName][columnName] = fetchDelegate(tableName, columnName);
+                    table[columnName] = fetchDelegate(tableName, columnName);
                 }
-            // The set is read outside the lock. This is fine because it is never modified once it
+                hashset = table[columnName];
+            }
+            // The set is searched outside the lock. This is fine because it is never modified once it
             // has been stored.
-            var hashset = referenceTables[tableName][columnName];
             return hashset.Contains(value);
         }
 
