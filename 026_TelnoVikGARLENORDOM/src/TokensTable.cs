@@ -51,7 +51,10 @@ namespace TelnoVik.GARLENOR.DOM
 				if (childNode.GetSingleNode("io/ambiguity") == null)
 					RemoveTokens(childNode);
 				else
+				{
+					CloseIfAmbiguityWasOpened(childNode);
 					ambiguities.Remove(childNode);
+				}
 		}
 
 		public SchemaTreeNode FindTreeNode(Token token)
@@ -66,9 +69,9 @@ namespace TelnoVik.GARLENOR.DOM
 
 		public void ResolveAmbiguity(TokenBuffer tokenBuffer, Settings settings, Calculator calculator)
 		{
-			// Opening an ambiguity calls AddTokens, which may add to this dictionary while it is
-			// enumerated.
-			foreach (KeyValuePair<SchemaTreeNode, Ambiguity> pair in ambiguities)
+			// Opening an ambiguity calls AddTokens, which may add to this dictionary, so a
+			// snapshot of it is enumerated.
+			foreach (KeyValuePair<SchemaTreeNode, Ambiguity> pair in ambiguities.ToList())
 			{
 				SchemaTreeNode ambiguityOwner = pair.Key;
 				Ambiguity ambiguity = pair.Value;
