@@ -11,9 +11,9 @@ namespace TelnoVik.GARLENOR.DOM.Types.System
 
 		protected override CheckResult CheckValue(string value)
 		{
-            // Alternation binds loosest, so the first branch is anchored only at the start and the
-            // second only at the end.
-            if (MatchRegExp(value, "^(\\d{10}\\*{2}\\d{9})|(\\d{12}\\*{9})\\d{14}$")) return new CheckResult();
+            // Alternation binds loosest, so both prefix branches are grouped and the whole
+            // value is anchored at the start and the end.
+            if (MatchRegExp(value, "^((\\d{10}\\*{2}\\d{9})|(\\d{12}\\*{9}))\\d{14}$")) return new CheckResult();
             else return new CheckResult("ИдФайл " + value + " не соответствует формату", ErrorLevel.Error);
 		}
 	}
