@@ -13,8 +13,7 @@ namespace TelnoVik.GARLENOR.DOM.Types.НДФЛ2
     {
         private DataTreeNode dataTreeNode;
         /// <summary>
-        /// These sets live on the instance and are not cleared in Check, so a second call on the
-        /// same instance reports every record of the first call as a duplicate.
+        /// These sets live on the instance and are cleared at the start of each Check call.
         /// </summary>
         readonly HashSet<string> keys = new HashSet<string>();
         readonly Dictionary<string, string> passNumbers = new Dictionary<string, string>();
@@ -32,6 +31,8 @@ namespace TelnoVik.GARLENOR.DOM.Types.НДФЛ2
         public override List<CheckResult> Check(DataTreeNode dataTreeNode)
         {
             this.dataTreeNode = dataTreeNode;
+            keys.Clear();
+            passNumbers.Clear();
             var results = base.Check(dataTreeNode);
             CheckTaxPayerUniqueness(results);
             return results;
