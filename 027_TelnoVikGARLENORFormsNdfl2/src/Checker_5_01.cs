@@ -59,7 +59,7 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
             // The file id must have two leading underscore-free parts, then two 4-digit codes, a
             // 19- or 12-digit sender id, 8 digits and a 1 to 36 character tail; if it does not
             // match, IDPol and MriCode stay empty and the later ИдФайл comparison is skipped.
-            var match = Regex.Match(fileName, @"^([^_]+_[^_]+)_(?<A>\d{4})_(?<K>\d{4})_(?<senderId>\d{19}|\d{12})_(\d{8})_(.{1,36})$");
+            var match = Regex.Match(fileName ?? string.Empty, @"^([^_]+_[^_]+)_(?<A>\d{4})_(?<K>\d{4})_(?<senderId>\d{19}|\d{12})_(\d{8})_(.{1,36})$");
             if(match.Success)
             {
                 idPol = match.Groups["K"].Value;
