@@ -136,9 +136,9 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 
         /// <summary>
         /// Legal-entity ID: 10-digit INN, one or more '*', then a KPP of four digits, two
-        /// characters from 0-9 or a-f, and three digits.
+        /// characters from 0-9, a-f or A-Z, and three digits.
         /// </summary>
-        private static readonly Regex ulIdStart = new Regex(@"^(?<inn>\d{10})\*\**(?<kpp>\d{4}[0-9a-f]{2}\d{3}).*$");
+        private static readonly Regex ulIdStart = new Regex(@"^(?<inn>\d{10})\*\**(?<kpp>\d{4}[0-9a-fA-Z]{2}\d{3}).*$");
         /// <summary>
         /// Individual ID: 12-digit INN followed by exactly nine '*'.
         /// </summary>
