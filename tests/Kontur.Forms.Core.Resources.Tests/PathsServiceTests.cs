@@ -22,6 +22,14 @@ namespace Kontur.Forms.Core.Resources.Tests
         }
 
         [Fact]
+        public void RelativeCementPathIsPutOnlyOnceBeforeNestedPaths()
+        {
+            var paths = new PathsService("cement");
+
+            Assert.Equal(Path.Combine("cement", "extern.forms", "highlander.farm", "Job.xml"), paths.JobForms);
+        }
+
+        [Fact]
         public void ExternFormsRepositoryBuildsPartsUnderItsRootAndRejectsRelativeRoots()
         {
             var root = Path.Combine(Cement, "extern.forms");
