@@ -49,6 +49,16 @@ namespace TelnoVik.Formats.Tests
         }
 
         [Fact]
+        public void SameReportReadTwiceGivesEqualDocumentsWithEqualHashCodes()
+        {
+            var first = Create("NO_NDS.xml");
+            var second = Create("NO_NDS.xml");
+
+            Assert.Equal(first, second);
+            Assert.Equal(first.GetHashCode(), second.GetHashCode());
+        }
+
+        [Fact]
         public void Ndfl2FileBecomesFnsDocument()
         {
             var document = Assert.IsType<FnsDocument>(Create("NO_NDFL2.xml"));
