@@ -70,6 +70,33 @@ namespace LandaNex.Updater.Tests
         }
 
         [Fact]
+        public void MnsReportsGetTheStatusOfTheirLastTransactionAndOneWithNoTransactionsIsNew()
+        {
+            new DbUpdatesLogic(service).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            using(var connection = service.CreateConnection())
+                foreach(var command in new[]
+                    {
+                        "create table TransactionNames (Name nvarchar(100), Number int)",
+                        "create table Transactions (MnsReportDCId uniqueidentifier, TransactionName nvarchar(100))",
+                        "insert into TransactionNames (Name, Number) values ('qReceipt', 6)",
+                        "insert into DCs (Id, DCType) values ('11111111-1111-1111-1111-111111111111', 'MNSReportDC')",
+                        "insert into DCs (Id, DCType) values ('22222222-2222-2222-2222-222222222222', 'MNSReportDC')",
+                        "insert into Transactions (MnsReportDCId, TransactionName) values ('11111111-1111-1111-1111-111111111111', 'qReceipt')",
+                        "update parameters set paramValue = '2.1.0' where paramName = 'DbVersion'"
+                    })
+                    service.ExecuteCommand(connection, command);
+
+            new DbUpdatesLogic(service).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings())
+                                       .Commands.OfType<DbUpdate>().First(update => update.TargetVersion == new Version(2, 1, 0, 1)).Execute();
+
+            using(var connection = service.CreateConnection())
+            {
+                var rows = service.ExecuteCommandWithReturnData(connection, "select Status from DCs where DCType = 'MNSReportDC' order by Id");
+                Assert.Equal(new[] {5, 0}, rows.Select(row => Convert.ToInt32(row[0])));
+            }
+        }
+
+        [Fact]
         public void DatabaseLeftMidUpdateIsRefused()
         {
             var logic = new DbUpdatesLogic(service);
