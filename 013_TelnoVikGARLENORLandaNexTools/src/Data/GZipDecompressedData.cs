@@ -12,7 +12,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 
         public Stream GetStream()
         {
-            return new GzipDecompressingStream(data.GetStream());
+            return new DecompressingStream(data.GetStream());
         }
 
         public bool IsAvailable { get { return data.IsAvailable; } }
@@ -35,5 +35,32 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
         }
 
         private readonly IData data;
+
+        /// <summary>
+        /// Owns the source stream it wraps, as GZipCompressedData's stream does.
+        /// </summary>
+        private class DecompressingStream : GzipDecompressingStream
+        {
+            public DecompressingStream(Stream inputStream)
+                : base(inputStream)
+            {
+                this.inputStream = inputStream;
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                try
+                {
+                    if(disposing)
+                        inputStream.Close();
+                }
+                finally
+                {
+                    base.Dispose(disposing);
+                }
+            }
+
+            private readonly Stream inputStream;
+        }
     }
 }
