@@ -16,11 +16,38 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
 
         public Stream GetStream()
         {
-            return new ZipCompressingStream(data.GetStream());
+            return new CompressingStream(data.GetStream());
         }
 
         public bool IsAvailable { get { return data.IsAvailable; } }
 
         private readonly IData data;
+
+        /// <summary>
+        /// Owns the source stream it wraps, as GZipCompressedData's stream does.
+        /// </summary>
+        private class CompressingStream : ZipCompressingStream
+        {
+            public CompressingStream(Stream inputStream)
+                : base(inputStream)
+            {
+                this.inputStream = inputStream;
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                try
+                {
+                    if(disposing)
+                        inputStream.Close();
+                }
+                finally
+                {
+                    base.Dispose(disposing);
+                }
+            }
+
+            private readonly Stream inputStream;
+        }
     }
 }
