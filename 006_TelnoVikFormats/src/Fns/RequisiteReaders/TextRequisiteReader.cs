@@ -12,6 +12,7 @@ namespace TelnoVik.Formats.Fns.RequisiteReaders
     {
         private readonly RequisiteParser requisiteParser;
         private readonly NameValueCollection requisiteCache = new NameValueCollection();
+        private bool headerEnded;
         /// <summary>
         /// A code of П followed by 10 to 12 digits marks where the header requisites end.
         /// </summary>
@@ -31,7 +32,7 @@ namespace TelnoVik.Formats.Fns.RequisiteReaders
         {
             // The parser only moves forward, so a code not found before the stop point stays null
             // on every later call.
-            if(requisiteCache[requisiteCode] == null)
+            if(requisiteCache[requisiteCode] == null && !headerEnded)
             {
                 var requisite = requisiteParser.GetNextRequisite();
                 while(requisite != null)
@@ -39,7 +40,10 @@ namespace TelnoVik.Formats.Fns.RequisiteReaders
                     // Stops at the first such code and never caches it, so requisites after it are
                     // not reachable.
                     if(LooksLikeActivity(requisite))
+                    {
+                        headerEnded = true;
                         break;
+                    }
 
                     var sourceRequisiteCode = requisite.Code;
                     var fixedRequisiteCode = KnownFormatErrors.FixFnsFormat(sourceRequisiteCode);
