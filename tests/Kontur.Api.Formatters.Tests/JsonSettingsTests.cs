@@ -61,6 +61,19 @@ namespace Kontur.Api.Formatters.Tests
         }
 
         [Fact]
+        public void EnumsReadAsObjectsAndLinksWithoutHrefAreReadBack()
+        {
+            var settings = JsonSettingsProvider.GetSettings();
+
+            var access = JsonConvert.DeserializeObject("\"write-all\"", typeof(Access), settings);
+            var link = JsonConvert.DeserializeObject<Link>(JsonConvert.SerializeObject(new Link(null, "next", null, null, null, false), settings), settings);
+
+            Assert.Equal(Access.WriteAll, access);
+            Assert.Null(link.Href);
+            Assert.Equal("next", link.Rel);
+        }
+
+        [Fact]
         public void UnderscoredStyleNamesPropertiesWithUnderscores()
         {
             var settings = JsonSettingsProvider.GetSettings(fieldResolvingStyle: FieldResolvingStyle.Underscored);
