@@ -14,6 +14,14 @@ namespace TelnoVik.GARLENOR.Core.Tests
         }
 
         [Fact]
+        public void AnEmptyArgumentIsPassedOn()
+        {
+            var output = CommandShell.RunConsoleApplication(new File("/bin/sh"), "-c", "echo $#", "sh", "", "last");
+
+            Assert.Equal("2\n", output);
+        }
+
+        [Fact]
         public void ErrorOutputOrANonzeroExitCodeFailsTheRunUnlessIgnored()
         {
             var sh = new File("/bin/sh");
