@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using TelnoVik.GARLENOR.DOM;
 using TelnoVik.GARLENOR.DOM.Configuration;
 using Xunit;
@@ -99,6 +100,10 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2.Tests
             var error = Assert.Single(bad.ErrorLog);
             Assert.Equal(ErrorLevel.Error, error.Level);
             Assert.Contains("Общая сумма дохода", error.Description);
+
+            // A root without ИдФайл is reported, not thrown.
+            var noId = Encoding.UTF8.GetString(((MemoryStream)Open("5.01.xml")).ToArray()).Replace("ИдФайл=", "Ид=");
+            Assert.Contains(Checker_5_01.Check(new MemoryStream(Encoding.UTF8.GetBytes(noId))).ErrorLog, e => e.Level == ErrorLevel.Error);
 
             // A value the 5.01 schema forbids.
             var badDate = Checker_5_01.Check(Open("5.01-bad-date.xml"));
