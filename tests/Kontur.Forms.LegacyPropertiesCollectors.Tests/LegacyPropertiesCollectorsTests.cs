@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProperties.PropertiesCollector;
 using Kontur.FormsClassification.Core;
 using Kontur.FormsClassification.Core.ResourceProviders;
@@ -38,6 +39,24 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Tests
                 Assert.Equal("III квартал 2024", properties["AccountingPeriod"]);
                 Assert.Equal(new DateTime(2024, 7, 1).Ticks.ToString(), properties["AccountingPeriodBegin"]);
                 Assert.Equal(new DateTime(2024, 9, 30).Ticks.ToString(), properties["AccountingPeriodEnd"]);
+            }
+        }
+
+        [Fact]
+        public void LegalEntityUnderTheTaxpayerGivesItsKppAndName()
+        {
+            var encoding = Encoding.GetEncoding(1251);
+            string xml;
+            using (var reader = new StreamReader(Open("NO_NDS.xml"), encoding))
+                xml = reader.ReadToEnd().Replace("<НПЮЛ ", "<СведЮЛ ");
+            using (var stream = new MemoryStream(encoding.GetBytes(xml)))
+            {
+                var gfv = snapshot.Value.Resolver.Resolve(stream).Id;
+                var properties = new F5PropertiesCollector(gfv, snapshot.Value).GetProperties(stream);
+
+                Assert.Equal("7701234567", properties["INN"]);
+                Assert.Equal("770101001", properties["KPP"]);
+                Assert.Equal("ООО \"Ромашка\"", properties["PayerName"]);
             }
         }
     }
