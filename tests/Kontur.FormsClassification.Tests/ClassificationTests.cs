@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Kontur.FormsClassification;
@@ -58,6 +59,52 @@ namespace Kontur.FormsClassification.Tests
                 Assert.Equal(new DatePeriod(new DateTime(2024, 1, 1), new DateTime(2024, 9, 30)), classification.PeriodCodesHelper.BuildDatePeriod(title));
                 Assert.Equal("9 месяцев 2024", classification.DescriptionPeriodHelper.GetPeriodDescription(form.Id, 2024, "33"));
             }
+        }
+
+        [Fact]
+        public void LiquidationTitleNormalizesToLastTaxPeriodCode()
+        {
+            var classification = snapshot.Value;
+            var title = classification.PeriodCodesHelper.HardNormalizeTitleInstance(
+                new TitleInstance(PeriodsEnum.Quarter, PeriodModifiersEnum.LastPeriodForLikvidation, FormModifiersEnum.NullFormModifier, 4, 2024, 0, default));
+
+            Assert.Equal("100000-1-0", title.ToPeriodString());
+            Assert.Equal("50", classification.FormatProperties.GetValueForPropertyCode(101012, PropertyEnum.Period, title.ToPeriodString()));
+        }
+
+        private const string customForms = @"<classification zone=""kernel"" xmlns:fp=""format-properties"">
+  <group id=""1"" name=""ФНС"">
+    <format id=""20"" name=""Отчет"" periods=""1"" period-modifiers=""0"" form-modifiers=""0"">
+      <variant id=""1"" fp:element.Отчет=""#element"" fp:app_version=""2.0"" periodend=""31.12.2024"" />
+    </format>
+  </group>
+</classification>";
+
+        private static IClassificationSnapshot BuildCustom()
+        {
+            var settings = ClassificationSettingsInMemory.CreateLocal();
+            var formatsProperties = @"<fp:formats xmlns:fp=""formats-properties.xsd""><fp:properties/><fp:conversions/><fp:bindings/></fp:formats>";
+            return new ClassificationSnapshotBuilder(settings, new SilentLog()).Build(new ResourcesIdentified(new List<NamedStream>
+            {
+                new NamedStream { Name = "forms.xml", Stream = new MemoryStream(Encoding.UTF8.GetBytes(customForms)) },
+                new NamedStream { Name = "formats-properties.xml", Stream = new MemoryStream(Encoding.UTF8.GetBytes(formatsProperties)) },
+            }));
+        }
+
+        [Fact]
+        public void FormWithOnlyEndDateAcceptsEarlierPeriod()
+        {
+            var result = BuildCustom().Sppfd.IsValidPeriod(102001, new DatePeriod(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)), false, null);
+
+            Assert.False(result.WasError);
+        }
+
+        [Fact]
+        public void ProcessingInstructionPseudoAttributesClassifyReport()
+        {
+            var content = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><?app name=\"Отчетник\" version=\"2.0\"?><Отчет/>");
+
+            Assert.Equal(102001, BuildCustom().Resolver.Resolve(new MemoryStream(content)).Id);
         }
 
         [Fact]
