@@ -72,7 +72,8 @@ namespace TelnoVik.GARLENOR.DOM
         public override void Undo()
         {
             // Removes the node created by the last Do, so Undo must follow a successful Do.
-            ChildTreeNode.Remove();
+            // It is removed directly, so nothing new is recorded in the active transaction.
+            ChildTreeNode.dataXmlElement.Remove();
         }
 
         protected override void FillXmlDescription(XmlElement xmlElement)
