@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using TelnoVik.GARLENOR.DOM.Configuration;
 using Xunit;
@@ -51,6 +53,20 @@ namespace TelnoVik.GARLENOR.DOM.Tests
         }
 
         [Fact]
+        public void IonRequestOfAnIndividualCarriesHisInn()
+        {
+            var formData = new XmlDocument();
+            formData.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ion-form.xml"));
+            var inn = (XmlElement)formData.SelectSingleNode("//req[@name='ИННЮЛ']");
+            inn.SetAttribute("name", "ИННФЛ");
+            inn.SetAttribute("value", "770123456789");
+            formData.DocumentElement.RemoveChild(formData.SelectSingleNode("//req[@name='КПП']"));
+
+            var root = new IONLoader(formData.DocumentElement, new Dictionary<string, string>()).GetDataTree(new Settings()).RootNode;
+            Assert.Equal("770123456789", new IONPropertiesCollector().GetProperties(root).INN);
+        }
+
+        [Fact]
         public void SchemaTypesStartWithTheBuiltInOnes()
         {
             var schema = new XmlDocument();
@@ -59,6 +75,49 @@ namespace TelnoVik.GARLENOR.DOM.Tests
 
             Assert.True(typesBase.GetType("date").Check("28.02.2006").Succeeded);
             Assert.False(typesBase.GetType("date").Check("31.02.2006").Succeeded);
+        }
+
+        [Fact]
+        public void DatesAreWrittenAndCheckedAsDayMonthYear()
+        {
+            var schema = new XmlDocument();
+            schema.LoadXml("<schema><types_base/></schema>");
+            var date = new TypesBase(new Storage.Schema.Schema(schema.DocumentElement, "form").RootNode.GetSingleNode("types_base")).GetType("date");
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.Equal("05.03.2006", date.Object2String(new DateTime(2006, 3, 5)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            // Normalize trims, so the check does too.
+            Assert.True(date.Check(" 05.03.2006 ").Succeeded);
+        }
+
+        [Fact]
+        public void DataTreeIsLoadedAndExtractedInOrder()
+        {
+            var schema = new XmlDocument();
+            schema.LoadXml("<schema><storage><node name='Отчет'><node name='Шапка'/><node name='Строка' multiple='true'/></node></storage></schema>");
+            var dataTree = new DataTree(new Storage.Schema.Schema(schema.DocumentElement, "form"));
+            dataTree.LoadXml("<Отчет><Шапка><!-- заполнено вручную --></Шапка><Строка value='1'/><Строка value='2'/><Строка value='3'/></Отчет>");
+            Assert.NotNull(dataTree.RootNode.GetSingleNode("Строка").CorrespondingSchemaTreeNode);
+
+            var extracted = dataTree.Extract(true, new XPathInfo("Строка[3]"));
+            Assert.Equal(new[] {"1", "2", "3"}, extracted.RootNode.GetNodeList("Строка").Select(n => n.Value).ToArray());
+        }
+
+        [Fact]
+        public void TextScannerReadsPastBlankLines()
+        {
+            var scaner = ScanerText.makeScaner("TelnoVik.GARLENOR.DOM.ScanerAllForms", new StringReader("ИНН:7701234567\r\n\r\nКПП:770101001\r\n"));
+            Assert.Equal("ИНН", scaner.NextToken().Name);
+            var token = scaner.NextToken();
+            Assert.Equal("КПП", token.Name);
+            Assert.Equal("770101001", token.Value);
         }
 
         [Fact]
