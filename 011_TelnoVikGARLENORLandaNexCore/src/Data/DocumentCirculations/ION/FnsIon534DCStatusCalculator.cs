@@ -18,9 +18,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION
         {
             public FnsIon534StatusMap()
             {
-                // An error message sets Sent, the same as a date confirmation, and shares its
-                // group.
-                Add<ErrorMessageDocument>(FnsIonDCStatus.Sent, DocumentGroups.DateConfirmation);
+                // An error message sets DeliveredFailed and shares the date confirmation's group.
+                Add<ErrorMessageDocument>(FnsIonDCStatus.DeliveredFailed, DocumentGroups.DateConfirmation);
                 Add<DateConfirmationDocument>(FnsIonDCStatus.Sent, DocumentGroups.DateConfirmation);
                 AddNotificationFor<FnsIonRequestDocument>(FnsIonDCStatus.Delivered, DocumentGroups.MainDocumentDeliveryNotification);
                 Add<AcceptanceResultPositiveDocument>(FnsIonDCStatus.Accepted, DocumentGroups.AcceptanceResults);
