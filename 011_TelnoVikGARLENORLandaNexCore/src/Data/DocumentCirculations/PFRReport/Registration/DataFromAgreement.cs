@@ -65,9 +65,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Re
         {
             unchecked
             {
-                // Reference hash of the array, same as in RegistrationRequest: equal but separate
-                // arrays hash differently.
-                int hashCode = regNumbersField.GetHashCode();
+                // Hash of the elements, as in RegistrationRequest, so equal separate arrays hash alike.
+                int hashCode = regNumbersField.Aggregate(0, (h, s) => 29 * h + (s != null ? s.GetHashCode() : 0));
                 hashCode = 29 * hashCode + (agreementNumberField != null ? agreementNumberField.GetHashCode() : 0);
                 hashCode = 29 * hashCode + agreementDateField.GetHashCode();
                 hashCode = 29 * hashCode + (upfrCodeField != null ? upfrCodeField.GetHashCode() : 0);
