@@ -32,11 +32,15 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.OfflineDCAddingMetricS
                     var account = dc?.Account;
                     var backgroundTask = addingMetricSendingBackgroundTaskHolder.GetFor(account);
                     // The count round-trips through the string parameters: read, add one, write
-                    // back, then save. A count of 4 is stored as "5".
-                    var backgroundTaskParameters = backgroundTaskParameterConverter.ToBackgroundTaskParameters(backgroundTask.Parameters);
-                    backgroundTaskParameters.DCsCount++;
-                    backgroundTask.UpdateParameters(backgroundTaskParameterConverter.ToDictionary(backgroundTaskParameters));
-                    backgroundTaskManager.SaveOrUpdate(backgroundTask);
+                    // back, then save. A count of 4 is stored as "5". The task is shared, so this
+                    // runs under its lock.
+                    lock (backgroundTask)
+                    {
+                        var backgroundTaskParameters = backgroundTaskParameterConverter.ToBackgroundTaskParameters(backgroundTask.Parameters);
+                        backgroundTaskParameters.DCsCount++;
+                        backgroundTask.UpdateParameters(backgroundTaskParameterConverter.ToDictionary(backgroundTaskParameters));
+                        backgroundTaskManager.SaveOrUpdate(backgroundTask);
+                    }
                 }
                 catch (Exception exception)
                 {
