@@ -96,6 +96,28 @@ namespace LandaNex.Core.Tests
             }
         }
 
+        /// <summary>A change written in a transaction that is rolled back leaves the loaded DC as it is stored.</summary>
+        [Fact]
+        public void ARolledBackChangeIsUndoneInTheLoadedDC()
+        {
+            var dbService = new DbServiceFactory().CreateSqlService(new MsSqlDbSetting {ServerType = ServerTypes.MSSqlCE, DataSource = Path.Combine(directory, "RSBase_test.sdf")});
+            new DbUpdatesLogic(dbService).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            using(var factory = new NHibernateServiceFactory(new NotificationBus(), dbService, new SQLQueryPagerFactory()))
+            using(var service = factory.Create())
+            {
+                var dc = new Fns534ReportDC(Guid.NewGuid(), DateTime.Now);
+                service.StartTransaction();
+                service.Save(dc);
+                service.CommitTransaction();
+
+                service.StartTransaction();
+                service.SaveOrUpdate(dc);
+                KEContainer.Instance.With(cfg => cfg.ForPlugin<INHibernateService>().UseInstance(service)).Get<IDCManager>().ChangeArchivedState(true, new[] {dc.Id});
+                service.RollbackTransaction();
+                Assert.False(dc.IsArchived);
+            }
+        }
+
         private readonly string directory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     }
 }
