@@ -61,13 +61,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
                    logicOperation.expressions.SequenceEqual(expressions);
         }
 
-        /// <summary>
-        /// Mixes in the list's reference hash, so two operations that are Equal by content can
-        /// still hash differently.
-        /// </summary>
         public override int GetHashCode()
         {
-            return logicOperator.GetHashCode() ^ (expressions.GetHashCode());
+            int hash = logicOperator.GetHashCode();
+            foreach(var expression in expressions)
+                hash = unchecked(hash * 31 + expression.GetHashCode());
+            return hash;
         }
 
         public void Remove(IExpression expression)
