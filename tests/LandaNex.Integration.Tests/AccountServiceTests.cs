@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using Kontur.LandaNex.Api.Client.V1.Organizations.POCOs;
 using Newtonsoft.Json.Linq;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Organizations;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using Xunit;
 
@@ -91,6 +93,15 @@ namespace LandaNex.Integration.Tests
             {
                 app.Shutdown();
             }
+        }
+
+        /// <summary>A synced organization's PFR requisites with an agreement number but no registration numbers.</summary>
+        [Fact]
+        public void PfrRequisitesWithAnAgreementButNoRegistrationNumbersAreTaken()
+        {
+            var requisites = new OrganizationPfrRequisitesCreator().CreateOrDefault(new OrganizationDto {PfrRequisites = new PfrRequisites {AgreementNumber = "12"}});
+            Assert.Equal("12", requisites.DataFromAgreement.AgreementNumber);
+            Assert.Null(requisites.DataFromAgreement.RegNumbers);
         }
 
         private const string ClientId = "LandaNex.Integration.Tests";
