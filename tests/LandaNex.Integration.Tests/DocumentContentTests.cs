@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using KE.API.TransportObjects;
+using TelnoVik.GARLENOR.Channel.Format4;
+using TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.ExternApi.Dictionaries;
 using TelnoVik.GARLENOR.LandaNex.Integration;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services;
 using TelnoVik.GARLENOR.LandaNex.Integration.Services.DCServices;
@@ -97,6 +100,15 @@ namespace LandaNex.Integration.Tests
             {
                 app.Shutdown();
             }
+        }
+
+        /// <summary>A document is unpacked by the server's names of its encryption and compression; None maps, an unmapped one is refused.</summary>
+        [Fact]
+        public void EncryptionAndCompressionMapToTheServersNames()
+        {
+            Assert.Equal(ExternEncryptionEnum.None, new EncryptionTypesConverter().GetExtern(EncryptionType.None));
+            Assert.Equal(ExternCompressionEnum.None, new CompressionTypesConverter().GetExtern(CompressionType.None));
+            Assert.Throws<ArgumentOutOfRangeException>(() => new EncryptionTypesConverter().GetExtern(EncryptionType.Capicom));
         }
 
         private IKELiteApp Start(out string accountId)
