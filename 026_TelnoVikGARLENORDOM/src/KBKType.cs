@@ -11,7 +11,7 @@ namespace TelnoVik.GARLENOR.DOM
 	/// Twenty-digit code checked first against the list for this form's КНД, then against the full
 	/// list.
 	/// </summary>
-	public class KBKType : MeaninglessAbstractClassImplementor
+	public class KBKType : PlainTextType
 	{
 		public KBKType(SchemaTreeNode schemaTreeNode, TypesBase typesBase)
 			: base(schemaTreeNode)

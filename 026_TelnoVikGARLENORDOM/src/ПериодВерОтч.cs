@@ -7,7 +7,7 @@ namespace TelnoVik.GARLENOR.DOM
 	/// <summary>
 	/// A reporting-period pair: a start date, a comma, and an optional end date.
 	/// </summary>
-	public class ПериодВерОтч : MeaninglessAbstractClassImplementor
+	public class ПериодВерОтч : PlainTextType
 	{
 		public ПериодВерОтч(SchemaTreeNode schemaTreeNode, TypesBase typesBase)
 			: base(schemaTreeNode)

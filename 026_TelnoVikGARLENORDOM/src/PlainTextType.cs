@@ -5,9 +5,9 @@ namespace TelnoVik.GARLENOR.DOM
     /// <summary>
     /// Plain-text type: strings pass through unchanged in both directions.
     /// </summary>
-    public class MeaninglessAbstractClassImplementor : DataType
+    public class PlainTextType : DataType
     {
-        public MeaninglessAbstractClassImplementor(SchemaTreeNode schemaTreeNode)
+        public PlainTextType(SchemaTreeNode schemaTreeNode)
             : base(schemaTreeNode, false)
         {
         }
