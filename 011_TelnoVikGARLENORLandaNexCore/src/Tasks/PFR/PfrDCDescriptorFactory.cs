@@ -46,13 +46,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.PFR
                 // The stored integer is cast straight to the enum, so the enum values must match
                 // the column.
                 var status = (PFRReportDCStatus)dcDescriptor[1];
-                var isSent = (DateTime?)dcDescriptor[2] == null;
+                var sendTimeIsNull = (DateTime?)dcDescriptor[2] == null;
                 var noticeReceiptCount = (int)dcDescriptor[3];
                 var protocolSignaturesCount = (int)dcDescriptor[4];
                 // A child document or a signature on a protocol document each count as a receipt.
                 // Only "more than zero" matters, not the exact counts.
                 var hasProtocolReceipt = HasProtocolReceipt(noticeReceiptCount, protocolSignaturesCount);
-                result.Add(new PfrReportDCDescriptor(new Guid(dcId), isSent, status, hasProtocolReceipt));
+                result.Add(new PfrReportDCDescriptor(new Guid(dcId), sendTimeIsNull, status, hasProtocolReceipt));
             }
 
             return result;

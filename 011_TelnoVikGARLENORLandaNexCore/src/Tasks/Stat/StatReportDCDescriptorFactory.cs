@@ -47,13 +47,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Stat
                 // The integer status is cast without a range check, so unknown values pass through
                 // as they are.
                 StatReportDCStatus dcStatus = (StatReportDCStatus)row[1];
-                bool isSended = row[2] == null;
+                bool sendTimeIsNull = row[2] == null;
                 // A count above zero means at least one child notification of that kind exists.
                 // For example, two confirmations give 2, which becomes true.
                 bool hasConfirmation = (int)row[3] > 0;
                 bool hasProtocolV1 = (int)row[4] > 0;
                 bool hasProtocolV2 = (int)row[5] > 0;
-                descriptors.Add(new StatReportDCDescriptor(new Guid(dcId), isSended, dcStatus, hasConfirmation, hasProtocolV1, hasProtocolV2));
+                descriptors.Add(new StatReportDCDescriptor(new Guid(dcId), sendTimeIsNull, dcStatus, hasConfirmation, hasProtocolV1, hasProtocolV2));
             }
             return descriptors;
         }
