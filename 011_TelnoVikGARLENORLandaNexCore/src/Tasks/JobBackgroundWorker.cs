@@ -17,9 +17,9 @@ using LandaNex.Common.Tools.Attributes;
 namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 {
     /// <summary>
-    /// Runs the job queue on a single BackgroundWorker. Run, Cancel, IsBusy, CancellationPending
-    /// and WaitForCompletion all take the same lock, so starting and stopping the worker are
-    /// serialized.
+    /// Runs the job queue on a single BackgroundWorker. Run, Cancel, IsBusy and CancellationPending
+    /// take the same lock, so starting and stopping the worker are serialized; WaitForCompletion
+    /// only waits for the worker to be free.
     /// </summary>
     [InstanceIsThreadSafe]
     public class JobBackgroundWorker : IJobBackgroundWorker
