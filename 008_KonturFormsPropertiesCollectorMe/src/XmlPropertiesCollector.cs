@@ -55,8 +55,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics
             if (additionalDocumentReaders!=null)
                 readers.AddRange(additionalDocumentReaders);
 
-            var properties = treeNode.CollectPropertiesFrom(readers);
-            return properties;
+            return treeNode.CollectPropertiesFrom(readers);
         }
 
         private ITreeNode GetTreeNode(IEnumerable<object> plugins, string scenario, int? gfv)

@@ -64,8 +64,7 @@ namespace TelnoVik.GARLENOR.Core
         public static string UnescapeString(string str, UnescapeOptions unescapeOptions)
         {
             int position = 0;
-            string unescapedToken = UnescapeString(str, unescapeOptions, ref position);
-            return unescapedToken;
+            return UnescapeString(str, unescapeOptions, ref position);
         }
 
         [NotNull]

@@ -49,8 +49,7 @@ namespace TelnoVik.GARLENOR.DocumentCirculationsDescription.ObjectSerialization
 			// The circulation is resolved first because transaction names are looked up within
 			// their own circulation.
 			DCType dcType = DCTypes.GetDCType(dcTypeName);
-			TransactionType transactionType = dcType.GetTransactionType(transactionTypeName);
-			return transactionType;
+			return dcType.GetTransactionType(transactionTypeName);
 		}
 	}
 

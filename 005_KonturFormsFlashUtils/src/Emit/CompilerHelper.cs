@@ -440,8 +440,7 @@ namespace Kontur.Forms.Flash.Utils.Emit
             if (methodToCall == null)
                 throw new InvalidOperationException($"Не удалось найти подходящий для вызова метод '{methodWithSignature}' у типа {thisObjectType}");
 
-            var resultType = GetResultType(parameterDescriptions, moduleBuilder, namespacePrefix, methodWithSignature, methodToCall);
-            return resultType;
+            return GetResultType(parameterDescriptions, moduleBuilder, namespacePrefix, methodWithSignature, methodToCall);
         }
         private static Type GetResultType(List<ParameterDescription> parameterDescriptions,
                                           ModuleBuilder moduleBuilder, string namespacePrefix,

@@ -131,8 +131,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Auxiliary
         {
             var aggrResult =
                 varNameToAggregateFieldInfos[name].First(x => x.Item1.AggrFunc == aggrFunc && x.Item1.Prefix == operationMatch);
-            var info = LoadAggregate(aggrResult, context);
-            return info;
+            return LoadAggregate(aggrResult, context);
         }
 
         private Type LoadFuncVariable(string name, ICompilationContext context)

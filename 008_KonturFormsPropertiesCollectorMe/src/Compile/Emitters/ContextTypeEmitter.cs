@@ -746,8 +746,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters
                 }
             }
             var rootOperation = (varInfo as IMixVariableInfo)?.RootOperation;
-            var fieldsContainer = new FieldsContainer(varInfo.Name, varInfo.Path, fieldInfo, filterFunctionNames, countFieldInfo, aggrInfos, rootOperation);
-            return fieldsContainer;
+            return new FieldsContainer(varInfo.Name, varInfo.Path, fieldInfo, filterFunctionNames, countFieldInfo, aggrInfos, rootOperation);
         }
 
         // Путь в словаре идет без *. Например: data/elem/* -> data/elem, а data/*/elem -> data

@@ -43,8 +43,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters
                 EmitTreeNodeConstruction(il, defaultContext, defaultRootType);
                 il.Ret();
             }
-            var type = startupType.CreateType();
-            return type;
+            return startupType.CreateType();
         }
 
         private void EmitTreeNodeConstruction(GroboIL il, Type contextType, Type rootType)

@@ -33,8 +33,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters
             foreach (var field in visitedFields)
                 typeBuilder.DefineField(field, typeof(bool), FieldAttributes.Public);
 
-            var type = typeBuilder.CreateType();
-            return type;
+            return typeBuilder.CreateType();
         }
 
         private static IEnumerable<string> GetAllPrefixes(IEnumerable<Token> tokens)

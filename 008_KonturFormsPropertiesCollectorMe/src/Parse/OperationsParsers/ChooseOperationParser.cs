@@ -43,8 +43,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse.OperationsParsers
                     conditions.Add(new Dto.Auxiliary.Condition(evalOperation));
                 }
             }
-            IOperation operation = new ChooseOperation(conditions);
-            return operation;
+            return new ChooseOperation(conditions);
         }
     }
 }

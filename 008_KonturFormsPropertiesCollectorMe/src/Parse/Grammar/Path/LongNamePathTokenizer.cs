@@ -11,8 +11,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Parse.Grammar.Path
 		{
 			var parser = AntlrParserBuilder.Build(path);
 			var pathContext = parser.path();
-			var list = (List<Token>)new LongNamePathVisitor().Visit(pathContext);
-			return list;
+			return (List<Token>)new LongNamePathVisitor().Visit(pathContext);
 		}
 	}
 }
