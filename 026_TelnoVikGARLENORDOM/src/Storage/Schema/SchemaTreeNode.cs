@@ -240,7 +240,7 @@ namespace TelnoVik.GARLENOR.DOM.Storage.Schema
             if(schemaXmlElement == null)
                 return null;
             if (schemaXmlElement.treeNode != null)
-                return (SchemaTreeNode)schemaXmlElement.treeNode;
+                return schemaXmlElement.treeNode;
             var node = new SchemaTreeNode {
                 Schema = schema,
                 schemaXmlElement = schemaXmlElement,
