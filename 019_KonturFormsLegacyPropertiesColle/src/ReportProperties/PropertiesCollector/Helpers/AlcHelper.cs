@@ -78,7 +78,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 		public override void InitPeriods(string годПериодОтч, string периодОтч, out DateTime begin, out DateTime end, out int periodCode)
 		{
 			end = begin = DateTime.MinValue;
-			periodCode = -1;
+			periodCode = UnknownPeriodCode;
 
 		    int intГод;
 			// The year must parse and lie within 0 to 9999. Otherwise begin and end stay
@@ -97,26 +97,26 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 						// The period runs from January 1 through the last day of the month, for
 						// example 2020 with "03" gives 2020-01-01 to 2020-03-31.
 						end = begin.AddMonths(3).AddDays(-1);
-						periodCode = 3;
+						periodCode = Q1PeriodCode;
 						break;
 					case "06":
 						end = begin.AddMonths(6).AddDays(-1);
-						periodCode = 6;
+						periodCode = Q2PeriodCode;
 						break;
 					case "09":
 						end = begin.AddMonths(9).AddDays(-1);
-						periodCode = 9;
+						periodCode = Q3PeriodCode;
 						break;
 					case "12":
 						end = begin.AddYears(1).AddDays(-1);
-						periodCode = 12;
+						periodCode = Q4PeriodCode;
 						break;
 				}
 			}
 			else
 			{
 				end = begin.AddYears(1).AddDays(-1);
-				periodCode = 12;
+				periodCode = Q4PeriodCode;
 			}
 		}
 

@@ -237,7 +237,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 		public override void InitPeriods(string годПериодОтч, string периодОтч, out DateTime begin, out DateTime end, out int periodCode)
 		{
 			end = begin = DateTime.MinValue;
-			periodCode = -1;
+			periodCode = UnknownPeriodCode;
 
 		    int intГод;
 			// Unlike AlcHelper, year 0 is rejected here, since DateTime needs a year from 1 to

@@ -66,7 +66,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
         {
             int year;
             begin = end = DateTime.MinValue;
-            periodCode = -1;
+            periodCode = UnknownPeriodCode;
 
             // The year is kept to 0..9999, but year 0 still makes the DateTime constructor throw.
             // On failure the dates stay MinValue and periodCode stays -1.
@@ -81,17 +81,17 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
                     // Example: 2015 with "3" gives 2015-01-01 to 2015-03-31. Each quarter ends the
                     // day before the next quarter starts.
                     end = begin.AddMonths(3).AddDays(-1);
-                    periodCode = 3;
+                    periodCode = Q1PeriodCode;
                     break;
                 case "6": // второй квартал
                     begin = begin.AddMonths(3);
                     end = begin.AddMonths(3).AddDays(-1);
-                    periodCode = 6;
+                    periodCode = Q2PeriodCode;
                     break;
                 case "9": // третий квартал
                     begin = begin.AddMonths(6);
                     end = begin.AddMonths(3).AddDays(-1);
-                    periodCode = 9;
+                    periodCode = Q3PeriodCode;
                     break;
                 case "0": // четвертый квартал
                     begin = begin.AddMonths(9);
