@@ -69,8 +69,7 @@ namespace TelnoVik.GARLENOR.DOM
 				ParsedNumber n = ParseNumberString(value);
 				if (!n.Success) throw new Exception("");
 				// The comma is replaced because the format info accepts only "." as the separator.
-				decimal result = Convert.ToDecimal(value.Replace(',', '.'), numberFormatInfo);
-				return result;
+				return Convert.ToDecimal(value.Replace(',', '.'), numberFormatInfo);
 			}
 			catch (Exception)
 			{

@@ -50,8 +50,7 @@ namespace TelnoVik.GARLENOR.DOM
             // No database access: uniqueness rests on the random range and on staying out of the
             // counter block.
             int nextId = GetNextRandomNumber();
-            string filename = FileName.GetFileName(imnsCode, mriCode, inn, kpp, year, nextId);
-            return filename;
+            return FileName.GetFileName(imnsCode, mriCode, inn, kpp, year, nextId);
         }
 
         public static int CalculateNextIdDoc(string inn, string kpp, int year)

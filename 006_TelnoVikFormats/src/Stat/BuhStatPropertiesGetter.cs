@@ -56,8 +56,7 @@ namespace TelnoVik.Formats.Stat
 			int intYear;
 			// A year that fails to parse becomes 0 and is still passed on.
 			int.TryParse(year, out intYear);
-			string periodDescription = periodHelper.GetPeriodDescription(gfv, intYear, period);
-			return periodDescription;
+			return periodHelper.GetPeriodDescription(gfv, intYear, period);
 		}
 	}
 }

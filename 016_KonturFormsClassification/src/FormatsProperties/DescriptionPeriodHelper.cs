@@ -344,8 +344,7 @@ namespace Kontur.FormsClassification.FormatsProperties
         private SetItem MatchDescriptionTemplate(List<SetItem> setItems, string periodName)
         {
             // This throws KeyNotFoundException if a set item has no "name" attribute.
-            var res = setItems?.FirstOrDefault(s => s.Attributes["name"] == periodName);
-            return res;
+            return setItems?.FirstOrDefault(s => s.Attributes["name"] == periodName);
         }
 		
         /// <summary>
@@ -389,8 +388,7 @@ namespace Kontur.FormsClassification.FormatsProperties
             if (periodsEnum == PeriodsEnum.Quarter)
                 periodNumber = (date.Month - 1) / 3 + 1;
 
-            var titleInstance = new TitleInstance {Date = date, Period = periodsEnum, Year = date.Year, PeriodNumber = periodNumber};
-            return titleInstance;
+            return new TitleInstance {Date = date, Period = periodsEnum, Year = date.Year, PeriodNumber = periodNumber};
         }
 
         private TitleInstance GetTitleInstance(string periodCode, int year = 0)

@@ -152,8 +152,7 @@ namespace Kontur.FormsClassification.FormatsProperties
             // The matcher is not called for an empty list, and null is returned.
             if (!setItems.Any()) return null;
 
-            var setItem = matchSetItem(setItems, itemIdentificator);
-            return setItem;
+            return matchSetItem(setItems, itemIdentificator);
         }
 
         public Dictionary<string, string> GetBindedProperties(int gfv)

@@ -24,8 +24,7 @@ namespace Kontur.FormsClassification.FormatsProperties
         public List<string> GetValuesForCode(string setName, PropertyEnum property, string propertyCode)
         {
             var conversions = GetConversionsForCode(setName, property, propertyCode);
-            var result = conversions?.Select(c => c.Value).ToList() ?? new List<string>();
-            return result;
+            return conversions?.Select(c => c.Value).ToList() ?? new List<string>();
         }
 
         public string GetCodeForValue(string setName, PropertyEnum property, string propertyValue)

@@ -116,8 +116,7 @@ namespace Kontur.FormsClassification.FormatsProperties
 				}
 			}
 
-			var result = ret.OrderBy(x => x).ToList();
-			return result;
+			return ret.OrderBy(x => x).ToList();
 		}
 
 		public TitleInstance NormalizeTitleInstance(int gfv, TitleInstance titleInstance)

@@ -41,8 +41,7 @@ namespace Kontur.FormsClassification.Trash
                     gfvReportFormCodeMap[gfv] = formcode;
                 }
             }
-            var result = new TrashContainer(fileNameMap, reportFormCodeMap, gfvFileNameMap, gfvReportFormCodeMap);
-            return result;
+            return new TrashContainer(fileNameMap, reportFormCodeMap, gfvFileNameMap, gfvReportFormCodeMap);
         }
     }
 }

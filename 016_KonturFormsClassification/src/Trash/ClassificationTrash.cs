@@ -63,8 +63,7 @@ namespace Kontur.FormsClassification.Trash
 
         public string GetFileName(int gfv)
         {
-            var fileName = FindFileName(gfv);
-            return fileName;
+            return FindFileName(gfv);
         }
 
         public string GetAllformsFormCode(int gfv)
@@ -643,8 +642,7 @@ namespace Kontur.FormsClassification.Trash
         public string GetEditingMessage(int gfv)
         {
             var form = GetForm(gfv);
-            var editingMessage = form.Properties["possibility:editingMessage"];
-            return editingMessage;
+            return form.Properties["possibility:editingMessage"];
         }
 
         public bool CanSend(int gfv)
@@ -655,8 +653,7 @@ namespace Kontur.FormsClassification.Trash
         public string GetSendingMessage(int gfv)
         {
             var form = GetForm(gfv);
-            var sendingMessage = form.Properties["possibility:sendingMessage"];
-            return sendingMessage;
+            return form.Properties["possibility:sendingMessage"];
         }
 
         public bool HasNoRepresentativeByFormat(int gfv)
@@ -774,8 +771,7 @@ namespace Kontur.FormsClassification.Trash
 
         private Form GetFormatOrForm(int id)
         {
-            var form = id.GetGF() == id ? GetFormat(id) : GetForm(id);
-            return form;
+            return id.GetGF() == id ? GetFormat(id) : GetForm(id);
         }
 
         private bool GetFormBoolAttribute(int gfv, string name, bool defaultValue)

@@ -22,8 +22,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			// Each Load reads a fresh subtree from the structure document, so GetBlocks and
 			// NormalizeBlocks each get a document of their own.
 			GetBlocks(XDocument.Parse(inputContent.ToString()), XDocument.Load(structureFufXml.CreateNavigator().ReadSubtree()), out reqs, out blocks);
-			var resultContent = NormalizeBlocks(blocks, reqs, XDocument.Load(structureFufXml.CreateNavigator().ReadSubtree()));
-			return resultContent;
+			return NormalizeBlocks(blocks, reqs, XDocument.Load(structureFufXml.CreateNavigator().ReadSubtree()));
 		}
 
 		/// <summary>

@@ -16,8 +16,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 		{
 			var innerXml = LinearTransform(content);
 			// The bytes are 1251-encoded to match the encoding named in the declaration.
-			var transformedStream = new MemoryStream(Encoding.GetEncoding(1251).GetBytes(innerXml));
-			return transformedStream;
+			return new MemoryStream(Encoding.GetEncoding(1251).GetBytes(innerXml));
 		}
 
 		public static string LinearTransform(Stream content)

@@ -61,8 +61,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
             var bossInn = nvc["INN"];
             var bossKpp = nvc["KPP"];
             // A null "PayerName" falls back to "fioNP". An empty one does not.
-            var payer = new TaxPayer(payerName ?? fioNP, bossInn, bossKpp, fioNP);
-            return payer;
+            return new TaxPayer(payerName ?? fioNP, bossInn, bossKpp, fioNP);
         }
  
         /// <summary>

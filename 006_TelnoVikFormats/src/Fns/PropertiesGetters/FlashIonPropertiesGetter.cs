@@ -61,8 +61,7 @@ namespace TelnoVik.Formats.Fns.PropertiesGetters
             var payerName = nvc["PayerName"];
             var bossInn = nvc["INN"];
             var bossKpp = nvc["KPP"];
-            var payer = new TaxPayer(payerName ?? fioNP, bossInn, bossKpp, fioNP);
-            return payer;
+            return new TaxPayer(payerName ?? fioNP, bossInn, bossKpp, fioNP);
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace TelnoVik.Formats.Fns.Tools
         {
             try
             {
-                var idFile = GenerateIdFile(idFileData);
-                return idFile;
+                return GenerateIdFile(idFileData);
             }
             catch
             {

@@ -384,8 +384,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
                 return null;
             // The patronymic and its leading space are added only when it is non-empty, so "Ivanov
             // Ivan" has no trailing space.
-            string fio = f + " " + i + (!String.IsNullOrEmpty(o) ? " " + o : o);
-            return fio;
+            return f + " " + i + (!String.IsNullOrEmpty(o) ? " " + o : o);
         }
 
 
