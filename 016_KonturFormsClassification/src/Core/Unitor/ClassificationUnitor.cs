@@ -149,8 +149,8 @@ namespace Kontur.FormsClassification.Core.Unitor
 					.Select(e => new {element = e, id = int.Parse(e.Attributes["id"].Value)})
 					.OrderBy(e => e.id)
 					.ToList();
-				foreach(var argh in childElements)
-					AddChildNode(argh.id, argh.element, messageHandler);
+				foreach(var elementId in childElements)
+					AddChildNode(elementId.id, elementId.element, messageHandler);
 			}
 
 			public XmlElement Element { get; }
