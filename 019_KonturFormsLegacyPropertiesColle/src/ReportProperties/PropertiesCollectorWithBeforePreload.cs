@@ -46,9 +46,9 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			// Stat forms that are not actual buh-stat forms share the "401605" XSLT; all others
 			// use their own gfv.
 			var xsltPrefix = classificationTrash.IsStatForm(gfv) && !classificationTrash.IsBuhStatActualForm(gfv) ? "401605" : gfv.ToString();
-			var assemblyIHatePartialCasting = GetType().Assembly;
+			var assembly = GetType().Assembly;
 
-			var beforepreloadXslName = assemblyIHatePartialCasting
+			var beforepreloadXslName = assembly
 				.GetManifestResourceNames()
 				.SingleOrDefault(r => r.EndsWith("BeforePreload." + xsltPrefix + ".BeforePreload.xslt"));
 
@@ -57,7 +57,7 @@ namespace Kontur.Forms.LegacyPropertiesCollectors.Highlander.BL.Tools.ReportProp
 			if(beforepreloadXslName == null)
 				return fufStream;
 
-			var xslStream = assemblyIHatePartialCasting
+			var xslStream = assembly
 				.GetManifestResourceStream(beforepreloadXslName);
 			if(xslStream == null)
 				throw new InvalidOperationException(string.Format("Not found xslt for {0}", gfv));
