@@ -70,7 +70,7 @@ namespace TelnoVik.Formats
                     var flashDocument = FlashCollect(content, propEntries, scenarioName, propertiesScenario);
                     if (flashDocument != null)
                         if (!DocumentEqualHelper.FuzzyEqual(legacyDocument, flashDocument))
-                            LogThisShit(legacyDocument, flashDocument, log);
+                            LogDifferentDocuments(legacyDocument, flashDocument, log);
                 }
                 catch (Exception ex)
                 {
@@ -102,7 +102,7 @@ namespace TelnoVik.Formats
             return legacyFormatsDocumentsFactory.Create(content, propEntries, scenarioName);
         }
 
-        private void LogThisShit(IDocument legacyDocument, IDocument flashDocument, ILog log)
+        private void LogDifferentDocuments(IDocument legacyDocument, IDocument flashDocument, ILog log)
         {
             try
             {
