@@ -124,7 +124,7 @@ namespace TelnoVik.Formats
         {
             return classificationTrash.IsRepresentation(gfv)
                    && !classificationTrash.IsRepresentationLikeNormal(gfv)
-                   && !classificationTrash.IsRepresentationCrazy(gfv)
+                   && !classificationTrash.IsRepresentationLike_109500(gfv)
                    && !classificationTrash.IsRepresentationLike_113600(gfv);
         }
 
@@ -132,10 +132,10 @@ namespace TelnoVik.Formats
         {
             // Whether the signer code means a representative depends on the form group: "2" for
             // most forms; "4" or "5" for group 2 or normal representation; "4" or "6" for the
-            // Crazy group; "3" for the 113600-like group.
+            // 109500-like group; "3" for the 113600-like group.
             return prPodp == "2" && !classificationTrash.IsRepresentationLike_113600(gfv) && !classificationTrash.IsRepresentationLike_TaxSecret(gfv)
                    || (IdHelperCore.GetGroupId(gfv) == 2 || IsRepresentationNormal(classificationTrash, gfv)) && (prPodp == "4" || prPodp == "5")
-                   || classificationTrash.IsRepresentationCrazy(gfv) && (prPodp == "4" || prPodp == "6")
+                   || classificationTrash.IsRepresentationLike_109500(gfv) && (prPodp == "4" || prPodp == "6")
                    || classificationTrash.IsRepresentationLike_113600(gfv) && prPodp == "3";
         }
     }

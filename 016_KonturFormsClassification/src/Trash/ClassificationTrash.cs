@@ -499,7 +499,7 @@ namespace Kontur.FormsClassification.Trash
             return string.Equals(sendForbidden, "true", StringComparison.InvariantCultureIgnoreCase);
         }
 
-        public bool IsRepresentationCrazy(int gfv)
+        public bool IsRepresentationLike_109500(int gfv)
         {
             return GetFormBoolAttribute(gfv, "isRepresentationLike_109500", false);
         }
@@ -677,7 +677,7 @@ namespace Kontur.FormsClassification.Trash
             return (prPodp == "2" && !IsRepresentationLike_113600(gfv) && !IsRepresentationLike_TaxSecret(gfv)) ||
                    (gfv.GetGroupId() == 2 || IsRepresentationNormal(gfv)) &&
                    (prPodp == "4" || prPodp == "5") ||
-                   (IsRepresentationCrazy(gfv) && (prPodp == "4" || prPodp == "6")) ||
+                   (IsRepresentationLike_109500(gfv) && (prPodp == "4" || prPodp == "6")) ||
                    (IsRepresentationLike_113600(gfv) && prPodp == "3");
         }
 
@@ -685,7 +685,7 @@ namespace Kontur.FormsClassification.Trash
         {
             return prPodp == "1" || (gfv.GetGroupId() == 2 || IsRepresentationNormal(gfv)) &&
                    prPodp == "3" ||
-                   IsRepresentationCrazy(gfv) && (prPodp == "3" || prPodp == "5") ||
+                   IsRepresentationLike_109500(gfv) && (prPodp == "3" || prPodp == "5") ||
                    (IsRepresentationLike_113600(gfv) || IsRepresentationLike_TaxSecret(gfv)) && prPodp == "2";
         }
 
@@ -792,7 +792,7 @@ namespace Kontur.FormsClassification.Trash
         {
             // "Normal" representation excludes the flavours that have their own prPodp rules in
             // FormWithRepresentative and NeedBossName.
-            return IsRepresentation(gfv) && !IsRepresentationLikeNormal(gfv) && !IsRepresentationCrazy(gfv) &&
+            return IsRepresentation(gfv) && !IsRepresentationLikeNormal(gfv) && !IsRepresentationLike_109500(gfv) &&
                    !IsRepresentationLike_113600(gfv);
         }
     }

@@ -264,7 +264,7 @@ namespace Kontur.FormsClassification.Trash
         /// Send and edit checks by gfv.
         /// </summary>
         bool SendForbidden(int gfv);
-        bool IsRepresentationCrazy(int gfv);
+        bool IsRepresentationLike_109500(int gfv);
         bool IsRepresentationLike_113600(int gfv);
         bool IsRepresentationLike_TaxSecret(int gfv);
         bool IsLiquidateOrg(int gfv);
