@@ -27,7 +27,7 @@ namespace TelnoVik.GARLENOR.Forms.Ndfl2
         {
             var is2006Layout = Is2006Layout(source);
             source.Seek(0, SeekOrigin.Begin);
-            Ndfl2Document document = is2006Layout ? (Ndfl2Document)new Ndfl2Document2006(source) : new Ndfl2Document2005(source);
+            Ndfl2Document document = is2006Layout ? new Ndfl2Document2006(source) : new Ndfl2Document2005(source);
             corporatePerson = document.corporatePerson;
             naturalPerson = document.naturalPerson;
             idFile = document.idFile;
