@@ -153,7 +153,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
         /// </summary>
         public ICollection<IJob> RequestLogForPeriod([NotNull] IEnumerable<IAccount> accounts, DateTime start, DateTime finish)
         {
-            var jobs = accounts.Select(account => (IJob) CreateRequestLogJobForPeriod(account, start, finish));
+            var jobs = accounts.Select(account => CreateRequestLogJobForPeriod(account, start, finish));
             return jobs.ToList();
         }
 

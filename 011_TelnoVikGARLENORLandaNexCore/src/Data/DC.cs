@@ -201,7 +201,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
         public Guid? CreatorId
         {
             get { return creatorId != null ? new Guid(creatorId) : (Guid?)null; }
-            set { creatorId = value == null ? (string)null : value.ToNumericString(); }
+            set { creatorId = value == null ? null : value.ToNumericString(); }
         }
 
         [UsedImplicitly]

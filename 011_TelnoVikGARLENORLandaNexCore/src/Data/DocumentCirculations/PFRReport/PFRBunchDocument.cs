@@ -67,7 +67,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
             {
                 return endPeriod != null && beginPeriod != null
                            ? new LandaNexDatePeriod {Begin = beginPeriod.Value, End = endPeriod.Value}
-                           : (LandaNexDatePeriod)null;
+                           : null;
             }
         }
 

@@ -127,7 +127,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
         {
             get
             {
-                var result = typeDescriptor ?? new PfrBunchTypeDescriptorCreator().GetDCSummaryTypeDescriptor(((IPFRReportDC)this).GetBunches());
+                var result = typeDescriptor ?? new PfrBunchTypeDescriptorCreator().GetDCSummaryTypeDescriptor(this.GetBunches());
                 typeDescriptor = result;
                 return result;
             }

@@ -79,7 +79,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
                 .Distinct()
                 .OrderBy(type => type, bunchTypeComparer)
                 .Select(PfrBunchTypeCaption.Find)
-                .Where(caption => caption != (PfrBunchTypeCaption)null)
+                .Where(caption => caption != null)
                 .Select(getCaptionProperty)
                 .Distinct();
             return TextHelper.Join(", ", captions);

@@ -83,8 +83,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport
 
         private static string GetAccountingPeriod(LandaNexDatePeriod datePeriod)
         {
-            // The explicit cast picks the reference comparison against null for LandaNexDatePeriod.
-            if (datePeriod == (LandaNexDatePeriod)null)
+            if (datePeriod == null)
                 return string.Empty;
             // Example: a period from 1 January 2020 to 31 March 2020 gives
             // "01.01.2020-31.03.2020".

@@ -3,8 +3,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser
     using System.Xml.Schema;
     using System.Xml.Serialization;
 
-    using log4net;
-
     using TelnoVik.GARLENOR.LandaNex.Tools;
 
     /// <summary>
@@ -12,7 +10,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.Fss.Parser
     /// </summary>
     public class Fss4FormSerializer : DocumentSerializer<Fss4Form>
     {
-        public Fss4FormSerializer() : base((ILog)null)
+        public Fss4FormSerializer() : base(null)
         {
         }
     }
