@@ -40,13 +40,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.AccountSelectors.Stat
             // fallback.
             if (paramsOkpo?.Length == 14)
             {
-                var list1 = orgs.Where(org => IsSeparateSubdivision(org, paramsOkpo)).ToList();
+                var parentOrganizations = orgs.Where(org => IsSeparateSubdivision(org, paramsOkpo)).ToList();
                 // The fallback succeeds only with exactly one parent organization whose account is
                 // not disabled; ambiguity gives an empty list.
-                if (list1.Count == 1 && !list1[0].GetAccount()
-                                                   .Disabled)
+                if (parentOrganizations.Count == 1 && !parentOrganizations[0].GetAccount()
+                                                                               .Disabled)
                 {
-                    return list1;
+                    return parentOrganizations;
                 }
             }
             return new List<IOrganization>();
