@@ -10,10 +10,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
     {
         public int Compare(IBadTransactionInfo x, IBadTransactionInfo y)
         {
-            var badTransactionInfo1 = x;
-            var badTransactionInfo2 = y;
             // Reading PackageInfo may build and cache it on either argument.
-            return packageInfoComparer.Compare(badTransactionInfo1.PackageInfo, badTransactionInfo2.PackageInfo);
+            return packageInfoComparer.Compare(x.PackageInfo, y.PackageInfo);
         }
 
         private readonly PackageInfoComparer packageInfoComparer = new PackageInfoComparer();

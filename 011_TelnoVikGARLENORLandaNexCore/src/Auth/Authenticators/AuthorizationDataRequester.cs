@@ -49,9 +49,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Auth.Authenticators
             // the cache entry rebuilt.
             var sid = sidRequester.Request(account, invalidate);
 
-            var authorizationData = new AuthorizationData(Convert.ToBase64String(token), sid);
-
-            return authorizationData;
+            return new AuthorizationData(Convert.ToBase64String(token), sid);
         }
 
         private readonly ITokenProviderFactory tokenProviderFactory;

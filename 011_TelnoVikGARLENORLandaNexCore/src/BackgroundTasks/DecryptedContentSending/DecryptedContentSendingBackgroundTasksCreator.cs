@@ -152,8 +152,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.DecryptedContentSendin
         {
             try
             {
-                var isFeatureEnabled = decryptedContentSendingOpportunityChecker.IsFeatureEnabledFor(account, organizationId);
-                return isFeatureEnabled;
+                return decryptedContentSendingOpportunityChecker.IsFeatureEnabledFor(account, organizationId);
             }
             catch (Exception ex)
             {

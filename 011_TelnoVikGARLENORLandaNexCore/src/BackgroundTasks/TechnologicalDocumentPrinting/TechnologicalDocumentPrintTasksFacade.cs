@@ -33,8 +33,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.TechnologicalDocumentP
             var technologicalDocumentInfo = technologicalDocumentInfoCreator.CreateFor(taskData);
             var client = CreatePrintTasksClient(taskData.Account);
             IAccountKey accountKey = taskData.Account.GetAccountKey();
-            var printTask = client.CreateTechnologicalDocumentPrintTask(accountKey, technologicalDocumentInfo);
-            return printTask;
+            return client.CreateTechnologicalDocumentPrintTask(accountKey, technologicalDocumentInfo);
         }
 
         /// <summary>
@@ -48,8 +47,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.TechnologicalDocumentP
 
             var printTasksClient = CreatePrintTasksClient(account);
             var accountKey = account.GetAccountKey();
-            var printTask = printTasksClient.GetPrintTask(accountKey, printTaskId);
-            return printTask;
+            return printTasksClient.GetPrintTask(accountKey, printTaskId);
         }
 
         private IPrintTasksClient CreatePrintTasksClient(IAccount account)

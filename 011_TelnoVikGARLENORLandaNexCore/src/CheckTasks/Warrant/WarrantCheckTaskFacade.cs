@@ -46,8 +46,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Warrant
             CheckTaskDTO warrantCheckTaskDTO = checkTasksClient.CreateWarrantTask(account.GetAccountKey(), warrantCheckRequest);
             // Returns the task as the service reports it, unvalidated. Pass it through
             // WarrantCheckResultValidator before using Result.
-            LandaNexCheckTask warrantCheckTask = checkTaskConverter.Convert(warrantCheckTaskDTO);
-            return warrantCheckTask;
+            return checkTaskConverter.Convert(warrantCheckTaskDTO);
         }
 
         private ICheckTasksClient CreateClientFor(IAccount account)

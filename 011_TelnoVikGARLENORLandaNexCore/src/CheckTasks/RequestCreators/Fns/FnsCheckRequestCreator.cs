@@ -54,8 +54,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.RequestCreators.Fns
 
         private CheckDocumentDTO[] CreateCheckDocuments(IFns534ReportDC dc)
         {
-            CheckDocumentDTO[] checkDocuments = fnsCheckDocumentsCreator.CreateFor(dc);
-            return checkDocuments;
+            return fnsCheckDocumentsCreator.CreateFor(dc);
         }
 
         private Dictionary<string, string> GetMetaInfo(IFns534ReportDC dc)

@@ -34,8 +34,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.ION
         private static string GetExceptionMessage([NotNull] InnKpp payerInnKpp, bool addComment)
         {
             // The payer INN/KPP is formatted through its ToString into the message.
-            var message = string.Format(addComment ? notFoundLongMessageFormat : notFoundMessageFormat, payerInnKpp);
-            return message;
+            return string.Format(addComment ? notFoundLongMessageFormat : notFoundMessageFormat, payerInnKpp);
         }
     }
 }

@@ -84,10 +84,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.PFRReport.Pf
 
             // If bunches is empty, the period check passes, because All is true for an empty
             // sequence.
-            var res = bunchTypesOptional.IsSupersetOf(subsequentBunchTypes)
-                      && bunches.All(bunch => isPeriodApply(bunch.ReportingPeriod))
-                      && isMatch(bunches);
-            return res;
+            return bunchTypesOptional.IsSupersetOf(subsequentBunchTypes)
+                   && bunches.All(bunch => isPeriodApply(bunch.ReportingPeriod))
+                   && isMatch(bunches);
         }
 
         public Problem GetProblem(IList<IPfrBunchDescriptor> pfrBunchDescriptors)

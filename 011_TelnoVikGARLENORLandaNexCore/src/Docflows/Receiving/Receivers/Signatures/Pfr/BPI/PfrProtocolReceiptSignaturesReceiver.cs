@@ -65,12 +65,11 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Receivers.Signature
             // Matching is by id, so the stored protocol and the received document must share the
             // same identifier.
             var landaNexDocument = transaction.Documents.FirstOrDefault(x => x.Id == document.Id);
-            var landaNexDocument1 = landaNexDocument ?? null;
 
-            if(landaNexDocument1 == null)
+            if(landaNexDocument == null)
                 return;
 
-            landaNexDocument1.Signatures.ForEach(
+            landaNexDocument.Signatures.ForEach(
                 signature => signatureReceiver.Receive(account, pfrDC, document, landaNexDocument, signature));
         }
 
