@@ -195,8 +195,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
 
         private void OnJobsChanged()
         {
-            // The cast assumes the queue exposes its jobs as an IList.
-            JobsChanged((IList<IJob>)jobsQueue.Jobs);
+            JobsChanged(jobsQueue.Jobs);
         }
 
         private static readonly ILog Log = LogManager.GetLogger("");

@@ -64,7 +64,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
         public override void ProcessException(Exception exception)
         {
             if(Account != null)
-                ((IBadDCUtility)new BadDCUtility()).UpdateOrCreateBadTransactionInfoAndRegisterPackage(Account, PackageInfo, PackageMark, exception);
+                new BadDCUtility().UpdateOrCreateBadTransactionInfoAndRegisterPackage(Account, PackageInfo, PackageMark, exception);
             throw new Exception(exception.Message + "\nДокумент, который не удалось получить, сохранен в \"Незагруженных документах\". Когда проблема будет устранена, его можно будет попытаться получить повторно.", exception);
         }
 

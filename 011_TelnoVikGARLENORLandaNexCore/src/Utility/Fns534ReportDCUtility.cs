@@ -63,11 +63,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Utility
                 var accountAndOrganization = manager.GetSuitableAccount(accountSelectorParams);
 
                 // The selected account is written back to the circulation only when asked;
-                // otherwise this is a lookup. The cast assumes the 534 report manager also
-                // implements IFnsManager.
+                // otherwise this is a lookup.
                 if(reassignOrganization)
                 {
-                    ((IFnsManager)manager).AssignOrganization(dc, accountAndOrganization);
+                    manager.AssignOrganization(dc, accountAndOrganization);
                 }
 
                 return accountAndOrganization;

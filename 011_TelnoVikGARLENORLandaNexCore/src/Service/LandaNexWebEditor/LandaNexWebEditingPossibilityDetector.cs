@@ -45,7 +45,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.LandaNexWebEditor
                 return false;
             if(dc.Account == null || dc.Organization == null || dc.MainDocument == null)
                 return false;
-            if(((IDC)dc).FindDocuments<IAttachmentDocument>().Count != 0)
+            if(dc.FindDocuments<IAttachmentDocument>().Count != 0)
                 return false;
             // Either web editor is enough for tax reports.
             return documentEditorDetector.HasEditor(dc.MainDocument, highlanderEditorName) || documentEditorDetector.HasEditor(dc.MainDocument, candyEditorName);

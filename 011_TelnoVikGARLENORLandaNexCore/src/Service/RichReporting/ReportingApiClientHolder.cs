@@ -50,7 +50,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.RichReporting
                 {
                     if (reportingApiClient != null)
                     {
-                        ((IDisposable) reportingApiClient).Dispose();
+                        reportingApiClient.Dispose();
                         reportingApiClient = null;
                     }
                 }

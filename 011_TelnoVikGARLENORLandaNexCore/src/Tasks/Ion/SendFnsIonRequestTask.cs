@@ -41,7 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Ion
                 var account = dcJob.GetAccount();
                 // The account is looked up by the INN/KPP of the request; when none is found, a
                 // null organization is passed to the assigner.
-                var warrantProvider = ((IFnsManager)fnsIonManager).FindSuitableAccount(new FnsAccountSelectorParams(dc.GetRequest().GetInnKpp()), account);
+                var warrantProvider = fnsIonManager.FindSuitableAccount(new FnsAccountSelectorParams(dc.GetRequest().GetInnKpp()), account);
                 var warrantProviderOrganization = warrantProvider?.Organization;
                 warrantToDcAssigner.Assign(dc, warrantProviderOrganization, account);
             }

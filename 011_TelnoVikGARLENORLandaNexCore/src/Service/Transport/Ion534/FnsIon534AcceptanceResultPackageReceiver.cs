@@ -55,7 +55,6 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Ion534
             if (dc.FindDocument<TDocument>() == null)
             {
                 document =
-                    (Document)
                     documentReceiver.ReceiveDocumentIfExists(
                         dc, package, documentType,
                         (documentContent, contentType) => createDocument(dc, documentContent, packageInfo.PackageDateTime),

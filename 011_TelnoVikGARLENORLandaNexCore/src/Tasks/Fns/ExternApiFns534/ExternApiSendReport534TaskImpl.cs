@@ -87,7 +87,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fns.ExternApiFns534
             ContentAccessorsFactory.RemoveFromCache(dc.GetReport().Id);
             IExternApiService externApiService = webTransportFactory.CreateExternApiService(account);
             IExternApiFns534ReportService reportService = externApiService.Fns534ReportService;
-            KE.API.AUO auo = auoExtractor.GetAuo((IDC)dc);
+            KE.API.AUO auo = auoExtractor.GetAuo(dc);
             Certificate certificate = signCertificateCachedProvider.GetCertificate(account, dc);
             // The package is encrypted for every certificate the selected provider returns, not
             // only for the signing certificate.
