@@ -103,7 +103,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
                               var attachment = attachments.FirstOrDefault(att => filename.EqualsIgnoreCase(att.Item2));
                               // When no attachment matches, the description of enum value zero is
                               // used instead of failing on null.
-                              return new DocumentFilenamePair(EnumDescriptor.GetEnumDescription(attachment == null ? (ReportAttachmentType)0 : attachment.Item1), filename);
+                              return new DocumentFilenamePair(EnumDescriptor.GetEnumDescription(attachment == null ? ReportAttachmentType.Unknown : attachment.Item1), filename);
                           }));
             }
             return existingDocumentFilenames;

@@ -64,7 +64,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.Fns534Submission
 	        // Both constructors must agree on a missing printed form, so it maps to status 0 here
 	        // too.
 	        var printDocument = submission.PrintedFormDocument;
-	        PrintStatus = (PrintFormStatus)(printDocument?.Status ?? 0);
+	        PrintStatus = printDocument?.Status ?? PrintFormStatus.None;
         }
 
         public override DCType DCType

@@ -70,7 +70,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsReport
                 ReportInn = fnsReport.Inn,
                 ReportKpp = fnsReport.Kpp.GetStringSafely(),
                 ReportFullName = fnsReport.FullName,
-                PrintStatus = (PrintFormStatus)(fnsReport.PrintedFormDocument?.Status ?? 0)
+                PrintStatus = fnsReport.PrintedFormDocument?.Status ?? PrintFormStatus.None
             };
 
             FormName = mnsReportInfo.FormName;

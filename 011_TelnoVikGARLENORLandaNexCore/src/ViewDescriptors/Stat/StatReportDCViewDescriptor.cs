@@ -52,7 +52,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.Stat
 			Okpo = statReport.OKPO;
 			OrgStatInspection = organization?.StatInspection;
 			DCUIStatus = CommonDCStatusConvertersFacade.GetDCStatus(Status);
-			PrintStatus = (PrintFormStatus)(statReport.PrintedFormDocument?.Status ?? 0);
+			PrintStatus = statReport.PrintedFormDocument?.Status ?? PrintFormStatus.None;
 		}
 
 		public override DCType DCType => DCType.Stat;
