@@ -28,8 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
 			{
 				var query = new SelectObjectListQuery(typeof(WarrantDBCacheItem));
 				var fond = session.Get<IQueryManager>();
-				ICollection<WarrantDBCacheItem> items = fond.ExecuteQuery<WarrantDBCacheItem>(query);
-				return items;
+				return fond.ExecuteQuery<WarrantDBCacheItem>(query);
 			}
 		}
 

@@ -45,8 +45,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks
         {
             var sessionIdPrefix = GetJobEntityPrefix(job);
             var session = hibernateService.OpenSession();
-            var sessionHolder = new SessionHolder(session, dbTransactionManagerFactory.Create(hibernateService, true), sessionIdPrefix);
-            return sessionHolder;
+            return new SessionHolder(session, dbTransactionManagerFactory.Create(hibernateService, true), sessionIdPrefix);
         }
 
         public void Init(IJob job)

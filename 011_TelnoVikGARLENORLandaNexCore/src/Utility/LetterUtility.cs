@@ -92,14 +92,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Utility
             var account = letterData.AccountOrganization;
             LetterDCStatus status = LetterDCStatus.NotSended;
             var letterManager = sessionContainer.Get<ILetterDCManager>();
-            LetterDCBase letter = letterManager.CreateLetter(dcId, createTime, status, account, sender, recipient, letterData.ParentLetterDCId, letterData.Topic, letterDM, attachments);
-            return letter;
+            return letterManager.CreateLetter(dcId, createTime, status, account, sender, recipient, letterData.ParentLetterDCId, letterData.Topic, letterDM, attachments);
         }
 
         private static IDocumentProxyWithContentType PrepareLetterBody(Guid dcId, byte[] bodyContent)
         {
-            var letterBody = DocumentProxyFactory.Create(DocumentIDGenerator.GetDocumentID(dcId, 1), bodyContent, Data.DocumentCirculations.ContentType.Plain1251);
-            return letterBody;
+            return DocumentProxyFactory.Create(DocumentIDGenerator.GetDocumentID(dcId, 1), bodyContent, Data.DocumentCirculations.ContentType.Plain1251);
         }
 
         [CanBeNull]

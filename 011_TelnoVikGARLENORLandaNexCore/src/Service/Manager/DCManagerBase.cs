@@ -357,8 +357,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
         [CanBeNull]
         public IDocument FindDocument(Guid id)
         {
-            var document = hibernateService.Find<Document>(id);
-            return document;
+            return hibernateService.Find<Document>(id);
         }
 
         public int GetTotalCount()

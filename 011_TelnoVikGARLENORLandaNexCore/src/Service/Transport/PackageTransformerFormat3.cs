@@ -74,8 +74,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport
 			var package = decryptionTransformer.Decrypt(encryptedPackage, new SubjectDecrypter(packegeDataCrypt, subjectDetailsCacheService)); //Дешифрование основного ключа с помощью личного сертификата получателя
 			var transformer = CompressionTransformer.Create_Format3();
 			// Decompression runs last, mirroring Serialize.
-			var decompressedPackage = transformer.Decompress(package);
-			return decompressedPackage;
+			return transformer.Decompress(package);
 		}
 
 		private readonly ICryptServiceOld cryptService;

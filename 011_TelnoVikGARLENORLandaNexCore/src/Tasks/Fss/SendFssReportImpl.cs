@@ -123,8 +123,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Fss
         private ExternPackage CreateExternPackage(IFssDC dc, Certificate signCertificate)
         {
             var filename = this.fssReportFilenameGenerator.GetFilenameForSend(dc.GetReport());
-            var externPackage = this.packageGenerator.CreateReportPackage(dc, signCertificate, filename);
-            return externPackage;
+            return this.packageGenerator.CreateReportPackage(dc, signCertificate, filename);
         }
 
         private const string reportDateConfirmation = "urn:document:fss-report-date-confirmation";

@@ -37,8 +37,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Tasks.Stat
             // before sending.
             certificatesInquirer.GetInspectionCryptographyCertificates(account, inspection.SubjectId);
 
-            var result = taskImpl.Execute(dc, account);
-            return result;
+            return taskImpl.Execute(dc, account);
         }
     }
 }

@@ -36,8 +36,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Drive
 
             // The media type comes from both the content type and the file name.
             var mediaType = mediaTypeConverter.GetMediaTypeName(document.ContentType, document.FileName);
-            var remoteDocument = dataToDriveUploader.Upload(document.DC.GetAccount(), document.GetDocumentContent().GetData(), mediaType, driveDocumentId, lifetimeInDays);
-            return remoteDocument;
+            return dataToDriveUploader.Upload(document.DC.GetAccount(), document.GetDocumentContent().GetData(), mediaType, driveDocumentId, lifetimeInDays);
         }
 
         private readonly IMediaTypeToContentTypesConverter mediaTypeConverter;

@@ -65,8 +65,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.FnsGpr
             // Takes the first entry name matching the pattern; when nothing matches, the name
             // passed on is null and the result depends on GetContainerEntry.
             string containerEntryName = Array.Find(zipContainer.GetContainerNames(), s => Regex.IsMatch(s, containerEntryNameRegEx));
-            var protocolConrainerEntry = zipContainer.GetContainerEntry(containerEntryName);
-            return protocolConrainerEntry;
+            return zipContainer.GetContainerEntry(containerEntryName);
         }
 
         /// <summary>

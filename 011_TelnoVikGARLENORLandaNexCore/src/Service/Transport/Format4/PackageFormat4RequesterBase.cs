@@ -43,8 +43,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Format4
                 throw new ArgumentNullException(nameof(packageInfo));
             IKEWebService webService = webTransportFactory.CreateWebService(account);
             byte[] responsePackage = RequestPackage(webService, account, packageInfo);
-            Package result = packageTransformer.Deserialize(responsePackage);
-            return result;
+            return packageTransformer.Deserialize(responsePackage);
         }
 
         protected abstract byte[] RequestPackage(IKEWebService webService, IAccount account, PackageInfo packageInfo);

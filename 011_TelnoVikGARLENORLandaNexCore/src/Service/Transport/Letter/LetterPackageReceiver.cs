@@ -165,8 +165,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Letter
         {
             IDocumentProxy letterInfoDocumentProxy = ReceiveDocumentProxy(package, "info", account.Certificate);
             LetterInfoSerializer letterInfoSerializer = new LetterInfoSerializer();
-            LetterInfo letterInfo = letterInfoSerializer.DeSerialize(letterInfoDocumentProxy.Data);
-            return letterInfo;
+            return letterInfoSerializer.DeSerialize(letterInfoDocumentProxy.Data);
         }
 
         private System.Collections.Generic.List<IFileDocumentProxy> GetLetterAttachments(IAccount account, Package package, LetterInfo letterInfo)
