@@ -27,8 +27,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core
 			using (var session = sessionFactory.GetSessionContainer())
 			{
 				var query = new SelectObjectListQuery(typeof(WarrantDBCacheItem));
-				var fond = session.Get<IQueryManager>();
-				return fond.ExecuteQuery<WarrantDBCacheItem>(query);
+				var queryManager = session.Get<IQueryManager>();
+				return queryManager.ExecuteQuery<WarrantDBCacheItem>(query);
 			}
 		}
 
