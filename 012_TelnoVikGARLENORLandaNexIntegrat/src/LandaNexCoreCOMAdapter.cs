@@ -147,7 +147,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
             var coreReportDC = (MNSReportDCCOMAdapter)mnsReportDC;
             // The same check and send calls go through the generic DC core, while the Immediate
             // variants use OldFnsCore.
-            return ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).CanCheck(coreReportDC.MNSReportDC);
+            return ci.Core.GetDCCore<IFnsCore>().CanCheck(coreReportDC.MNSReportDC);
         }
 
         public _Job CheckReport(_MNSReportDC mnsReportDC)
@@ -155,7 +155,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
             var coreReportDC = (MNSReportDCCOMAdapter)mnsReportDC;
             // Only creates the job; it is not added to the queue here, and a null job gives a null
             // adapter.
-            var job = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).CreateCheckJob(coreReportDC.MNSReportDC);
+            var job = ci.Core.GetDCCore<IFnsCore>().CreateCheckJob(coreReportDC.MNSReportDC);
             return JobCOMAdapter.Create(job);
         }
 
@@ -170,13 +170,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
             var coreReportDC = (MNSReportDCCOMAdapter)mnsReportDC;
             // The false flag is passed the same way to CanSend and CreateSendJob, so the check and
             // the send agree.
-            return ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).CanSend(coreReportDC.MNSReportDC, false);
+            return ci.Core.GetDCCore<IFnsCore>().CanSend(coreReportDC.MNSReportDC, false);
         }
 
         public _Job SendReport(_MNSReportDC mnsReportDC)
         {
             var coreReportDC = (MNSReportDCCOMAdapter)mnsReportDC;
-            var job = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).CreateSendJob(coreReportDC.MNSReportDC, false);
+            var job = ci.Core.GetDCCore<IFnsCore>().CreateSendJob(coreReportDC.MNSReportDC, false);
             return JobCOMAdapter.Create(job);
         }
 
@@ -195,8 +195,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
         public void RequestLogForAccounts(System.Collections.IEnumerable accounts)
         {
             // Unlike CheckReport and SendReport, the created jobs are queued right away.
-            var coll = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).RequestLog(GetAccounts(accounts));
-            ((Core.Tasks.IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
+            var coll = ci.Core.GetDCCore<IFnsCore>().RequestLog(GetAccounts(accounts));
+            ci.Core.JobQueueManager.AddJobs(coll);
         }
 
         public void RequestLogForPeriod(System.DateTime from, System.DateTime to)
@@ -206,8 +206,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration
 
         public void RequestLogForPeriodForAccounts(System.DateTime from, System.DateTime to, System.Collections.IEnumerable accounts)
         {
-            var coll = ((IDCCore)ci.Core.GetDCCore<IFnsCore>()).RequestLogForPeriod(GetAccounts(accounts), @from, to);
-            ((Core.Tasks.IJobQueueEditor)ci.Core.JobQueueManager).AddJobs(coll);
+            var coll = ci.Core.GetDCCore<IFnsCore>().RequestLogForPeriod(GetAccounts(accounts), @from, to);
+            ci.Core.JobQueueManager.AddJobs(coll);
         }
 
         public System.Collections.IEnumerable GetAllBadDCInfos()

@@ -42,9 +42,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.Data
 
         public string ServerName
         {
-            // The direct cast throws InvalidCastException when the wrapped account does not
-            // implement IServerAccount.
-            get { return ((IServerAccount) account).ServerName; }
+            get { return account.ServerName; }
         }
 
         public string Login

@@ -26,10 +26,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Data
                 // little-endian, modulo 2^32. For example, bytes 10 27 00 00 give 0x2710 = 10000.
                 // The source stream must be seekable.
                 stream.Seek(-4, SeekOrigin.End);
-                var uSize = (int)stream.ReadByte();
-                uSize |= ((int)stream.ReadByte()) << 8;
-                uSize |= ((int)stream.ReadByte()) << 16;
-                uSize |= ((int)stream.ReadByte()) << 24;
+                var uSize = stream.ReadByte();
+                uSize |= stream.ReadByte() << 8;
+                uSize |= stream.ReadByte() << 16;
+                uSize |= stream.ReadByte() << 24;
                 return uSize;
             }
         }

@@ -48,10 +48,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
         {
             return IntergationInvoker.Invoke(() =>
                                              {
-                                                 // The cast assumes the factory returns a file proxy
-                                                 // for a File input; otherwise InvalidCastException
-                                                 // is thrown inside the invoker.
-                                                 var documentProxy = (IFileDocumentProxy)DocumentProxyFactory.Create(new File(path));
+                                                 var documentProxy = DocumentProxyFactory.Create(new File(path));
                                                  var creationDCResult = sfrCore.CreateDCFromFile(documentProxy);
                                                  return (ISfrReportDCDescriptor)DCDescriptorFactory.CreateDCDescriptor(creationDCResult.DC ?? throw creationDCResult.Exception);
                                              });

@@ -139,7 +139,7 @@ where doc.documentType='Report' and doc.filename is null";
                 // mriCode comes from a left join and may be null when the DC has no organization
                 // or account.
                 var inputProperties = new LandaNexInputProperties().AddMriCode(mriCode);
-                return ((LandaNexDocument)landaNexDocumentsCreator.GetLandaNexFnsDocument(documentStream, inputProperties)).AdditionalProperties.Filename;
+                return landaNexDocumentsCreator.GetLandaNexFnsDocument(documentStream, inputProperties).AdditionalProperties.Filename;
             }
         }
 

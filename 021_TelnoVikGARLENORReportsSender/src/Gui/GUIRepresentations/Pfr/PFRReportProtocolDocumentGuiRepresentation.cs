@@ -20,15 +20,13 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations.Pfr
         /// </summary>
         protected override IDocumentViewInfo GetDocumentViewInfoInternal()
         {
-            // The document is cast to both the BPI and the plain protocol interface, so it has to
-            // implement both.
             var protocolDocument = (IPFRReportBPIProtocolDocument)document;
             var pfrReportDc = (PFRReportDC)protocolDocument.DC;
             // Only appendices whose parent is this very protocol are counted, because a
             // circulation may hold several protocols.
             var apendixCount = pfrReportDc.GetDocuments<IPFRReportProtocolAppendixDocument>().Count(apendixDoc => apendixDoc.ParentDocument == protocolDocument);
             var signature = protocolDocument.FindSignature(SignatureTypes.PFRRepresentative);
-            var text = CreateText(pfrReportDc.PfrRegistrationNumber, ((IPFRReportProtocolDocument)protocolDocument).SendDateTime, ((IPFRReportProtocolDocument)protocolDocument).IsAffirmative,
+            var text = CreateText(pfrReportDc.PfrRegistrationNumber, protocolDocument.SendDateTime, protocolDocument.IsAffirmative,
                                   protocolDocument.GetBunchesAndAttachmentsFilenames(), apendixCount, CreateAffirmation(signature));
             return new DocumentViewInfo(ContentType.PlainUTF8, text);
         }
