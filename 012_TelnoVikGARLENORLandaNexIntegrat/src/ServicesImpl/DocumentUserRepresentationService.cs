@@ -28,8 +28,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl
         {
             // The id must be a valid Guid text; the lookup and the check both run inside
             // IntergationInvoker.
-            bool canDisplayResult = IntergationInvoker.Invoke(() => UserTextHelper.CanDisplay(GetDocumentById(id)));
-            return canDisplayResult;
+            return IntergationInvoker.Invoke(() => UserTextHelper.CanDisplay(GetDocumentById(id)));
         }
 
         [NotNull]

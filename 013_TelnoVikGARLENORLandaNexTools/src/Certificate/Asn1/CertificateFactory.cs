@@ -74,8 +74,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Certificate.Asn1
                 // that it is a certificate.
                 var bcCert = X509CertificateStructure.GetInstance(asn1);
 
-                var cert = new Certificate(bcCert);
-                return cert;
+                return new Certificate(bcCert);
             }
             catch (Exception e)
             {

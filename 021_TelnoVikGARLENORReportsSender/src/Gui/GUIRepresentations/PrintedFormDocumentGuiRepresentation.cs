@@ -90,16 +90,14 @@ namespace TelnoVik.GARLENOR.ReportsSender.Gui.GUIRepresentations
 		{
 			// No button is offered because requesting again cannot help when the template does not
 			// exist.
-			var alternativeViewInfo = new AlternativeViewInfo("Невозможно подготовить печатную форму",
-			                                                  "Печатный шаблон для данной формы не реализован в системе.");
-			return alternativeViewInfo;
+			return new AlternativeViewInfo("Невозможно подготовить печатную форму",
+			                               "Печатный шаблон для данной формы не реализован в системе.");
 		}
 
 		private static IAlternativeViewInfo GetResolveFailedErrorAlternativeViewInfo()
 		{
 			// No retry button is offered when the report form could not be recognised.
-			var alternativeViewInfo = new AlternativeViewInfo("Невозможно подготовить печатную форму", "Не смогли распознать форму отчета.");
-			return alternativeViewInfo;
+			return new AlternativeViewInfo("Невозможно подготовить печатную форму", "Не смогли распознать форму отчета.");
 		}
 
 		private static IAlternativeViewInfo GetNotFoundErrorAlternativeViewInfo()
