@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LandaNex.Integration.Tests
 {
-    /// <summary>Accounts (job 2) through AccountService as LandaNexApp hands it out.</summary>
+    /// <summary>Accounts through AccountService as LandaNexApp hands it out.</summary>
     public class AccountServiceTests : IClassFixture<LandaNexAppTests.Installation>
     {
         public AccountServiceTests(LandaNexAppTests.Installation installation)

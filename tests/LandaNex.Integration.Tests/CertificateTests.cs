@@ -8,7 +8,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// Certificates (job 3): an account's certificate descriptor, the legacy core's ValidateOwnCertificate and
+    /// Certificates: an account's certificate descriptor, the legacy core's ValidateOwnCertificate and
     /// ShowCertificate, against the user's personal store of the CryptoAPI stand-in.
     /// </summary>
     public class CertificateTests : IClassFixture<LandaNexAppTests.Installation>

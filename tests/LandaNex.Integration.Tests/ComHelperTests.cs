@@ -18,7 +18,7 @@ using ComApp = TelnoVik.GARLENOR.LandaNex.Integration.COM.LandaNexApp;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// The COM helper objects (job 18) as COM clients meet them: collections and streams the COM services hand out
+    /// The COM helper objects as COM clients meet them: collections and streams the COM services hand out
     /// (COM.LandaNexApp), and the helpers a client creates itself (GuidConverter, StringsCollection, the legacy
     /// CollectionWrapper and EnumerableWrapper) passed to and filled from the services and the legacy core.
     /// </summary>

@@ -12,7 +12,7 @@ using ComConnectionConfigurationService = TelnoVik.GARLENOR.LandaNex.Integration
 
 namespace LandaNex.Integration.Tests
 {
-    /// <summary>Job 15: the connection and proxy settings, through the service and through the legacy adapters.</summary>
+    /// <summary>The connection and proxy settings, through the service and through the legacy adapters.</summary>
     public class ConnectionSettingsTests : IClassFixture<LandaNexAppTests.Installation>
     {
         public ConnectionSettingsTests(LandaNexAppTests.Installation installation)

@@ -11,7 +11,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// Docflows listed and read through DCProviderService (job 9): an FNS report, an ION request, a PFR bunch, an SFR report
+    /// Docflows listed and read through DCProviderService: an FNS report, an ION request, a PFR bunch, an SFR report
     /// and a letter to the organization's PFR office (087-001), made by their services, counted, paged and found.
     /// </summary>
     public class DCListTests : IClassFixture<LandaNexAppTests.Installation>

@@ -10,8 +10,8 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// Docflows archived, restored and removed through DCManageService (job 10), and the failed incoming docflows of
-    /// BadDCService and the legacy core listed, requested again through the queue and removed (job 12).
+    /// Docflows archived, restored and removed through DCManageService, and the failed incoming docflows of
+    /// BadDCService and the legacy core listed, requested again through the queue and removed.
     /// </summary>
     public class DCManageAndBadDCTests : IClassFixture<LandaNexAppTests.Installation>
     {

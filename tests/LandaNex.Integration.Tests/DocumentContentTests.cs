@@ -13,7 +13,7 @@ namespace LandaNex.Integration.Tests
 {
     /// <summary>
     /// A document's content, read through its descriptor and saved by DocumentContentService, and its readable text from
-    /// DocumentUserRepresentationService (job 11), for a report and for a reply the server sent to it.
+    /// DocumentUserRepresentationService, for a report and for a reply the server sent to it.
     /// </summary>
     public class DocumentContentTests : IClassFixture<LandaNexAppTests.Installation>
     {

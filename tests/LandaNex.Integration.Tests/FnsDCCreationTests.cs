@@ -13,7 +13,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// FNS docflows created through the services (job 4): a VAT declaration from bytes and from a file, with the purchase
+    /// FNS docflows created through the services: a VAT declaration from bytes and from a file, with the purchase
     /// book it names (Data/attachments) from bytes and from files, and an ION request; each under file ids of its own.
     /// </summary>
     public class FnsDCCreationTests : IClassFixture<LandaNexAppTests.Installation>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LandaNex.Integration.Tests
 {
-    /// <summary>Accounts (job 2) through the legacy COM classes: _LandaNexCore's account lists and ConfiguratorManager.</summary>
+    /// <summary>Accounts through the legacy COM classes: _LandaNexCore's account lists and ConfiguratorManager.</summary>
     public class LegacyAccountTests : IClassFixture<LandaNexAppTests.Installation>
     {
         public LegacyAccountTests(LandaNexAppTests.Installation installation)

@@ -10,7 +10,7 @@ namespace LandaNex.Integration.Tests
 {
     /// <summary>
     /// Legacy MNS report docflows through the legacy COM cores (_LandaNexCore, LandaNexSimpleCore): listed with their
-    /// status (job 9), removed (job 10) and their report read (job 11); the legacy core's failed incoming docflows are in
+    /// status, removed and their report read; the legacy core's failed incoming docflows are in
     /// DCManageAndBadDCTests.
     /// </summary>
     public class LegacyDCTests : IClassFixture<LandaNexAppTests.Installation>

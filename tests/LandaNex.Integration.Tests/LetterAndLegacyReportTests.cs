@@ -16,8 +16,8 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// A letter to the organization's UPFR made by LetterDCService (job 4), and the legacy MNS report made and queued for
-    /// its check through the legacy COM cores (jobs 4-6), on an account whose organization has the PFR requisites of that
+    /// A letter to the organization's UPFR made by LetterDCService, and the legacy MNS report made and queued for
+    /// its check through the legacy COM cores, on an account whose organization has the PFR requisites of that
     /// UPFR (saved, as the other UPFR and the inspection, as a letter contact).
     /// </summary>
     public class LetterAndLegacyReportTests : IClassFixture<LandaNexAppTests.Installation>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LandaNex.Integration.Tests
 {
-    /// <summary>Job 13: the letter contacts and the address book.</summary>
+    /// <summary>The letter contacts and the address book.</summary>
     public class LetterContactServiceTests : IClassFixture<LandaNexAppTests.Installation>
     {
         public LetterContactServiceTests(LandaNexAppTests.Installation installation)

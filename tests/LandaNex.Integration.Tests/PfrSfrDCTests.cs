@@ -11,7 +11,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// PFR and SFR report docflows made and checked through their services (jobs 4-5): an SZV-M bunch (Data/pfr/szv-m.xml)
+    /// PFR and SFR report docflows made and checked through their services: an SZV-M bunch (Data/pfr/szv-m.xml)
     /// with a letter as its attachment, and an EFS-1 report (Data/sfr/efs-1.xml), both of the test account's organization
     /// under its PFR registration number.
     /// </summary>

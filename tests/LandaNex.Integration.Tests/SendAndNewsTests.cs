@@ -13,7 +13,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// An FNS report docflow sent through the job queue, and the news of its account fetched (jobs 6-8), on an account
+    /// An FNS report docflow sent through the job queue, and the news of its account fetched, on an account
     /// whose organization the report names and whose certificate the CryptoAPI stand-in's store holds.
     /// </summary>
     public class SendAndNewsTests : IClassFixture<LandaNexAppTests.Installation>

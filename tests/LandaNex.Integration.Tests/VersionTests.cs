@@ -15,7 +15,7 @@ using Xunit;
 namespace LandaNex.Integration.Tests
 {
     /// <summary>
-    /// Version and the latest-version check (job 16): LatestVersionService against the update server stand-in's versions
+    /// Version and the latest-version check: LatestVersionService against the update server stand-in's versions
     /// list, the versions LandaNexApp and the legacy info classes give, the legacy core's update info.
     /// </summary>
     public class VersionTests : IClassFixture<LandaNexAppTests.Installation>
@@ -86,7 +86,7 @@ namespace LandaNex.Integration.Tests
         }
 
         /// <summary>
-        /// A newer release required (job 8): the core's update check before a job of an account vetoes the job and stops
+        /// A newer release required: the core's update check before a job of an account vetoes the job and stops
         /// the run of the library's queue, which ends with the job left unrun; once no update is required the job runs.
         /// </summary>
         [Fact]

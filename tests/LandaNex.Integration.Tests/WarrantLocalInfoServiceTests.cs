@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LandaNex.Integration.Tests
 {
-    /// <summary>Job 14: the local warrant (power of attorney) information of an account's organizations.</summary>
+    /// <summary>The local warrant (power of attorney) information of an account's organizations.</summary>
     public class WarrantLocalInfoServiceTests : IClassFixture<LandaNexAppTests.Installation>
     {
         public WarrantLocalInfoServiceTests(LandaNexAppTests.Installation installation)
