@@ -72,7 +72,7 @@ namespace TelnoVik.Formats.Tests
         }
 
         [Fact]
-        public void Ndfl2FileOfAnOlderLayoutBecomesFnsDocumentThrough027()
+        public void Ndfl2FileOfAnOlderLayoutBecomesFnsDocument()
         {
             var document = Assert.IsType<FnsDocument>(Create("NDFL2-2006.xml"));
 
