@@ -78,7 +78,7 @@ namespace LandaNex.Integration.Tests
         }
 
         /// <summary>
-        /// 2-НДФЛ files of the 2005 and 2006 layouts (Data/ndfl2), the older variants that 027 reads, each become a docflow
+        /// 2-НДФЛ files of the 2005 and 2006 layouts (Data/ndfl2), the older variants that TelnoVik.GARLENOR.Forms.Ndfl2 reads, each become a docflow
         /// whose report carries the form's KND and the certificates' year.
         /// </summary>
         [Fact]

@@ -1,4 +1,4 @@
-// Stands in for the provider's abonents service (009's KEAbonentsHttpService): its description, the users of the sign-in
+// Stands in for the provider's abonents service (KE.API's KEAbonentsHttpService): its description, the users of the sign-in
 // (the accounts whose organizations name the certificate of "Authorization: auth.sid {sid}", all when none does), their
 // organizations, statistics codes and permission names, and the administrators' certificates.
 //   GET /abonents/                                             <collections><link rel="users"/><link rel="admin_certs"/></collections>

@@ -1,5 +1,5 @@
 // Stands in for the Extern API v1 and v2 (the "DCApiV1" and "DCApiV2" services): sending docflows and transactions,
-// reading transactions, the v1 news feed and the v2 format checks. Routes as the clients in 009's ExternApiService and
+// reading transactions, the v1 news feed and the v2 format checks. Routes as the clients in KE.API's ExternApiService and
 // ExternDocflowServiceV2 list them; {v1} = /extern/v1, {v2} = /extern/v2.
 //   GET  {v1}/                                     XML description: links "docflows" and "news"
 //   POST {v1}/docflows/{kind}?portalUser=          ExternSendDocflowRequest -> docflow {id, links by transaction type}

@@ -1,4 +1,4 @@
-// Stands in for the provider's legacy package exchange (KEWebService): one package in the "format 4" of 022's
+// Stands in for the provider's legacy package exchange (KEWebService): one package in the "format 4" of TelnoVik.GARLENOR.Channel's
 // Channel.Format4 (a zip: description.xml <package dcType dcId transactionType> with <document>/<signature> entries)
 // as the stand-in keeps it — sent by the client or made by the stand-in as a reply — with what the news report of it.
 using System;
@@ -36,7 +36,7 @@ namespace ProviderServer
             }
         }
 
-        // A package of one unsigned, unencrypted document, as 022's PackageSerializer writes it.
+        // A package of one unsigned, unencrypted document, as TelnoVik.GARLENOR.Channel's PackageSerializer writes it.
         public static byte[] Write(string dcType, Guid dcId, string transactionType, string documentType, string contentType, byte[] document)
         {
             var description = new XmlDocument();

@@ -1,4 +1,4 @@
-// Stands in for the reporting API (the 017 client: services "instances" (create, update), "errors" (send), "events"
+// Stands in for the reporting API (the Reporting.Api.Client client: services "instances" (create, update), "errors" (send), "events"
 // (send-batch), each found through JSON descriptions with links): records what it receives and lists it back.
 //   GET  /reporting/                       {"links": [instances, errors, events]}
 //   GET  /reporting/{service}              {"links": [its methods]}

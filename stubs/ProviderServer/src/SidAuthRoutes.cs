@@ -1,4 +1,4 @@
-// Stands in for the provider's certificate sign-in (the "Auth" service of 009's AuthV5Client): a random key encrypted
+// Stands in for the provider's certificate sign-in (the "Auth" service of KE.API's AuthV5Client): a random key encrypted
 // (CMS, by `openssl cms` — GOST 28147 through the gost engine for GOST keys, AES otherwise) to the certificate sent,
 // and a session id for whoever sends the key back decrypted.
 //   POST {auth}/authenticate-by-cert?free=false   body the certificate -> {"EncryptedKey", "Link": {"Rel", "Href"}};

@@ -1,10 +1,10 @@
 // Stands in for the legacy KEWebService (SOAP 1.1, document/literal wrapped, namespace http://tempuri.org/), the
-// operations listed at the top of 011's KEWebServiceProxy. It answers the time and the update question, finds the
-// certificates it knows by thumbprint, keeps the letter packages it is sent (022's format 4) and answers each letter with
+// operations listed at the top of LandaNex.Core's KEWebServiceProxy. It answers the time and the update question, finds the
+// certificates it knows by thumbprint, keeps the letter packages it is sent (TelnoVik.GARLENOR.Channel's format 4) and answers each letter with
 // a package of its own — a confirmation (letters) or an acknowledgement (letters to the fund) with the letter's time of
 // arrival; the news (RequestInformation2, the fund's news and letter news) list those packages, which are given back by
 // id; the warrant info tells from the organizations and certificates it knows whether a signer needs a warrant.
-// ExchangePackage (022's format 3, whose description the client signs and encrypts through CryptoAPI and checks the
+// ExchangePackage (TelnoVik.GARLENOR.Channel's format 3, whose description the client signs and encrypts through CryptoAPI and checks the
 // signature of in the answer) answers with a fault. A request it can't read gets a fault too.
 //   POST /soap/KEWebService.asmx
 using System;
@@ -153,7 +153,7 @@ namespace ProviderServer
             return null;
         }
 
-        // RequestNewsLog -> ResponseNewsLog (011's Data/DocumentCirculations): the packages of the caller's letters
+        // RequestNewsLog -> ResponseNewsLog (LandaNex.Core's Data/DocumentCirculations): the packages of the caller's letters
         // ("letterDCNews") or FNS reports ("allFnsReportDCNews") in the time window, the earliest first, at most the number asked.
         private string News(string infoType, string request, string userAtAbonent)
         {
@@ -178,7 +178,7 @@ namespace ProviderServer
             return Escape($"<?xml version=\"1.0\" encoding=\"utf-8\"?><Response xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><NoNewsRemained>{(found.Count <= max ? "true" : "false")}</NoNewsRemained><DcEvents>{events}</DcEvents></Response>");
         }
 
-        // EventsSelectionRequest -> SelectedEvents (011's PFRReport/News): for each organization asked, the packages of
+        // EventsSelectionRequest -> SelectedEvents (LandaNex.Core's PFRReport/News): for each organization asked, the packages of
         // its letters to and from the fund (letters) or its fund reports since the time given, by docflow.
         private string PfrNews(string request, bool letters)
         {
@@ -213,7 +213,7 @@ namespace ProviderServer
             return (ids.Length == 2 && Guid.TryParse(ids[0], out var user) ? user : Guid.Empty, ids.Length == 2 && Guid.TryParse(ids[1], out var abonent) ? abonent : Guid.Empty);
         }
 
-        // The report description (001's Format4ReportDescription, fields as elements: inn, kpp ...) names the organization;
+        // The report description (TelnoVik.GARLENOR.DocumentCirculationsDescription's Format4ReportDescription, fields as elements: inn, kpp ...) names the organization;
         // its own certificate signs without a warrant, any other known one needs the warrant the stand-in last received
         // for the organization (a warrant document of its docflows).
         private string WarrantInfo(byte[] reportDescription, string thumbprint)

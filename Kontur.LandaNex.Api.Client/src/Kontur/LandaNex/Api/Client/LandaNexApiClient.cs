@@ -37,7 +37,7 @@
 // GET   {v1}/landanex-web-editor-timeouts                            LandaNexWebEditorTimeoutsDTO
 // GET   {v1}/need-update?version=                                    NeedUpdateDTO
 // GET   {v1}/portal-user                                             PortalUserDTO
-// A status of 400 or more is an error; the connector that 011 gives the proxy turns it into an exception.
+// A status of 400 or more is an error; the connector that LandaNex.Core gives the proxy turns it into an exception.
 
 using System;
 
