@@ -150,9 +150,7 @@ namespace TelnoVik.Formats.Fss
         {
             // The additional properties are hashed as an unordered set of distinct entries, so
             // equal documents holding different list instances get the same hash code.
-            var hash = 0;
-            foreach (var entry in new HashSet<PropEntry>(AdditionalProperties))
-                hash ^= entry != null ? entry.GetHashCode() : 0;
+            var hash = AdditionalProperties.GetSetHashCode();
             hash = 29 * hash + (FormName != null ? FormName.GetHashCode() : 0);
             hash = 29 * hash + (ShortFormName != null ? ShortFormName.GetHashCode() : 0);
             hash = 29 * hash + PeriodCode.GetHashCode();

@@ -28,5 +28,14 @@ namespace System.Collections.Generic
             var hashSet = sequence as HashSet<T> ?? new HashSet<T>(sequence);
             return hashSet.SetEquals(other); // проверка на различия
         }
+
+        /// <summary>
+        /// Hash of the distinct elements independent of order, so sequences that SetEquals finds
+        /// equal hash alike.
+        /// </summary>
+        public static int GetSetHashCode<T>(this IEnumerable<T> sequence)
+        {
+            return sequence.Distinct().Aggregate(0, (hash, item) => hash ^ (item != null ? item.GetHashCode() : 0));
+        }
     }
 }
