@@ -125,9 +125,10 @@ namespace Kontur.Api.Formatters.Json.Converters
             if (name == null && contract.IsFlag)
             {
                 var names = new StringBuilder();
+                var valueBits = lValue;
                 foreach (var item in contract.Items)
                 {
-                    if ((item.Value & lValue) == 0 || (item.Value & ~Convert.ToInt64(value)) != 0)
+                    if ((item.Value & lValue) == 0 || (item.Value & ~valueBits) != 0)
                         continue;
 
                     if (names.Length != 0)
