@@ -218,7 +218,7 @@ namespace TelnoVik.GARLENOR.DOM
             return result.ToString();
         }
 
-        protected static int GetLastMonthDayForStatistic(int monthNumber)
+        protected static int GetLastMonthDayForStatistic(int monthNumber, int year)
         {
             switch (monthNumber)
             {
@@ -231,9 +231,7 @@ namespace TelnoVik.GARLENOR.DOM
                 case 12:
                     return 31;
                 case 2:
-                    // February is always 28 here, so a month period ending 29.02 in a leap year
-                    // fails the month check.
-                    return 28;
+                    return year % 4 == 0 && (year % 100 != 0 || year % 400 == 0) ? 29 : 28;
                 case 4:
                 case 6:
                 case 9:
@@ -278,10 +276,10 @@ namespace TelnoVik.GARLENOR.DOM
                 if (startDateArray[i] != endDateArray[i])
                     return false;
             int num = int.Parse(startDateArray[1]);
-            if (GetLastMonthDayForStatistic(num) == 0)
+            if (GetLastMonthDayForStatistic(num, int.Parse(startDateArray[2])) == 0)
                 return false;
 
-            return GetLastMonthDayForStatistic(num) == int.Parse(endDateArray[0]);
+            return GetLastMonthDayForStatistic(num, int.Parse(startDateArray[2])) == int.Parse(endDateArray[0]);
         }
 
         protected bool CheckMonthOrQuarterPeriodForStatistic(string startDate, string endDate)

@@ -98,6 +98,21 @@ namespace TelnoVik.GARLENOR.DOM.Tests
         }
 
         [Fact]
+        public void StatisticMonthPeriodEndsOnTheLastDayOfItsMonth()
+        {
+            Assert.True(StatisticCalculator.IsMonthPeriod("01.02.2024", "29.02.2024"));
+            Assert.False(StatisticCalculator.IsMonthPeriod("01.02.2023", "29.02.2023"));
+        }
+
+        private class StatisticCalculator : Calculator
+        {
+            public static bool IsMonthPeriod(string startDate, string endDate)
+            {
+                return CheckMonthPeriodForStatistic(startDate, endDate);
+            }
+        }
+
+        [Fact]
         public void DataTreeIsLoadedAndExtractedInOrder()
         {
             var schema = new XmlDocument();
