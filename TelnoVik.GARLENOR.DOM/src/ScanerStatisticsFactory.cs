@@ -21,7 +21,6 @@ namespace TelnoVik.GARLENOR.DOM
 				// StatisticsSchemaName.
 				switch (allformsFormName)
 				{
-					case "stat_P1_0610013_2_00":
 					case "stat_P1_0901001_2_00_r74":
 					case "stat_P2_0902001_2_00_r74":
 					case "stat_P3_0903001_2_00_r74":
@@ -31,6 +30,7 @@ namespace TelnoVik.GARLENOR.DOM
 
 					// The monthly and quarterly variants of form 0610013 share one schema, see
 					// StatisticsSchemaName.
+					case "stat_P1_0610013_2_00":
 					case "stat_P1_Month_0610013_2_00":
 					case "stat_P1_0610020_2_00":
 					case "stat_P2_0617004_2_00":

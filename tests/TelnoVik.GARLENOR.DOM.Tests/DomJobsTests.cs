@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -133,6 +134,13 @@ namespace TelnoVik.GARLENOR.DOM.Tests
             var token = scaner.NextToken();
             Assert.Equal("КПП", token.Name);
             Assert.Equal("770101001", token.Value);
+        }
+
+        [Fact]
+        public void QuarterlyStatisticFormTakesTheResolverOfItsRegion18Schema()
+        {
+            var factory = new ScanerStatisticsFactory("stat_P1_0610013_2_00", new SchemaStore(new ArrayList()));
+            Assert.IsType<StatisticsActivityTypeResolver18>(factory.CreateTypeResolver(new Storage.Schema.SchemaTreeNode[0], null));
         }
 
         [Fact]
