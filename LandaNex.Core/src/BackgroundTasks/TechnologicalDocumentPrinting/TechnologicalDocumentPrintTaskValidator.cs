@@ -33,12 +33,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.BackgroundTasks.TechnologicalDocumentP
                 // Success is the only status that lets printing continue.
                 case PrintStatus.Success:
                     return;
+                // Initializing is handled like Executing: the task keeps its id and is polled again
+                // on the next run.
+                case PrintStatus.Initializing:
                 case PrintStatus.Executing:
                     HandleExecutingPrintTask(task, taskData, printTask);
                     break;
-                // Initializing is handled like Fail: the task is dropped and recreated on the next
-                // run.
-                case PrintStatus.Initializing:
                 case PrintStatus.Fail:
                     HandlePrintTaskWithErrorInfo(task, taskData, printTask);
                     break;
