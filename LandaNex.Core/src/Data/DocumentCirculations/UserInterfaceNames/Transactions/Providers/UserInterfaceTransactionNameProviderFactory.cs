@@ -25,8 +25,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.UserInterfac
 				return new FssUserInterfaceTransactionNameProvider();
 			if (docflow.Type == DocflowType.SfrReport)
 				return new SfrReportUserInterfaceTransactionNameProvider();
-			// Any other type, pension reports included, throws here. The message names the
-			// offending type.
+			if (docflow.Type == DocflowType.PfrReport)
+				return new PfrReportUserInterfaceTransactionNameProvider();
+			// Any other type throws here. The message names the offending type.
 			throw new ArgumentException("Неизвестный тип ДО: '" + docflow.Type + "'", nameof(docflow));
 		}
 	}
