@@ -11,10 +11,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Transport.Sfr
         string ToDcApiCorrectionType([CanBeNull] string landaNexCorrectionType);
 
         /// <summary>
-        /// The OrDefault variant falls back to a default value instead of failing on unknown input.
-        /// Neither variant returns null.
+        /// Unlike ToDcApiCorrectionType, the OrDefault variant gives null for a null correction type,
+        /// so a description leaves the value out.
         /// </summary>
-        [NotNull]
+        [CanBeNull]
         string ToDcApiCorrectionTypeOrDefault([CanBeNull] string landaNexCorrectionType);
     }
 }
