@@ -14,7 +14,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.CheckTasks.Converters.Extractors
     public interface INeedWarrantFlagExtractor
     {
         /// <summary>
-        /// The metadata may be null, so implementations must still return an option in that case.
+        /// The metadata may be null; like metadata without the flag, it gives no option and throws.
         /// </summary>
         CheckWarrantOption ExtractFrom([CanBeNull] IDictionary<string, string> metaInfo);
     }
