@@ -328,12 +328,12 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Compile.Emitters
 							_il.Ldarg(2);
 							_il.Stfld(field);
 						});
-
-					// This check sits inside the loop, so a childless node with several inner-text
-					// paths tries execution once per path, each after its field is filled.
-					if (!node.Children.Any())
-						EmitExecutionCall(contextType, il);
 				}
+
+				// As in SetAttributes, a childless node tries execution once, after every
+				// inner-text field is filled.
+				if (!node.Children.Any())
+					EmitExecutionCall(contextType, il);
 
 				il.Ret();
 			}
