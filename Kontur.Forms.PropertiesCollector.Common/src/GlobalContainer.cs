@@ -3,7 +3,8 @@ using System;
 namespace Kontur.Forms.PropertiesCollector.Common
 {
     /// <summary>
-    /// Values the rules read with the global operation, by member name: gfv, DateTimeNow, NewGuid.
+    /// Values the rules read with the global operation, by member name: gfv, DateTimeNow, NewGuid,
+    /// and stringNull, the null string that the regex match rules compare their input with.
     /// </summary>
     public class GlobalContainer
     {
@@ -17,5 +18,7 @@ namespace Kontur.Forms.PropertiesCollector.Common
         public DateTime DateTimeNow => DateTime.Now;
 
         public string NewGuid => Guid.NewGuid().ToString();
+
+        public string stringNull => null;
     }
 }

@@ -43,6 +43,26 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Tests
         }
 
         [Fact]
+        public void GetProperties_MatchesRegexOverPresentInputOnly()
+        {
+            var rules = XDocument.Parse(
+                @"<rules>
+                    <variable name='inn' match='/@/Документ/СвНП' select='@ИНН'/>
+                    <variable name='none' match='/@/Документ/НетТакого' select='@ИНН'/>
+                    <property name='Moscow' match='/'><match source='#success'><regex pattern='^77'/><var name='inn'/></match></property>
+                    <property name='Region' match='/'><match source='r'><regex pattern='^(?&lt;r&gt;\d\d)'/><var name='inn'/></match></property>
+                    <property name='Absent' match='/'><match source='#success'><regex pattern='^77'/><var name='none'/></match></property>
+                  </rules>");
+
+            var properties = XmlPropertiesCollector.Create(rules).GetProperties(XmlReader.Create(new StringReader(report)))
+                                                   .ToDictionary(p => p.Key, p => p.Value);
+
+            Assert.Equal("True", properties["Moscow"]);
+            Assert.Equal("77", properties["Region"]);
+            Assert.Equal("False", properties["Absent"]);
+        }
+
+        [Fact]
         public void Create_UnitsTwoRuleDocuments()
         {
             var first = XDocument.Parse(
