@@ -4,7 +4,7 @@ using System.Xml.Linq;
 namespace Kontur.Forms.PropertiesCollector.Mechanics.Sugar.Modifiers
 {
     /// <summary>
-    /// Rewrites "match": its first child is the value, and its second child is the regex. Source
+    /// Rewrites "match": its first child is the regex, and its second child is the input it matches. Source
     /// "#success" yields the Success flag. Any other source names the group whose Value is read.
     /// </summary>
     internal class MatchModifier : IModifier
@@ -30,7 +30,7 @@ namespace Kontur.Forms.PropertiesCollector.Mechanics.Sugar.Modifiers
                                      ElementFactory.CreateGet("Groups", xCall))
                              );
 
-            // The match runs only when the pattern is not stringNull. The same pattern element is
+            // The match runs only when the input (the second child) is not stringNull. The same input element is
             // used in two places, and attaching it where it already has a parent clones it.
             var conditionalMatch = new XElement("choose",
                 new XElement("if", new XElement("not", new XElement("eq", pattern, stringNull))),
