@@ -59,6 +59,12 @@ namespace LandaNex.Integration.Tests
                 var buffer = stream.CreateBuffer(content.Length + 10);
                 Assert.Equal(content.Length, stream.Read(buffer, 0, content.Length + 10));
                 Assert.Equal(content, Items(buffer).Cast<byte>().Take(content.Length));
+                // Read again in two chunks into a fresh buffer: the second keeps what the first read.
+                stream.Seek(0, SeekOrigin.Begin);
+                buffer = stream.CreateBuffer(content.Length);
+                Assert.Equal(2, stream.Read(buffer, 0, 2));
+                Assert.Equal(content.Length - 2, stream.Read(buffer, 2, content.Length - 2));
+                Assert.Equal(content, Items(buffer).Cast<byte>());
             }
             finally
             {

@@ -36,6 +36,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.COM.Stream
             // The buffer size comes from the caller's collection. offset plus count must fit
             // within Count, or Stream.Read throws.
             var buffer = new byte[bytesCollection.Count];
+            ((System.Collections.ICollection)bytesCollection).CopyTo(buffer, 0);
             var sizeRead = stream.Read(buffer, offset, count);
             ((CollectionWrapper)bytesCollection).Init(buffer);
             return sizeRead;
