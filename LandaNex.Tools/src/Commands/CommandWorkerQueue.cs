@@ -30,16 +30,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Commands
         }
 
         /// <summary>
-        /// Peeks without removing, so the result is the command that ExecuteActiveWork will take
-        /// next; null when empty.
+        /// The command that ExecuteActiveWork took last, so the running one while it executes;
+        /// null before the first.
         /// </summary>
         public ICommand GetActiveWork()
         {
             lock (queueLock)
             {
-                if (commands.Count == 0)
-                    return null;
-                return commands.Peek();
+                return activeCommand;
             }
         }
 
@@ -55,6 +53,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Commands
                 lock (queueLock)
                 {
                     command = commands.Dequeue();
+                    activeCommand = command;
                 }
                 log.Info("[" + command.GetType().FullName + "] " + command.Description);
                 if (before != null)
@@ -106,6 +105,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Commands
         }
 
         private readonly Queue<ICommand> commands = new Queue<ICommand>();
+        private ICommand activeCommand;
         private readonly object queueLock = new object();
         private static readonly ILog log = LogManager.GetLogger("Command");
     }

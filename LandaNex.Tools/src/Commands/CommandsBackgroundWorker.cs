@@ -18,8 +18,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Tools.Commands
 
         public void CancelAsync()
         {
-            // Marks the command at the head of the queue as stopping before asking the worker to
-            // cancel.
+            // Marks the running command as stopping before asking the worker to cancel.
             Stop(WorkerQueue.GetActiveWork());
         }
 
