@@ -2,6 +2,8 @@ using System;
 using log4net;
 using Newtonsoft.Json;
 using Reporting.Api.Client.Senders;
+using Reporting.Api.Client.Senders.ChannelQueue;
+using Reporting.Api.Client.Senders.ChannelThrottlers;
 using Reporting.Api.Models.ClientModels.Transport.Events;
 using Reporting.Api.Models.Info;
 using Reporting.Api.Models.Reports;
@@ -34,6 +36,19 @@ namespace Reporting.Api.Client.Tests
                 Assert.Equal("action", Assert.Single(request.EventsInfo).Path.Action);
                 Assert.Equal(applicationId.ToString("N"), server.AppIdHeader);
             }
+        }
+
+        /// <summary>A batch larger than the throttler's bucket leaves the queue once the bucket is full, and the next waits for the refill.</summary>
+        [Fact]
+        public void ABatchLargerThanTheThrottlersBucketIsDequeuedWhenTheBucketIsFull()
+        {
+            var queue = new ChannelQueue<IEventReport>(new LeakyBucketThrottler(2, TimeSpan.FromMinutes(1)), Log);
+            var report = EventReport.Create(new EventInfo("topic", "view", "category", "action", "label"));
+            queue.Enqueue(new ChannelTask<IEventReport> {Reports = new[] {report, report, report}});
+            queue.Enqueue(new ChannelTask<IEventReport> {Reports = new[] {report}});
+
+            Assert.Equal(3, queue.Dequeue(false)?.Reports.Length);
+            Assert.Null(queue.Dequeue(false));
         }
     }
 }

@@ -37,7 +37,8 @@ namespace Reporting.Api.Client.Senders.ChannelThrottlers
             if (count <= 0)
                 return true;
             UpdateSize();
-            return currentSize - count >= 0;
+            // A batch larger than the bucket goes once the bucket is full.
+            return currentSize - Math.Min(count, maxSize) >= 0;
         }
 
         /// <inheritdoc/>
