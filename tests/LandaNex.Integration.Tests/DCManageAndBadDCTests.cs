@@ -94,6 +94,43 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>
+        /// A docflow new to the client (the server's record of a sent one under new ids) whose report can't be decrypted
+        /// leaves no empty docflow behind; requested again once the report is mended, it arrives with its report and replies.
+        /// </summary>
+        [Fact]
+        public void ANewDocflowWhoseReportFailsArrivesWholeWhenRequestedAgain()
+        {
+            var app = TestAccount.Start(installation.Host);
+            try
+            {
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var bad = (IBadDCService)app.GetService("BadDCService");
+                var dcs = (IDCProviderService)app.GetService("DCProviderService");
+                var docflow = installation.Host.Store.FindDocflow(new Guid(Send(app).Id));
+                docflow.Id = Guid.NewGuid();
+                docflow.Transactions.ForEach(t => { t.Id = Guid.NewGuid(); t.Documents.ForEach(d => d.Id = Guid.NewGuid()); });
+                var report = docflow.Transactions[0].Documents[0].ContentId;
+                var content = installation.Host.Store.Contents[report];
+                installation.Host.Store.Contents[report] = new byte[] {1, 2, 3};
+                installation.Host.Store.Touch(docflow);
+                ((IFnsDCService)app.GetService("FnsDCService")).CreateRequestNewsJobs();
+                queue.Execute(null);
+                queue.WaitForResults();
+                Assert.Null(dcs.FindDCById(docflow.Id.ToString()));
+
+                installation.Host.Store.Contents[report] = content;
+                bad.CreateRequestBadDocumentsJobs(bad.GetAllBadDCInfos().Single(i => new Guid(i.DCId) == docflow.Id).Id, Guid.NewGuid());
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                Assert.Contains(dcs.FindDCById(docflow.Id.ToString()).GetDocuments(), d => d.DocumentType == "report");
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         /// <summary>A sent docflow can't be removed, its failed replies' entry can; unknown or malformed ids are refused, an unknown failed docflow's removal does nothing.</summary>
         [Fact]
         public void ASentDocflowAndUnknownIdsAreRefused()

@@ -133,6 +133,39 @@ namespace LandaNex.Integration.Tests
             }
         }
 
+        /// <summary>
+        /// A PFR docflow new to the client (the server's record of a sent one under a new id) whose subjects can't be
+        /// assigned, as the stand-in's docflow description names no recipient office: no empty docflow stays behind, and
+        /// the failure is recorded on its main transaction, so a request again saves that transaction anew.
+        /// </summary>
+        [Fact]
+        public void ANewPfrDocflowThatFailsLeavesNoEmptyDocflow()
+        {
+            var app = Start();
+            try
+            {
+                var pfr = (IPfrDCService)app.GetService("PfrDCService");
+                var queue = (IJobQueueService)app.GetService("JobQueueService");
+                var sent = pfr.CreateDCFromFiles(new[] {Bunch}, new[] {Attachment});
+                pfr.CreateSendJob(sent.Id);
+                queue.Execute(null);
+                Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
+                var docflow = installation.Host.Store.FindDocflow(new Guid(sent.Id));
+                docflow.Id = Guid.NewGuid();
+                installation.Host.Store.Touch(docflow);
+                pfr.CreateRequestNewsJobsForAccounts(new[] {AccountId(app)});
+                queue.Execute(null);
+                queue.WaitForResults();
+                Assert.Null(((IDCProviderService)app.GetService("DCProviderService")).FindDCById(docflow.Id.ToString()));
+                var failed = ((IBadDCService)app.GetService("BadDCService")).GetAllBadDCInfos().Single(i => new Guid(i.DCId) == docflow.Id);
+                Assert.Equal(docflow.Transactions[0].Id, new Guid(Assert.Single(failed.BadPackageInfos).Id));
+            }
+            finally
+            {
+                app.Shutdown();
+            }
+        }
+
         /// <summary>An SFR report sent through the queue; the news of its account bring the server's replies and move its status on.</summary>
         [Fact]
         public void AnSfrDocflowIsSentAndItsNewsFetched()

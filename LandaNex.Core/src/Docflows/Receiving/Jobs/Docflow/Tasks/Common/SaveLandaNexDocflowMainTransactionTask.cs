@@ -64,13 +64,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.Tasks.
             LandaNexDocflow docflow = requestJob.GetDocflowOrThrowException();
             // This happens before the try block, so a failure here is not logged by this task.
             LandaNexTransaction transaction = transactionProvider.GetMainOrFirst(docflow);
+            TDC dc = default(TDC);
 
             try
             {
                 logger.Info(CreateMessage("Staring to save main transaction", docflow, account));
                 // The empty DC takes the transaction's CreationDate and must exist before Receive,
-                // which writes into it.
-                TDC dc = dcManager.SaveEmptyDC(docflow.Id, transaction.CreationDate);
+                // which writes into it; if Receive throws, it is removed below.
+                dc = dcManager.SaveEmptyDC(docflow.Id, transaction.CreationDate);
                 transactionReceiver.Receive(account, dc, docflow, transaction);
                 logger.Info(CreateMessage("Main transaction saving successfully done", docflow, account));
                 return dc;
@@ -78,6 +79,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.Tasks.
             catch (Exception ex)
             {
                 logger.Error(CreateMessage("Error while trying to save main transaction", docflow, account), ex);
+                if (dc != null)
+                    dcManager.Remove(dc);
                 // The error is logged here and still propagates unchanged, so the task fails.
                 throw;
             }

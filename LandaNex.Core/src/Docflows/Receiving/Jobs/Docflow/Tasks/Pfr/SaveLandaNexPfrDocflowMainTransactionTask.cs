@@ -67,13 +67,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.Tasks.
             // Falls back to the first transaction when none is marked main, so the docflow must
             // hold at least one transaction after filtering.
             var transaction = transactionProvider.GetMainOrFirst(docflow);
+            IPFRReportDC dc = null;
             try
             {
                 logger.Info(CreateMessage("Staring to save main transaction", docflow, account));
                 // The transaction's creation date becomes the DC creation date.
-                var dc = dcManager.SaveEmptyDC(docflow.Id, transaction.CreationDate);
-                // Subjects are assigned before the transaction is received; if assignment throws,
-                // the empty DC saved above is not removed here.
+                dc = dcManager.SaveEmptyDC(docflow.Id, transaction.CreationDate);
+                // Subjects are assigned before the transaction is received; if either throws, the
+                // DC saved above is removed below.
                 pfrSubjectsAssigner.AssignSubjectsOrThrowExceptionFor(dc, account, docflow.OrganizationId, docflow.Description.Recipient);
                 transactionReceiver.Receive(account, dc, docflow, transaction);
                 logger.Info(CreateMessage("Main transaction saving successfully done", docflow, account));
@@ -82,6 +83,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Docflows.Receiving.Jobs.Docflow.Tasks.
             catch(Exception e)
             {
                 logger.Error(CreateMessage("Error while trying to save main transaction", docflow, account), e);
+                if(dc != null)
+                    dcManager.Remove(dc);
                 // Rethrows after logging so the job sees the failure.
                 throw;
             }
