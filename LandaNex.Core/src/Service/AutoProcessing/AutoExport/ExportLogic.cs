@@ -185,8 +185,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.AutoProcessing.AutoExport
             this.coreSettings = coreSettings ?? throw new ArgumentNullException("coreSettings");
             this.documentViewInformationCreator = documentViewInformationCreator ?? throw new ArgumentNullException("documentViewInformationCreator");
 
-            Init(exportConfig, filenameGenerator);
             certificatesStore = new CertificatesStore();
+            Init(exportConfig, filenameGenerator);
         }
 
         /// <summary>
