@@ -1,6 +1,6 @@
 using System;
-
-using TelnoVik.GARLENOR.LandaNex.Core.Tool;
+using System.Linq;
+using System.Security.Cryptography;
 
 namespace TelnoVik.GARLENOR.LandaNex.Core.Data
 {
@@ -20,30 +20,23 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
             Fullname = fullname;
 
             if(password != null)
-                Password = stringEncryptor.Encrypt(password);
+                Password = Hash(password, Guid.NewGuid().ToByteArray());
         }
 
         private User()
-            : this(new MD5Encryptor())
         {
-        }
-
-        private User(IStringEncryptor stringEncryptor)
-        {
-            this.stringEncryptor = stringEncryptor;
         }
 
         public bool HasPassword(string passwordSource)
         {
-            var encryptedPassword = stringEncryptor.Encrypt(passwordSource);
-            return Password == encryptedPassword;
+            return Password != null && Password == Hash(passwordSource, PasswordHash.Take(SaltSize).ToArray());
         }
 
         public Guid Id => id;
         [NotNull]
         public string Username { get; private set; }
         [CanBeNull]
-        public string Password { get; private set; } // зашифрованный по md5 алгоритму пароль
+        public string Password { get; private set; } // соль и PBKDF2-хэш пароля в base64
 
         [CanBeNull]
         public string NtlmUsername { get; private set; } // имя пользователя аутентифицируемого через NTLM
@@ -52,7 +45,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
         public string Fullname { get; private set; }
 
         [CanBeNull]
-        public byte[] PasswordMD5
+        public byte[] PasswordHash
         {
             get
             {
@@ -62,7 +55,14 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data
             }
         }
 
-        private readonly IStringEncryptor stringEncryptor;
+        private static string Hash(string password, byte[] salt)
+        {
+            using(var pbkdf2 = new Rfc2898DeriveBytes(password, salt, Iterations, HashAlgorithmName.SHA256))
+                return Convert.ToBase64String(salt.Concat(pbkdf2.GetBytes(32)).ToArray());
+        }
+
+        private const int SaltSize = 16;
+        private const int Iterations = 100000;
         private readonly Guid id;
     }
 }
