@@ -240,10 +240,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
             foreach (var organization in organizations)
             {
                 Certificate organizationCertificate;
-                // A missing key leaves organizationCertificate null, so the organization's signing
-                // certificate is cleared, not kept. This goes against the parameter doc above.
-                signCertificates.TryGetValue(organization.OrganizationId, out organizationCertificate);
-                this.UpdateOrganizationSignCertificate(organization, organizationCertificate);
+                if (signCertificates.TryGetValue(organization.OrganizationId, out organizationCertificate))
+                {
+                    this.UpdateOrganizationSignCertificate(organization, organizationCertificate);
+                }
             }
         }
 
