@@ -1,6 +1,7 @@
 using System.IO;
 using TelnoVik.GARLENOR.Core;
 using TelnoVik.GARLENOR.LandaNex.Core;
+using TelnoVik.GARLENOR.LandaNex.Core.Tool.ContentAccessors;
 using TelnoVik.GARLENOR.LandaNex.Integration.Descriptors.FnsIon;
 
 namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
@@ -20,7 +21,12 @@ namespace TelnoVik.GARLENOR.LandaNex.Integration.ServicesImpl.DCServices
 						directory.Create();
 						var file = directory.GetFile(Path.GetFileName(fileName));
 						System.IO.File.WriteAllBytes(file.FullPath, content);
-						return CreateDCFromPath(file.FullPath);
+						var dc = CreateDCFromPath(file.FullPath);
+						// Until the event of their saving evicts them, the cached contents of the documents read
+						// this file, which goes with the directory; so they go first and are read from the database.
+						foreach(var document in dc.GetDocuments())
+							ContentAccessorsFactory.RemoveFromCache(new System.Guid(document.Id));
+						return dc;
 					}
 				});
 		}
