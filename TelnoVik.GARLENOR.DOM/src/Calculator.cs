@@ -276,10 +276,11 @@ namespace TelnoVik.GARLENOR.DOM
                 if (startDateArray[i] != endDateArray[i])
                     return false;
             int num = int.Parse(startDateArray[1]);
-            if (GetLastMonthDayForStatistic(num, int.Parse(startDateArray[2])) == 0)
+            int year = int.Parse(startDateArray[2]);
+            if (GetLastMonthDayForStatistic(num, year) == 0)
                 return false;
 
-            return GetLastMonthDayForStatistic(num, int.Parse(startDateArray[2])) == int.Parse(endDateArray[0]);
+            return GetLastMonthDayForStatistic(num, year) == int.Parse(endDateArray[0]);
         }
 
         protected bool CheckMonthOrQuarterPeriodForStatistic(string startDate, string endDate)
