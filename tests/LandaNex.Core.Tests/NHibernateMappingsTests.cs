@@ -29,8 +29,15 @@ namespace LandaNex.Core.Tests
 {
     public class NHibernateMappingsTests : IDisposable
     {
+        /// <summary>The certificates cache is process-wide, and another test's database holds other ids for the same certificate.</summary>
+        public NHibernateMappingsTests()
+        {
+            CertificatesCache.Clear();
+        }
+
         public void Dispose()
         {
+            CertificatesCache.Clear();
             if(Directory.Exists(directory))
                 Directory.Delete(directory, true);
         }
@@ -38,8 +45,7 @@ namespace LandaNex.Core.Tests
         [Fact]
         public void EachHierarchyRootIsSavedAndLoadedOnANewDatabase()
         {
-            var dbService = new DbServiceFactory().CreateSqlService(new MsSqlDbSetting {ServerType = ServerTypes.MSSqlCE, DataSource = Path.Combine(directory, "RSBase_test.sdf")});
-            new DbUpdatesLogic(dbService).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            var dbService = NewDatabase();
             var certificateContent = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "c1.der"));
             var orgId = Guid.NewGuid();
             using(var factory = new NHibernateServiceFactory(new NotificationBus(), dbService, new SQLQueryPagerFactory()))
@@ -100,8 +106,7 @@ namespace LandaNex.Core.Tests
         [Fact]
         public void ARolledBackChangeIsUndoneInTheLoadedDC()
         {
-            var dbService = new DbServiceFactory().CreateSqlService(new MsSqlDbSetting {ServerType = ServerTypes.MSSqlCE, DataSource = Path.Combine(directory, "RSBase_test.sdf")});
-            new DbUpdatesLogic(dbService).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            var dbService = NewDatabase();
             using(var factory = new NHibernateServiceFactory(new NotificationBus(), dbService, new SQLQueryPagerFactory()))
             using(var service = factory.Create())
             {
@@ -116,6 +121,38 @@ namespace LandaNex.Core.Tests
                 service.RollbackTransaction();
                 Assert.False(dc.IsArchived);
             }
+        }
+
+        /// <summary>The bulk update of signing certificates leaves an organization that its dictionary does not name as it is.</summary>
+        [Fact]
+        public void AnOrganizationMissingFromTheBulkUpdateKeepsItsSigningCertificate()
+        {
+            var dbService = NewDatabase();
+            var certificate = new TelnoVik.GARLENOR.Cryptography.Certificate(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "c1.der")));
+            var orgId = Guid.NewGuid();
+            using(var factory = new NHibernateServiceFactory(new NotificationBus(), dbService, new SQLQueryPagerFactory()))
+            using(var service = factory.Create())
+            {
+                var session = KEContainer.Instance.With(cfg => cfg.ForPlugin<INHibernateService>().UseInstance(service));
+                service.StartTransaction();
+                var account = session.Get<IAccountManager>().Create(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), orgId, "server", "group", certificate,
+                                                                    new[] {new OrganizationInfo(orgId, "7701000000770101001", "7701000000", "770101001", "Организация")}, new OrganizationStatInfo[0],
+                                                                    new PFROrganizationList(), new Dictionary<Guid, OrganizationFssRequisites>(), new Dictionary<Guid, OrganizationSfrRequisites>(), false);
+                var organizations = account.FnsOrganizations.GetAll();
+                var manager = session.Get<IOrganizationsManager>();
+                manager.UpdateOrganizationSignCertificate(organizations.Single(), certificate);
+                manager.UpdateAllOrganizationsSignCertificates(organizations, new Dictionary<Guid, TelnoVik.GARLENOR.Cryptography.Certificate>(), certificate);
+                service.CommitTransaction();
+                Assert.Equal(certificate.SerialNumber, manager.GetOrganization(organizations.Single().Id).SignCertificate?.SerialNumber);
+            }
+        }
+
+        /// <summary>A database of the current layout in this test's own folder.</summary>
+        private IDbService NewDatabase()
+        {
+            var dbService = new DbServiceFactory().CreateSqlService(new MsSqlDbSetting {ServerType = ServerTypes.MSSqlCE, DataSource = Path.Combine(directory, "RSBase_test.sdf")});
+            new DbUpdatesLogic(dbService).InitDbAndGetUpdates(new BackupSetting(), new FileStorageSettings());
+            return dbService;
         }
 
         private readonly string directory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
