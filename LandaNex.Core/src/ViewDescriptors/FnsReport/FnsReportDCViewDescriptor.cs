@@ -27,6 +27,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsReport
                 FormName = retriever.Get<string>(table.FormName),
                 BeginPeriod = retriever.Get<DateTime>(table.BeginPeriod),
                 EndPeriod = retriever.Get<DateTime>(table.EndPeriod),
+                Size = retriever.Get<uint?>(table.Size) ?? 0,
                 KND = retriever.Get<string>(table.KND),
                 PrizVidDok = retriever.Get<string>(table.PrizVidDok),
                 IdPol = retriever.Get<string>(table.IdPol),
@@ -40,6 +41,7 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsReport
             FormName = fnsReportInfo.FormName;
             BeginPeriod = fnsReportInfo.BeginPeriod;
             EndPeriod = fnsReportInfo.EndPeriod;
+            Size = fnsReportInfo.Size;
             KND = fnsReportInfo.KND;
             PrizVidDok = fnsReportInfo.PrizVidDok;
             IdPol = fnsReportInfo.IdPol;
@@ -93,7 +95,8 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.ViewDescriptors.FnsReport
         public DateTime BeginPeriod { get; private set; }
         public DateTime EndPeriod { get; private set; }
         /// <summary>
-        /// No constructor assigns Size, so it stays 0 even though the table maps contentlength.
+        /// Read from the row's contentlength; the object path leaves it 0, as the report's
+        /// ContentLength loads the whole content.
         /// </summary>
         public long Size { get; private set; }
         public string KND { get; private set; }
