@@ -123,7 +123,7 @@ namespace LandaNex.Core.Tests
             }
         }
 
-        /// <summary>The bulk update of signing certificates leaves an organization that its dictionary does not name as it is.</summary>
+        /// <summary>The bulk update of signing certificates leaves an organization that its dictionary does not name as it is, also where the dictionary binds no certificate by default.</summary>
         [Fact]
         public void AnOrganizationMissingFromTheBulkUpdateKeepsItsSigningCertificate()
         {
@@ -142,6 +142,7 @@ namespace LandaNex.Core.Tests
                 var manager = session.Get<IOrganizationsManager>();
                 manager.UpdateOrganizationSignCertificate(organizations.Single(), certificate);
                 manager.UpdateAllOrganizationsSignCertificates(organizations, new Dictionary<Guid, TelnoVik.GARLENOR.Cryptography.Certificate>(), certificate);
+                manager.UpdateAllOrganizationsSignCertificates(organizations, new Dictionary<Guid, TelnoVik.GARLENOR.Cryptography.Certificate> {{Guid.Empty, null}}, certificate);
                 service.CommitTransaction();
                 Assert.Equal(certificate.SerialNumber, manager.GetOrganization(organizations.Single().Id).SignCertificate?.SerialNumber);
             }

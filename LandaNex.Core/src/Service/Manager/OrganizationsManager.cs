@@ -285,9 +285,9 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.Manager
                 return;
             }
             Certificate defaultOrganizationCertificate;
-            // The warning is written only when at least one certificate was passed but none is
-            // bound to Guid.Empty.
-            if (!signCertificates.TryGetValue(DefaultBindingOrganization, out defaultOrganizationCertificate))
+            // The warning is written only when at least one certificate was passed but none, or
+            // null, is bound to Guid.Empty.
+            if (!signCertificates.TryGetValue(DefaultBindingOrganization, out defaultOrganizationCertificate) || defaultOrganizationCertificate == null)
             {
                 log.Warn("UpdateAllOrganizationsSignCertificates() - не задан сертификат для подписи по умолчанию");
             }
