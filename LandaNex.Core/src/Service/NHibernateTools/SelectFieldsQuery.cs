@@ -93,10 +93,10 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Service.NHibernateTools
                 select += " distinct";
             }
             // Count-only counts just the first entity and ignores the rest; combined with Distinct
-            // this gives "select distinct count(x)".
+            // this gives "select count(distinct x)".
             if(SelectOnlyCount)
             {
-                select = select + " count(" + selectEntities[0].GetAlias(TypesCollection) + ")";
+                select = "select count(" + (Distinct ? "distinct " : "") + selectEntities[0].GetAlias(TypesCollection) + ")";
                 return select;
             }
             var outputFields = new string[selectEntitiesCount];
