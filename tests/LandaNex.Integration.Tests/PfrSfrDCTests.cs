@@ -166,7 +166,10 @@ namespace LandaNex.Integration.Tests
             }
         }
 
-        /// <summary>An SFR report sent through the queue; the news of its account bring the server's replies and move its status on.</summary>
+        /// <summary>
+        /// SFR reports sent through the queue; the news of their account bring the server's replies and move their statuses on,
+        /// and one the fund could not deliver can be sent again.
+        /// </summary>
         [Fact]
         public void AnSfrDocflowIsSentAndItsNewsFetched()
         {
@@ -177,16 +180,25 @@ namespace LandaNex.Integration.Tests
                 var queue = (IJobQueueService)app.GetService("JobQueueService");
                 var dcs = (IDCProviderService)app.GetService("DCProviderService");
                 var dc = sfr.CreateDCFromContent(File.ReadAllBytes(Report));
+                var undelivered = sfr.CreateDCFromContent(File.ReadAllBytes(Report));
                 Assert.True(sfr.CanSend(dc.Id));
                 Assert.Equal(dc.Id, sfr.CreateSendJob(dc.Id).DCDescriptor.Id);
+                sfr.CreateSendJob(undelivered.Id);
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
                 var sentStatus = dcs.FindDCById(dc.Id).Status;
+                // The second report the fund could not deliver: its only reply is an impossible-delivery notice.
+                var notice = installation.Host.Store.FindDocflow(new Guid(undelivered.Id));
+                notice.Transactions.RemoveAt(2);
+                notice.Transactions[1].Type = "urn:transaction:sfr-report-impossible-delivery-notice";
+                notice.Transactions[1].Documents[0].Type = "urn:document:sfr-report-impossible-delivery-notice";
                 Assert.NotEmpty(sfr.CreateRequestNewsJobsForAccounts(new[] {AccountId(app)}));
                 queue.Execute(null);
                 Assert.All(queue.WaitForResults(), job => Assert.Null(job.Exception));
                 // The fund's acknowledgement and positive protocol, received, make the report processed (SfrReportDCStatus.ProtocolPositive).
                 Assert.Equal("sent->processed", sentStatus + "->" + dcs.FindDCById(dc.Id).Status);
+                // The undelivered one (SfrReportDCStatus.SendError) can be sent again or removed.
+                Assert.True(sfr.CanSend(undelivered.Id) && ((IDCManageService)app.GetService("DCManageService")).CanRemove(undelivered.Id));
             }
             finally
             {

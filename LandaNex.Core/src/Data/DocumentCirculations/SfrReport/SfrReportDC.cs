@@ -56,13 +56,13 @@ namespace TelnoVik.GARLENOR.LandaNex.Core.Data.DocumentCirculations.SfrReport
 
     /// <summary>
     /// These rules depend on the declaration order of SfrReportDCStatus: every status up to
-    /// Send still allows editing actions.
+    /// SendError still allows editing actions.
     /// </summary>
     public static class SfrReportDCAvailability
     {
-        public static bool CanSend(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
-        public static bool CanRemove(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
-        public static bool CanCheck(SfrReportDCStatus status) => status <= SfrReportDCStatus.Send;
+        public static bool CanSend(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendError;
+        public static bool CanRemove(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendError;
+        public static bool CanCheck(SfrReportDCStatus status) => status <= SfrReportDCStatus.SendError;
         public static bool CanPrint(SfrReportDCStatus status) => true;
         public static bool IsAutoArchivable(SfrReportDCStatus status) => false;
         /// <summary>
